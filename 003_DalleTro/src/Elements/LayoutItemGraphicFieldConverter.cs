@@ -1,0 +1,9 @@
+namespace DalleTro.Elements
+{
+    /// <summary>
+    /// TypeConverterを省略して使うためのクラスです。
+    /// </summary>
+    public class LayoutItemGraphicFieldConverter : LayoutItemFieldConverter
+    {
+    }
+}

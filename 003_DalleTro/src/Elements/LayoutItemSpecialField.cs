@@ -1,0 +1,423 @@
+using System;
+using System.Collections.Generic;
+using DalleTro.Files;
+using DalleTro.Finder;
+using DalleTro.Pages;
+using System.ComponentModel;
+using System.Drawing;
+using DalleTro.Formats;
+using DalleTro.Elements;
+using DalleTro.Undo;
+using System.Drawing.Design;
+using DalleTro.Global;
+using DalleTro.Projects;
+using DalleTro.PrinterInfos;
+using DalleTro.Codes.Implements;
+using System.Drawing.Printing;
+
+namespace DalleTro.Elements
+{
+    /// <summary>
+    /// Base for special fields. They are never drawn or printed, never table-converted and never
+    /// searched as barcodes.
+    /// </summary>
+    [Serializable()]
+    public abstract class LayoutItemSpecialField : LayoutItemField
+    {
+        /// <summary>
+        /// Hidden from property grids. Subclasses supply the fixed identifier.
+        /// </summary>
+        [Browsable(false)]
+        public abstract string SpecialName { get; }
+        
+        /// <summary>
+        /// Files store the field under its fixed special identifier, not under the user-editable
+        /// name.
+        /// </summary>
+        public override string FileFieldName
+        {
+            get { return SpecialName; }
+        }
+
+        public override string DisplayName
+        {
+            // Only the ASCII space is stripped. Full-width spaces and tabs stay in the name.
+            get
+            {
+                // Name（表示名）は，先頭スペースを除いたものにする
+                string name = this.Name.TrimStart(new char[] { ' ' });
+                // 出力上限バイト数を越える場合は，削る
+                PrinterInfo pi = this.PrinterInfo;
+                InputDeviceFormatInfo dfi = this.InputDeviceInfo == null ? null : InputDeviceInfo.FormatInfo;
+                // Trimming applies only when both the printer info and the input-device format
+                // info are present, the limit flag is on and the maximum is positive. In any other
+                // case the untrimmed name is returned.
+                if (dfi != null && pi != null && dfi.FieldNameLengthOutputLimitation && dfi.FieldNameLengthMax > 0)
+                {
+                    name = pi.TrimByte(name, dfi.FieldNameLengthMax, true);
+                }
+                return name;
+            }
+        }
+
+        public LayoutItemSpecialField(LayoutItemFinder layoutFinder)
+            : base(layoutFinder) { }
+        public LayoutItemSpecialField(LayoutFileItemPrintQuantity fileItemSpecial, LayoutItemFinder layoutFinder)
+            : base(fileItemSpecial, layoutFinder) { }
+
+        public override bool IsValidDumpInputDefaultValue
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+
+        /// <summary>
+        /// 表を使わない
+        /// </summary>
+        public override bool TableConversion
+        {
+            get { return false; }
+            // Assignments are ignored, so the getter still returns false after true is set.
+            set { }
+        }
+
+        /// <summary>
+        /// 番変不可
+        /// </summary>
+        public override bool IsEnabledTableConversion
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// どのみちバーコード用の特殊フィールドではないので，検索も出力もされない。
+        /// </summary>
+        public override bool IsEnabledSearchBarcode
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// False for every mode. DrawItem likewise draws nothing.
+        /// </summary>
+        public override bool IsPrintableItem(LayoutItem.EditMode mode)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Every special field is stored as a plain LayoutFileItemField, whatever the subclass.
+        /// </summary>
+        protected override LayoutFileItem CreateLayoutFileItem()
+        {
+            return new LayoutFileItemField();
+        }
+
+        public override IList<LayoutItem> SetSize(LayoutItem.EditMode mode, int page, IList<LayoutItem> excludedItems, bool force, IList<LayoutItem> allItems, bool isRelativeSettingForce)
+        {
+            // Nothing is resized. Only the destination items are collected and returned.
+            IList<LayoutItem> items = this.SetSizeDestinationItems(mode, page, excludedItems, allItems);
+
+            // キー番号更新は，個別コントロールパネルでやってるので，ここではやらない。
+            return items;
+        }
+
+        /// <summary>
+        /// Returns null instead of a DrawResult, so code that draws items must accept null.
+        /// </summary>
+        public override DrawResult DrawItem(Graphics g, LayoutItem.EditMode mode, int page)
+        {
+            return null;
+        }
+
+
+        protected override LayoutUndoTransaction StartTransaction()
+        {
+            // Only print-quantity fields get an undo transaction. Every other special field
+            // returns null, so callers must handle a null transaction.
+            if (this is LayoutItemPrintQuantity)
+            {
+                return base.StartTransaction();
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// True if any known special identifier occurs anywhere in the name, not only when it is
+        /// the whole name. Each test is independent, so their order does not change the result. A
+        /// null name throws.
+        /// </summary>
+        public static bool ContainsSpecialName(string name)
+        {
+            if (name.Contains(LayoutItemTableInput.NameTableInput))
+            {
+                return true;
+            }
+            // This identifier counts as special here, but ConvertUnknownNameFromFileToDisplay has
+            // no branch for it, so names holding it keep their stored form there.
+            if (name.Contains("{EBD33768-14A6-4ecb-B6A1-B5913D8808BA}"))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult1))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult2))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult3))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult4))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemLayoutNo.NameLayoutNo))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemLayoutName.NameLayoutName))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemPresetNo.NamePresetNo))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemPresetName.NamePresetName))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemPrinterNo.NamePrinterNo))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemPrintQuantity.NamePrintQuantity))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeYear4))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeYear2))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeYearEra))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeEraName))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeMonth))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeMonthEngligh))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeDay))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeHour24))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeHour12))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeMinute))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeAmPmUpperCase))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeAmPmLowerCase))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeAmPmJapanese))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimePart.NameDateTimeDayOfWeekInNumber))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemDateTimeAdditionalValue.NameDateTimeAdditionalValue))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemBaseDate.NameBaseDate))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemScanDataSetField.NameScanDataSetField))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemBinaryData.NameBinaryDataEsc))
+            {
+                return true;
+            }
+            if (name.Contains(LayoutItemPrintQuantity.NamePrintQuantity))
+            {
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Only the first identifier found is replaced, so a name holding two identifiers keeps the
+        /// later one in stored form, while String.Replace swaps every occurrence of that first one.
+        /// Matching is ordinal and case-sensitive, a null name throws, and a name with no known
+        /// identifier comes back unchanged.
+        /// </summary>
+        public static string ConvertUnknownNameFromFileToDisplay(string name, ProjectLayout projectLayout)
+        {
+            if (name.Contains(LayoutItemTableInput.NameTableInput))
+            {
+                return name.Replace(LayoutItemTableInput.NameTableInput, LayoutItemTableInput.DisplayNameTableInput);
+            }
+            else if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult1))
+            {
+                return name.Replace(LayoutItemPriceCalcResult.NamePriceCalcResult1, LayoutItemPriceCalcResult.DisplayNamePriceCalcResult1);
+            }
+            else if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult2))
+            {
+                return name.Replace(LayoutItemPriceCalcResult.NamePriceCalcResult2, LayoutItemPriceCalcResult.DisplayNamePriceCalcResult2);
+            }
+            else if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult3))
+            {
+                return name.Replace(LayoutItemPriceCalcResult.NamePriceCalcResult3, LayoutItemPriceCalcResult.DisplayNamePriceCalcResult3);
+            }
+            else if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult4))
+            {
+                return name.Replace(LayoutItemPriceCalcResult.NamePriceCalcResult4, LayoutItemPriceCalcResult.DisplayNamePriceCalcResult4);
+            }
+            else if (name.Contains(LayoutItemLayoutNo.NameLayoutNo))
+            {
+                // The display text comes from projectLayout, unlike the fixed display names used
+                // by most other branches.
+                string name2 = LayoutItemLayoutNo.GetDefaultName(projectLayout);
+                return name.Replace(LayoutItemLayoutNo.NameLayoutNo, name2);
+            }
+            else if (name.Contains(LayoutItemLayoutName.NameLayoutName))
+            {
+                string name2 = LayoutItemLayoutName.GetDefaultName(projectLayout);
+                return name.Replace(LayoutItemLayoutName.NameLayoutName, name2);
+            }
+            else if (name.Contains(LayoutItemPresetNo.NamePresetNo))
+            {
+                return name.Replace(LayoutItemPresetNo.NamePresetNo, LayoutItemPresetNo.DisplayNamePresetNo);
+            }
+            else if (name.Contains(LayoutItemPresetName.NamePresetName))
+            {
+                return name.Replace(LayoutItemPresetName.NamePresetName, LayoutItemPresetName.DisplayNamePresetName);
+            }
+            else if (name.Contains(LayoutItemPrinterNo.NamePrinterNo))
+            {
+                // projectLayout is dereferenced directly here, so it must not be null when the
+                // name holds the printer-number identifier.
+                string displayName = LayoutItemPrinterNo.GetDisplayName(projectLayout.InputDeviceInfo);
+                return name.Replace(LayoutItemPrinterNo.NamePrinterNo, displayName);
+            }
+            else if (name.Contains(LayoutItemPrintQuantity.NamePrintQuantity))
+            {
+                return name.Replace(LayoutItemPrintQuantity.NamePrintQuantity, LayoutItemPrintQuantity.DisplayNamePrintQuantity);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeYear4))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeYear4, LayoutItemDateTimePart.DisplayNameDateTimeYear4);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeYear2))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeYear2, LayoutItemDateTimePart.DisplayNameDateTimeYear2);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeYearEra))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeYearEra, LayoutItemDateTimePart.DisplayNameDateTimeYearEra);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeEraName))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeEraName, LayoutItemDateTimePart.DisplayNameDateTimeEraName);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeMonthEngligh))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeMonthEngligh, LayoutItemDateTimePart.DisplayNameDateTimeMonthEngligh);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeMonth))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeMonth, LayoutItemDateTimePart.DisplayNameDateTimeMonth);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeDayOfWeekInNumber))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeDayOfWeekInNumber, LayoutItemDateTimePart.DisplayNameDateTimeDayOfWeekInNumber);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeDay))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeDay, LayoutItemDateTimePart.DisplayNameDateTimeDay);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeHour24))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeHour24, LayoutItemDateTimePart.DisplayNameDateTimeHour24);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeHour12))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeHour12, LayoutItemDateTimePart.DisplayNameDateTimeHour12);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeMinute))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeMinute, LayoutItemDateTimePart.DisplayNameDateTimeMinute);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeAmPmUpperCase))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeAmPmUpperCase, LayoutItemDateTimePart.DisplayNameDateTimeAmPmUpperCase);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeAmPmLowerCase))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeAmPmLowerCase, LayoutItemDateTimePart.DisplayNameDateTimeAmPmLowerCase);
+            }
+            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeAmPmJapanese))
+            {
+                return name.Replace(LayoutItemDateTimePart.NameDateTimeAmPmJapanese, LayoutItemDateTimePart.DisplayNameDateTimeAmPmJapanese);
+            }
+            else if (name.Contains(LayoutItemDateTimeAdditionalValue.NameDateTimeAdditionalValue))
+            {
+                return name.Replace(LayoutItemDateTimeAdditionalValue.NameDateTimeAdditionalValue, LayoutItemDateTimeAdditionalValue.DisplayNameDateTimeAdditionalValue);
+            }
+            else if (name.Contains(LayoutItemBaseDate.NameBaseDate))
+            {
+                // 表記は旧バージョンには無かったデフォルトの「基準日」のままにしておく
+                return name.Replace(LayoutItemBaseDate.NameBaseDate, LayoutItemBaseDate.GetDefaultName());
+            }
+            else if (name.Contains(LayoutItemScanDataSetField.NameScanDataSetField))
+            {
+                return name.Replace(LayoutItemScanDataSetField.NameScanDataSetField, LayoutItemScanDataSetField.DisplayNameScanDataSetField);
+            }
+            else if (name.Contains(LayoutItemBinaryData.NameBinaryDataEsc))
+            {
+                return name.Replace(LayoutItemBinaryData.NameBinaryDataEsc, LayoutItemBinaryData.DisplayNameBinaryDataEsc);
+            }
+            return name;
+        }
+
+    }
+}

@@ -1,0 +1,13 @@
+namespace DalleTro.Projects
+{
+    /// <summary>
+    /// Values follow declaration order from 0; reordering changes their numbers.
+    /// </summary>
+    public enum TableTypes
+    {
+        Entry,
+        User,
+        System,
+        Graphic,
+    }
+}

@@ -1,0 +1,12 @@
+using PortableDeviceApiLib;
+using IPortableDeviceValues = PortableDeviceApiLib.IPortableDeviceValues;
+
+namespace DalleTro.Transfer.Mtp {
+    /// <summary>
+    /// Adds no members; marks device objects that are files, not folders.
+    /// </summary>
+    public class PortableDeviceFile : PortableDeviceObject{
+        public PortableDeviceFile(string id, string name)
+            : base(id, name) { }
+    }
+}
