@@ -4,21 +4,14 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using DalleTro;
-using DalleTro.ActionKeys;
-using DalleTro.CommunicationWithPeripheral;
 using DalleTro.Elements;
 using DalleTro.Files;
-using DalleTro.FunctionKeys;
 using DalleTro.PrinterInfos;
-using DalleTro.Utils;
-using eLabeEmu.Emulator.Biz.PrinterAdapters;
 using SylaRio.Language;
 using SylaRio.Properties;
 using DeviceInfo = DalleTro.PrinterInfos.DeviceInfo;
-using SylaRio.Layouts;
 using System.Drawing.Printing;
 using System.IO;
-using DalleTro.OutputDatas;
 
 namespace SylaRio {
 	/// <summary>

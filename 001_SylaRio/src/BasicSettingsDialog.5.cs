@@ -2,13 +2,10 @@ using DalleTro;
 using DalleTro.Files;
 using DalleTro.Elements;
 using DalleTro.PrinterInfos;
-using DalleTro.SensorFormats;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
-using SylaRio.UserControls;
-using SylaRio.Util;
 
 namespace SylaRio
 {

@@ -3,16 +3,12 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Linq;
-using Gifts.Controls;
 using DalleTro;
-using DalleTro.ControlsEx;
 using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.PrinterInfos;
 using SylaRio.Language;
 using SylaRio.Properties;
-using SylaRio.UserControls;
-using SylaRio.Utility;
 
 namespace SylaRio
 {

@@ -2,17 +2,10 @@ using System;
 using System.Windows.Forms;
 using DalleTro.Files;
 using DalleTro;
-using DalleTro.Printing;
-using SylaRio.Communication;
-using DalleTro.PagerLayouts;
-using Message = DalleTro.Message;
 using DalleTro.Elements;
 using DalleTro.Projects;
-using eLabeEmu;
-using eLabeEmu.Commands;
 using System.Collections.Generic;
 using DalleTro.PrinterInfos;
-using SylaRio.Commands;
 
 namespace SylaRio
 {

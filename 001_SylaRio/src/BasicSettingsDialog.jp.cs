@@ -7,12 +7,7 @@ using System.Windows.Forms;
 using DalleTro;
 using DalleTro.Elements;
 using DalleTro.Files;
-using DalleTro.Handy;
-using DalleTro.Imaging;
 using DalleTro.PrinterInfos;
-using DalleTro.Printing;
-using DalleTro.Types;
-using DalleTro.Util;
 
 using SylaRio.Properties;
 using SylaRio.Language;

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using DalleTro;
 using System.Drawing;
 using System.Windows.Forms.VisualStyles;
-using DalleTro.DataSource;
-using DalleTro.Printing;
 using DalleTro.Elements;
 using DalleTro.Projects;
 using DalleTro.Help;

@@ -2,14 +2,9 @@ using System;
 using System.Data;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using DalleTro.Data;
 using DalleTro.Elements;
-using DalleTro.Elements.Shapes;
 using DalleTro.Files;
-using DalleTro.Files.Xml.Layout;
 using DalleTro.Help;
-using DalleTro.InputMethodEditor;
-using DalleTro.Serial;
 using SylaRio.Properties;
 
 namespace SylaRio

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DalleTro;
 using DalleTro.Elements;
 using DalleTro.Files;
-using DalleTro.PrinterDriver;
 using DalleTro.PrinterInfos;
 using DalleTro.Undo;
 

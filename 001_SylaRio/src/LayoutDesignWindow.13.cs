@@ -4,11 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DalleTro;
-using DalleTro.Action;
 using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Undo;
-using DalleTro.Resources;
 using SylaRio.Language;
 
 namespace SylaRio

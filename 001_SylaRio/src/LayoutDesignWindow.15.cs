@@ -9,11 +9,8 @@ using DalleTro;
 using DalleTro.Elements;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
-using SylaRio.ComponentModel;
-using SylaRio.Elements;
 using SylaRio.Events;
 using SylaRio.Language;
-using SylaRio.PrinterInfos;
 
 namespace SylaRio
 {

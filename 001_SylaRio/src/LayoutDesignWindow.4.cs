@@ -7,17 +7,11 @@ using System.Globalization;
 using System.Windows.Forms;
 
 using DalleTro;
-using DalleTro.Controls;
-using DalleTro.Drawing.Text;
 using DalleTro.Elements;
 using DalleTro.Files;
-using DalleTro.Printing;
 using DalleTro.Projects;
 
-using SylaRio.FileIO;
 using SylaRio.Language;
-using SylaRio.MiscForm;
-using SylaRio.Printing;
 
 namespace SylaRio
 {

@@ -9,7 +9,6 @@ using System.ComponentModel;
 using DalleTro;
 using DalleTro.Files;
 using DalleTro.Elements;
-using DalleTro.InputDevices;
 using DalleTro.Projects;
 using DalleTro.PrinterInfos;
 using SylaRio.Language;

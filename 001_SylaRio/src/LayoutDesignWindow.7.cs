@@ -4,14 +4,11 @@ using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
 using System.Globalization;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using WeifenLuo.WinFormsUI.Docking;
 using DalleTro;
 using DalleTro.Elements;
 using DalleTro.PrinterInfos;
 using DalleTro.Files;
-using DalleTro.Tools.SystemInformations;
-using DalleTro.UIs.Manage.SystemInformations;
 using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio

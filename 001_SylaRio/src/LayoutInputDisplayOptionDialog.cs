@@ -6,7 +6,6 @@ namespace SylaRio
     using DalleTro;
     using DalleTro.Files;
     using DalleTro.Elements;
-    using DalleTro.Utilities;
 
     public partial class LayoutInputDisplayOptionDialog : Form
     {

@@ -10,12 +10,8 @@ using System.IO;
 using System.Linq;
 
 using DalleTro;
-using DalleTro.Devices;
 using DalleTro.Elements;
 using DalleTro.Files;
-using DalleTro.Files.Eln;
-using DalleTro.Files.Kls;
-using DalleTro.Files.Ldl6;
 using DalleTro.Help;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;

@@ -1,15 +1,10 @@
 using DalleTro;
 using DalleTro.ClipboardData;
 using DalleTro.Elements;
-using DalleTro.Elements.LayoutElement;
-using DalleTro.Invoker;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using SylaRio;
-using SylaRio.Dialogs;
 using SylaRio.Language;
-using SylaRio.Preview;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -12,11 +12,9 @@ using System.Resources;
 using System.Xml.Serialization;
 
 using DalleTro;
-using DalleTro.Config;
 using DalleTro.Elements;
 using DalleTro.Finder;
 using DalleTro.Files;
-using DalleTro.Interlop;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 

@@ -9,22 +9,13 @@ namespace SylaRio
 	using System.Windows.Forms;
 	using WeifenLuo.WinFormsUI.Docking;
 	using DalleTro;
-	using DalleTro.Commands;
-	using DalleTro.Constatns;
-	using DalleTro.Controls;
-	using DalleTro.Controls.Script;
 	using DalleTro.Elements;
-	using DalleTro.Entity;
 	using DalleTro.Finder;
-	using DalleTro.Forms;
-	using DalleTro.Helpers;
-	using DalleTro.Legacy;
 	using DalleTro.PrinterInfos;
 	using DalleTro.Projects;
 	using DalleTro.Sample;
 	using SylaRio;
 	using System.Globalization;
-	using Version = DalleTro.Version;
 
 
 	/// <summary>This class defines application frame.</summary>

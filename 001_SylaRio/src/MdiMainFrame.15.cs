@@ -10,26 +10,10 @@ using System.Resources;
 using System.Windows.Forms;
 
 using DalleTro;
-using DalleTro.Barcodes.BuiltinSymbologies;
-using DalleTro.Commands;
-using DalleTro.Devices;
-using DalleTro.Drivers;
 using DalleTro.Elements;
-using DalleTro.Fonts;
-using DalleTro.Forms;
-using DalleTro.Graphics;
-using DalleTro.Graphics.GdiPlus;
-using DalleTro.Icons;
-using DalleTro.Layouts;
-using DalleTro.Plugin;
 using DalleTro.PrinterInfos;
-using DalleTro.Printers;
 
-using SylaRio.DesignWindow;
-using SylaRio.DesignWindow.WindowsFontDialogs;
-using SylaRio.Elements;
 using SylaRio.Properties;
-using SylaRio.WindowsPrintSystems;
 
 #endregion
 

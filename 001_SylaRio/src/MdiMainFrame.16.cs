@@ -7,32 +7,15 @@ using System.Resources;
 using System.Windows.Forms;
 
 using Microsoft.Win32;
-using Microsoft.WindowsAPICodePack.Dialogs;
 
 using WeifenLuo.WinFormsUI.Docking;
 
 using DalleTro;
-using DalleTro.Api.Builders;
-using DalleTro.ApiLibrary;
-using DalleTro.Controls;
-using DalleTro.Designer;
 using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Finder;
-using DalleTro.Printers;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
-using DalleTro.TemplateBuilders;
-using DalleTro.TemplateBuilders.Excels;
-using DalleTro.Texts;
-using DalleTro.Utility;
-using SylaRio.AddIn;
-using SylaRio.Bases;
-using SylaRio.Controls;
-using SylaRio.Forms;
-using SylaRio.ProjectExplorer;
-using SylaRio.PropertyData;
-using SylaRio.PropertyWindow;
 
 namespace SylaRio
 {

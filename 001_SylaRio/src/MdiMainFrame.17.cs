@@ -11,25 +11,12 @@ using WeifenLuo.WinFormsUI.Docking;
 using DalleTro;
 using DalleTro.Elements;
 using DalleTro.Finder;
-using DalleTro.Operations;
 using DalleTro.Projects;
 using DalleTro.PrinterInfos;
-using DalleTro.Validation;
 
 using SylaRio.Events;
-using SylaRio.Forms.CommandWizard;
-using SylaRio.Forms.ImageConverter;
-using SylaRio.Forms.ProjectWindows;
-using SylaRio.Forms.DialogBoxes.ReadProps;
-using SylaRio.Forms.DialogBoxes;
 using SylaRio.Language;
-using SylaRio.Operations;
-using SylaRio.Options;
-using SylaRio.UserConfiguration;
-using SylaRio.Forms.ProjectWindows.TableDataEntry;
 
-using eLabeEmu;
-using DalleTro.Projects.ProjectTree;
 
 namespace SylaRio
 {

@@ -6,8 +6,6 @@ using System.IO;
 using System.Windows.Forms;
 using DalleTro;
 using DalleTro.Elements;
-using DalleTro.Events;
-using DalleTro.Exceptions;
 using DalleTro.Finder;
 using DalleTro.Help;
 using DalleTro.PrinterInfos;
@@ -18,7 +16,6 @@ using SylaRio.Properties;
 using Microsoft.Win32;
 using WeifenLuo.WinFormsUI.Docking;
 
-using PaperWidth = DalleTro.Definitions.PaperWidth;
 
 namespace SylaRio
 {

@@ -5,19 +5,10 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
 using WeifenLuo.WinFormsUI.Docking;
-using SylaRio.Actions;
-using SylaRio.WindowContent;
-using SylaRio.LorveVelDesigner;
-using SylaRio.ExportImport;
-using SylaRio.DataSelecter;
 using DalleTro;
 using DalleTro.Projects;
 using DalleTro.Elements;
-using DalleTro.Elements.Serialization;
-using DalleTro.Objects;
-using DalleTro.Plugin;
 using SylaRio.Events;
-using DalleTro.Database;
 
 namespace SylaRio
 {

@@ -7,27 +7,13 @@ namespace SylaRio
     using System.IO.Compression;
     using System.Windows.Forms;
     using DalleTro;
-    using DalleTro.AddInFramework;
     using DalleTro.ClipboardData;
     using DalleTro.Elements;
-    using DalleTro.Events;
-    using DalleTro.Export;
     using DalleTro.Finder;
-    using DalleTro.Interfaces;
     using DalleTro.Projects;
-    using SylaRio.Database;
-    using SylaRio.Dialogs;
-    using SylaRio.Dialogs.DataBaseDialog;
-    using SylaRio.Dialogs.ProjectDialog;
-    using SylaRio.Dialogs.TemplateDialog;
-    using SylaRio.Documents;
     using SylaRio.Events;
     using SylaRio.Language;
-    using SylaRio.PrinterDriver;
     using SylaRio.Properties;
-    using SylaRio.Report;
-    using SylaRio.Tools;
-    using SylaRio.UsbDriver;
     using WeifenLuo.WinFormsUI.Docking;
     using WinForms = System.Windows.Forms;
 

@@ -3,20 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DalleTro;
-using DalleTro.DataObjects;
 using DalleTro.Files;
 using DalleTro.Projects;
-using DalleTro.Resources;
-using DalleTro.Resources.MediaFonts;
 using WeifenLuo.WinFormsUI.Docking;
-using SylaRio.Designers.DesignUsers;
-using SylaRio.Models;
 using SylaRio.Properties;
-using SylaRio.UIs.DialogExs;
 using SylaRio.ProjectViews;
-using SylaRio.FileTransefers;
-using SylaRio.FileTransefers.Transmitters;
-using Microsoft.WindowsAPICodePack.Shell;
 using SylaRio.Events;
 
 

@@ -6,22 +6,11 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using DalleTro;
-using DalleTro.Compatibility;
 using DalleTro.Elements;
 using DalleTro.Finder;
-using DalleTro.Input;
-using DalleTro.Input.History;
-using DalleTro.Input.Preset;
-using DalleTro.Layout;
-using DalleTro.Printer;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
-using DalleTro.Projects.Xml;
-using DalleTro.Activation;
 using WeifenLuo.WinFormsUI.Docking;
-using WeifenLuo.WinFormsUI.ThemeVS2005;
-using DalleTro.Layout.Import;
-using DalleTro.Database;
 using SylaRio.Events;
 
 namespace SylaRio

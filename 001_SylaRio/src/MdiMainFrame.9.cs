@@ -4,18 +4,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
-using Util.Zip;
 using DalleTro;
-using DalleTro.Display;
-using DalleTro.Display.FontEdit;
 using DalleTro.Elements;
 using DalleTro.Files;
-using DalleTro.Files.Xml;
-using DalleTro.Designers;
-using DalleTro.Printing;
-using DalleTro.Collections;
-using DalleTro.SQL;
-using DalleTro.NPIO;
 using SylaRio.Events;
 
 namespace SylaRio

@@ -10,7 +10,6 @@ using WeifenLuo.WinFormsUI.Docking;
 
 using DalleTro;
 using DalleTro.Elements;
-using DalleTro.Encoding;
 using DalleTro.Files;
 using DalleTro.Finder;
 using DalleTro.PrinterInfos;

@@ -6,15 +6,10 @@ using System.Windows.Forms;
 
 using LorveVelEmu;
 using DalleTro;
-using DalleTro.Actions;
 using DalleTro.CommandBuilder;
-using DalleTro.Database;
 using DalleTro.Elements;
 using DalleTro.Finder;
-using DalleTro.LayoutAttributes;
-using DalleTro.LayoutObjectFilters;
 using DalleTro.PrinterInfos;
-using DalleTro.Printing;
 using DalleTro.Projects;
 
 namespace SylaRio

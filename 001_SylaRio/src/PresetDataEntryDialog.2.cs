@@ -10,16 +10,10 @@ using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Finder;
 using DalleTro.Language;
-using DalleTro.Languages;
-using DalleTro.Presets;
 using DalleTro.PrinterInfos;
-using DalleTro.Printers;
 using DalleTro.Projects;
 using SylaRio.Language;
 using SylaRio.Properties;
-using Util;
-using Util.Data;
-using Util.Forms;
 
 namespace SylaRio
 {

@@ -7,14 +7,10 @@ using System.Globalization;
 
 using LorveVelEmu;
 using LorveVelEmu.GridTextEx;
-using LorveVelEmu.Formula;
 using DalleTro;
-using DalleTro.Solretix;
 using DalleTro.Files;
 using DalleTro.Projects;
 using DalleTro.Elements;
-using DalleTro.Elements.DataItems;
-using DalleTro.Solretix.ImeUtilities;
 using SylaRio.Language;
 
 

@@ -8,7 +8,6 @@ using DalleTro;
 using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Finder;
-using DalleTro.Printer;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using SylaRio.Language;

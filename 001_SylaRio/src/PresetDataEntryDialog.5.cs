@@ -13,7 +13,6 @@ using DalleTro.Elements;
 using DalleTro.Projects;
 using DalleTro.Finder;
 using DalleTro.Files;
-using SylaRio.Dialogs;
 using SylaRio.Events;
 using SylaRio.Language;
 

@@ -3,17 +3,12 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Data;
-using SylaRio.Toolbars;
 using SylaRio.Language;
 using DalleTro;
 using DalleTro.Elements;
-using DalleTro.Control;
 using DalleTro.Finder;
-using SylaRio.Cabinet;
 using System.Globalization;
-using DalleTro.Control.PrintConfig.Options;
 using DalleTro.Projects;
-using SylaRio.Presets;
 using SylaRio.Events;
 using DalleTro.PrinterInfos;
 

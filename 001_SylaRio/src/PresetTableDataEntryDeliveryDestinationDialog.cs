@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Linq;
 using DalleTro;
 using DalleTro.Elements;
-using DalleTro.ExtensionsMethods;
 using DalleTro.Projects;
 using DalleTro.Finder;
 using DalleTro.Help;

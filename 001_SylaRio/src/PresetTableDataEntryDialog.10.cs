@@ -10,13 +10,9 @@ using System.Windows.Forms;
 using LorveVelEmu;
 using DalleTro;
 using DalleTro.Elements;
-using DalleTro.Exchange;
 using DalleTro.Files;
-using DalleTro.Files.Xml;
 using DalleTro.Projects;
-using DalleTro.Security;
 using SylaRio.Language;
-using SylaRio.Security;
 
 namespace SylaRio
 {

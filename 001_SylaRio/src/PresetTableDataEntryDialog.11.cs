@@ -1,6 +1,5 @@
 using DalleTro;
 using DalleTro.Elements;
-using DalleTro.HardwareDrivers;
 using System;
 using System.Collections.Generic;
 using System.Data;

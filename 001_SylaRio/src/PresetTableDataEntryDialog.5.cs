@@ -3,7 +3,6 @@ using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Projects;
 using SylaRio.Language;
-using SylaRio.Resources.Icon;
 using System;
 using System.Collections;
 using System.Collections.Generic;

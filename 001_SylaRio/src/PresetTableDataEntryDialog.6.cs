@@ -11,10 +11,7 @@ using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Projects;
 using SylaRio.DataComboBoxObject;
-using SylaRio.Exceptions;
 using SylaRio.Language;
-using SylaRio.Messages;
-using SylaRio.Menus;
 
 namespace SylaRio
 {

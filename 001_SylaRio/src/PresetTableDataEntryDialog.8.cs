@@ -6,20 +6,15 @@ using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using DalleTro.DBAccess;
 using DalleTro.Elements;
 using DalleTro.Finder;
 using DalleTro.Help;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
-using DalleTro.Queries;
 using SylaRio.DataComboBoxObject;
 using SylaRio.CustomDataGrid;
 using SylaRio.Language;
 using SylaRio.Properties;
-using SylaRio.PrintPreview.Forms;
-using SylaRio.UpdateDatabase;
-using Util.Zip;
 using DalleTro;
 
 namespace SylaRio

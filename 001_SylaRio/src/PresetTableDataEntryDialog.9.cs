@@ -9,7 +9,6 @@ using SylaRio.Language;
 
 using DalleTro;
 using DalleTro.Elements;
-using DalleTro.FileFormats;
 using DalleTro.Files;
 using DalleTro.Projects;
 

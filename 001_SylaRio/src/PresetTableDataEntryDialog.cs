@@ -4,9 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 using DalleTro;
 using DalleTro.Elements;
-using DalleTro.HPS;
-using DalleTro.OffLine;
-using DalleTro.Printer;
 using DalleTro.Projects;
 
 namespace SylaRio

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using SylaRio.Controls.ProjectTreeView;
 using WeifenLuo.WinFormsUI.Docking;
 using SylaRio.ProjectViews;
-using SylaRio.ProjectCommands;
 using SylaRio.Events;
 using DalleTro.Projects;
-using DalleTro.Exceptions;
 using DalleTro.Finder;
-using SylaRio.Dialogs;
 
 namespace SylaRio
 {

@@ -6,19 +6,12 @@ using System.ComponentModel;
 using System.Data;
 using System.Resources;
 using WeifenLuo.WinFormsUI.Docking;
-using Microsoft.WindowsAPICodePack.Dialogs;
-using Microsoft.WindowsAPICodePack.Shell;
 using DalleTro;
 using DalleTro.Projects;
 using DalleTro.Elements;
-using DalleTro.Layouts;
 using DalleTro.ClipboardData;
-using DalleTro.PropertyDefinitions;
-using eLabeEmu.DataDefinitions;
-using eLabeEmu.BlockDefinitions;
 using SylaRio.Properties;
 using SylaRio.ProjectViews;
-using Util.Zip;
 
 namespace SylaRio
 {

@@ -8,20 +8,9 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using DalleTro;
-using DalleTro.Devices;
-using DalleTro.Drawing;
 using DalleTro.Finder;
-using DalleTro.Printing;
 using DalleTro.Projects;
-using DalleTro.Selecting;
-using DalleTro.Shell32API;
-using DalleTro.Threading;
-using DalleTro.Updating;
-using DalleTro.Updating.WebAPIResult;
-using DalleTro.Usb;
 using SylaRio.Language;
-using SylaRio.MessageBoxEx;
-using SylaRio.Printing;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace SylaRio {

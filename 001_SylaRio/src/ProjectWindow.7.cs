@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Microsoft.WindowsAPICodePack.Dialogs;
 
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -14,14 +13,10 @@ using DalleTro;
 using DalleTro.Elements;
 using DalleTro.ClipboardData;
 using DalleTro.Projects;
-using DalleTro.Datas;
 using DalleTro.PrinterInfos;
-using DalleTro.LayoutLocations;
-using DalleTro.Utils;
 
 using SylaRio.Events;
 using SylaRio.ProjectViews;
-using SylaRio.Template.CsvFiles;
 
 namespace SylaRio
 {

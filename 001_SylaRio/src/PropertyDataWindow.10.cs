@@ -10,9 +10,7 @@ namespace SylaRio
     using WeifenLuo.WinFormsUI.Docking;
 
     using DalleTro;
-    using DalleTro.Connection;
     using DalleTro.Elements;
-    using DalleTro.Exceptions;
     using DalleTro.Files;
     using DalleTro.Finder;
     using DalleTro.PrinterInfos;

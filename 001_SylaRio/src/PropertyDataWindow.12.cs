@@ -7,14 +7,8 @@ using WeifenLuo.WinFormsUI.Docking;
 using DalleTro;
 using DalleTro.Files;
 using DalleTro.Elements;
-using DalleTro.Drawing2D;
-using DalleTro.PrinterFonts;
 using DalleTro.PrinterInfos;
-using DalleTro.Operation;
-using DalleTro.SystemConfiguration;
-using DalleTro.ExceptionProcessing;
 
-using Microsoft.WindowsAPICodePack.Dialogs;
 
 using SylaRio.Properties;
 using SylaRio.PropertyDataDialog;

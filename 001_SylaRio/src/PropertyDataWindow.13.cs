@@ -6,13 +6,9 @@ using System.Globalization;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using DalleTro;
-using DalleTro.Common;
-using DalleTro.Common.ControlEx;
 using DalleTro.Elements;
 using DalleTro.Files;
 using SylaRio.PropertyDataDialog;
-using SylaRio.PropertyDataDialogProject;
-using SylaRio.Views;
 
 namespace SylaRio {
     /// <summary>

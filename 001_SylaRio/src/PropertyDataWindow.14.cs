@@ -6,7 +6,6 @@ using System.Drawing;
 using WeifenLuo.WinFormsUI.Docking;
 using DalleTro.Files;
 using DalleTro.Elements;
-using DalleTro.DataSets;
 using DalleTro.Projects;
 
 using SylaRio.Language;

@@ -9,8 +9,6 @@ using DalleTro.Projects;
 using SylaRio.PropertyDataDialog;
 using SylaRio.Events;
 using SylaRio.Language;
-using SylaRio.ExtendedItem;
-using SylaRio.ExWinFormsAdapter;
 using SylaRio.BarcodeWizard;
 using WeifenLuo.WinFormsUI.Docking;
 using System.Globalization;
@@ -18,7 +16,6 @@ using SylaRio.ProjectViews;
 using DalleTro;
 using SylaRio.CustomDataGrid;
 using SylaRio.Properties;
-using Microsoft.WindowsAPICodePack.Shell;
 
 namespace SylaRio
 {

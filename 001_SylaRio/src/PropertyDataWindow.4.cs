@@ -9,19 +9,11 @@ using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
-using SylaRio.Controls;
 using SylaRio.Language;
-using SylaRio.Layouters;
 using WeifenLuo.WinFormsUI.Docking;
-using SylaRio.FolderBrowserLib;
 using DialogResult = System.Windows.Forms.DialogResult;
-using SylaRio.SpecialLanmelio;
-using SylaRio.Utility;
 using System.Runtime.CompilerServices;
-using DalleTro.Ctrl.UI.Attribute;
 using SylaRio.PropertyDataDialog;
-using DalleTro.Ctrl.UI.EventArguments;
-using DalleTro.Ctrl.Common;
 
 namespace SylaRio
 {

@@ -8,7 +8,6 @@ using System.IO;
 using WeifenLuo.WinFormsUI.Docking;
 using DalleTro.PrinterInfos;
 using DalleTro.Elements;
-using DalleTro.UniqueIDs;
 using DalleTro.Files;
 using DalleTro;
 using DalleTro.Projects;

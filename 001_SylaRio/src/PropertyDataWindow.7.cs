@@ -7,7 +7,6 @@ using DalleTro;
 using DalleTro.Elements;
 using DalleTro.Finder;
 using DalleTro.Undo;
-using DalleTro.EquipAccessories;
 using System.ComponentModel;
 using DalleTro.Projects;
 using DalleTro.Files;

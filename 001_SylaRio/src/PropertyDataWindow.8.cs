@@ -10,19 +10,12 @@ using System.Reflection;
 using WeifenLuo.WinFormsUI.Docking;
 using DalleTro;
 using SylaRio.PropertyDataDialog;
-using SylaRio.EditorDialog;
 using DalleTro.Elements;
 using DalleTro.Files;
-using DalleTro.Papers;
 using DalleTro.Projects;
-using DalleTro.Platform;
 using DalleTro.PrinterInfos;
 using SylaRio.Language;
 using SylaRio.Properties;
-using DalleTro.DataSource;
-using SortDirection = DalleTro.DataSource.SortDirection;
-using SylaRio.Applications.BarlabeTempoTool;
-using DalleTro.Barlabes;
 
 namespace SylaRio
 {

@@ -11,11 +11,7 @@ using DalleTro.Files;
 using DalleTro.Finder;
 using DalleTro.Help;
 using DalleTro.PrinterInfos;
-using DalleTro.Printers;
-using DalleTro.Tools;
 using SylaRio.Language;
-using SylaRio.Property;
-using SylaRio.PropForwDesignHelpers;
 
 namespace SylaRio.PropertyDataDialog
 {

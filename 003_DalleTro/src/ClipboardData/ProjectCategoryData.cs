@@ -5,7 +5,6 @@ using System.IO;
 using DalleTro.Projects;
 using DalleTro.Files;
 using DalleTro.Elements;
-using System.Windows.Forms.FileOperations;
 using DalleTro.Finder;
 
 namespace DalleTro.ClipboardData

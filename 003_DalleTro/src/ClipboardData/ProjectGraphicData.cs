@@ -7,7 +7,6 @@ using System.Collections;
 using DalleTro.Projects;
 using DalleTro.Files;
 using DalleTro.Elements;
-using System.Windows.Forms.FileOperations;
 using DalleTro.Finder;
 
 namespace DalleTro.ClipboardData

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Projects;
-using Util.Zip;
 
 namespace DalleTro.ClipboardData
 {

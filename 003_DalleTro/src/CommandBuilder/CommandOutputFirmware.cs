@@ -4,7 +4,6 @@ namespace DalleTro.CommandBuilder
     using System.IO;
     using DalleTro.CommandBuilder;
     using DalleTro.PrinterInfos;
-    using DalleTro.Utility;
 
     /// <summary>
     /// Firmware file のコマンドです。

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using DalleTro.Files;
 using DalleTro.Projects;
-using DalleTro.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 

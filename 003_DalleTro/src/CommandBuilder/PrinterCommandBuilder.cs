@@ -8,8 +8,6 @@ using System.Drawing;
 using System.IO;
 using System.Xml;
 using DalleTro.Language;
-using DalleTro.Assertion;
-using DalleTro.Builders;
 using DalleTro.Edit;
 using DalleTro.Elements;
 using DalleTro.Files;

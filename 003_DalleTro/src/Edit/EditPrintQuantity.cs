@@ -6,12 +6,9 @@ using System.Globalization;
 using DalleTro.Projects;
 using DalleTro.Finder;
 using DalleTro.Elements;
-using DalleTro.Jobs;
 using DalleTro.Files;
 using DalleTro.PrinterInfos;
 using DalleTro.Language;
-using DalleTro.Device;
-using DalleTro.Resources;
 
 
 namespace DalleTro.Edit

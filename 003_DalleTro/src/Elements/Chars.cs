@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using DalleTro.Commons;
 using DalleTro.Files;
 using DalleTro.Language;
 using Newtonsoft.Json;

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using DalleTro.Interfaces;
 using System.Collections.Generic;
 using System.Drawing.Design;
 

@@ -4,9 +4,7 @@ using DalleTro.Language;
 using DalleTro.PrinterInfos;
 using DalleTro.Edit;
 using DalleTro.Files;
-using DalleTro.WebDocumentManager;
 using System.Drawing;
-using DalleTro.App;
 
 namespace DalleTro.Elements
 {

@@ -13,7 +13,6 @@ using Microsoft.VisualBasic.FileIO;
 using DalleTro.Files;
 using DalleTro.Finder;
 using DalleTro.CommandBuilder;
-using DalleTro.CommandBuilder.Command;
 using DalleTro.Undo;
 using DalleTro.PrinterInfos;
 using DalleTro.Language;

@@ -4,13 +4,8 @@ using System.Collections.Generic;
 using DalleTro.Files;
 using DalleTro.Finder;
 using DalleTro.Language;
-using DalleTro.NamedItems;
 using DalleTro.PrinterInfos;
-using DalleTro.Types;
-using DalleTro.Util;
 using System.Windows.Forms;
-using DalleTro.Elements.LabelDataNamedItems;
-using DalleTro.Elements.VariableNamedItems;
 
 namespace DalleTro.Elements
 {

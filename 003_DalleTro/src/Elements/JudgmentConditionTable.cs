@@ -1,13 +1,9 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
-using DalleTro.NamedItems;
 using DalleTro.Language;
 using DalleTro.Files;
-using DalleTro.Exceptions;
 using DalleTro.Finder;
-using DalleTro.Util;
-using DalleTro.Elements.VariableNamedItems;
 
 namespace DalleTro.Elements
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DalleTro.Undo;
 using DalleTro.PrinterInfos;
 using DalleTro.Files;
-using DalleTro.Datas;
 using DalleTro.Finder;
 using System.Windows.Forms;
 

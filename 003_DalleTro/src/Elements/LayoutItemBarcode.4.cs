@@ -2,7 +2,6 @@ using System;
 using System.Drawing.Design;
 using System.ComponentModel;
 
-using Keyence.Minimarking.Graphics;
 
 using DalleTro.Edit;
 using DalleTro.Files;
@@ -11,8 +10,6 @@ using DalleTro.PrinterInfos;
 using DalleTro.Language;
 using DalleTro.Undo;
 using DalleTro.PropertyDisplay;
-using DalleTro.Xml;
-using DalleTro.Xml.XmlExport;
 
 namespace DalleTro.Elements
 {

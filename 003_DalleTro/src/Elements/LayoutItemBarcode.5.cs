@@ -4,14 +4,9 @@ using System.ComponentModel;
 using System.Drawing.Printing;
 using DalleTro.Edit;
 using DalleTro.Files;
-using DalleTro.Interface;
 using DalleTro.Language;
 using DalleTro.PropertyDisplay;
-using DalleTro.Repository;
-using DalleTro.RapidPrinter;
 using DalleTro.Undo;
-using DalleTro.Memory;
-using DalleTro.Japanese;
 using System.Drawing.Design;
 using DalleTro.PrinterInfos;
 

@@ -1,15 +1,11 @@
 namespace DalleTro.Elements
 {
     using DalleTro;
-    using DalleTro.Domain;
     using DalleTro.Edit;
-    using DalleTro.Environments;
     using DalleTro.Files;
     using DalleTro.Finder;
     using DalleTro.Language;
-    using DalleTro.Layouts.Scan;
     using DalleTro.PrinterInfos;
-    using DalleTro.Security;
     using DalleTro.Undo;
     using System;
     using System.ComponentModel;

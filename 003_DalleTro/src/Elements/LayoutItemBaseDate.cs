@@ -5,7 +5,6 @@ using DalleTro.Language;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using DalleTro.PropertyDisplay;
-using DalleTro.Resources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -4,9 +4,6 @@ using DalleTro.PropertyDisplay;
 using DalleTro.Language;
 using DalleTro.PrinterInfos;
 using DalleTro.Files;
-using DalleTro.Utility;
-using DalleTro.WebDocumentManager;
-using DalleTro.App;
 using System.Reflection.Emit;
 using System.Linq.Expressions;
 

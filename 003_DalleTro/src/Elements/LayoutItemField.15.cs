@@ -9,18 +9,13 @@ using System.Text;
 using System.Collections.Generic;
 using System.Security.Permissions;
 
-using FP10Interface;
 
 using DalleTro.Edit;
-using DalleTro.Exceptions;
 using DalleTro.Files;
 using DalleTro.Finder;
 using DalleTro.Language;
-using DalleTro.Logging;
-using DalleTro.Presentation;
 using DalleTro.PrinterInfos;
 using DalleTro.Undo;
-using DalleTro.Util;
 
 namespace DalleTro.Elements
 {

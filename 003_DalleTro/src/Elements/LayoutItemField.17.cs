@@ -5,8 +5,6 @@ using System.Drawing;
 
 using DalleTro.PrinterInfos;
 using DalleTro.Edit;
-using DalleTro.Elements.EditorCtrl;
-using DalleTro.Common;
 using DalleTro.Files;
 using DalleTro.Undo;
 using DalleTro.Finder;

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using DalleTro.Files;
 using DalleTro.FontInfo;
 using DalleTro.Language;

@@ -8,8 +8,6 @@ using DalleTro.Finder;
 using DalleTro.Files;
 using System.Windows.Forms;
 using DalleTro.Undo;
-using DalleTro.Library;
-using DalleTro.Office;
 using DalleTro.PrinterInfos;
 
 namespace DalleTro.Elements

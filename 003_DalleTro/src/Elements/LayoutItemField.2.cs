@@ -8,9 +8,6 @@ using System.Windows.Forms;
 
 using DalleTro.Finder;
 using DalleTro.Files;
-using DalleTro.GdiPrinter;
-using DalleTro.Printing;
-using DalleTro.PrinterDevice;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using DalleTro.PropertyDisplay;

@@ -13,7 +13,6 @@ using DalleTro.Language;
 using DalleTro.PrinterInfos;
 using DalleTro.PropertyDisplay;
 using DalleTro.Undo;
-using Util.Zip;
 
 namespace DalleTro.Elements
 {

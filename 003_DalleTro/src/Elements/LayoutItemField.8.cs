@@ -7,20 +7,13 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 
 using DalleTro.Undo;
-using DalleTro.Commands;
 using DalleTro.Files;
-using DalleTro.Printers;
 using DalleTro.PrinterInfos;
-using DalleTro.TypeConverter;
 using DalleTro.PropertyDisplay;
 
-using Core.Utilities;
-using Core.Utilities.Exceptions;
 
 using Drawing = System.Drawing;
-using StringUtility = DalleTro.Utilities.StringUtility;
-using GraphicsUtility = DalleTro.Utilities.GraphicsUtility;
-using TypeDescriptorUtility = DalleTro.Utilities.TypeDescriptorUtility;
+using TypeDescriptorUtility = DalleTro.TypeDescriptorUtility;
 
 #endregion
 

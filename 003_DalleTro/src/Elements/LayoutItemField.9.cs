@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Undo;
-using DalleTro.PrinterFonts;
 using DalleTro.PrinterInfos;
 using DalleTro.PropertyDisplay;
 

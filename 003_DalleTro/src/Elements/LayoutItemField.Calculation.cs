@@ -1,12 +1,10 @@
 using DalleTro.Elements;
 using DalleTro.Files;
-using DalleTro.Generic;
 using DalleTro.Language;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using DalleTro.Compatible;
 using System.Globalization;
 
 namespace DalleTro.Elements

@@ -2,8 +2,6 @@ using System.ComponentModel;
 using DalleTro.PropertyDisplay;
 using DalleTro.Language;
 using System.Windows.Forms;
-using AR.Util.Data;
-using DalleTro.Data;
 using DalleTro.Undo;
 namespace DalleTro.Elements
 {

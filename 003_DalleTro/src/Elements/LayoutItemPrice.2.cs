@@ -9,8 +9,6 @@ using DalleTro.Language;
 using DalleTro.PrinterInfos;
 using DalleTro.Edit;
 using DalleTro.Files;
-using DalleTro.Utility;
-using DalleTro.WebDocumentManager;
 
 namespace DalleTro.Elements
 {

@@ -9,22 +9,14 @@ using System.Globalization;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
-using DalleTro.Communication;
-using DalleTro.Conditions;
 using DalleTro.Edit;
-using DalleTro.Exceptions;
-using DalleTro.Expressions;
 using DalleTro.Files;
 using DalleTro.Finder;
-using DalleTro.FormTemplate;
-using DalleTro.FormTemplate.Datas;
 using DalleTro.Language;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using DalleTro.PropertyDisplay;
-using DalleTro.Tags.Commands;
 using DalleTro.Undo;
-using DalleTro.Utilities;
 
 namespace DalleTro.Elements
 {

@@ -6,10 +6,8 @@ using System.Collections.Generic;
 using DalleTro.Files;
 using DalleTro.Edit;
 using DalleTro.Finder;
-using DalleTro.Library;
 using DalleTro.Language;
 using DalleTro.Undo;
-using DalleTro.Printer;
 using DalleTro.PrinterInfos;
 using DalleTro.PropertyDisplay;
 

@@ -5,13 +5,9 @@ using System.Drawing.Design;
 using DalleTro.Files;
 using DalleTro.Elements;
 using DalleTro.Finder;
-using DalleTro.Finder.Base;
 using DalleTro.Edit;
-using DalleTro.Design;
-using DalleTro.HelpInfo;
 using DalleTro.PrinterInfos;
 using DalleTro.Language;
-using DalleTro.Functions;
 
 namespace DalleTro.Elements
 {

@@ -2,17 +2,13 @@ using System;
 using System.Collections.Generic;
 using DalleTro.Files;
 using DalleTro.Finder;
-using DalleTro.Pages;
 using System.ComponentModel;
 using System.Drawing;
-using DalleTro.Formats;
 using DalleTro.Elements;
 using DalleTro.Undo;
 using System.Drawing.Design;
-using DalleTro.Global;
 using DalleTro.Projects;
 using DalleTro.PrinterInfos;
-using DalleTro.Codes.Implements;
 using System.Drawing.Printing;
 
 namespace DalleTro.Elements

@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.ComponentModel;
 
-using DalleTro.Common;
 using DalleTro.Files;
 using DalleTro.Finder;
 using DalleTro.Language;

@@ -6,9 +6,6 @@ using DalleTro.Finder;
 using DalleTro.Files;
 using DalleTro.Language;
 using DalleTro.Projects;
-using DalleTro.Records;
-using DalleTro.Settings;
-using DalleTro.Layout;
 using DalleTro.PrinterInfos;
 
 namespace DalleTro.Elements

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using DalleTro.Extensions;
 using DalleTro.PrinterInfos;
 
 namespace DalleTro.Elements {

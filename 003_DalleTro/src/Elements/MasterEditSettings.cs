@@ -1,4 +1,3 @@
-using EX = DalleTro.Extensions;
 using System;
 
 namespace DalleTro.Elements

@@ -3,9 +3,7 @@ using System.Xml.Serialization;
 using DalleTro.Files;
 using DalleTro.Projects;
 using DalleTro.Language;
-using DalleTro.Resources;
 using DalleTro.PrinterInfos;
-using DalleTro.Device;
 
 namespace DalleTro.Elements
 {

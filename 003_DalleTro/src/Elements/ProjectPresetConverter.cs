@@ -2,7 +2,6 @@ using DalleTro.PropertyDisplay;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DalleTro.Language;
-using DalleTro.UIParts;
 
 namespace DalleTro.Elements
 {

@@ -4,7 +4,6 @@ using DalleTro.Language;
 using DalleTro.PrinterInfos;
 using DalleTro.PropertyDisplay;
 using DalleTro.Projects;
-using DalleTro.Util;
 
 namespace DalleTro.Elements
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using DalleTro.Files;
 using System.ComponentModel;
-using DalleTro.Tasks;
 using System.Globalization;
 using DalleTro.Finder;
 using DalleTro.PrinterInfos;

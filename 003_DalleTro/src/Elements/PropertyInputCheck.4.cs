@@ -6,12 +6,8 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Globalization;
 using System.Text;
-using DalleTro.Configuration;
-using DalleTro.Elements.Editors;
 using DalleTro.Finder;
 using DalleTro.PrinterInfos;
-using DalleTro.Commands;
-using DalleTro.Printer;
 
 namespace DalleTro.Elements
 {

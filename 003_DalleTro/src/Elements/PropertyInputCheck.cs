@@ -8,10 +8,7 @@ using DalleTro.Language;
 using System.Globalization;
 using DalleTro.Elements;
 using DalleTro.Finder;
-using DalleTro.Utility.LorveVelNovaSerial;
-using DalleTro.Printer;
 using System.ComponentModel;
-using DalleTro.PrinterEmulator;
 
 namespace DalleTro.Elements
 {

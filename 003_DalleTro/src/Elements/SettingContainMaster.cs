@@ -4,7 +4,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Drawing.Design;
 
-using DalleTro.Basic;
 using DalleTro.Files;
 using DalleTro.PrinterInfos;
 using DalleTro.Language;

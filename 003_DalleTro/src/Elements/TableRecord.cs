@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using DalleTro.Files;
 using DalleTro.PrinterInfos;
-using DalleTro.Resources;
 using DalleTro.PropertyDisplay;
 using DalleTro.Language;
 using System.ComponentModel;

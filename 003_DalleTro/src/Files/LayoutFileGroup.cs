@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Util.Zip;
 using DalleTro.PrinterInfos;
 using DalleTro.Edit;
 using DalleTro.Elements;

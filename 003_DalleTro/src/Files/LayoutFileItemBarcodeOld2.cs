@@ -7,7 +7,6 @@ using SerializationException = System.Runtime.Serialization.SerializationExcepti
 using SerializationInfo = System.Runtime.Serialization.SerializationInfo;
 using ISerializable = System.Runtime.Serialization.ISerializable;
 
-using BOMessageBox = DalleTro.BOMessageBox;
 using DisplayString = DalleTro.Language.DisplayString;
 
 using BarcodeTypes = DalleTro.PrinterInfos.BarcodeTypes;

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using DalleTro.PrinterInfos;
-using DalleTro.Common;
 
 namespace DalleTro.Files
 {

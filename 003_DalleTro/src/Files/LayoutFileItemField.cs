@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Xml.Serialization;
 using DalleTro.PrinterInfos;
-using DalleTro.Utility;
 
 namespace DalleTro.Files
 {

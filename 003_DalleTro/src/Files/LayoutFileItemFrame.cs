@@ -8,11 +8,8 @@ using SerializationException = System.Runtime.Serialization.SerializationExcepti
 using SerializationInfo = System.Runtime.Serialization.SerializationInfo;
 using ISerializable = System.Runtime.Serialization.ISerializable;
 
-using BOMessageBox = DalleTro.BOMessageBox;
 using DisplayString = DalleTro.Language.DisplayString;
 
-using DalleTro.App;
-using DalleTro.FileUtility;
 
 namespace DalleTro.Files
 {

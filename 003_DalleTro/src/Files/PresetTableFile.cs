@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
-using DalleTro.ExtensionMethods;
 using DalleTro.Language;
 
 namespace DalleTro.Files

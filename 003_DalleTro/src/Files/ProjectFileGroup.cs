@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using DalleTro.Common;
-using ZipCompressLib;
 
 namespace DalleTro.Files
 {

@@ -6,15 +6,8 @@ using Undo = DalleTro.Undo;
 using Projects = DalleTro.Projects;
 using Elements = DalleTro.Elements;
 using DalleTro.Language;
-using DalleTro.Library;
-using DalleTro.Common;
 using DalleTro.Files;
-using DalleTro.Exceptions;
-using DalleTro.Geometry;
-using DalleTro.PrinterIF;
 using DalleTro.PrinterInfos;
-using DalleTro.SerialPort;
-using DalleTro.Printer;
 
 namespace DalleTro.Finder {
 	/// <summary>contororに依存した機器情報を取得しないLayoutItemFinder</summary>

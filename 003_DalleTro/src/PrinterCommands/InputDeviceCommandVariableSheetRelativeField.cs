@@ -6,7 +6,6 @@ using DalleTro.Files;
 using DalleTro.Language;
 using DalleTro.Edit;
 using DalleTro.PrinterInfos;
-using DalleTro.Barcode;
 using DalleTro.CommandBuilder;
 
 namespace DalleTro.PrinterCommands

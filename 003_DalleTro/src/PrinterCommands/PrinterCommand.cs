@@ -4,11 +4,8 @@ using System.Data;
 using System.Globalization;
 using DalleTro.CommandBuilder;
 using DalleTro.Elements;
-using DalleTro.Envs;
-using DalleTro.Expedient.System.Data;
 using DalleTro.Files;
 using DalleTro.Language;
-using DalleTro.Utility;
 
 namespace DalleTro.PrinterCommands {
 	/// <summary>

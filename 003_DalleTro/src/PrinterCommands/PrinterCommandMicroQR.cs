@@ -1,7 +1,6 @@
 namespace DalleTro.PrinterCommands
 {
 	using DalleTro.CommandBuilder;
-	using DalleTro.Drawing;
 	using DalleTro.Edit;
 	using DalleTro.Elements;
 	using DalleTro.Files;

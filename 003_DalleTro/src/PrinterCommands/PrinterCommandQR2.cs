@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Drawing;
 
-using DalleTro.Barcode;
 using DalleTro.CommandBuilder;
 using DalleTro.Edit;
 using DalleTro.Elements;

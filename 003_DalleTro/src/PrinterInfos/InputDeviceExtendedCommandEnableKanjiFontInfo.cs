@@ -1,6 +1,5 @@
 using System.Xml;
 
-using DalleTro.Properties.PrinterResources;
 
 namespace DalleTro.PrinterInfos
 {

@@ -1,11 +1,8 @@
 using System.Xml;
 using System.Xml.Serialization;
 
-using BOMessageBox = DalleTro.BOMessageBox;
 using DisplayString = DalleTro.Language.DisplayString;
 
-using DalleTro.App;
-using DalleTro.FileUtility;
 using DalleTro.Files;
 
 

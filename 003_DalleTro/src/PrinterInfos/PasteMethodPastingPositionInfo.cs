@@ -1,5 +1,4 @@
 using System.Xml;
-using Util.Zip;
 
 namespace DalleTro.PrinterInfos {
 	/// <summary>

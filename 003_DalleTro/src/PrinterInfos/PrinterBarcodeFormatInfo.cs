@@ -5,11 +5,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 
-using BOMessageBox = DalleTro.BOMessageBox;
 using DisplayString = DalleTro.Language.DisplayString;
 
-using DalleTro.App;
-using DalleTro.FileUtility;
 using DalleTro.Files;
 
 

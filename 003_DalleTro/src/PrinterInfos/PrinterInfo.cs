@@ -9,8 +9,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
-using DalleTro.Graphics;
-using DalleTro.Messages;
 using DalleTro.PrinterCommands;
 
 #endregion

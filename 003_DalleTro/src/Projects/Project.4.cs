@@ -7,17 +7,9 @@ using System.Windows.Forms;
 using System.Globalization;
 
 using DalleTro.Elements;
-using DalleTro.ProjectGenerator;
 using DalleTro.PrinterInfos;
-using DalleTro.Forms;
-using DalleTro.Tools;
-using DalleTro.Elements.Tables;
-using DalleTro.Exceptions;
 
-using DalleTro.Generators ;
 using DalleTro.Files;
-using DalleTro.CommandLines;
-using DalleTro.Elements.Charts;
 using DalleTro.Language;
 
 namespace DalleTro.Projects

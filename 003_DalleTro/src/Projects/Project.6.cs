@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Drawing;
 
-using DalleTro.Controls.Imaging;
 using DalleTro.Elements;
 using DalleTro.Files;
-using DalleTro.Helpers;
 using DalleTro.Language;
 using DalleTro.PrinterInfos;
-using DalleTro.Projects.Formats;
 using DalleTro.Finder;
 
 namespace DalleTro.Projects

@@ -4,7 +4,6 @@ namespace DalleTro.Projects {
     using DalleTro.Finder;
     using DalleTro.PrinterInfos;
     using DalleTro.Language;
-    using Util.Zip;
     using System;
     using System.Collections.Generic;
     using System.Drawing;

@@ -1,10 +1,6 @@
-using DalleTro.DataAccess;
 using DalleTro.Elements;
 using DalleTro.Finder;
 using DalleTro.Language;
-using DalleTro.Logging;
-using DalleTro.Resources;
-using DalleTro.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -6,7 +6,6 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Text;
 
-using DalleTro.Control;
 using DalleTro.Edit;
 using DalleTro.Elements;
 using DalleTro.Files;
@@ -16,8 +15,6 @@ using DalleTro.PrinterInfos;
 using DalleTro.PropertyDisplay;
 using DalleTro.Undo;
 
-using Library.ComponentModel;
-using Library.PrintUtility;
 
 namespace DalleTro.Projects {
 	[Serializable]

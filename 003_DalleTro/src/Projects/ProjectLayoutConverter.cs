@@ -1,10 +1,8 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using ExpressionEvaluator;
 using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Finder;
-using DalleTro.Printers;
 using DalleTro.PropertyDisplay;
 using System.Xml.Serialization;
 using DalleTro.Language;

@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Resources;
 
-using DalleTro.Data;
 using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Finder;

@@ -1,4 +1,3 @@
-using ExpressionEvaluator;
 using DalleTro.Elements;
 using DalleTro.Language;
 using DalleTro.Files;

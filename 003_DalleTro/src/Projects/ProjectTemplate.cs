@@ -10,8 +10,6 @@ using DalleTro.Finder;
 using DalleTro.Elements;
 using DalleTro.PrinterInfos;
 using DalleTro.PropertyDisplay;
-using DalleTro.Util;
-using DalleTro.Collections;
 
 namespace DalleTro.Projects
 {

@@ -1,5 +1,4 @@
 using PortableDeviceApiLib;
-using IPortableDeviceValues = PortableDeviceApiLib.IPortableDeviceValues;
 
 namespace DalleTro.Transfer.Mtp {
     /// <summary>

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using DalleTro.Database;
 using DalleTro.Transfer.ProFiles.BaseData;
 using DalleTro.Transfer.ProFiles.DeviceAndDriveData;
 using DalleTro.Transfer.ProFiles.FtpData;
 using DalleTro.Transfer.ProFiles.SasData;
-using DalleTro.Utility;
 
 namespace DalleTro.Transfer.ProFiles
 {

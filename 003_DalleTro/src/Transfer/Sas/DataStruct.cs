@@ -1,7 +1,6 @@
 namespace DalleTro.Transfer.Sas
 {
     using Newtonsoft.Json;
-    using Response = DalleTro.Transfer.Sas.RestData.Response;
 
     /// <summary>
     /// Record for one file sent to or received from the file delivery service; property names
