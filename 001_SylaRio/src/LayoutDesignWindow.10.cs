@@ -423,7 +423,7 @@ namespace SylaRio
                                     LayoutItemLine lilItem = tItem as LayoutItemLine;
                                     
                                     // 基準角度0度固定の縦方向
-                                    if (lilItem.Rotation == RotationTypes.Degrees_0 &&
+                                    if (lilItem.Rotation == RotationTypes.Rotation0 &&
                                         lilItem.Direction == LineDirectionTypes.Vertical &&
                                         !string.IsNullOrEmpty(lilItem.UnderlyingObjectLength))
                                     {
@@ -442,7 +442,7 @@ namespace SylaRio
                                     LayoutItemFrame lifItem = tItem as LayoutItemFrame;
 
                                     // 基準角度0度固定の縦方向
-                                    if (lifItem.Rotation == RotationTypes.Degrees_0 &&
+                                    if (lifItem.Rotation == RotationTypes.Rotation0 &&
                                         !string.IsNullOrEmpty(lifItem.UnderlyingObjectHeight))
                                     {
                                         string meg = String.Format(CultureInfo.InvariantCulture,
@@ -556,7 +556,7 @@ namespace SylaRio
                     IProgress progress = this.ParentForm as IProgress;
                     int r = SavingProjectHelper.SaveAll(
                         project,
-                        Project.SaveProjectType.OverWrite,
+                        Project.SaveProjectType.Save,
                         progress);
                     // SaveAll returning 0 counts as success. Any other value makes Save return
                     // false.
@@ -816,7 +816,7 @@ namespace SylaRio
                             LayoutItem contractionItem = lineitem.LayoutFinder.GetLayoutItem(lineitem.UnderlyingObjectLength);
                             //差し込み基準線がある場合
                             if (contractionItem != null
-                                && lineitem.Rotation == RotationTypes.Degrees_0
+                                && lineitem.Rotation == RotationTypes.Rotation0
                                 && lineitem.Direction == LineDirectionTypes.Vertical
                                 && slctLayoutItemList.Contains(contractionItem))
                             {
@@ -960,16 +960,16 @@ namespace SylaRio
             // at 90 degrees screen left is the layout top.
             switch (SheetRotation)
             {
-                case SheetRotationTypes.Degrees_0:
+                case SheetRotationTypes.Rotation0:
                     this.LocateLeftInLayoutCoordinate();
                     break;
-                case SheetRotationTypes.Degrees_90:
+                case SheetRotationTypes.Rotation90:
                     this.LocateTopInLayoutCoordinate();
                     break;
-                case SheetRotationTypes.Degrees_180:
+                case SheetRotationTypes.Rotation180:
                     this.LocateRightInLayoutCoordinate();
                     break;
-                case SheetRotationTypes.Degrees_270:
+                case SheetRotationTypes.Rotation270:
                     this.LocateBottomInLayoutCoordinate();
                     break;
             }
@@ -1010,7 +1010,7 @@ namespace SylaRio
                     // A group has no rotation of its own and is treated as 0 degrees.
                     if (layoutItem == null)
                     {
-                        rotationType = RotationTypes.Degrees_0;
+                        rotationType = RotationTypes.Rotation0;
                     }
                     else
                     {
@@ -1018,17 +1018,17 @@ namespace SylaRio
                     }
                     switch (rotationType)
                     {
-                        case RotationTypes.Degrees_0:
+                        case RotationTypes.Rotation0:
                             {
                                 item.XDot = locate;
                                 break;
                             }
-                        case RotationTypes.Degrees_90:
+                        case RotationTypes.Rotation90:
                             {
                                 item.XDot = locate;
                                 break;
                             }
-                        case RotationTypes.Degrees_180:
+                        case RotationTypes.Rotation180:
                             {
                                 // At 180 degrees XDot is offset by the width, and at 270 degrees
                                 // by the height. In each case the rotated rectangle's left edge
@@ -1036,7 +1036,7 @@ namespace SylaRio
                                 item.XDot = locate + item.WidthDot;
                                 break;
                             }
-                        case RotationTypes.Degrees_270:
+                        case RotationTypes.Rotation270:
                             {
                                 item.XDot = locate + item.HeightDot;
                                 break;
@@ -1065,16 +1065,16 @@ namespace SylaRio
             // rotation.
             switch (SheetRotation)
             {
-                case SheetRotationTypes.Degrees_0:
+                case SheetRotationTypes.Rotation0:
                     this.LocateRightInLayoutCoordinate();
                     break;
-                case SheetRotationTypes.Degrees_90:
+                case SheetRotationTypes.Rotation90:
                     this.LocateBottomInLayoutCoordinate();
                     break;
-                case SheetRotationTypes.Degrees_180:
+                case SheetRotationTypes.Rotation180:
                     this.LocateLeftInLayoutCoordinate();
                     break;
-                case SheetRotationTypes.Degrees_270:
+                case SheetRotationTypes.Rotation270:
                     this.LocateTopInLayoutCoordinate();
                     break;
             }

@@ -273,8 +273,8 @@ namespace SylaRio
 
             switch (layoutFromItem.DataType)
             {
-                case DataTypes.Char:
-                case DataTypes.Num:
+                case DataTypes.Text:
+                case DataTypes.Input:
                     break;
                 default:
                     return;
@@ -349,7 +349,7 @@ namespace SylaRio
 
                     // 標準フォントからWindowsフォントに変わるときのみWindowsフォントへの変更警告メッセージを表示
                     // また、すでにWindowsフォントだった場合はメッセージを出さない
-                    if (oldType != newType && newType == FontTypes.Windows)
+                    if (oldType != newType && newType == FontTypes.WindowsFont)
                     {
                         warningWindowsFond = true;
                     }
@@ -365,8 +365,8 @@ namespace SylaRio
                             // also on the hour and minute parts of date-time fields.
                             switch (field.Filling)
                             {
-                                case FillingTypes.Right:
-                                case FillingTypes.RightAndZero:
+                                case FillingTypes.AlignRightWithSpace:
+                                case FillingTypes.AlignRightWithZero:
                                     isCaution = true;
                                     break;
                             }
@@ -375,16 +375,16 @@ namespace SylaRio
                             {
                                 switch (dt.HourFilling)
                                 {
-                                    case FillingTypes.Right:
-                                    case FillingTypes.RightAndZero:
+                                    case FillingTypes.AlignRightWithSpace:
+                                    case FillingTypes.AlignRightWithZero:
                                         isCaution = true;
                                         break;
 
                                 }
                                 switch (dt.MinuteFilling)
                                 {
-                                    case FillingTypes.Right:
-                                    case FillingTypes.RightAndZero:
+                                    case FillingTypes.AlignRightWithSpace:
+                                    case FillingTypes.AlignRightWithZero:
                                         isCaution = true;
                                         break;
                                 }
@@ -794,8 +794,8 @@ namespace SylaRio
                         {
                             switch (field.Filling)
                             {
-                                case FillingTypes.Right:
-                                case FillingTypes.RightAndZero:
+                                case FillingTypes.AlignRightWithSpace:
+                                case FillingTypes.AlignRightWithZero:
                                     warningCaution = true;
                                     break;
                             }

@@ -8,8 +8,6 @@ namespace SylaRio
 
 	public partial class LayoutDesignWindow : Form, IMessageFilter
 	{
-		DalleTro.Elements.Layout mLayout;
-
 		public void SetFontFillingAlignRightWithZero(bool isFontFillingAlignRightWithZero)
 		{
 			var items = new List<DalleTro.Elements.LayoutItem>();
@@ -42,8 +40,8 @@ namespace SylaRio
 						bool fillingBit_Precedent = false;
 						switch (field.Filling)
 						{
-						case DalleTro.PrinterInfos.FillingTypes.IndiscriminateMaximumBit:
-						case DalleTro.PrinterInfos.FillingTypes.UnnecessaryBitExceptZeroOrBlank:
+						case DalleTro.PrinterInfos.FillingTypes.AlignRightWithSpace:
+						case DalleTro.PrinterInfos.FillingTypes.AlignRightWithZero:
 							fillingBit_Precedent = true;
 							break;
 						default:
@@ -58,8 +56,8 @@ namespace SylaRio
 						bool fillingBit_After = false;
 						switch (field.Filling)
 						{
-						case DalleTro.PrinterInfos.FillingTypes.IndiscriminateMaximumBit:
-						case DalleTro.PrinterInfos.FillingTypes.UnnecessaryBitExceptZeroOrBlank:
+						case DalleTro.PrinterInfos.FillingTypes.AlignRightWithSpace:
+						case DalleTro.PrinterInfos.FillingTypes.AlignRightWithZero:
 							fillingBit_After = true;
 							break;
 						default:
@@ -236,7 +234,7 @@ namespace SylaRio
 							// Only a LetterOCR printer font with proportional spacing, being
 							// switched on, triggers the prompt. A scalable font is exempt, as
 							// checked below.
-							if (autoLineFeed && itemText.FontType == DalleTro.PrinterInfos.FontTypes.LetterOCR && itemText.PrinterFontProportional == true)
+							if (autoLineFeed && itemText.FontType == DalleTro.PrinterInfos.FontTypes.PrinterFont && itemText.PrinterFontProportional == true)
 							{
 								isShowMessage = true;
 							}

@@ -30,7 +30,7 @@ namespace SylaRio
             ILayoutLocatedItem foundItem = null;
             // No tooltip is looked up while dragging or while a non-default object tool is active.
             // The empty result then clears any shown tooltip.
-            if (!mDragMode && layoutObjectMode == MdiMainFrame.LayoutObjectType.Default)
+            if (!mDragMode && layoutObjectMode == MdiMainFrame.LayoutObjectType.None)
             {
                 var items = mLayout.LocatedItemsAddQuantity;
                 int count = items.Count;
@@ -40,7 +40,7 @@ namespace SylaRio
                     ILayoutLocatedItem item = items[i];
                     if (item.ClientRectangle.Contains(layoutMouseLocation))
                     {
-                        foreach (LayoutDesignWindow.Tracker tmp in mListTracker)
+                        foreach (Tracker tmp in mListTracker)
                         {
                             if (tmp.LocatedItem == item)
                             {
@@ -66,7 +66,7 @@ namespace SylaRio
                         {
                             if (tmpItem.ClientRectangle.Contains(layoutMouseLocation))
                             {
-                                foreach (LayoutDesignWindow.Tracker tmp in mListTracker)
+                                foreach (Tracker tmp in mListTracker)
                                 {
                                     if (tmp.LocatedItem == tmpItem)
                                     {
@@ -415,7 +415,7 @@ namespace SylaRio
                                             // is.
                                             if (linkedItemLength != null &&
                                                 lineItem.Rotation == RotationTypes.Rotation0 &&
-                                                lineItem.Direction == LineDirectionTypes.Slash &&
+                                                lineItem.Direction == LineDirectionTypes.Vertical &&
                                                 selectedItems.Contains(linkedItemLength) && (linkedItemLength.IsEnabledHeight || moving.Height == target.Height))
                                             {
                                                 changedSizes.Add(lineItem, lineItem.RelativeValueLength);
@@ -756,7 +756,7 @@ namespace SylaRio
                             LayoutItem linkedItemLength = lineItem.LayoutFinder.GetLayoutItem(lineItem.UnderlyingObjectLength);
                             if (linkedItemLength != null &&
                                 lineItem.Rotation == RotationTypes.Rotation0 &&
-                                lineItem.Direction == LineDirectionTypes.Slash &&
+                                lineItem.Direction == LineDirectionTypes.Vertical &&
                                 selectedItems.Contains(linkedItemLength))
                             {
                                 changedSizes.Add(lineItem, lineItem.RelativeValueLength);

@@ -11,6 +11,7 @@ using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using SylaRio.Events;
 using SylaRio.Language;
+using ObjectStrings = DalleTro.Language.ObjectStrings;
 
 namespace SylaRio
 {
@@ -108,7 +109,7 @@ namespace SylaRio
 
 			var info = this.mLayout.Settings.PrinterInfo.BasicInfo;
 			LOGFONT logFont;
-			if (field.FontType == FontTypes.Fixed)
+			if (field.FontType == FontTypes.WindowsFont)
 			{
 				logFont = field.GetLogFont();
 			}
@@ -630,7 +631,7 @@ namespace SylaRio
 		{
 			// Handlers are copied to a local first so an unsubscribe on another thread cannot
 			// clear the field between the null check and the call.
-			var handler = bt;
+			var handler = PreFormClosing;
 			if (handler != null)
 			{
 				handler(sender, e);
@@ -639,7 +640,7 @@ namespace SylaRio
 
 		private void OnThemeChanged()
 		{
-			var handler = bu;
+			var handler = ThemeChanged;
 			if (handler != null)
 			{
 				EventArgs e = new EventArgs();
@@ -649,7 +650,7 @@ namespace SylaRio
 
 		public void OnAfterSelect()
 		{
-			var handler = this.bv;
+			var handler = this.AfterSelect;
 			if (handler != null)
 			{
 				var args = new EventArgs();
@@ -659,7 +660,7 @@ namespace SylaRio
 
 		private void OnSelectedItemChanged()
 		{
-			var handler = this.bw;
+			var handler = this.mNotifyHandler3;
 			if (handler != null)
 			{
 				EventArgs args = new EventArgs();
@@ -668,7 +669,7 @@ namespace SylaRio
 		}
 		private void OnPropertyItemChanged()
 		{
-			var handler = this.bx;
+			var handler = this.mNotifyHandler4;
 			if (handler != null)
 			{
 				EventArgs args = new EventArgs();
@@ -677,7 +678,7 @@ namespace SylaRio
 		}
 		private void OnCopyObject()
 		{
-			var handler = this.bz;
+			var handler = this.mNotifyHandler5;
 			if (handler != null)
 			{
 				EventArgs args = new EventArgs();
@@ -686,7 +687,7 @@ namespace SylaRio
 		}
 		private void OnOpenLayoutSettingRequest(ProjectLayout projectLayout)
 		{
-			var handler = this.ca;
+			var handler = this.mOpenLayoutSettingsHandler;
 			if (handler != null)
 			{
 				var e = new OpenLayoutSettingsEventArgs(projectLayout);
@@ -696,7 +697,7 @@ namespace SylaRio
 
 		private void OnCreateTableRequest(int tableNo)
 		{
-			var handler = this.cb;
+			var handler = this.mCreateTableHandler;
 			if (handler != null)
 			{
 				var e = new CreateTableEventArgs(tableNo);
@@ -706,7 +707,7 @@ namespace SylaRio
 
 		private void OnEnterDirectInput()
 		{
-			var handler = this.cc;
+			var handler = this.mNotifyHandler6;
 			if (handler != null)
 			{
 				var args = new EventArgs();
@@ -716,7 +717,7 @@ namespace SylaRio
 
 		private void OnLeaveDirectInput()
 		{
-			var handler = this.cd;
+			var handler = this.mNotifyHandler7;
 			if (handler != null)
 			{
 				var args = new EventArgs();

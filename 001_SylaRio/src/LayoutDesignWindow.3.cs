@@ -14,38 +14,38 @@ namespace SylaRio
     {
         public event EventHandler SelectedItemChanged
         {
-            add { bw += value; }
-            remove { bw -= value; }
+            add { mNotifyHandler3 += value; }
+            remove { mNotifyHandler3 -= value; }
         }
         public event EventHandler PropertyItemChanged
         {
-            add { bx += value; }
-            remove { bx -= value; }
+            add { mNotifyHandler4 += value; }
+            remove { mNotifyHandler4 -= value; }
         }
         public event EventHandler CopyObject
         {
-            add { bz += value; }
-            remove { bz -= value; }
+            add { mNotifyHandler5 += value; }
+            remove { mNotifyHandler5 -= value; }
         }
         public event EventHandler<Events.OpenLayoutSettingsEventArgs> OpenLayoutSettingRequest
         {
-            add { ca += value; }
-            remove { ca -= value; }
+            add { mOpenLayoutSettingsHandler += value; }
+            remove { mOpenLayoutSettingsHandler -= value; }
         }
         public event EventHandler<Events.CreateTableEventArgs> CreateTableRequest
         {
-            add { cb += value; }
-            remove { cb -= value; }
+            add { mCreateTableHandler += value; }
+            remove { mCreateTableHandler -= value; }
         }
         public event EventHandler EnterDirectInput
         {
-            add { cc += value; }
-            remove { cc -= value; }
+            add { mNotifyHandler6 += value; }
+            remove { mNotifyHandler6 -= value; }
         }
         public event EventHandler LeaveDirectInput
         {
-            add { cd += value; }
-            remove { cd -= value; }
+            add { mNotifyHandler7 += value; }
+            remove { mNotifyHandler7 -= value; }
         }
 
         #region サムネールのアイコン
@@ -131,7 +131,7 @@ namespace SylaRio
             // The cache state starts empty with an update pending, so the first paint has to build
             // the layout image.
             mPreviousScrollRectangle = RectangleF.Empty;
-            mPreviousSheetRotation = DalleTro.Files.SheetRotationTypes.NoRotation;
+            mPreviousSheetRotation = DalleTro.Files.SheetRotationTypes.Rotation0;
             mLayoutBmpBuf = null;
             mLayoutUpdate = true;
 
@@ -248,7 +248,7 @@ namespace SylaRio
             {
                 // With no layout or no settings, NoRotation is reported, and the setter below does
                 // nothing.
-                return mLayout == null || mLayout.Settings == null ? DalleTro.Files.SheetRotationTypes.NoRotation : mLayout.Settings.SheetRotation;
+                return mLayout == null || mLayout.Settings == null ? DalleTro.Files.SheetRotationTypes.Rotation0 : mLayout.Settings.SheetRotation;
             }
             set
             {
@@ -846,7 +846,7 @@ namespace SylaRio
                         DalleTro.Files.DataTypes dataType = item.DataType;
                         // Type change needs exactly one field item that holds String or TimeStamp
                         // data and is a text, price or date-time item.
-                        if (dataType == DalleTro.Files.DataTypes.String || dataType == DalleTro.Files.DataTypes.TimeStamp)
+                        if (dataType == DalleTro.Files.DataTypes.Text || dataType == DalleTro.Files.DataTypes.Input)
                         {
                             if (item is DalleTro.Elements.LayoutItemText)
                             {

@@ -12,6 +12,7 @@ using DalleTro.Files;
 using DalleTro.Projects;
 
 using SylaRio.Language;
+using ObjectStrings = DalleTro.Language.ObjectStrings;
 
 namespace SylaRio
 {

@@ -89,7 +89,7 @@ namespace SylaRio
                 {
                     // The sheet height is recalculated before every paint, so the scroll area and
                     // bitmap size below reflect the current content.
-                    mLayout.VarilableSheetHeightChange(DalleTro.Elements.LayoutItem.EditMode.Normal);
+                    mLayout.VarilableSheetHeightChange(DalleTro.Elements.LayoutItem.EditMode.Design);
 
                     // Layout 再描画判定用
                     var scrollRectangle = GetScrollRectangle();
@@ -135,7 +135,7 @@ namespace SylaRio
                             {
                                 // Items are drawn into a separate bitmap first so the sheet colour
                                 // can be remapped during the copy below.
-                                mLayout.DrawItem(layoutPaintBmpBuf, DalleTro.Elements.LayoutItem.EditMode.Normal, 1, mFormThemeLayoutSetPrintCount, mTheme == FormThemeTypes.HeadLabel, mTheme == FormThemeTypes.TailLabel);
+                                mLayout.DrawItem(layoutPaintBmpBuf, DalleTro.Elements.LayoutItem.EditMode.Design, 1, mFormThemeLayoutSetPrintCount, mTheme == FormThemeTypes.HeadLabel, mTheme == FormThemeTypes.TailLabel);
                                 // 拡大縮小を行うので透過色に変換
                                 // （コレをしないと、シート色が元画像と合成されてしまう）
                                 var attr = new System.Drawing.Imaging.ImageAttributes();
@@ -157,20 +157,20 @@ namespace SylaRio
                             var sheetRotationType = SheetRotation;
                             switch (sheetRotationType)
                             {
-                                case DalleTro.Files.SheetRotationTypes.ROTATE_90_DEGREE:
+                                case DalleTro.Files.SheetRotationTypes.Rotation90:
                                     // The bitmap is turned the opposite way to the rotation name
                                     // because the sheet was drawn upright and must be shown as the
                                     // user rotated it. The Rotate(-90) matrix below has to agree
                                     // with this flip, or the trackers will sit off their items.
                                     mLayoutBmpBuf.RotateFlip(System.Drawing.RotateFlipType.Rotate270FlipNone);
                                     break;
-                                case DalleTro.Files.SheetRotationTypes.ROTATE_180_DEGREE:
+                                case DalleTro.Files.SheetRotationTypes.Rotation180:
                                     mLayoutBmpBuf.RotateFlip(System.Drawing.RotateFlipType.Rotate180FlipNone);
                                     break;
-                                case DalleTro.Files.SheetRotationTypes.ROTATE_270_DEGREE:
+                                case DalleTro.Files.SheetRotationTypes.Rotation270:
                                     mLayoutBmpBuf.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipNone);
                                     break;
-                                case DalleTro.Files.SheetRotationTypes.ROTATE_NORMAL:
+                                case DalleTro.Files.SheetRotationTypes.Rotation0:
                                     break;
                                 default:
                                     break;
@@ -204,7 +204,7 @@ namespace SylaRio
                         var transformMatrix = new System.Drawing.Drawing2D.Matrix();
                         switch (rotationType)
                         {
-                            case DalleTro.Files.SheetRotationTypes.ROTATE_90_DEGREE:
+                            case DalleTro.Files.SheetRotationTypes.Rotation90:
                                 transformMatrix.Rotate(-90.0f, System.Drawing.Drawing2D.MatrixOrder.Append);
                                 // After the -90 degree rotation, sheet points land above the
                                 // client area. Shifting down by the client height minus one pixel
@@ -213,7 +213,7 @@ namespace SylaRio
                                 transformMatrix.Translate(0.0f, (float)clientRectangle.Height, System.Drawing.Drawing2D.MatrixOrder.Append);
                                 transformMatrix.Translate(0.0f, -1.0f, System.Drawing.Drawing2D.MatrixOrder.Append);
                                 break;
-                            case DalleTro.Files.SheetRotationTypes.ROTATE_180_DEGREE:
+                            case DalleTro.Files.SheetRotationTypes.Rotation180:
                                 transformMatrix.Rotate(-180.0f, System.Drawing.Drawing2D.MatrixOrder.Append);
                                 // The 180 degree case needs both a horizontal and a vertical
                                 // shift, each one pixel short of the client size, for the same
@@ -221,7 +221,7 @@ namespace SylaRio
                                 transformMatrix.Translate((float)clientRectangle.Width, (float)clientRectangle.Height, System.Drawing.Drawing2D.MatrixOrder.Append);
                                 transformMatrix.Translate(-1.0f, -1.0f, System.Drawing.Drawing2D.MatrixOrder.Append);
                                 break;
-                            case DalleTro.Files.SheetRotationTypes.ROTATE_270_DEGREE:
+                            case DalleTro.Files.SheetRotationTypes.Rotation270:
                                 transformMatrix.Rotate(-270.0f, System.Drawing.Drawing2D.MatrixOrder.Append);
                                 // The 270 degree case only shifts horizontally. Here the rotation
                                 // pushes points to negative x while y stays inside the client
@@ -229,7 +229,7 @@ namespace SylaRio
                                 transformMatrix.Translate((float)clientRectangle.Width, 0.0f, System.Drawing.Drawing2D.MatrixOrder.Append);
                                 transformMatrix.Translate(-1.0f, 0.0f, System.Drawing.Drawing2D.MatrixOrder.Append);
                                 break;
-                            case DalleTro.Files.SheetRotationTypes.ROTATE_NORMAL:
+                            case DalleTro.Files.SheetRotationTypes.Rotation0:
                                 // nothing
                                 break;
                             default:
@@ -260,7 +260,7 @@ namespace SylaRio
                 {
                     switch (setLayoutTemp.ReferenceField.DataType)
                     {
-                        case DalleTro.Files.DataTypes.Integer:
+                        case DalleTro.Files.DataTypes.Text:
                             //値が空の場合は整数値
                             if (!int.TryParse(setLayoutTemp.ReferenceField.InputValue.ToString(), out count))
                             {
@@ -270,9 +270,9 @@ namespace SylaRio
                             UpdatePrinterName();
                             break;
 
-                        case DalleTro.Files.DataTypes.Numeric:
+                        case DalleTro.Files.DataTypes.Input:
                             //値が空の場合はnull値
-                            if ((!int.TryParse(setLayoutTemp.ReferenceField.InputValue.ToString(), out count)) || setLayoutTemp.ReferenceField.InputCharCheckType != DalleTro.Files.InputCharCheckTypes.DIGIT)
+                            if ((!int.TryParse(setLayoutTemp.ReferenceField.InputValue.ToString(), out count)) || setLayoutTemp.ReferenceField.InputCharCheckType != DalleTro.Files.InputCharCheckTypes.Numeric)
                             {
                                 // A null value leaves the printer name unchanged instead of
                                 // showing the field name.
@@ -284,13 +284,6 @@ namespace SylaRio
                                 break;
                             }
                             UpdatePrinterName();
-                            break;
-
-                        // Date and boolean fields can never be a count, so the field name is
-                        // always shown.
-                        case DalleTro.Files.DataTypes.DateTime:
-                        case DalleTro.Files.DataTypes.Boolean:
-                            UpdatePrinterName_Plus(setLayoutTemp.ReferenceFieldName);
                             break;
 
                         // Any other data type is treated as a plain quantity.
@@ -420,18 +413,18 @@ namespace SylaRio
                     // back to normal. An unknown value resets to normal.
                     switch (SheetRotation)
                     {
-                        case DalleTro.Files.SheetRotationTypes.ROTATE_NORMAL:
-                            SheetRotation = DalleTro.Files.SheetRotationTypes.ROTATE_90_DEGREE;
+                        case DalleTro.Files.SheetRotationTypes.Rotation0:
+                            SheetRotation = DalleTro.Files.SheetRotationTypes.Rotation90;
                             break;
-                        case DalleTro.Files.SheetRotationTypes.ROTATE_90_DEGREE:
-                            SheetRotation = DalleTro.Files.SheetRotationTypes.ROTATE_180_DEGREE;
+                        case DalleTro.Files.SheetRotationTypes.Rotation90:
+                            SheetRotation = DalleTro.Files.SheetRotationTypes.Rotation180;
                             break;
-                        case DalleTro.Files.SheetRotationTypes.ROTATE_180_DEGREE:
-                            SheetRotation = DalleTro.Files.SheetRotationTypes.ROTATE_270_DEGREE;
+                        case DalleTro.Files.SheetRotationTypes.Rotation180:
+                            SheetRotation = DalleTro.Files.SheetRotationTypes.Rotation270;
                             break;
-                        case DalleTro.Files.SheetRotationTypes.ROTATE_270_DEGREE:
+                        case DalleTro.Files.SheetRotationTypes.Rotation270:
                         default:
-                            SheetRotation = DalleTro.Files.SheetRotationTypes.ROTATE_NORMAL;
+                            SheetRotation = DalleTro.Files.SheetRotationTypes.Rotation0;
                             break;
                     }
                 }

@@ -9,6 +9,7 @@ using System.ComponentModel;
 using DalleTro;
 using DalleTro.Files;
 using DalleTro.Elements;
+using RefreshEventArgs = DalleTro.Elements.RefreshEventArgs;
 using DalleTro.Projects;
 using DalleTro.PrinterInfos;
 using SylaRio.Language;
@@ -641,16 +642,16 @@ namespace SylaRio
         {
             switch (SheetRotation)
             {
-            case SheetRotationTypes.Vertical:
+            case SheetRotationTypes.Rotation0:
                 pictureBoxSheetRotation.Image = Properties.Resources.SheetRotation0;
                 break;
-            case SheetRotationTypes.Horizontal:
+            case SheetRotationTypes.Rotation90:
                 pictureBoxSheetRotation.Image = Properties.Resources.SheetRotation90;
                 break;
-            case SheetRotationTypes.VerticalReverse:
+            case SheetRotationTypes.Rotation180:
                 pictureBoxSheetRotation.Image = Properties.Resources.SheetRotation180;
                 break;
-            case SheetRotationTypes.HorizontalReverse:
+            case SheetRotationTypes.Rotation270:
                 pictureBoxSheetRotation.Image = Properties.Resources.SheetRotation270;
                 break;
             default:

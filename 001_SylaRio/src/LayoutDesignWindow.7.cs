@@ -501,7 +501,7 @@ namespace SylaRio
             Rectangle layoutMaxRectangle = mLayout.GetMaxRectangle(mTheme == FormThemeTypes.HeadLabel,
                                                                    mTheme == FormThemeTypes.TailLabel,
                                                                    mFormThemeLayoutSetPrintCount,
-                                                                   LayoutItem.EditMode.None);
+                                                                   LayoutItem.EditMode.Design);
 
             RectangleF scrollRectangle;
             using (Graphics graphics = CreateGraphics())
@@ -819,7 +819,7 @@ namespace SylaRio
             string unitString = LayoutSettings.GetUnitStringOfLength(unitOfLength);
             switch (unitOfLength)
             {
-                case MeasureTypes.Millimeter:
+                case MeasureTypes.Mm:
                 {
                     if (printerInfo != null)
                     {

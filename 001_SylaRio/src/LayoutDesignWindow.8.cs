@@ -6,6 +6,7 @@ using System.Globalization;
 
 using DalleTro;
 using DalleTro.Elements;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 using DalleTro.Files;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
@@ -212,7 +213,7 @@ namespace SylaRio
 				{
 					// Only items printable in physical mode are checked; items that are not
 					// printed cannot cause a missing font warning.
-					bool printable = fieldItem.IsPrintableItem(LayoutItem.EditMode.Physical);
+					bool printable = fieldItem.IsPrintableItem(LayoutItem.EditMode.TestPrint);
 					if (printable)
 					{
 						bool need = true;

@@ -151,7 +151,7 @@ namespace SylaRio
                             {
                                 // 上限チェックにおいて、日付加算値かつ基準日項目に依存しているか
                                 if (fieldItem.LayoutFinder.Settings.UpperLimitCheck &&
-                                    fieldItem.LayoutFinder.Settings.UpperLimitCheckType == DateTimeAddValueInputRangeTypes.DateTime &&
+                                    fieldItem.LayoutFinder.Settings.UpperLimitCheckType == DateTimeAddValueInputRangeTypes.Reference &&
                                     !string.IsNullOrEmpty(fieldItem.LayoutFinder.Settings.UpperLimitReferenceFieldName) &&
                                     fieldItem.Name.Contains(fieldItem.LayoutFinder.Settings.UpperLimitReferenceFieldName))
                                 {
@@ -160,7 +160,7 @@ namespace SylaRio
 
                                 // 下限チェックにおいて、日付加算値かつ基準日項目に依存しているか
                                 if (fieldItem.LayoutFinder.Settings.LowerLimitCheck &&
-                                   fieldItem.LayoutFinder.Settings.LowerLimitCheckType == DateTimeAddValueInputRangeTypes.DateTime &&
+                                   fieldItem.LayoutFinder.Settings.LowerLimitCheckType == DateTimeAddValueInputRangeTypes.Reference &&
                                    !string.IsNullOrEmpty(fieldItem.LayoutFinder.Settings.LowerLimitReferenceFieldName) &&
                                    fieldItem.Name.Contains(fieldItem.LayoutFinder.Settings.LowerLimitReferenceFieldName))
                                 {

@@ -47,22 +47,22 @@ namespace SylaRio
                     LayoutItem layoutItem = item as LayoutItem;
                     // Items that are not a LayoutItem carry no rotation and are handled as Left,
                     // the unrotated case.
-                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Left : layoutItem.Rotation;
+                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Rotation0 : layoutItem.Rotation;
                     // XDot is the item's anchor, which moves with the rotation; each case turns
                     // the shared right edge back into an anchor. For Left, width 30 and right 100
                     // give XDot 70.
                     switch (rotation)
                     {
-                        case RotationTypes.Left:
+                        case RotationTypes.Rotation0:
                             item.XDot = right - item.WidthDot;
                             break;
-                        case RotationTypes.Up:
+                        case RotationTypes.Rotation90:
                             // Up swaps width and height on the sheet, so the drawn width here is
                             // HeightDot.
                             item.XDot = right - item.HeightDot;
                             break;
-                        case RotationTypes.Right:
-                        case RotationTypes.Down:
+                        case RotationTypes.Rotation180:
+                        case RotationTypes.Rotation270:
                             // For Right and Down the anchor already sits on the drawn right edge,
                             // so it takes the edge value unchanged.
                             item.XDot = right;
@@ -135,23 +135,23 @@ namespace SylaRio
                 {
                     ILayoutLocatedItem item = tracker.LocatedItem;
                     LayoutItem layoutItem = item as LayoutItem;
-                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Left : layoutItem.Rotation;
+                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Rotation0 : layoutItem.Rotation;
                     switch (rotation)
                     {
-                        case RotationTypes.Left:
+                        case RotationTypes.Rotation0:
                             // Halves are integer halves, so an odd size lands the item up to one
                             // dot off centre. Width 31 with centerX 50 gives XDot 35.
                             item.XDot = centerX - item.WidthDot / 2;
                             break;
-                        case RotationTypes.Up:
+                        case RotationTypes.Rotation90:
                             item.XDot = centerX - item.HeightDot / 2;
                             break;
-                        case RotationTypes.Right:
+                        case RotationTypes.Rotation180:
                             // For Right the anchor is on the drawn right edge, so half the width
                             // is added rather than taken away.
                             item.XDot = centerX + item.WidthDot / 2;
                             break;
-                        case RotationTypes.Down:
+                        case RotationTypes.Rotation270:
                             item.XDot = centerX + item.HeightDot / 2;
                             break;
                     }
@@ -266,19 +266,19 @@ namespace SylaRio
                     int left = rect0.Right + spaceWidth;
                     ILayoutLocatedItem item = sortedList[i];
                     LayoutItem layoutItem = item as LayoutItem;
-                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Left : layoutItem.Rotation;
+                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Rotation0 : layoutItem.Rotation;
                     switch (rotation)
                     {
-                        case RotationTypes.Left:
-                        case RotationTypes.Up:
+                        case RotationTypes.Rotation0:
+                        case RotationTypes.Rotation90:
                             item.XDot = left;
                             break;
-                        case RotationTypes.Right:
+                        case RotationTypes.Rotation180:
                             // For Right the anchor is the drawn right edge, so the item's width is
                             // added to the target left edge.
                             item.XDot = left + item.WidthDot;
                             break;
-                        case RotationTypes.Down:
+                        case RotationTypes.Rotation270:
                             item.XDot = left + item.HeightDot;
                             break;
                     }
@@ -347,19 +347,19 @@ namespace SylaRio
                 {
                     ILayoutLocatedItem item = tracker.LocatedItem;
                     LayoutItem layoutItem = item as LayoutItem;
-                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Left : layoutItem.Rotation;
+                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Rotation0 : layoutItem.Rotation;
                     switch (rotation)
                     {
-                        case RotationTypes.Left:
-                        case RotationTypes.Down:
+                        case RotationTypes.Rotation0:
+                        case RotationTypes.Rotation270:
                             item.YDot = top;
                             break;
-                        case RotationTypes.Up:
+                        case RotationTypes.Rotation90:
                             // For Up the anchor is on the drawn bottom edge, so the drawn height,
                             // WidthDot, is added to the top.
                             item.YDot = top + item.WidthDot;
                             break;
-                        case RotationTypes.Right:
+                        case RotationTypes.Rotation180:
                             item.YDot = top + item.HeightDot;
                             break;
                     }
@@ -424,19 +424,19 @@ namespace SylaRio
                 {
                     ILayoutLocatedItem item = tracker.LocatedItem;
                     LayoutItem layoutItem = item as LayoutItem;
-                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Left : layoutItem.Rotation;
+                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Rotation0 : layoutItem.Rotation;
                     switch (rotation)
                     {
-                        case RotationTypes.Left:
+                        case RotationTypes.Rotation0:
                             // Only Left needs its drawn height taken away; Up and Right already
                             // have their anchor on the bottom edge.
                             item.YDot = bottom - item.HeightDot;
                             break;
-                        case RotationTypes.Up:
-                        case RotationTypes.Right:
+                        case RotationTypes.Rotation90:
+                        case RotationTypes.Rotation180:
                             item.YDot = bottom;
                             break;
-                        case RotationTypes.Down:
+                        case RotationTypes.Rotation270:
                             item.YDot = bottom - item.WidthDot;
                             break;
                     }
@@ -500,22 +500,22 @@ namespace SylaRio
                 {
                     ILayoutLocatedItem item = tracker.LocatedItem;
                     LayoutItem layoutItem = item as LayoutItem;
-                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Left : layoutItem.Rotation;
+                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Rotation0 : layoutItem.Rotation;
                     switch (rotation)
                     {
-                        case RotationTypes.Left:
+                        case RotationTypes.Rotation0:
                             item.YDot = middle - item.HeightDot / 2;
                             break;
-                        case RotationTypes.Up:
+                        case RotationTypes.Rotation90:
                             // The anchor sits on the drawn bottom for Up and Right, so half the
                             // drawn height is added; for Left and Down it sits on the top and half
                             // is taken away.
                             item.YDot = middle + item.WidthDot / 2;
                             break;
-                        case RotationTypes.Right:
+                        case RotationTypes.Rotation180:
                             item.YDot = middle + item.HeightDot / 2;
                             break;
-                        case RotationTypes.Down:
+                        case RotationTypes.Rotation270:
                             item.YDot = middle - item.WidthDot / 2;
                             break;
                     }
@@ -618,17 +618,17 @@ namespace SylaRio
                     int top = rect0.Bottom + spaceWidth;
                     ILayoutLocatedItem item = sortedList[i];
                     LayoutItem layoutItem = item as LayoutItem;
-                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Left : layoutItem.Rotation;
+                    RotationTypes rotation = (layoutItem == null) ? RotationTypes.Rotation0 : layoutItem.Rotation;
                     switch (rotation)
                     {
-                        case RotationTypes.Left:
-                        case RotationTypes.Down:
+                        case RotationTypes.Rotation0:
+                        case RotationTypes.Rotation270:
                             item.YDot = top;
                             break;
-                        case RotationTypes.Up:
+                        case RotationTypes.Rotation90:
                             item.YDot = top + item.WidthDot;
                             break;
-                        case RotationTypes.Right:
+                        case RotationTypes.Rotation180:
                             item.YDot = top + item.HeightDot;
                             break;
                     }

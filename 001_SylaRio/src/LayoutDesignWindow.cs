@@ -46,7 +46,7 @@ namespace SylaRio
         [DllImport("User32.dll", EntryPoint = "DestroyIcon", CharSet = CharSet.Auto)]
         private static extern bool DestroyIcon(IntPtr handle);
 
-        private FormThemeTypes mTheme = FormThemeTypes.Default;
+        private FormThemeTypes mTheme = FormThemeTypes.Init;
         /// <summary>
         /// Set count used by the layout theme; it starts at 1, and the toolbar offers 2, 3 and 4 as
         /// alternatives.

@@ -566,7 +566,7 @@ namespace SylaRio
                             layoutInputSmartDisplay.FieldName = formattedValue;
                             if (!isSupportedDisplayMode(layoutInputSmartDisplay.SupportedDisplayModes, layoutInputSmartDisplay.DisplayMode))
                             {
-                                layoutInputSmartDisplay.DisplayMode = DisplayModeTypes.None;
+                                layoutInputSmartDisplay.DisplayMode = DisplayModeTypes.DontCare;
                                 dataGridViewInput.InvalidateCell(dataGridViewInput[dataGridViewTextBoxColumnData.Index, e.RowIndex]);
                             }
                             SetInputGrid(e.RowIndex, e.RowIndex + 1, layoutInputSmartDisplay);
@@ -644,14 +644,14 @@ namespace SylaRio
                 else
                 {
                     item = null;
-                    displayMode = DisplayModeTypes.None;
+                    displayMode = DisplayModeTypes.DontCare;
                 }
 
                 Edit.EditGraphicField? result;
-                if (item is LayoutItemGraphicField && displayMode == DisplayModeTypes.Graphic)
+                if (item is LayoutItemGraphicField && displayMode == DisplayModeTypes.Thumbnail)
                 {
                     LayoutItemField layoutItemField = (LayoutItemField)item;
-                    result = (layoutItemField.GetEditField(LayoutItem.EditMode.Combination)) as Edit.EditGraphicField;
+                    result = (layoutItemField.GetEditField(LayoutItem.EditMode.Preview)) as Edit.EditGraphicField;
                 }
                 else
                 {
@@ -1207,23 +1207,23 @@ namespace SylaRio
             }
 
             dataGridViewComboBoxColumnDisplayMode.Items.Clear();
-            string textItem = GetDisplayModeString(DisplayModeTypes.None);
+            string textItem = GetDisplayModeString(DisplayModeTypes.DontCare);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(string.Empty);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(textItem);
 
-            string receiptItem = GetDisplayModeString(DisplayModeTypes.Receipt);
+            string receiptItem = GetDisplayModeString(DisplayModeTypes.NumberInput);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(receiptItem);
 
-            string journalItem = GetDisplayModeString(DisplayModeTypes.Journal);
+            string journalItem = GetDisplayModeString(DisplayModeTypes.List);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(journalItem);
 
-            string barcodeItem = GetDisplayModeString(DisplayModeTypes.Barcode);
+            string barcodeItem = GetDisplayModeString(DisplayModeTypes.NameDisplay);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(barcodeItem);
 
-            string graphicItem = GetDisplayModeString(DisplayModeTypes.Graphic);
+            string graphicItem = GetDisplayModeString(DisplayModeTypes.Thumbnail);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(graphicItem);
 
-            string negativeTextItem = GetDisplayModeString(DisplayModeTypes.NegativeText);
+            string negativeTextItem = GetDisplayModeString(DisplayModeTypes.Data);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(negativeTextItem);
 
             InputDeviceInfo? inputDeviceInfo = mLayout.Settings.InputDeviceInfo;
@@ -1237,25 +1237,25 @@ namespace SylaRio
 
             if (mediaDisplaySupport)
             {
-                string mediaTextItem = GetDisplayModeString(DisplayModeTypes.MediaText);
+                string mediaTextItem = GetDisplayModeString(DisplayModeTypes.MediaImage);
                 dataGridViewComboBoxColumnDisplayMode.Items.Add(mediaTextItem);
 
-                string qrcodeItem = GetDisplayModeString(DisplayModeTypes.QRCode);
+                string qrcodeItem = GetDisplayModeString(DisplayModeTypes.MediaMovie);
                 dataGridViewComboBoxColumnDisplayMode.Items.Add(qrcodeItem);
 
-                string negativeMediaTextItem = GetDisplayModeString(DisplayModeTypes.NegativeMediaText);
+                string negativeMediaTextItem = GetDisplayModeString(DisplayModeTypes.MediaWeb);
                 dataGridViewComboBoxColumnDisplayMode.Items.Add(negativeMediaTextItem);
             }
 
             if (enableDateTimeFieldDisplayOption)
             {
-                string dateArrayTextItem = GetDisplayModeString(DisplayModeTypes.DateArray);
+                string dateArrayTextItem = GetDisplayModeString(DisplayModeTypes.AddValues);
                 dataGridViewComboBoxColumnDisplayMode.Items.Add(dateArrayTextItem);
 
-                string dateJapaneseArrayTextItem = GetDisplayModeString(DisplayModeTypes.DateJapaneseArray);
+                string dateJapaneseArrayTextItem = GetDisplayModeString(DisplayModeTypes.DoramSelected);
                 dataGridViewComboBoxColumnDisplayMode.Items.Add(dateJapaneseArrayTextItem);
 
-                string timeArrayTextItem = GetDisplayModeString(DisplayModeTypes.TimeArray);
+                string timeArrayTextItem = GetDisplayModeString(DisplayModeTypes.Calendar);
                 dataGridViewComboBoxColumnDisplayMode.Items.Add(timeArrayTextItem);
             }
         }
@@ -1418,7 +1418,7 @@ namespace SylaRio
                 else
                 {
                     supportedDisplayModes = new DisplayModeTypes[0];
-                    displayMode = DisplayModeTypes.None;
+                    displayMode = DisplayModeTypes.DontCare;
                 }
 
                 foreach (DisplayModeTypes type in supportedDisplayModes)
@@ -1492,7 +1492,7 @@ namespace SylaRio
                 ShowFieldData(itemName, row.Cells[dataGridViewTextBoxColumnData.Index]);
                 if (!isSupportedDisplayMode(layoutInputItem.SupportedDisplayModes, layoutInputItem.DisplayMode))
                 {
-                    layoutInputItem.DisplayMode = DisplayModeTypes.None;
+                    layoutInputItem.DisplayMode = DisplayModeTypes.DontCare;
                 }
                 row.Cells[dataGridViewComboBoxColumnDisplayMode.Index].Value = GetDisplayModeString(layoutInputItem.DisplayMode, layoutItem);
                 row.Cells[dataGridViewTextBoxColumnKind.Index].ReadOnly = true;
@@ -1519,7 +1519,7 @@ namespace SylaRio
                 ShowFieldData(item, row.Cells[dataGridViewTextBoxColumnData.Index]);
                 if (!isSupportedDisplayMode(displayItem.SupportedDisplayModes, displayItem.DisplayMode))
                 {
-                    displayItem.DisplayMode = DisplayModeTypes.None;
+                    displayItem.DisplayMode = DisplayModeTypes.DontCare;
                 }
                 row.Cells[dataGridViewComboBoxColumnDisplayMode.Index].Value = GetDisplayModeString(displayItem.DisplayMode, inputItem);
                 row.Cells[dataGridViewTextBoxColumnKind.Index].ReadOnly = true;
@@ -1625,12 +1625,12 @@ namespace SylaRio
             }
             else
             {
-                editField = field.GetEditField(LayoutItem.EditMode.Combination);
+                editField = field.GetEditField(LayoutItem.EditMode.Preview);
                 if (field is LayoutItemBarcode barcode)
                 {
                     if (editField.Result != Edit.EditField.EditResultType.Error)
                     {
-                        Edit.EditField editBarcode = barcode.GetEditBarcode(LayoutItem.EditMode.Combination);
+                        Edit.EditField editBarcode = barcode.GetEditBarcode(LayoutItem.EditMode.Preview);
                         if (editBarcode.Result == Edit.EditField.EditResultType.Error)
                         {
                             editField = editBarcode;
@@ -1640,7 +1640,7 @@ namespace SylaRio
                     {
                         if (barcode.OCR)
                         {
-                            Edit.EditField editBarcodeOCR = barcode.GetEditBarcodeOCR(LayoutItem.EditMode.Combination);
+                            Edit.EditField editBarcodeOCR = barcode.GetEditBarcodeOCR(LayoutItem.EditMode.Preview);
                             if (editBarcodeOCR.Result == Edit.EditField.EditResultType.Error)
                             {
                                 editField = editBarcodeOCR;
@@ -1753,7 +1753,7 @@ namespace SylaRio
                 }
             }
 
-            if (DisplayModeTypes.None.Equals(displayMode))
+            if (DisplayModeTypes.DontCare.Equals(displayMode))
             {
                 if (field != null && field.TableConversion)
                 {
@@ -1775,7 +1775,7 @@ namespace SylaRio
             TypeConverter converter = TypeDescriptor.GetConverter(typeof(DisplayModeTypes));
             if (converter == null)
             {
-                return DisplayModeTypes.None;
+                return DisplayModeTypes.DontCare;
             }
 
             return (DisplayModeTypes)converter.ConvertFromString(name)!;

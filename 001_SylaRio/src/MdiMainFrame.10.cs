@@ -19,6 +19,7 @@ using SylaRio;
 using SylaRio.Language;
 using SylaRio.Properties;
 using WeifenLuo.WinFormsUI.Docking;
+using ToolTypes = SylaRio.Properties.ToolTypes;
 
 namespace SylaRio
 {
@@ -691,7 +692,7 @@ namespace SylaRio
       // 2 値画像でない場合は変換します。
       if (bitmap != null && bitmap.PixelFormat != System.Drawing.Imaging.PixelFormat.Format1bppIndexed)
       {
-        var tmpBitmap = Bitmap2.TransformFormat(bitmap, Bitmap2.BinarizationMethodTypes.Dithering);
+        var tmpBitmap = Bitmap2.TransformFormat(bitmap, Bitmap2.BinarizationMethodTypes.ErrorDiffusion);
         bitmap.Dispose();
         bitmap = tmpBitmap;
 

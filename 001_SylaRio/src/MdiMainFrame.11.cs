@@ -13,6 +13,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using WeifenLuo.WinFormsUI.Docking;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio
 {
@@ -314,7 +315,7 @@ namespace SylaRio
                     changed = true;
                     // Messages are tagged with the preset's name before they are merged, so each
                     // message points to the item that raised it.
-                    tmpMessages.SetFileInfo(MessageFileTypes.MessageLayoutPreset, ((object)preset).ToString());
+                    tmpMessages.SetFileInfo(MessageFileTypes.PresetLayout, ((object)preset).ToString());
                     messages.AddRange(tmpMessages);
                 }
             }
@@ -546,7 +547,7 @@ namespace SylaRio
                         var registMessages = project.PasteTemplate(template);
                         tmpMessages.AddRange(registMessages);
                         changed = true;
-                        tmpMessages.SetFileInfo(MessageFileTypes.MessageTemplate, ((object)template).ToString());
+                        tmpMessages.SetFileInfo(MessageFileTypes.Template, ((object)template).ToString());
                         messages.AddRange(tmpMessages);
 
                         // 貼り付けたテンプレートを含むグループを取得する
@@ -572,7 +573,7 @@ namespace SylaRio
                             var registMessages = project.PasteLayout(tmpLayout, tmpGroup);
                             tmpMessages.AddRange(registMessages);
                             changed = true;
-                            tmpMessages.SetFileInfo(MessageFileTypes.MessageLayout, ((object)tmpLayout).ToString());
+                            tmpMessages.SetFileInfo(MessageFileTypes.Layout, ((object)tmpLayout).ToString());
                             messages.AddRange(tmpMessages);
                         }
                     }
@@ -707,7 +708,7 @@ namespace SylaRio
                     var registMessages = project.PasteTemplate(template);
                     tmpMessages.AddRange(registMessages);
                     changed = true;
-                    tmpMessages.SetFileInfo(MessageFileTypes.MessageTemplate, ((object)template).ToString());
+                    tmpMessages.SetFileInfo(MessageFileTypes.Template, ((object)template).ToString());
                     messages.AddRange(tmpMessages);
                 }
             }

@@ -10,6 +10,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
+using ToolTypes = SylaRio.Properties.ToolTypes;
 
 namespace SylaRio
 {
@@ -209,18 +211,17 @@ namespace SylaRio
 						// same External limit.
 						tableType = table.TableType;
 
-						if (tableType == TableTypes.Embedded)
+						if (tableType == TableTypes.Entry)
 						{
-							tableType = TableTypes.External;
+							tableType = TableTypes.Entry;
 						}
 
 						switch (tableType)
 						{
-							case TableTypes.External:
-							case TableTypes.Embedded:
+							case TableTypes.Entry:
 								interactiveTables.Add(table);
 								break;
-							case TableTypes.Text:
+							case TableTypes.User:
 								textTables.Add(table);
 								break;
 							default:
@@ -234,17 +235,17 @@ namespace SylaRio
 				// is not checked. Any exception thrown here comes before anything is pasted.
 				if (0 < interactiveTables.Count)
 				{
-					project.CheckAddingTableCount(TableTypes.External, interactiveTables.Count);
+					project.CheckAddingTableCount(TableTypes.Entry, interactiveTables.Count);
 				}
 
 				if (0 < textTables.Count)
 				{
-					project.CheckAddingTableCount(TableTypes.Text, textTables.Count);
+					project.CheckAddingTableCount(TableTypes.User, textTables.Count);
 				}
 
 				if (0 < resourceTables.Count)
 				{
-					project.CheckAddingTableCount(TableTypes.Resource, resourceTables.Count);
+					project.CheckAddingTableCount(TableTypes.Graphic, resourceTables.Count);
 				}
 			}
 			else
@@ -257,9 +258,9 @@ namespace SylaRio
 					{
 						tableType = table.TableType;
 
-						if (tableType == TableTypes.Embedded)
+						if (tableType == TableTypes.Entry)
 						{
-							tableType = TableTypes.External;
+							tableType = TableTypes.Entry;
 						}
 
 						break;
@@ -273,9 +274,9 @@ namespace SylaRio
 					{
 						TableTypes tableType2 = table.TableType;
 
-						if (tableType2 == TableTypes.Embedded)
+						if (tableType2 == TableTypes.Entry)
 						{
-							tableType2 = TableTypes.External;
+							tableType2 = TableTypes.Entry;
 						}
 
 						// Outside eLabeDesigner, one paste may only contain tables of a single

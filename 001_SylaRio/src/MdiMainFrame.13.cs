@@ -22,6 +22,7 @@ using WeifenLuo.WinFormsUI.Docking;
 using WeifenLuo.WinFormsUI;
 
 using SylaRio.Language;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 // 共通コードはpartial MdiMainFrameクラスで定義
 #pragma warning disable 0659	//System.Object.Equals()をオーバーライドせず、System.Object.GetHashCode()をオーバーライドする
@@ -204,7 +205,7 @@ namespace SylaRio {
 			PathUtils pathUtils = PathUtils.Default;
 			try {
 				PathUtils.FileTypes fileType = pathUtils.GetReadableFileType(filePath);
-				if (fileType == PathUtils.FileTypes.Archive) {
+				if (fileType == PathUtils.FileTypes.ProjectArchive) {
 					// ActiveProject is not checked for null here, so callers must ensure a project
 					// is open.
 					string projectPath = ActiveProject.ProjectArchive.ArchivePath;
@@ -278,7 +279,7 @@ namespace SylaRio {
 				// Every branch throws NotSupportedException when the detected type is not in
 				// allowedTypes, so callers must be ready to handle it. Unknown types always throw.
 				switch (fileType) {
-				case PathUtils.FileTypes.ExtensionPPNT:
+				case PathUtils.FileTypes.Template:
 					//現在開いているプロジェクトが基本情報ファイル専用の場合
 					if ((ActiveProject != null) && ActiveProject.IsPresetTableProject) {
 						//基本情報ファイルの場合
@@ -303,7 +304,7 @@ namespace SylaRio {
 						}
 					}
 					break;
-				case PathUtils.FileTypes.ExtensionPPNZ:
+				case PathUtils.FileTypes.Layout:
 					//印刷位置設定ファイルの場合
 					if (allowedTypes.Contains(typeof(ProjectLayout))) {
 						projectItem = AddLayoutFile(fileToLoad);
@@ -314,7 +315,7 @@ namespace SylaRio {
 						);
 					}
 					break;
-				case PathUtils.FileTypes.ExtensionPPST:
+				case PathUtils.FileTypes.StringTable:
 					//文字列テーブルの場合
 					if (allowedTypes.Contains(typeof(ProjectTable))) {
 						projectItem = AddStringTableFile(fileToLoad);
@@ -325,7 +326,7 @@ namespace SylaRio {
 						);
 					}
 					break;
-				case PathUtils.FileTypes.ExtensionPPGT:
+				case PathUtils.FileTypes.GraphicTable:
 					//グラフィックテーブルの場合
 					if (allowedTypes.Contains(typeof(ProjectTable))) {
 						projectItem = AddGraphicTableFile(fileToLoad);
@@ -336,7 +337,7 @@ namespace SylaRio {
 						);
 					}
 					break;
-				case PathUtils.FileTypes.ExtensionMedia:
+				case PathUtils.FileTypes.Graphic:
 					//イラストの場合
 					if (allowedTypes.Contains(typeof(ProjectGraphic))) {
 						projectItem = AddGraphicFile(fileToLoad);
@@ -436,7 +437,7 @@ namespace SylaRio {
 			ProjectItemFinder finder = new ProjectItemFinder(project);
 			// The file is opened here only to validate it and warn the user; it is closed before
 			// the project loads it again through CreateLoadPresetLayout.
-			Layout layout = Layout.OpenFile(filePath, null, finder, true);
+			DalleTro.Elements.Layout layout = DalleTro.Elements.Layout.OpenFile(filePath, null, finder, true);
 			try {
 				LayoutSettings settings = layout.Settings;
 				DeviceInfo deviceInfo = DeviceInfo.GetDeviceInfo(settings.PrinterNo, settings.InputDeviceType);
@@ -550,7 +551,7 @@ namespace SylaRio {
 			}
 			//
 			ProjectItemFinder finder = new ProjectItemFinder(project);
-			Layout layout = Layout.OpenFile(filePath, null, finder, true);
+			DalleTro.Elements.Layout layout = DalleTro.Elements.Layout.OpenFile(filePath, null, finder, true);
 			try {
 				LayoutSettings settings = layout.Settings;
 				DeviceInfo deviceInfo = DeviceInfo.GetDeviceInfo(settings.PrinterNo, settings.InputDeviceType);
@@ -677,7 +678,7 @@ namespace SylaRio {
 			}
 			else {
 				ProjectItemFinder finder = new ProjectItemFinder(project);
-				Layout layout = Layout.OpenFile(filePath, null, finder, true);
+				DalleTro.Elements.Layout layout = DalleTro.Elements.Layout.OpenFile(filePath, null, finder, true);
 				try {
 					LayoutSettings settings = layout.Settings;
 					DeviceInfo deviceInfo = DeviceInfo.GetDeviceInfo(settings.PrinterNo, settings.InputDeviceType);

@@ -14,110 +14,12 @@ using DalleTro.Elements;
 using DalleTro.PrinterInfos;
 
 using SylaRio.Properties;
+using ToolTypes = SylaRio.Properties.ToolTypes;
 
 #endregion
 
 public partial class MdiMainFrame : Form, IProgress
 {
-	private ToolStripMenuItem toolStripMenuItemUndo;
-
-	private ToolStripMenuItem toolStripMenuItemRedo;
-
-	private ToolStripMenuItem toolStripMenuItemDelete;
-
-	private ToolStripMenuItem toolStripMenuItemRotate;
-
-	private ToolStripMenuItem toolStripMenuItemAlignRight;
-
-	private ToolStripMenuItem toolStripMenuItemBringToForward;
-
-	private ToolStripMenuItem toolStripMenuItemBringToBack;
-
-	private ToolStripMenuItem toolStripMenuItemAlignLeft;
-
-	private ToolStripMenuItem toolStripMenuItemAlignCenter;
-	
-	private ToolStripMenuItem toolStripMenuItemAlignEvenHorizontal;
-
-	private ToolStripMenuItem toolStripMenuItemAlignTop;
-
-	private ToolStripMenuItem toolStripMenuItemAlignBottom;
-
-	private ToolStripMenuItem toolStripMenuItemAlignMiddle;
-
-	private ToolStripMenuItem toolStripMenuItemAlignEvenVertical;
-	
-	private ToolStripButton toolStripButtonAlignRight;
-
-	private ToolStripButton toolStripButtonAlignLeft;
-
-	private ToolStripButton toolStripButtonAlignCenter;
-
-	private ToolStripButton toolStripButtonAlignHorizontalEven;
-
-	private ToolStripButton toolStripButtonAlignTop;
-
-	private ToolStripButton toolStripButtonAlignBottom;
-
-	private ToolStripButton toolStripButtonAlignMiddle;
-
-	private ToolStripButton toolStripButtonAlignVerticalEven;
-	
-	private ToolStripButton toolStripButtonUndo;
-
-	private ToolStripButton toolStripButtonRedo;
-
-	private ToolStripButton toolStripButtonCut;
-
-	private ToolStripButton toolStripButtonCopy;
-
-	private ToolStripButton toolStripButtonPaste;
-
-	public ToolStripMenuItem toolStripMenuItemCut;
-
-	public ToolStripMenuItem toolStripMenuItemCopy;
-
-	public ToolStripMenuItem toolStripMenuItemPaste;
-
-	private ToolStripButton toolStripButtonRotate;
-
-	private ToolStripMenuItem toolStripMenuItemBringToMostForward;
-
-	private ToolStripMenuItem toolStripMenuItemBringToMostBack;
-
-	private ToolStripMenuItem toolStripMenuItemChangeObjectType;
-
-	private ToolStripTextBox toolStripTextBoxPositionX;
-
-	private ToolStripLabel toolStripLabelPositionXUnit;
-
-	private ToolStripTextBox toolStripTextBoxPositionY;
-
-	private ToolStripLabel toolStripLabelPositionYUnit;
-
-	private Form mActiveForm;
-	
-	private ToolStripMenuItem toolStripMenuItemGroup;
-	
-	private ToolStripMenuItem toolStripMenuItemUngroup;
-	
-	private ToolStripMenuItem toolStripMenuItemRegroup;
-	
-	private ToolStripComboBox toolStripComboBoxFont;
-
-	private ToolStripComboBox toolStripComboBoxFontHeight;
-
-	private ToolStripLabel toolStripLabelFontHeightUnit;
-
-	private ToolStripComboBox toolStripComboBoxFontWidth;
-
-	private ToolStripLabel toolStripLabelFontWidthUnit;
-
-	private ToolStripMenuItem toolStripMenuItemPrinterFontUnitMagnification;
-	private ToolStripMenuItem toolStripMenuItemPrinterFontUnitPoint;
-
-	public bool UsePt { get { return toolStripMenuItemPrinterFontUnitPoint.Checked; } }
-
 	/// <summary>
 	/// Recomputes the enabled state of every edit, align, group and ordering command, and applies
 	/// each value to both the menu item and the matching toolbar button. The exceptions are delete,
@@ -323,8 +225,8 @@ public partial class MdiMainFrame : Form, IProgress
 			PointF posValue;
 			switch(measureType)
 			{
-			// Unit shows the raw dot values. Any unknown unit falls back to millimetres.
-			case MeasureTypes.Unit:
+			// Dot shows the raw dot values. Any unknown unit falls back to millimetres.
+			case MeasureTypes.Dot:
 				posValue = position;
 				break;
 			case MeasureTypes.Mm:
@@ -405,13 +307,13 @@ public partial class MdiMainFrame : Form, IProgress
 				}
 				if(barcode == null) {
 					switch(field.FontType) {
-					case FontTypes.Printer:
+					case FontTypes.PrinterFont:
 						var fontNo = field.PrinterFontNo;
 						if(!printerFonts.Contains(fontNo)) {
 							printerFonts.Add(fontNo);
 						}
 						break;
-					case FontTypes.Windows:
+					case FontTypes.WindowsFont:
 						var fontName = field.FontName;
 						if(!String.IsNullOrEmpty(fontName) &&
 							!windowsFontNames.Contains(fontName))

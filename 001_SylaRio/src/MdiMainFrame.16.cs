@@ -124,7 +124,7 @@ namespace SylaRio
 				availableJustifyEven = (availableJustifyEven && availableFieldHorizontalAlignment && field.IsEnabledHorizontalAlignmentForGuiEven);
 				var fieldHorizontalAlignment = field.HorizontalAlignment;
 				justifyLeft = (justifyLeft && availableFieldHorizontalAlignment && fieldHorizontalAlignment == HorizontalAlignmentTypes.Left);
-				justifyHorizontalCenter = (justifyHorizontalCenter && availableFieldHorizontalAlignment && fieldHorizontalAlignment == HorizontalAlignmentTypes.Middle);
+				justifyHorizontalCenter = (justifyHorizontalCenter && availableFieldHorizontalAlignment && fieldHorizontalAlignment == HorizontalAlignmentTypes.Center);
 				justifyRight = (justifyRight && availableFieldHorizontalAlignment && fieldHorizontalAlignment == HorizontalAlignmentTypes.Right);
 				justifyEven = (justifyEven && availableFieldHorizontalAlignment && fieldHorizontalAlignment == HorizontalAlignmentTypes.Even);
 
@@ -151,7 +151,7 @@ namespace SylaRio
 				availableJustifyEven = false;
 				var graphicHorizontalAlignment = graphic.HorizontalAlignment;
 				justifyLeft = (justifyLeft && availableGraphicHorizontalAlignment && graphicHorizontalAlignment == HorizontalAlignmentTypes.Left);
-				justifyHorizontalCenter = (justifyHorizontalCenter && availableGraphicHorizontalAlignment && graphicHorizontalAlignment == HorizontalAlignmentTypes.Middle);
+				justifyHorizontalCenter = (justifyHorizontalCenter && availableGraphicHorizontalAlignment && graphicHorizontalAlignment == HorizontalAlignmentTypes.Center);
 				justifyRight = (justifyRight && availableGraphicHorizontalAlignment && graphicHorizontalAlignment == HorizontalAlignmentTypes.Right);
 				justifyEven = (justifyEven && availableGraphicHorizontalAlignment && graphicHorizontalAlignment == HorizontalAlignmentTypes.Even);
 
@@ -394,7 +394,7 @@ namespace SylaRio
 
 			// 寸法単位
 			var unitOfLength = LibraryConfiguration.Default.UnitOfLength;
-			var checkUnitMillimeter = (unitOfLength == MeasureTypes.Millimeter);
+			var checkUnitMillimeter = (unitOfLength == MeasureTypes.Mm);
 			var checkUnitDot = (unitOfLength == MeasureTypes.Dot);
 			var checkUnitInch = (unitOfLength == MeasureTypes.Inch);
 
@@ -402,7 +402,7 @@ namespace SylaRio
 			var printerFontUnit = LibraryConfiguration.Default.PrinterFontUnit;
 			// When the stored printer font unit is None, the UsePt flag picks Point or
 			// Multiplication for display only. The stored setting is not changed here.
-			if (printerFontUnit == PrinterFontUnit.None)
+			if (printerFontUnit == PrinterFontUnit.NotSet)
 			{
 				if (UsePt)
 				{
@@ -410,10 +410,10 @@ namespace SylaRio
 				}
 				else
 				{
-					printerFontUnit = PrinterFontUnit.Multiplication;
+					printerFontUnit = PrinterFontUnit.Magnification;
 				}
 			}
-			var checkPrinterFontUnitMultiplication = (printerFontUnit == PrinterFontUnit.Multiplication);
+			var checkPrinterFontUnitMultiplication = (printerFontUnit == PrinterFontUnit.Magnification);
 			var checkPrinterFontUnitPoint = (printerFontUnit == PrinterFontUnit.Point);
 
 			toolStripMenuItemSheetRotation0.Enabled = available;

@@ -818,13 +818,13 @@ namespace SylaRio
             get
             {
                 bool picP = false;
-                // An explicit Dot or Pt unit setting always wins. The active project's printer
+                // An explicit Magnification or Point unit setting always wins. The active project's printer
                 // decides only for any other setting, and with no project the result is false.
-                if (Properties.Settings.Default.PrinterFontUnit == PrinterFontUnit.Dot)
+                if (Properties.Settings.Default.PrinterFontUnit == PrinterFontUnit.Magnification)
                 {
                     picP = false;
                 }
-                else if (Properties.Settings.Default.PrinterFontUnit == PrinterFontUnit.Pt)
+                else if (Properties.Settings.Default.PrinterFontUnit == PrinterFontUnit.Point)
                 {
                     picP = true;
                 }

@@ -9,6 +9,7 @@ using WeifenLuo.WinFormsUI.Docking;
 using SylaRio.Properties;
 using SylaRio.ProjectViews;
 using SylaRio.Events;
+using ToolTypes = SylaRio.Properties.ToolTypes;
 
 
 namespace SylaRio

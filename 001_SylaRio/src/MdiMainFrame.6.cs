@@ -12,6 +12,7 @@ using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using WeifenLuo.WinFormsUI.Docking;
 using SylaRio.Events;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio
 {

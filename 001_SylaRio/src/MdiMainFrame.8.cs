@@ -95,7 +95,7 @@ namespace SylaRio
                                     // as the input. The bounds and the typed value are then
                                     // compared at one precision, so a value shown as the boundary
                                     // is not rejected by float noise.
-                                    case MeasureTypes.Millimeter:
+                                    case MeasureTypes.Mm:
                                         // ミリメートル
 
                                         #region ミリメートル

@@ -443,7 +443,7 @@ namespace SylaRio
                 LayoutDesignWindow targetForm = ActiveMdiChild as LayoutDesignWindow;
                 if (targetForm != null)
                 {
-                    targetForm.SetVerticalAlignment(VerticalAlignmentTypes.Center);
+                    targetForm.SetVerticalAlignment(VerticalAlignmentTypes.Middle);
                 }
             }
             catch (Exception ex)
@@ -637,7 +637,7 @@ namespace SylaRio
                 toolStripStatusLabel.Text = string.Empty;
 
                 // Unit setting
-                Properties.Settings.Default.UnitOfLength = MeasureTypes.Millimeter;
+                Properties.Settings.Default.UnitOfLength = MeasureTypes.Mm;
 
                 // Menu enabled / disabled setting
                 UpdateViewMenu();
@@ -790,7 +790,7 @@ namespace SylaRio
                     // grid.
                     if (form is LayoutDesignWindow)
                     {
-                        ((LayoutDesignWindow)form).PBXRefresh(this, new RefreshEventArgs());
+                        ((LayoutDesignWindow)form).PBXRefresh(this, new DalleTro.Elements.RefreshEventArgs());
                     }
                 }
 

@@ -296,10 +296,10 @@ namespace SylaRio
         /// </summary>
         private Form mActiveForm = null;
         /// <summary>
-        /// Starts at Select. The other LayoutObjectType values name an object type, matching the
+        /// Starts at None, the select mode. The other LayoutObjectType values name an object type, matching the
         /// insert buttons and menu items for string, price, barcode and the rest.
         /// </summary>
-        private LayoutObjectType mLayoutObjectMode = LayoutObjectType.Select;
+        private LayoutObjectType mLayoutObjectMode = LayoutObjectType.None;
 
         /// <summary>
         /// Starts null.

@@ -53,7 +53,7 @@ namespace SylaRio
 					{
 						Cursor.Current = Cursors.WaitCursor;
 
-						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.None, this);
+						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.Save, this);
 
 						if (errorCode != 0)
 							return;
@@ -575,7 +575,7 @@ namespace SylaRio
 					{
 						Cursor.Current = Cursors.WaitCursor;
 
-						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.None, this);
+						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.Save, this);
 
 						if (errorCode != 0)
 							return;
@@ -602,7 +602,7 @@ namespace SylaRio
 
 						// The detailed message needs both the archive output type and a known
 						// size. Every other case gets the generic message.
-						if (result.OutputType == CommandOutputTypes.ArchiveOutput && archiveFileSize != null)
+						if (result.OutputType == CommandOutputTypes.Archive && archiveFileSize != null)
 						{
 							string projectName = OutputFileGenerator.GetProjectName(project.ProjectArchive);
 
@@ -670,7 +670,7 @@ namespace SylaRio
 					{
 						Cursor.Current = Cursors.WaitCursor;
 
-						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.None, this);
+						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.Save, this);
 
 						if (errorCode != 0)
 							return;
@@ -741,7 +741,7 @@ namespace SylaRio
 					{
 						Cursor.Current = Cursors.WaitCursor;
 
-						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.None, this);
+						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.Save, this);
 
 						if (errorCode != 0)
 							return;

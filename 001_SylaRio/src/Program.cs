@@ -102,7 +102,7 @@ namespace SylaRio
 				// UI カルチャ
 				System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture, false);
 
-				if (settings.UnitOfLength == MeasureTypes.None) settings.UnitOfLength = MeasureTypes.Millimeter;
+				if (settings.UnitOfLength == MeasureTypes.NotSet) settings.UnitOfLength = MeasureTypes.Mm;
 
 				// Must run before DeviceInfo.Load, which reads
 				// LibraryConfiguration.Default.Edition.

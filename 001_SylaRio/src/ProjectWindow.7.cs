@@ -114,7 +114,7 @@ namespace SylaRio
                     showLayout = true;
                 }
             }
-            // Only tables whose type is not Template count here. A project holding only template
+            // Only tables whose type is not System count here. A project holding only system
             // tables does not force the table view on.
             if (!showTable)
             {
@@ -122,7 +122,7 @@ namespace SylaRio
                 {
                     foreach (ProjectTable table in mCurrentProject.Tables)
                     {
-                        if (table.TableType != TableTypes.Template)
+                        if (table.TableType != TableTypes.System)
                         {
                             showTable = true;
                             break;

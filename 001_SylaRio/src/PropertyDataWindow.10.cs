@@ -11,6 +11,7 @@ namespace SylaRio
 
     using DalleTro;
     using DalleTro.Elements;
+    using LayoutSettings = DalleTro.Elements.LayoutSettings;
     using DalleTro.Files;
     using DalleTro.Finder;
     using DalleTro.PrinterInfos;

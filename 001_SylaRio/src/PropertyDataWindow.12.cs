@@ -7,6 +7,7 @@ using WeifenLuo.WinFormsUI.Docking;
 using DalleTro;
 using DalleTro.Files;
 using DalleTro.Elements;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 using DalleTro.PrinterInfos;
 
 
@@ -72,11 +73,11 @@ namespace SylaRio
                 {
                     switch (fieldItem.FontType)
                     {
-                        case FontTypes.Printer:
+                        case FontTypes.PrinterFont:
                             int printerFontNo = fieldItem.PrinterFontNo;
                             if (!printerFontNoList.Contains(printerFontNo)) printerFontNoList.Add(printerFontNo);
                             break;
-                        case FontTypes.Windows:
+                        case FontTypes.WindowsFont:
                             string fontName = fieldItem.FontName;
                             if (!string.IsNullOrEmpty(fontName) && !fontNameList.Contains(fontName)) fontNameList.Add(fontName);
                             break;
@@ -444,7 +445,7 @@ namespace SylaRio
                 // A vertical alignment counts as set only when that item also allows vertical
                 // alignment.
                 isVerticalAlignmentTopTemp = isVerticalAlignmentTopTemp && enableVerticalAlignmentTemp && fieldItemVerticalAlignmentForGui == VerticalAlignmentTypes.Top;
-                isVerticalAlignmentCenterTemp = isVerticalAlignmentCenterTemp && enableVerticalAlignmentTemp && fieldItemVerticalAlignmentForGui == VerticalAlignmentTypes.Center;
+                isVerticalAlignmentCenterTemp = isVerticalAlignmentCenterTemp && enableVerticalAlignmentTemp && fieldItemVerticalAlignmentForGui == VerticalAlignmentTypes.Middle;
                 isVerticalAlignmentBottomTemp = isVerticalAlignmentBottomTemp && enableVerticalAlignmentTemp && fieldItemVerticalAlignmentForGui == VerticalAlignmentTypes.Bottom;
             }
 
@@ -475,7 +476,7 @@ namespace SylaRio
 
                 VerticalAlignmentTypes itemVerticalAlignment = item.VerticalAlignment;
                 isVerticalAlignmentTopTemp = isVerticalAlignmentTopTemp && enableVerticalAlignmentGraphicTemp && itemVerticalAlignment == VerticalAlignmentTypes.Top;
-                isVerticalAlignmentCenterTemp = isVerticalAlignmentCenterTemp && enableVerticalAlignmentGraphicTemp && itemVerticalAlignment == VerticalAlignmentTypes.Center;
+                isVerticalAlignmentCenterTemp = isVerticalAlignmentCenterTemp && enableVerticalAlignmentGraphicTemp && itemVerticalAlignment == VerticalAlignmentTypes.Middle;
                 isVerticalAlignmentBottomTemp = isVerticalAlignmentBottomTemp && enableVerticalAlignmentGraphicTemp && itemVerticalAlignment == VerticalAlignmentTypes.Bottom;
             }
 
@@ -552,7 +553,7 @@ namespace SylaRio
                 {
                     // 何もしない
                 }
-                else if (barcodeItem.BarcodeType == BarcodeTypes.D2MatrixRawBinary)
+                else if (barcodeItem.BarcodeType == BarcodeTypes.PDF417)
                 {
                     if (cmbBarcodeType.Focused)
                     {
@@ -623,9 +624,9 @@ namespace SylaRio
                     ComboBoxListHelper.CreateItemComboBoxProperty(cmbBarRatio, barcodeItem, "BarRatio", Site, barcodeItem.BarRatio, false);
                     // The option-rate button is changed only when the ratio option is active. In
                     // other cases it keeps whatever state it had before.
-                    if (barcodeItem.IsAvailableRatio && barcodeItem.BarRatio == BarRatioTypes.RateOption)
+                    if (barcodeItem.IsAvailableRatio && barcodeItem.BarRatio == BarRatioTypes.AnyRatio)
                     {
-                        btnOptionRate.Enabled = (barcodeItem.BarRatio == BarRatioTypes.RateOption);
+                        btnOptionRate.Enabled = (barcodeItem.BarRatio == BarRatioTypes.AnyRatio);
                     }
 
                     cbxCommentAdd.Checked = barcodeItem.OCR;
@@ -636,7 +637,7 @@ namespace SylaRio
 
                     // The checkbox is ticked only for the InsertComputed behaviour. Every other
                     // behaviour shows it unticked.
-                    if (barcodeItem.CheckDigitBehavior == CheckDigitBehaviorTypes.InsertComputed)
+                    if (barcodeItem.CheckDigitBehavior == CheckDigitBehaviorTypes.Generation)
                     {
                         cbxCDAutoAdd.Checked = true;
                     }
@@ -678,7 +679,7 @@ namespace SylaRio
                 {
                     // 何もしない
                 }
-                else if (barcodeItem.BarcodeType == BarcodeTypes.D2MatrixRawBinary)
+                else if (barcodeItem.BarcodeType == BarcodeTypes.PDF417)
                 {
                     groupBoxDisplay2DBarcode.Visible = true;
                     groupBoxDisplay2DBarcode.Enabled = barcodeItem.IsEnabledBarcodeType;

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using DalleTro;
 using DalleTro.Elements;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 using DalleTro.Files;
 using SylaRio.PropertyDataDialog;
 
@@ -32,13 +33,13 @@ namespace SylaRio {
                     // For any other GUI type, no radio button is set here and the previous check
                     // state remains.
                     switch (typeForGui) {
-                        case DalleTro.Elements.GraphicGuiTypes.Drawing:
+                        case DalleTro.Elements.GraphicGuiTypes.Direct:
                             radioButtonDirectGraphic.Checked = true;
                             break;
-                        case DalleTro.Elements.GraphicGuiTypes.ProjectFixed:
+                        case DalleTro.Elements.GraphicGuiTypes.Project:
                             radioButtonGraphicNoFixed.Checked = true;
                             break;
-                        case DalleTro.Elements.GraphicGuiTypes.ProjectSetting:
+                        case DalleTro.Elements.GraphicGuiTypes.ProjectDataSet:
                             radioButtonGraphicNoDataSet.Checked = true;
                             break;
                         default:
@@ -85,13 +86,13 @@ namespace SylaRio {
                     radioButtonGraphicNoFixedInput.Enabled = item.IsEnabledTypesForGuiProject;
                     radioButtonGraphicNoDataSetInput.Enabled = item.IsEnabledTypesForGuiProjectDataSet;
                     switch (typeForGui) {
-                        case DalleTro.Elements.GraphicGuiTypes.Drawing:
+                        case DalleTro.Elements.GraphicGuiTypes.Direct:
                             radioButtonDirectGraphicInput.Checked = true;
                             break;
-                        case DalleTro.Elements.GraphicGuiTypes.ProjectFixed:
+                        case DalleTro.Elements.GraphicGuiTypes.Project:
                             radioButtonGraphicNoFixedInput.Checked = true;
                             break;
-                        case DalleTro.Elements.GraphicGuiTypes.ProjectSetting:
+                        case DalleTro.Elements.GraphicGuiTypes.ProjectDataSet:
                             radioButtonGraphicNoDataSetInput.Checked = true;
                             break;
                         default:
@@ -180,7 +181,7 @@ namespace SylaRio {
                             // editable unless all three hold: the label is variable, the height is
                             // bound to another item found through LayoutFinder, and there is no
                             // rotation.
-                            numericUpDownSizeHeight.Enabled = !frame.IsVariableLabel || heightItem == null || frame.Rotation != RotationTypes.None;
+                            numericUpDownSizeHeight.Enabled = !frame.IsVariableLabel || heightItem == null || frame.Rotation != RotationTypes.Rotation0;
                         }
 
                         //width
@@ -197,7 +198,7 @@ namespace SylaRio {
                         // follows the variable-label and no-rotation rule even when the button is
                         // hidden.
                         buttonHeightRelativePosition.Visible = (item is LayoutItemFrame);
-                        buttonHeightRelativePosition.Enabled = (item.IsVariableLabel && (item.Rotation == RotationTypes.None));
+                        buttonHeightRelativePosition.Enabled = (item.IsVariableLabel && (item.Rotation == RotationTypes.Rotation0));
                     }
                 }
             }
@@ -399,7 +400,7 @@ namespace SylaRio {
 
                     // Any calculation type other than None shows as checked. The specific type is
                     // edited through the detail button, which shares the checkbox's enabled state.
-                    if (item.Calculation == PriceCalculationType.None) {
+                    if (item.Calculation == PriceCalculationType.NoCalculation) {
                         checkBoxCalculation.Checked = false;
                     }
                     else {
@@ -445,7 +446,7 @@ namespace SylaRio {
                                                                (item.Direction == LineDirectionTypes.Vertical) &&
                                                                (item.LayoutFinder.GetLayoutItem(
                                                                                 item.UnderlyingObjectLength) != null) &&
-                                                               (item.Rotation == RotationTypes.None));
+                                                               (item.Rotation == RotationTypes.Rotation0));
                     labelLineLengthUnit.Text = unitString;
 
 
@@ -468,7 +469,7 @@ namespace SylaRio {
                     buttonLineDetail.Visible = item.IsEnabledPattern;
                     // Relative width is offered only for vertical, unrotated lines on a variable
                     // label, matching the condition that can lock the length.
-                    buttonWidthRelative.Enabled = (item.Direction == LineDirectionTypes.Vertical && item.IsVariableLabel && item.Rotation == RotationTypes.None);
+                    buttonWidthRelative.Enabled = (item.Direction == LineDirectionTypes.Vertical && item.IsVariableLabel && item.Rotation == RotationTypes.Rotation0);
                 }
             }
             catch (System.Exception errorInfo) {

@@ -422,8 +422,8 @@ namespace SylaRio {
         /// </summary>
         public void OnProjecWindowUpdateForPropertyValueChanged() {
             // Lets other windows refresh their view after a property value changes here.
-            if(this.ProjecWindowUpdateForPropertyValueChanged != null) {
-                this.ProjecWindowUpdateForPropertyValueChanged(this, new EventArgs());
+            if(this.ProjecWindowUpdateRequest != null) {
+                this.ProjecWindowUpdateRequest(this, new EventArgs());
             }
         }
 
@@ -611,10 +611,10 @@ namespace SylaRio {
         /// </summary>
         /// <param name="isReverse">反転。</param>
         private void OnReverse(bool isReverse) {
-            if(this.Reverse != null) {
+            if(this.SetReverse != null) {
                 SetFontEventArgs e = new SetFontEventArgs();
                 e.Reverse = isReverse;
-                this.Reverse(this, e);
+                this.SetReverse(this, e);
             }
         }
 
@@ -637,10 +637,10 @@ namespace SylaRio {
         /// </summary>
         /// <param name="fontBold">太字がチェックされたかどうか。</param>
         public void OnPropertyValueFontBoldChanged(bool fontBold) {
-            if(this.FontBoldChanged != null) {
+            if(this.SetFontBold != null) {
                 SetFontEventArgs e = new SetFontEventArgs();
                 e.FontBold = fontBold;
-                this.FontBoldChanged(this, e);
+                this.SetFontBold(this, e);
             }
         }
 
@@ -649,10 +649,10 @@ namespace SylaRio {
         /// </summary>
         /// <param name="fontItalic">斜体がチェックされたかどうか。</param>
         public void OnPropertyValueFontItalicChanged(bool fontItalic) {
-            if(this.FontItalicChanged != null) {
+            if(this.SetFontItalic != null) {
                 SetFontEventArgs e = new SetFontEventArgs();
                 e.FontItalic = fontItalic;
-                this.FontItalicChanged(this, e);
+                this.SetFontItalic(this, e);
             }
         }
 
@@ -661,10 +661,10 @@ namespace SylaRio {
         /// </summary>
         /// <param name="fontUnderLine">下線がチェックされたかどうか。</param>
         public void OnPropertyValueFontUnderLineChanged(bool fontUnderLine) {
-            if(this.FontUnderLineChanged != null) {
+            if(this.SetFontUnderLine != null) {
                 SetFontEventArgs e = new SetFontEventArgs();
                 e.FontUnderLine = fontUnderLine;
-                this.FontUnderLineChanged(this, e);
+                this.SetFontUnderLine(this, e);
             }
         }
 
@@ -673,10 +673,10 @@ namespace SylaRio {
         /// </summary>
         /// <param name="fontProportional">プロポーショナルがチェックされたかどうか。</param>
         public void OnPropertyValueFontProportionalChanged(bool fontProportional) {
-            if(this.FontProportionalChanged != null) {
+            if(this.SetFontProportional != null) {
                 SetFontEventArgs e = new SetFontEventArgs();
                 e.FontProportional = fontProportional;
-                this.FontProportionalChanged(this, e);
+                this.SetFontProportional(this, e);
             }
         }
 
@@ -685,12 +685,12 @@ namespace SylaRio {
         /// </summary>
         /// <param name="verticalAlignmentType">縦字位置。</param>
         public void OnPropertyValueVerticalAlignmentTypeChanged(VerticalAlignmentTypes verticalAlignmentType) {
-            if(this.VerticalPositionChanged != null) {
+            if(this.SetVerticalAlignmentType != null) {
                 SetFontEventArgs e = new SetFontEventArgs();
                 // Carries the vertical alignment type for the
                 // INotifyPropertyVerticalRelativePositionValueChanged side.
                 e.VerticalAlignmentType = verticalAlignmentType;
-                this.VerticalPositionChanged(this, e);
+                this.SetVerticalAlignmentType(this, e);
             }
         }
 
@@ -699,10 +699,10 @@ namespace SylaRio {
         /// </summary>
         /// <param name="lineFeedType">行送り方式。</param>
         public void OnPropertyLineFeedTypesChanged(LineFeedTypes lineFeedType) {
-            if(this.PropertyLineFeedTypesChanged != null) {
+            if(this.SetLineFeedTypes != null) {
                 SetFontEventArgs e = new SetFontEventArgs();
                 e.LineFeedType = lineFeedType;
-                this.PropertyLineFeedTypesChanged(this, e);
+                this.SetLineFeedTypes(this, e);
             }
         }
 
@@ -711,11 +711,11 @@ namespace SylaRio {
         /// </summary>
         /// <param name="charsPerLine">行送り文字数。</param>
         public void OnPropertyCharsPerLineChanged(int charsPerLine) {
-            if(this.PropertyCharsPerLineTypesChanged != null) {
+            if(this.SetCharsPerLine != null) {
                 SetFontEventArgs e = new SetFontEventArgs();
                 e.CharsPerLine = charsPerLine;
-                // Raises PropertyCharsPerLineTypesChanged with the new character count per line.
-                this.PropertyCharsPerLineTypesChanged(this, e);
+                // Raises SetCharsPerLine with the new character count per line.
+                this.SetCharsPerLine(this, e);
             }
         }
 
@@ -724,10 +724,10 @@ namespace SylaRio {
         /// </summary>
         /// <param name="lineFeedPitch">行送りピッチ。</param>
         public void OnPropertyLineFeedPitchChanged(decimal lineFeedPitch) {
-            if(this.PropertyLineFeedPitchChanged != null) {
+            if(this.SetLineFeedPitch != null) {
                 SetFontEventArgs e = new SetFontEventArgs();
                 e.LineFeedPitch = lineFeedPitch;
-                this.PropertyLineFeedPitchChanged(this, e);
+                this.SetLineFeedPitch(this, e);
             }
         }
 
@@ -736,11 +736,11 @@ namespace SylaRio {
         /// </summary>
         /// <param name="lineFeedString">行区切り文字。</param>
         public void OnPropertyValueLineFeedStringChanged(string lineFeedString) {
-            if(this.PropertyLineFeedStringTypesChanged != null) {
+            if(this.SetLineFeedString != null) {
                 SetFontEventArgs e = new SetFontEventArgs();
                 e.LineFeedString = lineFeedString;
-                // Raises PropertyLineFeedStringTypesChanged with the new line separator text.
-                this.PropertyLineFeedStringTypesChanged(this, e);
+                // Raises SetLineFeedString with the new line separator text.
+                this.SetLineFeedString(this, e);
             }
         }
 

@@ -33,7 +33,7 @@ namespace SylaRio
         /// </summary>
         public void OnPropertyValueLineFeedableCharsChanged(string lineFeedableChars)
         {
-            EventHandler<SetFontEventArgs> handler = fp;
+            EventHandler<SetFontEventArgs> handler = SetLineFeedableChars;
             if (handler != null)
             {
                 SetFontEventArgs e = new SetFontEventArgs();
@@ -48,7 +48,7 @@ namespace SylaRio
         /// </summary>
         public void OnPropertyUseRectangleAdjustChanged(bool useRectangleAdjust)
         {
-            EventHandler<SetFontEventArgs> handler = fq;
+            EventHandler<SetFontEventArgs> handler = SetUseRectangleAdjust;
             if (handler != null)
             {
                 SetFontEventArgs e = new SetFontEventArgs();
@@ -59,7 +59,7 @@ namespace SylaRio
 
         public void OnPropertyRectangleAdjustChanged(decimal rectangleAdjust)
         {
-            EventHandler<SetFontEventArgs> handler = fr;
+            EventHandler<SetFontEventArgs> handler = SetRectangleAdjust;
             if (handler != null)
             {
                 SetFontEventArgs e = new SetFontEventArgs();
@@ -70,7 +70,7 @@ namespace SylaRio
 
         public void OnPropertyMinimumNumberOfLinesChanged(int minimumNumberOfLines)
         {
-            EventHandler<SetFontEventArgs> handler = fs;
+            EventHandler<SetFontEventArgs> handler = SetMinimumNumberOfLines;
             if (handler != null)
             {
                 SetFontEventArgs e = new SetFontEventArgs();
@@ -81,7 +81,7 @@ namespace SylaRio
 
         public void OnPropertyValueFontPrintableOnlyWhenDumpChanged(bool printableOnlyWhenDump)
         {
-            EventHandler<SetFontEventArgs> handler = ft;
+            EventHandler<SetFontEventArgs> handler = SetPrintableOnlyWhenDump;
             if (handler != null)
             {
                 SetFontEventArgs e = new SetFontEventArgs();
@@ -92,7 +92,7 @@ namespace SylaRio
 
         public void OnPropertyValueFontUseRectangleAdjustChanged(bool useRectangleAdjust)
         {
-            EventHandler<SetFontEventArgs> handler = fq;
+            EventHandler<SetFontEventArgs> handler = SetUseRectangleAdjust;
             if (handler != null)
             {
                 SetFontEventArgs e = new SetFontEventArgs();
@@ -103,7 +103,7 @@ namespace SylaRio
 
         public void OnPropertyValueTextEditingForLorveVelCompatibilityChanged(bool textEditingForLorveVelCompatibility)
         {
-            EventHandler<SetFontEventArgs> handler = fu;
+            EventHandler<SetFontEventArgs> handler = SetTextEditingForLorveVelCompatibility;
             if (handler != null)
             {
                 SetFontEventArgs e = new SetFontEventArgs();
@@ -118,7 +118,7 @@ namespace SylaRio
         /// </summary>
         public void OnPropertyValueSpecifyVerticalPositionAsRelativePositionChanged(bool isRelativePosition)
         {
-            EventHandler<SetRelativePositionEventArgs> handler = fv;
+            EventHandler<SetRelativePositionEventArgs> handler = SetIsSpecifyVerticalPositionAsRelativePosition;
             if (handler != null)
             {
                 SetRelativePositionEventArgs e = new SetRelativePositionEventArgs();
@@ -129,7 +129,7 @@ namespace SylaRio
 
         public void OnPropertyValueUnderlyingObjectChanged(string underlyingObjectName)
         {
-            EventHandler<SetRelativePositionEventArgs> handler = fw;
+            EventHandler<SetRelativePositionEventArgs> handler = SetUnderlyingObject;
             if (handler != null)
             {
                 SetRelativePositionEventArgs e = new SetRelativePositionEventArgs();
@@ -140,7 +140,7 @@ namespace SylaRio
 
         public void OnPropertyRelativeValueChanged(decimal relativeValue)
         {
-            EventHandler<SetRelativePositionEventArgs> handler = fx;
+            EventHandler<SetRelativePositionEventArgs> handler = SetRelativeValue;
             if (handler != null)
             {
                 SetRelativePositionEventArgs e = new SetRelativePositionEventArgs();
@@ -157,7 +157,7 @@ namespace SylaRio
         /// </summary>
         public int GetBasePointYDot()
         {
-            EventHandler<SetRelativePositionEventArgs> handler = fy;
+            EventHandler<SetRelativePositionEventArgs> handler = GetSelectedItemsBasePointYDot;
             if (handler != null)
             {
                 SetRelativePositionEventArgs e = new SetRelativePositionEventArgs();
@@ -411,7 +411,7 @@ namespace SylaRio
                             comboBoxPrintReference.Enabled = false;
                             radioButtonPrintInput.Checked = true;
                             break;
-                        case DataTypes.Fixed:
+                        case DataTypes.Text:
                             numericUpDown1.Enabled = false;
                             buttonPrintDetail.Enabled = true;
                             comboBoxPrintReference.Enabled = false;
@@ -448,7 +448,7 @@ namespace SylaRio
                         numericUpDown1.Enabled = false;
                         buttonPrintDetail.Enabled = true;
                         comboBoxPrintReference.Enabled = false;
-                        printQuantity.DataType = DataTypes.Fixed;
+                        printQuantity.DataType = DataTypes.Text;
                     }
                     else if (radioButtonPrintReference.Checked)
                     {
@@ -535,7 +535,7 @@ namespace SylaRio
                     buttonPrintDetail.Enabled = true;
                     comboBoxPrintReference.Enabled = false;
                     break;
-                case DataTypes.Fixed:
+                case DataTypes.Text:
                     radioButtonPrintFixed.Checked = true;
                     numericUpDown1.Enabled = true;
                     buttonPrintDetail.Enabled = false;

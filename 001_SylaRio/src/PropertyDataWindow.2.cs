@@ -50,7 +50,7 @@ namespace SylaRio
 				((Bitmap)this.buttonHelp.Image).MakeTransparent(Color.Magenta);
 			}
 
-			foreach (Control cn in this.GetDescendants(this))
+			foreach (Control cn in GetDescendants(this))
 			{
 				if (cn is CheckBox)
 				{

@@ -246,11 +246,11 @@ namespace SylaRio
                         {
                             if ((int)newValue > 0)
                             {
-                                sequence.Direction = SequenceDirectionTypes.Add;
+                                sequence.Direction = SequenceDirectionTypes.Addition;
                             }
                             else if ((int)newValue < 0)
                             {
-                                sequence.Direction = SequenceDirectionTypes.Sub;
+                                sequence.Direction = SequenceDirectionTypes.Subtraction;
                                 newValue = 1;
                             }
                         }

@@ -136,11 +136,11 @@ namespace SylaRio
                         // which applies it to the font settings of the current selection. The same
                         // field-versus-helper split is used by the other three text alignments
                         // below.
-                        field.HorizontalAlignmentForGui = HorizontalAlignmentTypes.Align0;
+                        field.HorizontalAlignmentForGui = HorizontalAlignmentTypes.Left;
                     }
                     else
                     {
-                        OnSetFontHorizontalAlignment(HorizontalAlignmentTypes.Align0);
+                        OnSetFontHorizontalAlignment(HorizontalAlignmentTypes.Left);
                     }
                 } else if (checkBox == this.checkBoxAlignCenter || checkBox == this.checkBoxAlignCenterDateTime)
                 {
@@ -148,11 +148,11 @@ namespace SylaRio
                     var field = CurrentObject as LayoutItemField;
                     if (field != null)
                     {
-                        field.HorizontalAlignmentForGui = HorizontalAlignmentTypes.Align1;
+                        field.HorizontalAlignmentForGui = HorizontalAlignmentTypes.Center;
                     }
                     else
                     {
-                        OnSetFontHorizontalAlignment(HorizontalAlignmentTypes.Align1);
+                        OnSetFontHorizontalAlignment(HorizontalAlignmentTypes.Center);
                     }
                 } else if (checkBox == this.checkBoxAlignRight || checkBox == this.checkBoxAlignRightDateTime)
                 {
@@ -161,11 +161,11 @@ namespace SylaRio
                     if (field != null)
                     {
                         // 0、スペースフィルタか右から詰めるフィルタ
-                        bool before0 = field.Filling == FillingTypes.FillingSpaceAtLeft || field.Filling == FillingTypes.FillingSpaceAtRight;
+                        bool before0 = field.Filling == FillingTypes.AlignRightWithSpace || field.Filling == FillingTypes.AlignLeftWithSpace;
 
-                        field.HorizontalAlignmentForGui = HorizontalAlignmentTypes.Align2;
+                        field.HorizontalAlignmentForGui = HorizontalAlignmentTypes.Right;
                         // 1、スペースフィルタか右から詰めるフィルタ
-                        bool after0 = field.Filling == FillingTypes.FillingSpaceAtLeft || field.Filling == FillingTypes.FillingSpaceAtRight;
+                        bool after0 = field.Filling == FillingTypes.AlignRightWithSpace || field.Filling == FillingTypes.AlignLeftWithSpace;
 
                         // 2、前回はfalseで、今回はtrueの場合
                         // 3、右寄せ→スペースフィルタにて空白行にスペースが入らない(プロポーショナルのときなど)のワーニングを出す
@@ -190,7 +190,7 @@ namespace SylaRio
                     }
                     else
                     {
-                        OnSetFontHorizontalAlignment(HorizontalAlignmentTypes.Align2);
+                        OnSetFontHorizontalAlignment(HorizontalAlignmentTypes.Right);
                     }
                 } else if (checkBox == this.checkBoxAlignEven || checkBox == this.checkBoxAlignEvenDateTime)
                 {
@@ -198,11 +198,11 @@ namespace SylaRio
                     var field = CurrentObject as LayoutItemField;
                     if (field != null)
                     {
-                        field.HorizontalAlignmentForGui = HorizontalAlignmentTypes.Align3;
+                        field.HorizontalAlignmentForGui = HorizontalAlignmentTypes.Even;
                     }
                     else
                     {
-                        OnSetFontHorizontalAlignment(HorizontalAlignmentTypes.Align3);
+                        OnSetFontHorizontalAlignment(HorizontalAlignmentTypes.Even);
                     }
                 } else if (checkBox == this.cbxZero)
                 {
@@ -211,11 +211,11 @@ namespace SylaRio
                     if (field != null)
                     {
                         // 0、スペースフィルタか右から詰めるフィルタか
-                        bool before0 = field.Filling == FillingTypes.FillingSpaceAtLeft || field.Filling == FillingTypes.FillingSpaceAtRight;
+                        bool before0 = field.Filling == FillingTypes.AlignRightWithSpace || field.Filling == FillingTypes.AlignLeftWithSpace;
                         // 1
                         field.FillingAlignRightWithZeroForGui = checkBox.Checked;
                         // 2、スペースフィルタか右から詰めるフィルタか
-                        bool after0 = field.Filling == FillingTypes.FillingSpaceAtLeft || field.Filling == FillingTypes.FillingSpaceAtRight;
+                        bool after0 = field.Filling == FillingTypes.AlignRightWithSpace || field.Filling == FillingTypes.AlignLeftWithSpace;
 
                         // 3、右寄せ→スペースフィルタにて0が入らない(プロポーショナルのときなど)のワーニングを出す
                         if (!before0 && after0)
@@ -320,7 +320,7 @@ namespace SylaRio
                         // Automatic line feed is not combined with an external, proportional,
                         // non-scalable printer font. Turning it on there asks the user to accept
                         // dropping proportional spacing; Cancel puts the tick back to off.
-                        if (checkBox.Checked && text.FontType == FontTypes.External && text.PrinterFontProportional && !text.IsScalableFont)
+                        if (checkBox.Checked && text.FontType == FontTypes.PrinterFont && text.PrinterFontProportional && !text.IsScalableFont)
                         {
                             result = MessageBox.Show(MessageString.RemoveProportionalForAutoLineFeed,
                                 LibraryConfiguration.Default.ApplicationTitle,
@@ -431,7 +431,7 @@ namespace SylaRio
                     var graphic = CurrentObject as LayoutItemGraphic;
                     if (graphic != null)
                     {
-                        graphic.HorizontalAlignment = HorizontalAlignmentTypes.Align0;
+                        graphic.HorizontalAlignment = HorizontalAlignmentTypes.Left;
                     }
                 } else if (checkBox == this.checkBoxAlignCenterGraphic)
                 {
@@ -439,7 +439,7 @@ namespace SylaRio
                     var graphic = CurrentObject as LayoutItemGraphic;
                     if (graphic != null)
                     {
-                        graphic.HorizontalAlignment = HorizontalAlignmentTypes.Align1;
+                        graphic.HorizontalAlignment = HorizontalAlignmentTypes.Center;
                     }
                 } else if (checkBox == this.checkBoxAlignRightGraphic)
                 {
@@ -447,7 +447,7 @@ namespace SylaRio
                     var graphic = CurrentObject as LayoutItemGraphic;
                     if (graphic != null)
                     {
-                        graphic.HorizontalAlignment = HorizontalAlignmentTypes.Align2;
+                        graphic.HorizontalAlignment = HorizontalAlignmentTypes.Right;
                     }
                 } else if (checkBox == this.checkBoxAlignTopGraphic)
                 {
@@ -455,7 +455,7 @@ namespace SylaRio
                     var graphic = CurrentObject as LayoutItemGraphic;
                     if (graphic != null)
                     {
-                        graphic.VerticalAlignment = VerticalAlignmentTypes.Align0;
+                        graphic.VerticalAlignment = VerticalAlignmentTypes.Top;
                     }
                 } else if (checkBox == this.checkBoxAlignMiddleGraphic)
                 {
@@ -463,7 +463,7 @@ namespace SylaRio
                     var graphic = CurrentObject as LayoutItemGraphic;
                     if (graphic != null)
                     {
-                        graphic.VerticalAlignment = VerticalAlignmentTypes.Align1;
+                        graphic.VerticalAlignment = VerticalAlignmentTypes.Middle;
                     }
                 } else if (checkBox == this.checkBoxAlignBottomGraphic)
                 {
@@ -471,7 +471,7 @@ namespace SylaRio
                     var graphic = CurrentObject as LayoutItemGraphic;
                     if (graphic != null)
                     {
-                        graphic.VerticalAlignment = VerticalAlignmentTypes.Align2;
+                        graphic.VerticalAlignment = VerticalAlignmentTypes.Bottom;
                     }
                 }
                 else if (checkBox == this.cbxCommentAdd)
@@ -491,11 +491,11 @@ namespace SylaRio
                     {
                         if (checkBox.Checked)
                         {
-                            barcode.CheckDigitBehavior = CheckDigitBehaviorTypes.Auto;
+                            barcode.CheckDigitBehavior = CheckDigitBehaviorTypes.Generation;
                         }
                         else
                         {
-                            barcode.CheckDigitBehavior = CheckDigitBehaviorTypes.None;
+                            barcode.CheckDigitBehavior = CheckDigitBehaviorTypes.NoAction;
                         }
                     }
                 }
@@ -516,7 +516,7 @@ namespace SylaRio
                         }
                         else
                         {
-                            price.Calculation = PriceCalculationType.Null;
+                            price.Calculation = PriceCalculationType.NoCalculation;
                         }
                     }
                     this.LoadProperty();

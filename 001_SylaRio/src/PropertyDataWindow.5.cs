@@ -378,7 +378,7 @@ namespace SylaRio
                 {
                     switch (oldValue)
                     {
-                        case DataTypes.Fixed:
+                        case DataTypes.Text:
                             this.radioButtonFixed.Checked = true;
                             break;
                         case DataTypes.Input:
@@ -406,7 +406,7 @@ namespace SylaRio
                             break;
                         // Price fields use CPReference instead of Reference. Both appear as the
                         // same Reference button.
-                        case DataTypes.CPReference:
+                        case DataTypes.Joined:
                             if (field is LayoutItemPrice)
                                 this.radioButtonReference.Checked = true;
                             else
@@ -428,7 +428,7 @@ namespace SylaRio
                     //アクティブ設定が無効でない場合の処理
                     if (this.radioButtonFixed.Checked)
                     {
-                        field.DataType = DataTypes.Fixed;
+                        field.DataType = DataTypes.Text;
                     }
                     else if (this.radioButtonInput.Checked)
                     {
@@ -458,7 +458,7 @@ namespace SylaRio
                             field.DataType = DataTypes.Reference;
                         // 価格項目
                         else if (field is LayoutItemPrice)
-                            field.DataType = DataTypes.CPReference;
+                            field.DataType = DataTypes.Joined;
                     }
                     //何かデータにセットすることで、変更済にする
                     this.OnPropertyValueChanged();
@@ -671,13 +671,13 @@ namespace SylaRio
                     // clears all three buttons.
                     switch (oldTypeForGui)
                     {
-                        case GraphicGuiTypes.Normal:
+                        case GraphicGuiTypes.Direct:
                             this.radioButtonDirectGraphic.Checked = true;
                             break;
-                        case GraphicGuiTypes.FixedOnly:
+                        case GraphicGuiTypes.Project:
                             this.radioButtonGraphicNoFixed.Checked = true;
                             break;
-                        case GraphicGuiTypes.DataSetOnly:
+                        case GraphicGuiTypes.ProjectDataSet:
                             this.radioButtonGraphicNoDataSet.Checked = true;
                             break;
                         default:
@@ -692,15 +692,15 @@ namespace SylaRio
                     //アクティブ設定が無効でない場合の処理
                     if (this.radioButtonDirectGraphic.Checked)
                     {
-                        graphicItem.TypeForGui = GraphicGuiTypes.Normal;
+                        graphicItem.TypeForGui = GraphicGuiTypes.Direct;
                     }
                     else if (this.radioButtonGraphicNoFixed.Checked)
                     {
-                        graphicItem.TypeForGui = GraphicGuiTypes.FixedOnly;
+                        graphicItem.TypeForGui = GraphicGuiTypes.Project;
                     }
                     else if (this.radioButtonGraphicNoDataSet.Checked)
                     {
-                        graphicItem.TypeForGui = GraphicGuiTypes.DataSetOnly;
+                        graphicItem.TypeForGui = GraphicGuiTypes.ProjectDataSet;
                     }
                     //何かデータにセットすることで、変更済にする
                     this.OnPropertyValueChanged();
@@ -737,13 +737,13 @@ namespace SylaRio
                 {
                     switch (oldTypeForGui)
                     {
-                        case GraphicGuiTypes.Normal:
+                        case GraphicGuiTypes.Direct:
                             this.radioButtonDirectGraphicInput.Checked = true;
                             break;
-                        case GraphicGuiTypes.FixedOnly:
+                        case GraphicGuiTypes.Project:
                             this.radioButtonGraphicNoFixedInput.Checked = true;
                             break;
-                        case GraphicGuiTypes.DataSetOnly:
+                        case GraphicGuiTypes.ProjectDataSet:
                             this.radioButtonGraphicNoDataSetInput.Checked = true;
                             break;
                         default:
@@ -758,15 +758,15 @@ namespace SylaRio
                     //アクティブ設定が無効でない場合の処理
                     if (this.radioButtonDirectGraphicInput.Checked)
                     {
-                        graphicItem.TypeForGui = GraphicGuiTypes.Normal;
+                        graphicItem.TypeForGui = GraphicGuiTypes.Direct;
                     }
                     else if (this.radioButtonGraphicNoFixedInput.Checked)
                     {
-                        graphicItem.TypeForGui = GraphicGuiTypes.FixedOnly;
+                        graphicItem.TypeForGui = GraphicGuiTypes.Project;
                     }
                     else if (this.radioButtonGraphicNoDataSetInput.Checked)
                     {
-                        graphicItem.TypeForGui = GraphicGuiTypes.DataSetOnly;
+                        graphicItem.TypeForGui = GraphicGuiTypes.ProjectDataSet;
                     }
                     //何かデータにセットすることで、変更済にする
                     this.OnPropertyValueChanged();
@@ -803,10 +803,10 @@ namespace SylaRio
                 {
                     switch (oldFixPriority)
                     {
-                        case PrecisionPriorityTypes.Fixed:
+                        case PrecisionPriorityTypes.Size:
                             this.radioButtonGraphicSizeFixed.Checked = true;
                             break;
-                        case PrecisionPriorityTypes.Scaling:
+                        case PrecisionPriorityTypes.Zoom:
                             this.radioButtonGraphicSizeScaled.Checked = true;
                             break;
                         // An unknown precision value leaves the buttons as they are, unlike the
@@ -820,11 +820,11 @@ namespace SylaRio
                     //アクティブ設定が無効でない場合の処理
                     if (this.radioButtonGraphicSizeFixed.Checked)
                     {
-                        graphicItem.PrecisionPriority = PrecisionPriorityTypes.Fixed;
+                        graphicItem.PrecisionPriority = PrecisionPriorityTypes.Size;
                     }
                     else if (this.radioButtonGraphicSizeScaled.Checked)
                     {
-                        graphicItem.PrecisionPriority = PrecisionPriorityTypes.Scaling;
+                        graphicItem.PrecisionPriority = PrecisionPriorityTypes.Zoom;
                     }
                     //何かデータにセットすることで、変更済にする
                     this.OnPropertyValueChanged();

@@ -135,7 +135,7 @@ namespace SylaRio
                 // class. A combination not listed here opens nothing.
                 switch (fld.DataType)
                 {
-                    case DataTypes.Alphanumeric:
+                    case DataTypes.Text:
                         // 情報配置アイテムがバーコードの場合
                         if (fld is LayoutItemBarcode)
                         {
@@ -162,7 +162,7 @@ namespace SylaRio
                             }
                         }
                         break;
-                    case DataTypes.Numeric:
+                    case DataTypes.Input:
                         // Sequence items take the input check dialog only when
                         // IsAditionalFunctionSequenceNumber is set; other sequence items fall
                         // through and nothing opens.
@@ -188,7 +188,7 @@ namespace SylaRio
                         break;
                     // Join fields on a barcode whose Wizard flag is set are edited through a
                     // single wizard page. Every other join field uses the plain join dialog.
-                    case DataTypes.Join:
+                    case DataTypes.Reference:
 
 
                         bool IsWizard;
@@ -235,7 +235,7 @@ namespace SylaRio
                         break;
                     // Selection fields have no input detail dialog, so the button does nothing for
                     // them.
-                    case DataTypes.Selection:
+                    case DataTypes.Joined:
                         break;
                 }
             }
@@ -374,7 +374,7 @@ namespace SylaRio
                     // QR barcodes, and barcodes whose font name is not enabled for the GUI, have
                     // no human-readable text to style, so only the relative position dialog is
                     // offered for them.
-                    if (bc.BarcodeType == BarcodeTypes.QR || !bc.IsEnabledFontNameForGui)
+                    if (bc.BarcodeType == BarcodeTypes.QR1 || bc.BarcodeType == BarcodeTypes.QR2 || !bc.IsEnabledFontNameForGui)
                     {
                         using (var Dialog = new RelativePositionSettingDialog((LayoutItemBarcode)Item, false, this))
                         {

@@ -369,7 +369,7 @@ namespace SylaRio
                             // last argument of SetJoinFieldName is passed as true; what it
                             // controls is decided inside SetJoinFieldName.
                             layoutItemPrintQuantity.SetJoinEnabled(0, true);
-                            layoutItemPrintQuantity.SetJoinType(0, JoinTypes.Inner);
+                            layoutItemPrintQuantity.SetJoinType(0, JoinTypes.FieldCopy);
                             layoutItemPrintQuantity.SetJoinFieldName(0, presetTableDefinition, true);
 
                             // Choosing a field also resets the reference start to 1, so any
@@ -835,7 +835,7 @@ namespace SylaRio
                     var embedding = settings is not null && settings.FontEmbedding;
                     // The Windows-font notice is shown only on a switch into the Windows font
                     // type, and only when font embedding is off or there are no settings.
-                    if (oldType != newType && newType == FontTypes.Windows && !embedding)
+                    if (oldType != newType && newType == FontTypes.WindowsFont && !embedding)
                     {
                         // The message changes depending on whether embedding could be enabled for
                         // these settings.
@@ -858,8 +858,8 @@ namespace SylaRio
                             // font.
                             switch (item.Filling)
                             {
-                                case FillingTypes.Right:
-                                case FillingTypes.SpaceRight:
+                                case FillingTypes.AlignRightWithSpace:
+                                case FillingTypes.AlignLeftWithSpace:
                                     filling = true;
                                     break;
 
@@ -871,15 +871,15 @@ namespace SylaRio
                             {
                                 switch (timeItem.HourFilling)
                                 {
-                                    case FillingTypes.Right:
-                                    case FillingTypes.SpaceRight:
+                                    case FillingTypes.AlignRightWithSpace:
+                                    case FillingTypes.AlignLeftWithSpace:
                                         filling = true;
                                         break;
                                 }
                                 switch (timeItem.MinuteFilling)
                                 {
-                                    case FillingTypes.Right:
-                                    case FillingTypes.SpaceRight:
+                                    case FillingTypes.AlignRightWithSpace:
+                                    case FillingTypes.AlignLeftWithSpace:
                                         filling = true;
                                         break;
                                 }

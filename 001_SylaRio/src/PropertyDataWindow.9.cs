@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using DalleTro;
 using DalleTro.Elements;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 using DalleTro.Files;
 using DalleTro.Projects;
 using DalleTro.Finder;
@@ -190,7 +191,7 @@ namespace SylaRio
                 {
                     // Binary fields keep their text form in BinaryDataString, not in Text. Each
                     // branch compares the same property it assigned.
-                    if (item.DataType == DataTypes.Binary)
+                    if (item.DataType == DataTypes.BinaryData)
                     {
                         oldValue = item.BinaryDataString;
 
@@ -258,7 +259,7 @@ namespace SylaRio
                     // the model.
                     if (result == DialogResult.Cancel)
                     {
-                        if (item.DataType == DataTypes.Binary)
+                        if (item.DataType == DataTypes.BinaryData)
                             rtb.Text = item.BinaryDataString;
                         else
                             rtb.Text = item.Text;
@@ -275,18 +276,16 @@ namespace SylaRio
         }
 
         /// <summary>
-        /// Gives the spinner step for length values: 1 for both metric kinds and 0.1 for inch. For
+        /// Gives the spinner step for length values: 1 for millimetres and 0.1 for inch. For
         /// example, 2.0 inches steps to 2.1. Unknown units fall back to 1.
         /// </summary>
         public static decimal GetIncrementOfLength(MeasureTypes measureType)
         {
             switch (measureType)
             {
-                case (MeasureTypes.METRIC_OLD):
+                case (MeasureTypes.Mm):
                     return new decimal(1);
-                case (MeasureTypes.METRIC):
-                    return new decimal(1);
-                case (MeasureTypes.INCH):
+                case (MeasureTypes.Inch):
                     // new decimal(double) rounds to the nearest representable decimal, so this
                     // gives exactly 0.1.
                     return new decimal(0.1);
@@ -1089,7 +1088,7 @@ namespace SylaRio
                     groupBoxDisplay2DBarcode.Visible = false;
 
                     // The option-rate button is enabled only for CODE39 with ratio Rate1.
-                    if (barcode.BarcodeType == BarcodeTypes.CODE39 && barcode.BarRatio == BarRatioTypes.Rate1)
+                    if (barcode.BarcodeType == BarcodeTypes.CODE39 && barcode.BarRatio == BarRatioTypes.AnyRatio)
                         btnOptionRate.Enabled = true;
                     else
                         btnOptionRate.Enabled = false;

@@ -299,7 +299,7 @@ namespace SylaRio
             {
                 switch (Properties.Settings.Default.UnitOfLength)
                 {
-                    case DalleTro.MeasureTypes.Millimeter:
+                    case DalleTro.MeasureTypes.Mm:
                         return new decimal(1);
                     case DalleTro.MeasureTypes.Dot:
                         return new decimal(10);
@@ -429,7 +429,7 @@ namespace SylaRio
                         DalleTro.MeasureTypes unit = Properties.Settings.Default.UnitOfLength;
                         switch (unit)
                         {
-                            case DalleTro.MeasureTypes.Millimeter:
+                            case DalleTro.MeasureTypes.Mm:
                             default:
                                 // Pixel 0 of the control is layout pixel -mZeroPosition, and the
                                 // right edge is that plus Width. Zoom is a percentage, so 150
@@ -460,7 +460,7 @@ namespace SylaRio
                             float x;
                             switch (unit)
                             {
-                                case DalleTro.MeasureTypes.Millimeter:
+                                case DalleTro.MeasureTypes.Mm:
                                 default:
                                     x = this.mZeroPosition + pbInfo.MmToPixel((float)target, g.DpiX, (this.mZoom / 100.0f));
                                     break;
@@ -532,7 +532,7 @@ namespace SylaRio
             decimal result;
             switch (Properties.Settings.Default.UnitOfLength)
             {
-                case DalleTro.MeasureTypes.Millimeter:
+                case DalleTro.MeasureTypes.Mm:
                     // The label is the measure rounded to whole units. Dots show a tenth, so 200
                     // dots reads "20".
                     result = Math.Round(realMeasure, 0, MidpointRounding.AwayFromZero);

@@ -179,7 +179,7 @@ namespace SylaRio
             {
                 switch (Properties.Settings.Default.UnitOfLength)
                 {
-                    case MeasureTypes.Millimeter:
+                    case MeasureTypes.Mm:
                     default:
                         return 1M;
 
@@ -423,7 +423,7 @@ namespace SylaRio
         {
             switch (Properties.Settings.Default.UnitOfLength)
             {
-                case MeasureTypes.Millimeter:
+                case MeasureTypes.Mm:
                 case MeasureTypes.Inch:
                     return Math.Round(realMeasure, 0, MidpointRounding.AwayFromZero);
 

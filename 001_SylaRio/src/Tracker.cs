@@ -745,8 +745,8 @@ namespace SylaRio
 			// X. Otherwise they lie horizontally and follow Y.
 			switch(objLayoutItemTable.Rotation)
 			{
-				case RotationTypes.Rotate0:
-				case RotationTypes.Rotate180:
+				case RotationTypes.Rotation0:
+				case RotationTypes.Rotation180:
 					mMovingTableLinePos = ClientColLinePos[mMovingTableLineIndex] + moveX;
 					// The Min then Max order means that if the band is inverted (max below min),
 					// the lower bound wins.
@@ -776,8 +776,8 @@ namespace SylaRio
 
 			switch(objLayoutItemTable.Rotation)
 			{
-				case RotationTypes.Rotate0:
-				case RotationTypes.Rotate180:
+				case RotationTypes.Rotation0:
+				case RotationTypes.Rotation180:
 					moveX = move;
 					moveY = 0;
 					break;
@@ -817,8 +817,8 @@ namespace SylaRio
 			r = objLayoutItemTable.LayoutFinder.PrinterToDisplay(r);
 			switch(objLayoutItemTable.Rotation)
 			{
-				case RotationTypes.Rotate0:
-				case RotationTypes.Rotate180:
+				case RotationTypes.Rotation0:
+				case RotationTypes.Rotation180:
 					mMovingTableLinePos = ClientRowLinePos[mMovingTableLineIndex] + moveY;
 					mMovingTableLinePos = Math.Min(mMovingTableLinePos, r.Bottom);
 					mMovingTableLinePos = Math.Max(mMovingTableLinePos, r.Top);
@@ -846,8 +846,8 @@ namespace SylaRio
 
 			switch(objLayoutItemTable.Rotation)
 			{
-				case RotationTypes.Rotate0:
-				case RotationTypes.Rotate180:
+				case RotationTypes.Rotation0:
+				case RotationTypes.Rotation180:
 					moveX = 0;
 					moveY = move;
 					break;
@@ -877,7 +877,7 @@ namespace SylaRio
 
 			switch(objLayoutItemTable.Rotation)
 			{
-				case RotationTypes.Rotate0:
+				case RotationTypes.Rotation0:
 					// Only column 0 is sampled for row bounds and row 0 for column bounds, which
 					// assumes a regular grid. This needs RowCount and ColCount of at least 1.
 					if(nPosY < CellRect[0,0].Top)
@@ -924,7 +924,7 @@ namespace SylaRio
 					break;
 				// Under 90 degree rotation rows run along X, and columns run along Y in reverse:
 				// above the last column maps to ColCount-1, below the first maps to 0.
-				case RotationTypes.Rotate90:
+				case RotationTypes.Rotation90:
 					if(nPosX < CellRect[0,0].Left)
 					{
 						mSelectingTableCell.EndRowIndex = 0;
@@ -969,7 +969,7 @@ namespace SylaRio
 					break;
 				// Under 180 degree rotation both axes are reversed, so the last row and column lie
 				// at the top-left on screen.
-				case RotationTypes.Rotate180:
+				case RotationTypes.Rotation180:
 					if(nPosY < CellRect[objLayoutItemTable.RowCount - 1, 0].Top)
 					{
 						mSelectingTableCell.EndRowIndex = objLayoutItemTable.RowCount - 1;
@@ -1014,7 +1014,7 @@ namespace SylaRio
 					break;
 				// Under 270 degree rotation rows run along X in reverse and columns along Y in
 				// order.
-				case RotationTypes.Rotate270:
+				case RotationTypes.Rotation270:
 					if(nPosX < CellRect[objLayoutItemTable.RowCount - 1, 0].Left)
 					{
 						mSelectingTableCell.EndRowIndex = objLayoutItemTable.RowCount - 1;
@@ -1214,8 +1214,8 @@ namespace SylaRio
 			{
 				switch(sheetRotation)
 				{
-					case SheetRotationTypes.Rotate0:
-					case SheetRotationTypes.Rotate180:
+					case SheetRotationTypes.Rotation0:
+					case SheetRotationTypes.Rotation180:
 						cur = Cursors.SizeNWSE;
 						break;
 					default:
@@ -1231,8 +1231,8 @@ namespace SylaRio
 			{
 				switch(sheetRotation)
 				{
-					case SheetRotationTypes.Rotate0:
-					case SheetRotationTypes.Rotate180:
+					case SheetRotationTypes.Rotation0:
+					case SheetRotationTypes.Rotation180:
 						cur = Cursors.SizeNESW;
 						break;
 					default:
@@ -1245,8 +1245,8 @@ namespace SylaRio
 			{
 				switch(sheetRotation)
 				{
-					case SheetRotationTypes.Rotate0:
-					case SheetRotationTypes.Rotate180:
+					case SheetRotationTypes.Rotation0:
+					case SheetRotationTypes.Rotation180:
 						cur = Cursors.SizeNESW;
 						break;
 					default:
@@ -1259,8 +1259,8 @@ namespace SylaRio
 			{
 				switch(sheetRotation)
 				{
-					case SheetRotationTypes.Rotate0:
-					case SheetRotationTypes.Rotate180:
+					case SheetRotationTypes.Rotation0:
+					case SheetRotationTypes.Rotation180:
 						cur = Cursors.SizeNWSE;
 						break;
 					default:
@@ -1273,8 +1273,8 @@ namespace SylaRio
 			{
 				switch(sheetRotation)
 				{
-					case SheetRotationTypes.Rotate0:
-					case SheetRotationTypes.Rotate180:
+					case SheetRotationTypes.Rotation0:
+					case SheetRotationTypes.Rotation180:
 						cur = Cursors.SizeNS;
 						break;
 					default:
@@ -1287,8 +1287,8 @@ namespace SylaRio
 			{
 				switch(sheetRotation)
 				{
-					case SheetRotationTypes.Rotate0:
-					case SheetRotationTypes.Rotate180:
+					case SheetRotationTypes.Rotation0:
+					case SheetRotationTypes.Rotation180:
 						cur = Cursors.SizeNS;
 						break;
 					default:
@@ -1301,8 +1301,8 @@ namespace SylaRio
 			{
 				switch(sheetRotation)
 				{
-					case SheetRotationTypes.Rotate0:
-					case SheetRotationTypes.Rotate180:
+					case SheetRotationTypes.Rotation0:
+					case SheetRotationTypes.Rotation180:
 						cur = Cursors.SizeWE;
 						break;
 					default:
@@ -1315,8 +1315,8 @@ namespace SylaRio
 			{
 				switch(sheetRotation)
 				{
-					case SheetRotationTypes.Rotate0:
-					case SheetRotationTypes.Rotate180:
+					case SheetRotationTypes.Rotation0:
+					case SheetRotationTypes.Rotation180:
 						cur = Cursors.SizeWE;
 						break;
 					default:
@@ -1361,8 +1361,8 @@ namespace SylaRio
 							{
 								switch(objLayoutItemTable.Rotation)
 								{
-									case RotationTypes.Rotate0:
-									case RotationTypes.Rotate180:
+									case RotationTypes.Rotation0:
+									case RotationTypes.Rotation180:
 										cur = Cursors.VSplit;
 										break;
 									default:
@@ -1374,8 +1374,8 @@ namespace SylaRio
 								// more.
 								switch(sheetRotation)
 								{
-									case SheetRotationTypes.Rotate90:
-									case SheetRotationTypes.Rotate270:
+									case SheetRotationTypes.Rotation90:
+									case SheetRotationTypes.Rotation270:
 										if(cur == Cursors.VSplit)
 										{
 											cur = Cursors.HSplit;
@@ -1401,8 +1401,8 @@ namespace SylaRio
 							{
 								switch(objLayoutItemTable.Rotation)
 								{
-									case RotationTypes.Rotate0:
-									case RotationTypes.Rotate180:
+									case RotationTypes.Rotation0:
+									case RotationTypes.Rotation180:
 										cur = Cursors.HSplit;
 										break;
 									default:
@@ -1411,8 +1411,8 @@ namespace SylaRio
 								}
 								switch(sheetRotation)
 								{
-									case SheetRotationTypes.Rotate90:
-									case SheetRotationTypes.Rotate270:
+									case SheetRotationTypes.Rotation90:
+									case SheetRotationTypes.Rotation270:
 										if(cur == Cursors.VSplit)
 										{
 											cur = Cursors.HSplit;
@@ -1461,8 +1461,8 @@ namespace SylaRio
 							Rectangle r = objLayoutItemTable.ClientRectangle;
 							switch(objLayoutItemTable.Rotation)
 							{
-								case RotationTypes.Rotate0:
-								case RotationTypes.Rotate180:
+								case RotationTypes.Rotation0:
+								case RotationTypes.Rotation180:
 									using(Pen movingPen = new Pen(mMovingColor, mSIPSizeMoving.Width))
 									{
 										g.DrawLine(movingPen, mMovingTableLinePos, r.Y, mMovingTableLinePos, r.Bottom);
@@ -1486,8 +1486,8 @@ namespace SylaRio
 							Rectangle r = objLayoutItemTable.ClientRectangle;
 							switch(objLayoutItemTable.Rotation)
 							{
-								case RotationTypes.Rotate0:
-								case RotationTypes.Rotate180:
+								case RotationTypes.Rotation0:
+								case RotationTypes.Rotation180:
 									using(Pen movingPen = new Pen(mMovingColor, mSIPSizeMoving.Height))
 									{
 										g.DrawLine(movingPen, r.X, mMovingTableLinePos, r.Right, mMovingTableLinePos);
@@ -1542,7 +1542,7 @@ namespace SylaRio
 										// cut-out is applied to the right cell.
 										switch(objLayoutItemTable.Rotation)
 										{
-											case RotationTypes.Rotate0:
+											case RotationTypes.Rotation0:
 												if(y == 0 && x == 0)
 												{
 													corner = CornerTypes.LeftTop;
@@ -1560,7 +1560,7 @@ namespace SylaRio
 													corner = CornerTypes.RightBottom;
 												}
 												break;
-											case RotationTypes.Rotate90:
+											case RotationTypes.Rotation90:
 												if(y == 0 && x == 0)
 												{
 													corner = CornerTypes.LeftBottom;
@@ -1578,7 +1578,7 @@ namespace SylaRio
 													corner = CornerTypes.RightTop;
 												}
 												break;
-											case RotationTypes.Rotate180:
+											case RotationTypes.Rotation180:
 												if(y == 0 && x == 0)
 												{
 													corner = CornerTypes.RightBottom;
@@ -1596,7 +1596,7 @@ namespace SylaRio
 													corner = CornerTypes.LeftTop;
 												}
 												break;
-											case RotationTypes.Rotate270:
+											case RotationTypes.Rotation270:
 												if(y == 0 && x == 0)
 												{
 													corner = CornerTypes.RightTop;
@@ -1811,7 +1811,7 @@ namespace SylaRio
 		{
 			if(selectItem != null)
 			{
-				this.DrawDividingLineAndArrowRelativePosition(g, selectItem, LayoutItem.EditMode.MoveAndChangeSize);
+				this.DrawDividingLineAndArrowRelativePosition(g, selectItem, LayoutItem.EditMode.Design);
 
 				// Items belonging to any group are treated as data-source items. Every other user
 				// item counts as static and is checked against the selected item below.
@@ -1877,19 +1877,19 @@ namespace SylaRio
 						string.IsNullOrEmpty(item.UnderlyingObject) == false &&
 						string.Equals(item.UnderlyingObject, selectItem.Name))
 					{
-						this.DrawDividingLineAndArrowRelativePosition(g, item, LayoutItem.EditMode.MoveAndChangeSize);
+						this.DrawDividingLineAndArrowRelativePosition(g, item, LayoutItem.EditMode.Design);
 					}
 					if(frameItem != null && selectItem != frameItem && 
 						string.IsNullOrEmpty(frameItem.UnderlyingObjectHeight) == false &&
 						string.Equals(frameItem.UnderlyingObjectHeight, selectItem.Name))
 					{
-						this.DrawDividingLineAndArrowRelativePosition(g, frameItem, LayoutItem.EditMode.MoveAndChangeSize);
+						this.DrawDividingLineAndArrowRelativePosition(g, frameItem, LayoutItem.EditMode.Design);
 					}
 					if(lineItem != null && selectItem != lineItem && 
 						string.IsNullOrEmpty(lineItem.UnderlyingObjectLength) == false &&
 						string.Equals(lineItem.UnderlyingObjectLength, selectItem.Name))
 					{
-						this.DrawDividingLineAndArrowRelativePosition(g, lineItem, LayoutItem.EditMode.MoveAndChangeSize);
+						this.DrawDividingLineAndArrowRelativePosition(g, lineItem, LayoutItem.EditMode.Design);
 					}
 				}
 			}
@@ -1920,16 +1920,16 @@ namespace SylaRio
 			ResizeBorderTypes basePointBorderType;
 			switch(item.Rotation)
 			{
-				case RotationTypes.Rotate0:
+				case RotationTypes.Rotation0:
 					basePointBorderType = ResizeBorderTypes.TopLeft;
 					break;
-				case RotationTypes.Rotate90:
+				case RotationTypes.Rotation90:
 					basePointBorderType = ResizeBorderTypes.BottomLeft;
 					break;
-				case RotationTypes.Rotate180:
+				case RotationTypes.Rotation180:
 					basePointBorderType = ResizeBorderTypes.BottomRight;
 					break;
-				case RotationTypes.Rotate270:
+				case RotationTypes.Rotation270:
 					basePointBorderType = ResizeBorderTypes.TopRight;
 					break;
 				default:
@@ -2085,8 +2085,8 @@ namespace SylaRio
 			{
 				switch(objLayoutItemTable.Rotation)
 				{
-					case RotationTypes.Rotate0:
-					case RotationTypes.Rotate180:
+					case RotationTypes.Rotation0:
+					case RotationTypes.Rotation180:
 						result[i].X = PosList[i] - width / 2;
 						// For odd widths the band is shifted one more pixel. Example: width 3 at
 						// position 50 gives X=48, covering 48 to 50.
@@ -2127,8 +2127,8 @@ namespace SylaRio
 			{
 				switch(objLayoutItemTable.Rotation)
 				{
-					case RotationTypes.Rotate0:
-					case RotationTypes.Rotate180:
+					case RotationTypes.Rotation0:
+					case RotationTypes.Rotation180:
 						result[i].X = r.X;
 						result[i].Width = r.Width;
 						result[i].Y = PosList[i] - height / 2;

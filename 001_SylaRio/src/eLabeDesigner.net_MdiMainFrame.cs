@@ -34,7 +34,7 @@ namespace SylaRio {
             // Each alignment button's designer tooltip holds the horizontal-mode text first and
             // the vertical-mode text second. Index 0 goes into the plain field and index 1 into
             // the "V" field, and a missing part becomes an empty string.
-            tooltipTextArray = this.DevideToolTipString(this.toolStripButtonJustifyLeft.ToolTipText);
+            tooltipTextArray = MdiMainFrame.DevideToolTipString(this.toolStripButtonJustifyLeft.ToolTipText);
 
             if (0 < tooltipTextArray.Length) {
                 this.mToolTipJustifyLeft = tooltipTextArray[0];
@@ -48,7 +48,7 @@ namespace SylaRio {
                 this.mToolTipJustifyLeftV = String.Empty;
             }
 
-            tooltipTextArray = this.DevideToolTipString(this.toolStripButtonJustifyHorizontalCenter.ToolTipText);
+            tooltipTextArray = MdiMainFrame.DevideToolTipString(this.toolStripButtonJustifyHorizontalCenter.ToolTipText);
 
             if (0 < tooltipTextArray.Length) {
                 this.mToolTipJustifyHorizontalCenter = tooltipTextArray[0];
@@ -62,7 +62,7 @@ namespace SylaRio {
                 this.mToolTipJustifyHorizontalCenterV = String.Empty;
             }
 
-            tooltipTextArray = this.DevideToolTipString(this.toolStripButtonJustifyRight.ToolTipText);
+            tooltipTextArray = MdiMainFrame.DevideToolTipString(this.toolStripButtonJustifyRight.ToolTipText);
 
             if (0 < tooltipTextArray.Length) {
                 this.mToolTipJustifyRight = tooltipTextArray[0];
@@ -76,7 +76,7 @@ namespace SylaRio {
                 this.mToolTipJustifyRightV = String.Empty;
             }
 
-            tooltipTextArray = this.DevideToolTipString(this.toolStripButtonJustifyEven.ToolTipText);
+            tooltipTextArray = MdiMainFrame.DevideToolTipString(this.toolStripButtonJustifyEven.ToolTipText);
 
             if (0 < tooltipTextArray.Length) {
                 this.mToolTipJustifyEven = tooltipTextArray[0];
@@ -90,7 +90,7 @@ namespace SylaRio {
                 this.mToolTipJustifyEvenV = String.Empty;
             }
 
-            tooltipTextArray = this.DevideToolTipString(this.toolStripButtonJustifyTop.ToolTipText);
+            tooltipTextArray = MdiMainFrame.DevideToolTipString(this.toolStripButtonJustifyTop.ToolTipText);
 
             if (0 < tooltipTextArray.Length) {
                 this.mToolTipJustifyTop = tooltipTextArray[0];
@@ -104,7 +104,7 @@ namespace SylaRio {
                 this.mToolTipJustifyTopV = String.Empty;
             }
 
-            tooltipTextArray = this.DevideToolTipString(this.toolStripButtonJustifyVerticalCenter.ToolTipText);
+            tooltipTextArray = MdiMainFrame.DevideToolTipString(this.toolStripButtonJustifyVerticalCenter.ToolTipText);
 
             if (0 < tooltipTextArray.Length) {
                 this.mToolTipJustifyMiddle = tooltipTextArray[0];
@@ -118,7 +118,7 @@ namespace SylaRio {
                 this.mToolTipJustifyMiddleV = String.Empty;
             }
 
-            tooltipTextArray = this.DevideToolTipString(this.toolStripButtonJustifyBottom.ToolTipText);
+            tooltipTextArray = MdiMainFrame.DevideToolTipString(this.toolStripButtonJustifyBottom.ToolTipText);
 
             if (0 < tooltipTextArray.Length) {
                 this.mToolTipJustifyBottom = tooltipTextArray[0];
@@ -166,7 +166,7 @@ namespace SylaRio {
 
             // The button tooltip uses the same three-part order as the menu text: combined,
             // preview, test print.
-            tooltipTextArray = this.DevideToolTipString(this.toolStripButtonPreviewTestPrint.ToolTipText);
+            tooltipTextArray = MdiMainFrame.DevideToolTipString(this.toolStripButtonPreviewTestPrint.ToolTipText);
 
             if (0 < tooltipTextArray.Length) {
                 this.mToolTipPreviewTestPrint = tooltipTextArray[0];
@@ -449,7 +449,7 @@ namespace SylaRio {
                     PathUtils.FileTypes fileType = pathUtils.GetReadableFileType(this.mStartupFilePath);
 
                     switch (fileType) {
-                        case PathUtils.FileTypes.Archive:
+                        case PathUtils.FileTypes.ProjectArchive:
                             result = FileType.Archive;
                             break;
                         case PathUtils.FileTypes.Project:
@@ -458,10 +458,10 @@ namespace SylaRio {
                         case PathUtils.FileTypes.PresetTable:
                             result = FileType.PresetTable;
                             break;
-                        case PathUtils.FileTypes.TemplateLayout:
+                        case PathUtils.FileTypes.Template:
                             result = FileType.TemplateLayout;
                             break;
-                        case PathUtils.FileTypes.IssueLayout:
+                        case PathUtils.FileTypes.Layout:
                             result = FileType.IssueLayout;
                             break;
                         case PathUtils.FileTypes.StringTable:
@@ -473,7 +473,7 @@ namespace SylaRio {
                         case PathUtils.FileTypes.ExChar:
                             result = FileType.ExChar;
                             break;
-                        case PathUtils.FileTypes.Invalid:
+                        case PathUtils.FileTypes.Unknown:
                             {
                                 string detailMessage;
                                 try {

@@ -201,18 +201,9 @@ namespace SylaRio
                             // A blank price or date becomes fixed text, so the converted text
                             // field is made variable length to fit whatever the formatted text
                             // turns out to be.
-                            if (fileFieldTo is LayoutFileItemText && (fileFieldFrom is LayoutFileItemPrice || fileFieldFrom is LayoutFileItemDateTime) && fileFieldFrom.DataType == DataTypes.Blank)
+                            if (fileFieldTo is LayoutFileItemText && (fileFieldFrom is LayoutFileItemPrice || fileFieldFrom is LayoutFileItemDateTime) && fileFieldFrom.DataType == DataTypes.Text)
                             {
                                 tsff = true;
-                            }
-                        }
-                        // 縮小
-                        else if (ff.Name == "Filling")
-                        {
-                            // Shrink filling is not carried into a price; it is replaced by Delet.
-                            if (fileFieldFrom is LayoutFileItemText && fileFieldTo is LayoutFileItemPrice && (FillingTypes)tsff == FillingTypes.Shrink)
-                            {
-                                tsff = FillingTypes.Delet;
                             }
                         }
                         // データタイプ
@@ -230,16 +221,16 @@ namespace SylaRio
                                     case DataTypes.Input:
                                         if (!infoItem.IsAvailableDataTypeInput)
                                         {
-                                            tsff = DataTypes.Blank;
+                                            tsff = DataTypes.Text;
                                         }
                                         break;
                                     case DataTypes.ExChar:
                                         if (!infoItem.IsAvailableDataTypeExChar)
                                         {
-                                            tsff = DataTypes.Blank;
+                                            tsff = DataTypes.Text;
                                         }
                                         break;
-                                    case DataTypes.Join:
+                                    case DataTypes.Joined:
                                         if (!infoItem.IsAvailableDataTypeJoined)
                                         {
                                             if (infoItem.IsAvailableDataTypeInput)
@@ -248,7 +239,7 @@ namespace SylaRio
                                             }
                                             else
                                             {
-                                                tsff = DataTypes.Blank;
+                                                tsff = DataTypes.Text;
                                             }
                                         }
                                         break;
@@ -261,14 +252,14 @@ namespace SylaRio
                                             }
                                             else
                                             {
-                                                tsff = DataTypes.Blank;
+                                                tsff = DataTypes.Text;
                                             }
                                         }
                                         break;
                                     // Any data source not listed, such as Blank or Sequence,
                                     // becomes Blank for a text target.
                                     default:
-                                        tsff = DataTypes.Blank;
+                                        tsff = DataTypes.Text;
                                         break;
                                 }
                             }
@@ -280,7 +271,7 @@ namespace SylaRio
                                     case DataTypes.Input:
                                         if (!infoItem.IsAvailableDataTypeInput)
                                         {
-                                            tsff = DataTypes.Blank;
+                                            tsff = DataTypes.Text;
                                         }
                                         break;
                                     case DataTypes.Reference:
@@ -292,12 +283,12 @@ namespace SylaRio
                                             }
                                             else
                                             {
-                                                tsff = DataTypes.Blank;
+                                                tsff = DataTypes.Text;
                                             }
                                         }
                                         break;
                                     default:
-                                        tsff = DataTypes.Blank;
+                                        tsff = DataTypes.Text;
                                         break;
                                 }
                             }
@@ -309,7 +300,7 @@ namespace SylaRio
                                     case DataTypes.Input:
                                         if (!infoItem.IsAvailableDataTypeInput)
                                         {
-                                            tsff = DataTypes.Blank;
+                                            tsff = DataTypes.Text;
                                         }
                                         break;
                                     case DataTypes.Reference:
@@ -321,7 +312,7 @@ namespace SylaRio
                                             }
                                             else
                                             {
-                                                tsff = DataTypes.Blank;
+                                                tsff = DataTypes.Text;
                                             }
                                         }
                                         break;
@@ -335,7 +326,7 @@ namespace SylaRio
                                         }
                                         else
                                         {
-                                            tsff = DataTypes.Blank;
+                                            tsff = DataTypes.Text;
                                         }
                                         break;
                                 }
@@ -480,9 +471,9 @@ namespace SylaRio
                 else
                 {
                     LayoutItemPrice fpr = new LayoutItemPrice(edigt, this.mFieldFrom.LayoutFinder);
-                    // The red-font flag is passed so the formatting matches how a red price is
-                    // shown.
-                    bool eprs = (fpr.FontType == FontTypes.Red);
+                    // The printer-font flag is passed so the formatting matches how the price
+                    // is printed.
+                    bool eprs = (fpr.FontType == FontTypes.PrinterFont);
 
                     cekft = EditPrice.EditPriceFormat(edigt.Text, edigt.CommaFormat, edigt.SymbolPosition, edigt.DecimalPoint, true, fpr, eprs);
                 }
@@ -514,15 +505,15 @@ namespace SylaRio
                     // Both day-from-month-start kinds are set by the project option, so the stored
                     // choice is ignored in favour of that option; with no project finder the plain
                     // day kind is used.
-                    case DateTimeAddIntervalTypes.DayFromMonthStart:
-                    case DateTimeAddIntervalTypes.DayOrdinalFromMonthStart:
+                    case DateTimeAddIntervalTypes.Day:
+                    case DateTimeAddIntervalTypes.OrdinalDay:
                         if (projectFinder == null ? false : projectFinder.DateTimeAdditionalDayAsOrdinal)
                         {
-                            dtai = DateTimeAddIntervalTypes.DayOrdinalFromMonthStart;
+                            dtai = DateTimeAddIntervalTypes.OrdinalDay;
                         }
                         else
                         {
-                            dtai = DateTimeAddIntervalTypes.DayFromMonthStart;
+                            dtai = DateTimeAddIntervalTypes.Day;
                         }
                         break;
                 }
@@ -573,12 +564,12 @@ namespace SylaRio
                 string strey = cc.EraName;
                 // With filling on, the era name is cut to and left-padded to 4 bytes so the filled
                 // columns line up.
-                if (fdt.Filling != FillingTypes.None)
+                if (fdt.Filling != FillingTypes.NotFill)
                 {
                     strey = printerInfo.TrimByte(strey, 4, true);
                     strey = printerInfo.PadLeftByte(strey, 4);
                 }
-                string cflp = LayoutItemDateTimePart.GetFormatString(LayoutItemDateTimePart.DateTimePartTypes.GengoName);
+                string cflp = LayoutItemDateTimePart.GetFormatString(LayoutItemDateTimePart.DateTimePartTypes.EraName);
                 // The era name placeholder is replaced by the configured era name before
                 // formatting.
                 cstrff = cstrff.Replace(cflp, strey);

@@ -347,6 +347,33 @@ namespace LorveVelEmu
 			mInputItems = new List<LayoutInputItem>();
 			mNoneInputQuantity = null;
 		}
+
+		/// <summary>
+		/// コンストラクタ (レイアウトは AddSelectableLayout で追加する)
+		/// </summary>
+		protected InputValueDialog()
+		{
+			InitializeComponent();
+			this.MinimumSize = Size;
+			mSelectableLayouts = new List<ProjectLayout>();
+			mInputItems = new List<LayoutInputItem>();
+			mNoneInputQuantity = null;
+			mSelectedLayoutIndex = 0;
+		}
+
+		/// <summary>
+		/// 選択できるレイアウトを追加します。入力は追加したレイアウトのコピーに対して行います。
+		/// </summary>
+		/// <param name="layout">レイアウト</param>
+		protected void AddSelectableLayout( ProjectLayout layout )
+		{
+			ProjectLayout clone = layout.Clone() as ProjectLayout;
+			mSelectableLayouts.Add( clone );
+			if ( mProjectLayout == null )
+			{
+				mProjectLayout = clone;
+			}
+		}
 		#endregion
 
 		#region プロパティ
@@ -404,8 +431,6 @@ namespace LorveVelEmu
 			{
 				dataGridViewInput.TopLeftHeaderCell.Value = "No";
 
-				SetLayouts();
-
 				if (mSelectableLayouts == null)
 				{
 					// プロジェクトのオープン
@@ -416,17 +441,18 @@ namespace LorveVelEmu
 						return;
 					}
 
-					// レイアウト選択
-					if ( string.IsNullOrEmpty( mProjectFileName ) || mLayoutNo <= 0 )
+					// レイアウト選択 (番号のレイアウトがなければ選択ダイアログ)
+					mProjectLayout = SelectLayout( mProject, mLayoutNo );
+					if ( mProjectLayout == null )
 					{
-						mProjectLayout = SelectLayout( mProject, mLayoutNo );
-						if ( mProjectLayout == null )
-						{
-							Close();
-							return;
-						}
+						Close();
+						return;
 					}
+					mSelectableLayouts = new List<ProjectLayout>();
+					mSelectableLayouts.Add( mProjectLayout );
 				}
+
+				SetLayouts();
 
 				// ヘルプ対象プロジェクトを設定
 				ProjectItemFinder projectFinder = mProjectLayout.ProjectFinder;
@@ -872,7 +898,7 @@ namespace LorveVelEmu
 			{
 				if ( mNoneInputQuantity.DataType != DataTypes.None )
 				{
-					EditPrintQuantity edit = EditPrintQuantity.GetEditResult( mNoneInputQuantity, LayoutItem.EditMode.PreviewForAll );
+					EditPrintQuantity edit = EditPrintQuantity.GetEditResult( mNoneInputQuantity, LayoutItem.EditMode.Preview );
 					foreach ( DataGridViewRow row in dataGridViewInput.Rows )
 					{
 						if ( string.Equals( mNoneInputQuantity.ToString(), row.Tag.ToString() ) )
@@ -1119,7 +1145,7 @@ namespace LorveVelEmu
 				List<PreviewLayout> previewLayouts = new List<PreviewLayout>();
 				previewLayouts.Add( previewLayout );
 
-				using ( PreviewWindow dialog = new PreviewWindow( previewLayouts, LayoutItem.EditMode.PreviewForAll, projectLayouts[selectedLayoutIndex].ProjectFinder.SelectMultipleLayoutValue ) )
+				using ( PreviewWindow dialog = new PreviewWindow( previewLayouts, LayoutItem.EditMode.Preview, projectLayouts[selectedLayoutIndex].ProjectFinder.SelectMultipleLayoutValue ) )
 				{
 					dialog.ShowInTaskbar = false;
 					dialog.MinimizeBox = false;
@@ -1498,6 +1524,46 @@ namespace LorveVelEmu
 		}
 
 		/// <summary>
+		/// 選択されたレイアウトと、その入力項目を設定
+		/// </summary>
+		private void OnSelectedLayout()
+		{
+			int index = comboBoxLayout.SelectedIndex;
+			if ( mSelectableLayouts != null && index >= 0 && index < mSelectableLayouts.Count )
+			{
+				mSelectedLayoutIndex = index;
+				mProjectLayout = mSelectableLayouts[index];
+			}
+
+			mInputItems.Clear();
+			mNoneInputQuantity = null;
+			if ( mProjectLayout == null )
+			{
+				return;
+			}
+
+			// 入力項目 (印字枚数が入力項目でない時は、None入力の印字枚数として最後に表示)
+			Layout layout = mProjectLayout.LayoutObjectForPreview;
+			LayoutItemPrintQuantity quantity = layout.ItemPrintQuantity;
+			bool isQuantityInput = false;
+			foreach ( object item in layout.GetInput().GetAllInputDisplayItems( false ) )
+			{
+				LayoutInputItem inputItem = item as LayoutInputItem;
+				if ( inputItem != null && inputItem.Item != null )
+				{
+					mInputItems.Add( inputItem );
+					isQuantityInput |= ( inputItem.Item == quantity );
+				}
+			}
+			if ( isQuantityInput == false )
+			{
+				mNoneInputQuantity = quantity;
+			}
+
+			UpdatePreviewTestPrintButton();
+		}
+
+		/// <summary>
 		/// グリッドビュー設定
 		/// </summary>
 		private void SetGrid()
@@ -1538,11 +1604,11 @@ namespace LorveVelEmu
 								bool fixedValue;
 								if ( editerDateTime.DataSet == true )
 								{
-									addValue = EditDateTime.EditDateTimeAdditionalValue( editerDateTime, LayoutItem.EditMode.PreviewForAll, 1, out fixedValue );
+									addValue = EditDateTime.EditDateTimeAdditionalValue( editerDateTime, LayoutItem.EditMode.Preview, 1, out fixedValue );
 								}
 								else
 								{
-									addValue = EditDateTime.EditDateTimeAdditionalValue( editerDateTime, LayoutItem.EditMode.PreviewFirst, 1, out fixedValue );
+									addValue = EditDateTime.EditDateTimeAdditionalValue( editerDateTime, LayoutItem.EditMode.Preview, 1, out fixedValue );
 								}
 							}
 							catch
@@ -1592,7 +1658,7 @@ namespace LorveVelEmu
 						LayoutItemField field = layoutItem as LayoutItemField;
 						if ( field != null )
 						{
-							if ( field.DataType == DataTypes.Text && field.TextUseage == TextUseageTypes.Input )
+							if ( field.DataType == DataTypes.Input && field.TextUseage == TextUseageTypes.Fixed )
 							{
 								// A text field used as input also shows its fixed text after the
 								// display name, formatted by Strings.TextUseageFixed.
@@ -1612,7 +1678,7 @@ namespace LorveVelEmu
 				string layoutItemTypeName = GetLayoutItemTypeName( mNoneInputQuantity );
 				DataGridViewRowCollection rows = dataGridViewInput.Rows;
 				string layoutItemDisplayName = mNoneInputQuantity.DisplayName;
-				EditPrintQuantity edit = EditPrintQuantity.GetEditResult( mNoneInputQuantity, LayoutItem.EditMode.PreviewForAll );
+				EditPrintQuantity edit = EditPrintQuantity.GetEditResult( mNoneInputQuantity, LayoutItem.EditMode.Preview );
 				int index = rows.Add( new object[] { layoutItemDisplayName, layoutItemTypeName, edit.Text } );
 				// The quantity row is added last and cannot be edited. Its header is its own row
 				// number. Example: 3 rows before it give the header "4", even when the last item

@@ -142,7 +142,7 @@ namespace LorveVelEmu
             {
                 LayoutSettings settings = mLayout == null ? null : mLayout.Settings;
                 // With no layout or no settings, the view is treated as unrotated.
-                return settings == null ? SheetRotationTypes.PositionRelationOfPaperSupplyAndReceive0 : settings.SheetRotation;
+                return settings == null ? SheetRotationTypes.Rotation0 : settings.SheetRotation;
             }
         }
 
@@ -154,7 +154,7 @@ namespace LorveVelEmu
                 try
                 {
                     // In dump mode there is one page per preview layout plus one per preset row.
-                    if (mEditMode == LayoutItem.EditMode.Dump)
+                    if (mEditMode == LayoutItem.EditMode.DumpPreview)
                     {
                         // Dump
                         total = 0;
@@ -439,7 +439,7 @@ namespace LorveVelEmu
                             int currentPage;
                             // In dump mode each page is a different layout, so the item page
                             // passed to DrawItem is always 1.
-                            if (mEditMode == LayoutItem.EditMode.Dump)
+                            if (mEditMode == LayoutItem.EditMode.DumpPreview)
                             {
                                 currentPage = 1;
                             }
@@ -470,19 +470,19 @@ namespace LorveVelEmu
                     // Rotation of sheet
                     switch (SheetRotation)
                     {
-                        case SheetRotationTypes.SheetMounting90:
+                        case SheetRotationTypes.Rotation90:
                             mLayoutBmpBuf.RotateFlip(RotateFlipType.Rotate270FlipNone);
                             break;
 
-                        case SheetRotationTypes.SheetMounting180:
+                        case SheetRotationTypes.Rotation180:
                             mLayoutBmpBuf.RotateFlip(RotateFlipType.Rotate180FlipNone);
                             break;
 
-                        case SheetRotationTypes.SheetMounting270:
+                        case SheetRotationTypes.Rotation270:
                             mLayoutBmpBuf.RotateFlip(RotateFlipType.Rotate90FlipNone);
                             break;
 
-                        case SheetRotationTypes.PositionRelationOfPaperSupplyAndReceive0:
+                        case SheetRotationTypes.Rotation0:
                             break;
                     }
 
@@ -554,11 +554,11 @@ namespace LorveVelEmu
                 int page;
                 switch (mEditMode)
                 {
-                    case LayoutItem.EditMode.Normal:
+                    case LayoutItem.EditMode.Preview:
                         // Top goes to the head label page 0 when the layout has one.
                         page = isHeadLabel ? 0 : 1;
                         break;
-                    case LayoutItem.EditMode.Dump:
+                    case LayoutItem.EditMode.DumpPreview:
                     default:
                         page = 1;
                         break;
@@ -584,11 +584,11 @@ namespace LorveVelEmu
                 int page;
                 switch (mEditMode)
                 {
-                    case LayoutItem.EditMode.Normal:
+                    case LayoutItem.EditMode.Preview:
                         // End goes to the tail label page PageCount + 1 when the layout has one.
                         page = isTailLabel ? total + 1 : total;
                         break;
-                    case LayoutItem.EditMode.Dump:
+                    case LayoutItem.EditMode.DumpPreview:
                     default:
                         page = total;
                         break;
@@ -622,7 +622,7 @@ namespace LorveVelEmu
                     // In dump mode the item text is a layout number that can repeat, so the page
                     // comes from the selected index. The parse only checks that the text is
                     // numeric.
-                    if (mEditMode == LayoutItem.EditMode.Dump)
+                    if (mEditMode == LayoutItem.EditMode.DumpPreview)
                     {
                         // In dump mode the item text is the number, the page is the index
                         page = toolStripComboBoxCurrentPage.SelectedIndex + 1;
@@ -644,7 +644,7 @@ namespace LorveVelEmu
                     page = mCurrentPage;
 
                     // Head label selected: page 0; tail label selected: page PageCount + 1
-                    if (mLayout != null && mEditMode != LayoutItem.EditMode.Dump)
+                    if (mLayout != null && mEditMode != LayoutItem.EditMode.DumpPreview)
                     {
                         // A label name that is not enabled on the layout leaves the page
                         // unchanged.
@@ -690,7 +690,7 @@ namespace LorveVelEmu
                         int num = int.Parse(text, CultureInfo.InvariantCulture);
                         // In dump mode a typed number is looked up among the listed layout
                         // numbers. The first match wins when a number appears more than once.
-                        if (mEditMode == LayoutItem.EditMode.Dump)
+                        if (mEditMode == LayoutItem.EditMode.DumpPreview)
                         {
                             // Look up the entered number in the list;
                             // if it is not found, stay on the current page
@@ -966,7 +966,7 @@ namespace LorveVelEmu
             mPreviousScrollRectangle = RectangleF.Empty;
 
             // To the previous sheet rotation method
-            mPreviousSheetRotation = SheetRotationTypes.PositionRelationOfPaperSupplyAndReceive0;
+            mPreviousSheetRotation = SheetRotationTypes.Rotation0;
 
             // Sheet image area for display buffer
             mLayoutBmpBuf = null;
@@ -975,7 +975,7 @@ namespace LorveVelEmu
             mLayoutUpdate = true;
 
             // Variable to connect functions to controls
-            if (editMode == LayoutItem.EditMode.Dump)
+            if (editMode == LayoutItem.EditMode.DumpPreview)
             {
                 // # Dump
                 string[] nameItems = toolStripLabelDumpNo.Text.Split('|');
@@ -1022,7 +1022,7 @@ namespace LorveVelEmu
                     mPageCountFormatString = pageItems[0];
                     break;
                 default:
-                    if (editMode == LayoutItem.EditMode.Dump)
+                    if (editMode == LayoutItem.EditMode.DumpPreview)
                     {
                         mPageCountFormatString = pageItems[1];
                     }
@@ -1055,16 +1055,16 @@ namespace LorveVelEmu
         {
             switch (SheetRotation)
             {
-                case SheetRotationTypes.PositionRelationOfPaperSupplyAndReceive0:
+                case SheetRotationTypes.Rotation0:
                     pictureBoxSheetRotation.Image = Resources.SheetRotation0;
                     break;
-                case SheetRotationTypes.SheetMounting90:
+                case SheetRotationTypes.Rotation90:
                     pictureBoxSheetRotation.Image = Resources.SheetRotation90;
                     break;
-                case SheetRotationTypes.SheetMounting180:
+                case SheetRotationTypes.Rotation180:
                     pictureBoxSheetRotation.Image = Resources.SheetRotation180;
                     break;
-                case SheetRotationTypes.SheetMounting270:
+                case SheetRotationTypes.Rotation270:
                     pictureBoxSheetRotation.Image = Resources.SheetRotation270;
                     break;
                 default:
@@ -1174,14 +1174,14 @@ namespace LorveVelEmu
                 SheetRotationTypes sheetRotation = SheetRotation;
                 switch (sheetRotation)
                 {
-                    case SheetRotationTypes.PositionRelationOfPaperSupplyAndReceive0:
+                    case SheetRotationTypes.Rotation0:
                     default:
                         vScrollBar = vScrollBarPreview;
                         hScrollBar = hScrollBarPreview;
                         break;
 
-                    case SheetRotationTypes.SheetMounting90:
-                    case SheetRotationTypes.SheetMounting270:
+                    case SheetRotationTypes.Rotation90:
+                    case SheetRotationTypes.Rotation270:
                         vScrollBar = hScrollBarPreview;
                         hScrollBar = vScrollBarPreview;
                         break;
@@ -1289,7 +1289,7 @@ namespace LorveVelEmu
 
                 switch (SheetRotation)
                 {
-                    case SheetRotationTypes.PositionRelationOfPaperSupplyAndReceive0:
+                    case SheetRotationTypes.Rotation0:
                     default:
                         if (hScrollBarPreview.Enabled)
                         {
@@ -1329,7 +1329,7 @@ namespace LorveVelEmu
 
                     // At 90 degrees the layout's X extent is scrolled with the vertical bar and
                     // its Y extent with the horizontal bar.
-                    case SheetRotationTypes.SheetMounting90:
+                    case SheetRotationTypes.Rotation90:
                         if (vScrollBarPreview.Enabled)
                         {
                             vScrollBarPreview.Maximum = (int)(rectangleF.Width - clientSize.Width
@@ -1364,7 +1364,7 @@ namespace LorveVelEmu
                         }
                         break;
 
-                    case SheetRotationTypes.SheetMounting180:
+                    case SheetRotationTypes.Rotation180:
                         if (hScrollBarPreview.Enabled)
                         {
                             hScrollBarPreview.Maximum = (int)(rectangleF.Width - clientSize.Width
@@ -1400,7 +1400,7 @@ namespace LorveVelEmu
                         }
                         break;
 
-                    case SheetRotationTypes.SheetMounting270:
+                    case SheetRotationTypes.Rotation270:
                         if (vScrollBarPreview.Enabled)
                         {
                             vScrollBarPreview.Maximum = (int)(rectangleF.Width - clientSize.Width
@@ -1472,22 +1472,22 @@ namespace LorveVelEmu
             // ResizeLayout.
             switch (SheetRotation)
             {
-                case SheetRotationTypes.PositionRelationOfPaperSupplyAndReceive0:
+                case SheetRotationTypes.Rotation0:
                 default:
                     origin.X = mLayoutOffset.X - scrollPosition;
                     break;
 
-                case SheetRotationTypes.SheetMounting90:
+                case SheetRotationTypes.Rotation90:
                     origin.Y = mLayoutOffset.Y - scrollPosition;
                     break;
 
-                case SheetRotationTypes.SheetMounting180:
+                case SheetRotationTypes.Rotation180:
                     // At 180 degrees scrolling runs backwards. Position 0 gives offset - maximum,
                     // and the last position gives the offset itself.
                     origin.X = mLayoutOffset.X + scrollPosition - maximumPosition;
                     break;
 
-                case SheetRotationTypes.SheetMounting270:
+                case SheetRotationTypes.Rotation270:
                     origin.Y = mLayoutOffset.Y + scrollPosition - maximumPosition;
                     break;
             }
@@ -1507,20 +1507,20 @@ namespace LorveVelEmu
             // degrees.
             switch (SheetRotation)
             {
-                case SheetRotationTypes.PositionRelationOfPaperSupplyAndReceive0:
+                case SheetRotationTypes.Rotation0:
                 default:
                     origin.Y = mLayoutOffset.Y - scrollPosition;
                     break;
 
-                case SheetRotationTypes.SheetMounting90:
+                case SheetRotationTypes.Rotation90:
                     origin.X = mLayoutOffset.X + scrollPosition - maximumPosition;
                     break;
 
-                case SheetRotationTypes.SheetMounting180:
+                case SheetRotationTypes.Rotation180:
                     origin.Y = mLayoutOffset.Y + scrollPosition - maximumPosition;
                     break;
 
-                case SheetRotationTypes.SheetMounting270:
+                case SheetRotationTypes.Rotation270:
                     origin.X = mLayoutOffset.X - scrollPosition;
                     break;
             }
@@ -1594,20 +1594,20 @@ namespace LorveVelEmu
             // size (-500,800).
             switch (SheetRotation)
             {
-                case SheetRotationTypes.PositionRelationOfPaperSupplyAndReceive0:
+                case SheetRotationTypes.Rotation0:
                 default:
                     point = location;
                     size = rectangle.Size;
                     break;
-                case SheetRotationTypes.SheetMounting90:
+                case SheetRotationTypes.Rotation90:
                     point = new Point(clientSize.Height - location.Y, location.X);
                     size = new Size(-rectangle.Height, rectangle.Width);
                     break;
-                case SheetRotationTypes.SheetMounting180:
+                case SheetRotationTypes.Rotation180:
                     point = new Point(clientSize.Width - location.X, clientSize.Height - location.Y);
                     size = new Size(-rectangle.Width, -rectangle.Height);
                     break;
-                case SheetRotationTypes.SheetMounting270:
+                case SheetRotationTypes.Rotation270:
                     point = new Point(location.Y, clientSize.Width - location.X);
                     size = new Size(rectangle.Height, -rectangle.Width);
                     break;
@@ -1628,7 +1628,7 @@ namespace LorveVelEmu
 
             // In dump mode the entries follow the page order that SetPage uses: preview layouts
             // first, then preset rows.
-            if (mEditMode == LayoutItem.EditMode.Dump)
+            if (mEditMode == LayoutItem.EditMode.DumpPreview)
             {
                 // # Dump
 
@@ -1664,7 +1664,7 @@ namespace LorveVelEmu
             {
                 // Head label entry before the pages
                 if (mLayout != null
-                    && mLayout.Settings.IsHeadLabel && mEditMode != LayoutItem.EditMode.Dump)
+                    && mLayout.Settings.IsHeadLabel && mEditMode != LayoutItem.EditMode.DumpPreview)
                 {
                     items.Add(Strings.HeadLabel);
                 }
@@ -1679,7 +1679,7 @@ namespace LorveVelEmu
 
                 // Tail label entry after the pages
                 if (mLayout != null
-                    && mLayout.Settings.IsTailLabel && mEditMode != LayoutItem.EditMode.Dump)
+                    && mLayout.Settings.IsTailLabel && mEditMode != LayoutItem.EditMode.DumpPreview)
                 {
                     items.Add(Strings.TailLabel);
                 }
@@ -1708,14 +1708,14 @@ namespace LorveVelEmu
                 // neither.
                 if (mLayout != null)
                 {
-                    if (mLayout.Settings.IsHeadLabel && mEditMode != LayoutItem.EditMode.Dump)
+                    if (mLayout.Settings.IsHeadLabel && mEditMode != LayoutItem.EditMode.DumpPreview)
                     {
                         headLabelHeaderSetFlag = true;
                         leastValue--;
                         
                     }
 
-                    if (mLayout.Settings.IsTailLabel && mEditMode != LayoutItem.EditMode.Dump)
+                    if (mLayout.Settings.IsTailLabel && mEditMode != LayoutItem.EditMode.DumpPreview)
                     {
                         tailLabelTailSetFlag = true;
                         total++;
@@ -1732,7 +1732,7 @@ namespace LorveVelEmu
                     page = Math.Min(page, total);
                 }
 
-                if (mEditMode == LayoutItem.EditMode.Dump)
+                if (mEditMode == LayoutItem.EditMode.DumpPreview)
                 {
                     // Because # Dump
                     // display
@@ -1896,7 +1896,7 @@ namespace LorveVelEmu
                 try
                 {
                     // Set to the currently selected page
-                    if (mEditMode == LayoutItem.EditMode.Dump)
+                    if (mEditMode == LayoutItem.EditMode.DumpPreview)
                     {
                         // In dump mode the current page is an item index, which is used only when
                         // it exists in the list.
@@ -2195,7 +2195,7 @@ namespace LorveVelEmu
 
             switch (mEditMode)
             {
-                case LayoutItem.EditMode.Normal:
+                case LayoutItem.EditMode.Preview:
                     // With a head label the first page is 0, so going back is allowed from page 1.
                     toolStripButtonGoToPrevious.Enabled = isHeadLabel ? mCurrentPage >= 1 : mCurrentPage > 1;
                     toolStripButtonGoToTop.Enabled = isHeadLabel ? mCurrentPage >= 1 : mCurrentPage > 1;
@@ -2207,7 +2207,7 @@ namespace LorveVelEmu
                     toolStripComboBoxCurrentPage.Enabled = (isHeadLabel || isTailLabel) ? (total >= 1) : (total > 1);
                     break;
 
-                case LayoutItem.EditMode.Dump:
+                case LayoutItem.EditMode.DumpPreview:
                     toolStripButtonGoToPrevious.Enabled = (mCurrentPage > 1);
                     toolStripButtonGoToTop.Enabled = (mCurrentPage > 1);
                     toolStripButtonGoToNext.Enabled = (mCurrentPage < total);
@@ -2237,7 +2237,7 @@ namespace LorveVelEmu
         void ShowHelp()
         {
             string helpKey;
-            if (mEditMode == LayoutItem.EditMode.Dump)
+            if (mEditMode == LayoutItem.EditMode.DumpPreview)
             {
                 // The help key is built from the class name, so renaming the class changes the
                 // topic that is opened.

@@ -125,9 +125,10 @@ namespace LorveVelEmu
             // The sample info file name is always cleared, whatever the settings say.
             cfg.SampleInfoFileName = string.Empty;
             cfg.EmbeddingFontLicenseCheck = Properties.Settings.Default.EmbeddingFontLicenseCheck;
-            // Lengths are always in millimetres and printer fonts always use predefined fonts.
-            cfg.UnitOfLength = DalleTro.MeasureTypes.Millimeter;
-            cfg.PrinterFontUnit = DalleTro.PrinterFontUnit.PredefinedFont;
+            // Lengths are always in millimetres and printer font sizes are always magnifications of
+            // the predefined fonts.
+            cfg.UnitOfLength = DalleTro.MeasureTypes.Mm;
+            cfg.PrinterFontUnit = DalleTro.PrinterFontUnit.Magnification;
         }
 
     }

@@ -9,6 +9,7 @@ using DalleTro.CommandBuilder;
 using DalleTro.Elements;
 using DalleTro.Projects;
 using LorveVelEmu.Properties;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace LorveVelEmu
 {

@@ -199,7 +199,7 @@ namespace SylaRio.BarcodeWizard {
                     var entry = listBoxFormat.Items[e.Index] as DalleTro.PrinterInfos.PrinterBarcodeFormatInfo;
                     // Formats the user added are drawn in blue to set them apart from formats
                     // supplied by the printer info.
-                    bool isUserAddedEntry = (entry != null && entry.EntryType == DalleTro.PrinterInfos.EntryTypes.UserAdded);
+                    bool isUserAddedEntry = (entry != null && entry.EntryType == DalleTro.PrinterInfos.EntryTypes.User);
 
                     // 背景を塗りつぶす
                     using (var backgroundBrush = new SolidBrush(listBoxFormat.BackColor)) {
@@ -231,7 +231,7 @@ namespace SylaRio.BarcodeWizard {
                 // Only formats the user added can be deleted; printer-supplied ones keep the
                 // button disabled.
                 this.buttonDelete.Enabled = (selectedObject != null &&
-                                             selectedObject.EntryType == DalleTro.PrinterInfos.EntryTypes.UserAdded);
+                                             selectedObject.EntryType == DalleTro.PrinterInfos.EntryTypes.User);
             }
             catch (Exception ex) {
                 MessageBox.Show(ex.Message, SylaRio.Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -313,6 +313,10 @@ namespace SylaRio.BarcodeWizard {
             }
         }
 
+        private static bool IsCompositeBarcode(DalleTro.PrinterInfos.BarcodeTypes type) {
+            return type == DalleTro.PrinterInfos.BarcodeTypes.RSS_128_CCAB || type == DalleTro.PrinterInfos.BarcodeTypes.RSS_128_CCC;
+        }
+
         private void LoadPrinterInfo(ListBox.ObjectCollection listObject) {
             var entries = new List<DalleTro.PrinterInfos.PrinterBarcodeFormatInfo>();
             // Printer-supplied entries come first and the user's saved entries follow, which fixes
@@ -327,19 +331,15 @@ namespace SylaRio.BarcodeWizard {
             }
             foreach (var entry in entries) {
                 var type = entry.BarcodeType;
-                // Normal and two-dimensional formats are interchangeable between those two barcode
-                // types, while composite formats match only composite barcodes. Other types are
-                // never listed.
-                if (type == DalleTro.PrinterInfos.BarcodeTypes.NormalBarcode || type == DalleTro.PrinterInfos.BarcodeTypes.TwoDimentionBarcode) {
-                    if (mBarcode.BarcodeType == DalleTro.PrinterInfos.BarcodeTypes.NormalBarcode ||
-                        mBarcode.BarcodeType == DalleTro.PrinterInfos.BarcodeTypes.TwoDimentionBarcode) {
+                // Linear and two-dimensional formats are interchangeable between those barcode
+                // types, while composite formats match only composite barcodes.
+                if (!IsCompositeBarcode(type)) {
+                    if (!IsCompositeBarcode(mBarcode.BarcodeType)) {
                         listObject.Add(entry);
                     }
                 }
-                else if (type == DalleTro.PrinterInfos.BarcodeTypes.CompositeBarcode) {
-                    if (mBarcode.BarcodeType == DalleTro.PrinterInfos.BarcodeTypes.CompositeBarcode) {
-                        listObject.Add(entry);
-                    }
+                else if (IsCompositeBarcode(mBarcode.BarcodeType)) {
+                    listObject.Add(entry);
                 }
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using LorveVelEmu;
 using System.Collections.Generic;
 using System.Windows.Forms;
 

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using LorveVelEmu;
 
 namespace SylaRio.ProjectViews
 {

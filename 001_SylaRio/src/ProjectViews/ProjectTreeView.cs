@@ -2946,13 +2946,13 @@ private void removeLayoutItemNode(
                     node.ContextMenuStrip = mContextMenuStripTable;
                     switch (table.TableType)
                     {
-                        case TableTypes.GraphicTable:
+                        case TableTypes.Graphic:
                             node.ImageIndex = (int)ItemImageIndex.GraphicTable;
                             node.SelectedImageIndex = (int)ItemImageIndex.GraphicTable;
                             break;
-                        case TableTypes.DisplayTable:
-                        case TableTypes.UserTable:
-                        case TableTypes.AppearanceTable:
+                        case TableTypes.Entry:
+                        case TableTypes.User:
+                        case TableTypes.System:
                         default:
                             node.ImageIndex = (int)ItemImageIndex.Table;
                             node.SelectedImageIndex = (int)ItemImageIndex.Table;

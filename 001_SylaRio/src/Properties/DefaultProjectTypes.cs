@@ -7,5 +7,6 @@ namespace SylaRio.Properties
     {
         PresetTable,
         StandardLayout,
+        NoProject,
     }
 }

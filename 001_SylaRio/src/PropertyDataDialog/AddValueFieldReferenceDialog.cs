@@ -605,7 +605,7 @@ namespace SylaRio.PropertyDataDialog
                 // The mode follows whichever upper-limit radio button is checked; the controls are
                 // not refreshed here.
                 if (this.radioButtonUpperLimitiFixed.Checked) {
-                    dateTime.AddValueInputRangeUpperLimitType = DateTimeAddValueInputRangeTypes.Fix;
+                    dateTime.AddValueInputRangeUpperLimitType = DateTimeAddValueInputRangeTypes.Fixed;
                 } else if (this.radioButtonUpperLimitReference.Checked) {
                     dateTime.AddValueInputRangeUpperLimitType = DateTimeAddValueInputRangeTypes.Reference;
                 }
@@ -629,7 +629,7 @@ namespace SylaRio.PropertyDataDialog
                 if (null == dateTime) return;
 
                 if (this.radioButtonLowerLimitFixed.Checked) {
-                    dateTime.AddValueInputRangeLowerLimitType = DateTimeAddValueInputRangeTypes.Fix;
+                    dateTime.AddValueInputRangeLowerLimitType = DateTimeAddValueInputRangeTypes.Fixed;
                 } else if (this.radioButtonLowerLimitReference.Checked) {
                     dateTime.AddValueInputRangeLowerLimitType = DateTimeAddValueInputRangeTypes.Reference;
                 }
@@ -1073,16 +1073,16 @@ namespace SylaRio.PropertyDataDialog
                 // The combo box lists InputAll first and Combine second, so the stored type is
                 // turned into the same index (0 or 1) to find out whether the selection really
                 // changed.
-                if (dateTime.AddValueInputRangeUniqueProcessTypes == DateTimeAddValueInputRangeUniqueProcessTypes.Combine) {
+                if (dateTime.AddValueInputRangeUniqueProcessTypes == DateTimeAddValueInputRangeUniqueProcessTypes.OneThirdRoundUp) {
                     oldIndex = 1;
                 }
 
                 // Index 0 maps to InputAll and any other index, including -1 when nothing is
                 // selected, maps to Combine.
                 if (selectedIndex == 0) {
-                    dateTime.AddValueInputRangeUniqueProcessTypes = DateTimeAddValueInputRangeUniqueProcessTypes.InputAll;
+                    dateTime.AddValueInputRangeUniqueProcessTypes = DateTimeAddValueInputRangeUniqueProcessTypes.None;
                 } else {
-                    dateTime.AddValueInputRangeUniqueProcessTypes = DateTimeAddValueInputRangeUniqueProcessTypes.Combine;
+                    dateTime.AddValueInputRangeUniqueProcessTypes = DateTimeAddValueInputRangeUniqueProcessTypes.OneThirdRoundUp;
                 }
                 // A change is raised only when the index differs from the one the stored type maps
                 // to, so picking the current entry again leaves the layout unmodified.
@@ -1107,7 +1107,7 @@ namespace SylaRio.PropertyDataDialog
             if (null == dateTime) return;
             // In fixed mode the spin box value is cut to an int and stored; the reference field is
             // ignored.
-            if (dateTime.AddValueInputRangeUpperLimitType == DateTimeAddValueInputRangeTypes.Fix) {
+            if (dateTime.AddValueInputRangeUpperLimitType == DateTimeAddValueInputRangeTypes.Fixed) {
                 dateTime.AddValueInputRangeUpperLimitValue = (int)this.numericUpDownUpperLimitFixed.Value;
                 return;
             }
@@ -1137,7 +1137,7 @@ namespace SylaRio.PropertyDataDialog
         /// <param name="dateTime">The date time.</param>
         private void setLowerLimitValue(LayoutItemDateTime dateTime) {
             if (null == dateTime) return;
-            if (dateTime.AddValueInputRangeLowerLimitType == DateTimeAddValueInputRangeTypes.Fix) {
+            if (dateTime.AddValueInputRangeLowerLimitType == DateTimeAddValueInputRangeTypes.Fixed) {
                 dateTime.AddValueInputRangeLowerLimitValue = (int)this.numericUpDownLowerLimitFixed.Value;
                 return;
             }
@@ -1145,16 +1145,16 @@ namespace SylaRio.PropertyDataDialog
                 // â¡éZ痒メAÉZÉbÉTÅ[ÉåÉtÉ@ÉåÉìÉXÉtÉBÅ[ÉãÉhÅiãÊï™ÅjÅFâ¡éZãÊï™ägópã@î\Ç™égópâ¬é˛Ç∆Ç»ÇÈÇÊÇ§Ç…ìåìå(Start)
                 LayoutItemField referenceItem = dateTime.AddValueLowerLimitReferenceField;
                 if (referenceItem != null && !string.IsNullOrEmpty(referenceItem.Text)) {
-                    if (dateTime.AddValueInputRangeUniqueProcessTypes == DateTimeAddValueInputRangeUniqueProcessTypes.InputAll) {
+                    if (dateTime.AddValueInputRangeUniqueProcessTypes == DateTimeAddValueInputRangeUniqueProcessTypes.None) {
                        // int.Parse throws on text that is not a whole number; the caller shows the
                        // message and can put the old value back.
                        dateTime.AddValueInputRangeLowerLimitValue = int.Parse(referenceItem.Text);
-                    } else if (dateTime.AddValueInputRangeUniqueProcessTypes == DateTimeAddValueInputRangeUniqueProcessTypes.Combine) {
+                    } else if (dateTime.AddValueInputRangeUniqueProcessTypes == DateTimeAddValueInputRangeUniqueProcessTypes.OneThirdRoundUp) {
                         int tempValue = 0;
                         // For three-second steps the referenced count is turned into a rounded-up
                         // step count, then lowered by one. Example: text "7" gives 7 + 1 = 8, 8 /
                         // 3 = 2 remainder 2, so 3, minus 1 gives a lower limit of 2.
-                        if (dateTime.AddInterval == DateTimeAddIntervalTypes.Every3Seconds) {
+                        if (dateTime.AddInterval == DateTimeAddIntervalTypes.Day) {
                             int value = int.Parse(referenceItem.Text) + 1;
                             tempValue = value / 3;
                             int remainder = value % 3;
@@ -1162,7 +1162,7 @@ namespace SylaRio.PropertyDataDialog
                                 tempValue = tempValue + 1;
                             }
                             tempValue = tempValue - 1;
-                        } else if (dateTime.AddInterval == DateTimeAddIntervalTypes.Every5Seconds) {
+                        } else if (dateTime.AddInterval == DateTimeAddIntervalTypes.OrdinalDay) {
                             // Example: text "7" gives 7 / 3 = 2 remainder 1, rounded up to a lower
                             // limit of 3; text "6" gives exactly 2.
                             int value = int.Parse(referenceItem.Text);
@@ -1214,10 +1214,10 @@ namespace SylaRio.PropertyDataDialog
             if (addValueUpperLimitEnabled) {
                 this.checkBoxUpperLimitCheck.Checked = dateTime.AddValueInputRangeUpperLimit;
                 this.radioButtonUpperLimitiFixed.Enabled = dateTime.AddValueInputRangeUpperLimit;
-                this.radioButtonUpperLimitiFixed.Checked = (DateTimeAddValueInputRangeTypes.Fix == addValueInputRangeUpperLimitType);
+                this.radioButtonUpperLimitiFixed.Checked = (DateTimeAddValueInputRangeTypes.Fixed == addValueInputRangeUpperLimitType);
                 this.radioButtonUpperLimitReference.Enabled = dateTime.AddValueInputRangeUpperLimit;
                 this.radioButtonUpperLimitReference.Checked = (DateTimeAddValueInputRangeTypes.Reference == addValueInputRangeUpperLimitType);
-                this.numericUpDownUpperLimitFixed.Enabled = addValueInputRangeUpperLimitType == DateTimeAddValueInputRangeTypes.Fix && dateTime.AddValueInputRangeUpperLimit;
+                this.numericUpDownUpperLimitFixed.Enabled = addValueInputRangeUpperLimitType == DateTimeAddValueInputRangeTypes.Fixed && dateTime.AddValueInputRangeUpperLimit;
                 this.comboBoxUpperLimitReference.Enabled = DateTimeAddValueInputRangeTypes.Reference == addValueInputRangeUpperLimitType && dateTime.AddValueInputRangeUpperLimit;
             } else {
                 // When the check is not usable, every upper-limit control is disabled, but the
@@ -1225,7 +1225,7 @@ namespace SylaRio.PropertyDataDialog
                 this.checkBoxUpperLimitCheck.Checked = dateTime.AddValueInputRangeUpperLimit;
                 //218
                 this.radioButtonUpperLimitiFixed.Enabled = dateTime.AddValueInputRangeUpperLimit ? addValueUpperLimitEnabled : addValueUpperLimitEnabled;
-                this.radioButtonUpperLimitiFixed.Checked = (DateTimeAddValueInputRangeTypes.Fix == addValueInputRangeUpperLimitType);
+                this.radioButtonUpperLimitiFixed.Checked = (DateTimeAddValueInputRangeTypes.Fixed == addValueInputRangeUpperLimitType);
                 //218
                 this.radioButtonUpperLimitReference.Enabled = dateTime.AddValueInputRangeUpperLimit ? addValueUpperLimitEnabled : addValueUpperLimitEnabled;
                 this.radioButtonUpperLimitReference.Checked = (DateTimeAddValueInputRangeTypes.Reference == addValueInputRangeUpperLimitType);
@@ -1283,13 +1283,13 @@ namespace SylaRio.PropertyDataDialog
             if (lowerLimitEnabled) {
                 this.checkBoxLowerLimitCheck.Checked = dateTime.AddValueInputRangeLowerLimit;
                 this.radioButtonLowerLimitFixed.Enabled = dateTime.AddValueInputRangeLowerLimit;
-                this.radioButtonLowerLimitFixed.Checked = (DateTimeAddValueInputRangeTypes.Fix == addValueInputRangeLowerLimitType);
+                this.radioButtonLowerLimitFixed.Checked = (DateTimeAddValueInputRangeTypes.Fixed == addValueInputRangeLowerLimitType);
                 this.radioButtonLowerLimitReference.Enabled = dateTime.AddValueInputRangeLowerLimit;
                 this.radioButtonLowerLimitReference.Checked = (DateTimeAddValueInputRangeTypes.Reference == addValueInputRangeLowerLimitType);
-                this.numericUpDownLowerLimitFixed.Enabled = addValueInputRangeLowerLimitType == DateTimeAddValueInputRangeTypes.Fix && dateTime.AddValueInputRangeLowerLimit;
+                this.numericUpDownLowerLimitFixed.Enabled = addValueInputRangeLowerLimitType == DateTimeAddValueInputRangeTypes.Fixed && dateTime.AddValueInputRangeLowerLimit;
                 this.comboBoxLowerLimitReference.Enabled = DateTimeAddValueInputRangeTypes.Reference == addValueInputRangeLowerLimitType && dateTime.AddValueInputRangeLowerLimit;
                 //ô˜ï”èàóùíä
-                bool combineEnabled = DateTimeAddIntervalTypes.Every3Seconds == dateTime.AddInterval || DateTimeAddIntervalTypes.Every5Seconds == dateTime.AddInterval;
+                bool combineEnabled = DateTimeAddIntervalTypes.Day == dateTime.AddInterval || DateTimeAddIntervalTypes.OrdinalDay == dateTime.AddInterval;
                 this.labelUniqueProcess.Enabled = DateTimeAddValueInputRangeTypes.Reference == addValueInputRangeLowerLimitType && combineEnabled != false && dateTime.AddValueInputRangeLowerLimit;
                 this.comboBoxUniqueProcess.Enabled = DateTimeAddValueInputRangeTypes.Reference == addValueInputRangeLowerLimitType && combineEnabled != false && dateTime.AddValueInputRangeLowerLimit;
             } else {
@@ -1298,7 +1298,7 @@ namespace SylaRio.PropertyDataDialog
                 this.checkBoxLowerLimitCheck.Checked = dateTime.AddValueInputRangeLowerLimit;
                 //218
                 this.radioButtonLowerLimitFixed.Enabled = dateTime.AddValueInputRangeLowerLimit ? lowerLimitEnabled : lowerLimitEnabled;
-                this.radioButtonLowerLimitFixed.Checked = (DateTimeAddValueInputRangeTypes.Fix == addValueInputRangeLowerLimitType);
+                this.radioButtonLowerLimitFixed.Checked = (DateTimeAddValueInputRangeTypes.Fixed == addValueInputRangeLowerLimitType);
                 //218
                 this.radioButtonLowerLimitReference.Enabled = dateTime.AddValueInputRangeLowerLimit ? lowerLimitEnabled : lowerLimitEnabled;
                 this.radioButtonLowerLimitReference.Checked = (DateTimeAddValueInputRangeTypes.Reference == addValueInputRangeLowerLimitType);
@@ -1334,7 +1334,7 @@ namespace SylaRio.PropertyDataDialog
                 //ô˜ï”
                 //218 â¡éZ痒メ AÉZÉbÉTÅ[ÉåÉtÉ@ÉåÉìÉXÉtÉBÅ[ÉãÉhÅiãÊï™ÅjÅFâ¡éZãÊï™ägópã@î\Ç™égópâ¬é˛Ç∆Ç»ÇÈÇÊÇ§Ç…ìåìå(End)
                 ComboBoxListHelper.CreateItemComboBoxProperty(this.comboBoxUniqueProcess, dateTime, "AddValueInputRangeUniqueProcessTypes", this.Site, dateTime.AddValueInputRangeUniqueProcessTypes, false);
-                if(dateTime.AddValueInputRangeUniqueProcessTypes == DateTimeAddValueInputRangeUniqueProcessTypes.InputAll){
+                if(dateTime.AddValueInputRangeUniqueProcessTypes == DateTimeAddValueInputRangeUniqueProcessTypes.None){
                     this.comboBoxUniqueProcess.SelectedIndex = 0;
                 } else {
                     this.comboBoxUniqueProcess.SelectedIndex = 1;

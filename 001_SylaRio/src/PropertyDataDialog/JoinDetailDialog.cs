@@ -205,7 +205,7 @@ namespace SylaRio.PropertyDataDialog
                     // 充填の場合は、なしを挿入する。
                     if (column == dataGridViewComboBoxColumnFilling)
                     {
-                        items.Add(convert.ConvertToString(FillingTypes.Space));
+                        items.Add(convert.ConvertToString(FillingTypes.NotFill));
                     }
                     if (standardValues != null)
                     {
@@ -426,11 +426,11 @@ namespace SylaRio.PropertyDataDialog
                 // support it. The same happens when the device cannot support minimum or maximum
                 // edit types and the referenced copy uses one. The change is written to the model,
                 // not only the grid.
-                if (deviceInfo != null && joinType == JoinTypes.UserDefinition)
+                if (deviceInfo != null && joinType == JoinTypes.FieldCopyUserDefinition)
                 {
                     if (!deviceInfo.FormatInfo.JoinUserDefinitionSupport)
                     {
-                        joinType = JoinTypes.Copy;
+                        joinType = JoinTypes.FieldCopy;
                         field.JoinType[index] = joinType;
                     }
                     else if (!deviceInfo.FormatInfo.JoinUserDefinitionMinMaxSupport)
@@ -438,7 +438,7 @@ namespace SylaRio.PropertyDataDialog
                         EditTypes editType = field.GetJoinFieldCopyEditType(index);
                         if (editType == EditTypes.Minimum || editType == EditTypes.Maximum)
                         {
-                            joinType = JoinTypes.Copy;
+                            joinType = JoinTypes.FieldCopy;
                             field.JoinType[index] = joinType;
                         }
                     }
@@ -448,7 +448,7 @@ namespace SylaRio.PropertyDataDialog
 
                 switch (joinType)
                 {
-                    case JoinTypes.String:
+                    case JoinTypes.Text:
                         {
                             String text = field.JoinText[index];
                             FiexdListSet(text);
@@ -460,7 +460,7 @@ namespace SylaRio.PropertyDataDialog
                             DataColumnBackColor(joinType, index, String.Empty);
                         }
                         break;
-                    case JoinTypes.Binary:
+                    case JoinTypes.BinaryData:
                         {
                             Byte[] binaryData = field.JoinBinaryData[index];
                             String binaryString = field.JoinBinaryDataString[index];
@@ -490,7 +490,7 @@ namespace SylaRio.PropertyDataDialog
                             DataColumnBackColor(joinType, index, String.Empty);
                         }
                         break;
-                    case JoinTypes.Copy:
+                    case JoinTypes.FieldCopy:
                         {
                             String fieldName = field.JoinFieldName[index];
                             TypeConverter fillingConvert = GetConverter(PropertyNameJoinFilling);
@@ -506,8 +506,8 @@ namespace SylaRio.PropertyDataDialog
                             // row is shown.
                             if (joinField is LayoutItemSequence)
                             {
-                                row.Cells[dataGridViewComboBoxColumnFilling.Index].Value = fillingConvert.ConvertToString(FillingTypes.Zero);
-                                field.SetJoinFilling(index, FillingTypes.Zero);
+                                row.Cells[dataGridViewComboBoxColumnFilling.Index].Value = fillingConvert.ConvertToString(FillingTypes.AlignRightWithZero);
+                                field.SetJoinFilling(index, FillingTypes.AlignRightWithZero);
                             }
                             else
                             {
@@ -516,7 +516,7 @@ namespace SylaRio.PropertyDataDialog
                             DataColumnBackColor(joinType, index, fieldName);
                         }
                         break;
-                    case JoinTypes.UserDefinition:
+                    case JoinTypes.FieldCopyUserDefinition:
                         {
                             String fieldName = field.JoinFieldName[index];
                             String userDefinition = field.JoinUserDefinition[index];
@@ -551,10 +551,10 @@ namespace SylaRio.PropertyDataDialog
                                 // For user definitions zero filling is forced only when the source
                                 // is a sequence with the Input edit type. Other edit types keep
                                 // the stored filling.
-                                if (joinField is LayoutItemSequence && editType == EditTypes.Input)
+                                if (joinField is LayoutItemSequence && editType == EditTypes.VariableSize)
                                 {
-                                    row.Cells[dataGridViewComboBoxColumnFilling.Index].Value = fillingConvert.ConvertToString(FillingTypes.Zero);
-                                    field.SetJoinFilling(index, FillingTypes.Zero);
+                                    row.Cells[dataGridViewComboBoxColumnFilling.Index].Value = fillingConvert.ConvertToString(FillingTypes.AlignRightWithZero);
+                                    field.SetJoinFilling(index, FillingTypes.AlignRightWithZero);
                                 }
                                 else
                                 {
@@ -598,13 +598,13 @@ namespace SylaRio.PropertyDataDialog
                 {
                     switch (joinType)
                     {
-                        case JoinTypes.String:
-                        case JoinTypes.Binary:
+                        case JoinTypes.Text:
+                        case JoinTypes.BinaryData:
                             // Colorに値渡し
                             cell.Style.BackColor = Color.LightSkyBlue;
                             break;
-                        case JoinTypes.Copy:
-                        case JoinTypes.UserDefinition:
+                        case JoinTypes.FieldCopy:
+                        case JoinTypes.FieldCopyUserDefinition:
                             // 直参照フィールドに色つけ変更
                             if (!String.IsNullOrEmpty(data.Trim()))
                             {
@@ -711,8 +711,8 @@ namespace SylaRio.PropertyDataDialog
                     JoinTypes columnType = (JoinTypes)convert.ConvertFromString(null, CultureInfo.CurrentUICulture, typeData);
                     switch (columnType)
                     {
-                        case JoinTypes.String:
-                        case JoinTypes.Binary:
+                        case JoinTypes.Text:
+                        case JoinTypes.BinaryData:
                         case JoinTypes.ExChar:
                             // 「結合タイプ」と「結合データ」のみが、データ入力可能
                             if (!((e.ColumnIndex == dataGridViewComboBoxColumnKind.Index)
@@ -721,8 +721,8 @@ namespace SylaRio.PropertyDataDialog
                                 e.Cancel = true;
                             }
                             break;
-                        case JoinTypes.Copy:
-                        case JoinTypes.UserDefinition:
+                        case JoinTypes.FieldCopy:
+                        case JoinTypes.FieldCopyUserDefinition:
                             // 開始位置の判定
                             if (e.ColumnIndex == dataGridViewTextBoxColumnStart.Index)
                             {
@@ -815,16 +815,16 @@ namespace SylaRio.PropertyDataDialog
                 // culture. The kind combo items were built with the same converter, so a changed
                 // converter or culture must change both sides together.
                 String typeString = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                         JoinTypes.String, typeof(String));
+                                                         JoinTypes.Text, typeof(String));
                 String typeBinary = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                         JoinTypes.Binary, typeof(String));
+                                                         JoinTypes.BinaryData, typeof(String));
                 String typeExChar = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
                                                          JoinTypes.ExChar, typeof(String));
                 String typeCopy = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                         JoinTypes.Copy, typeof(String));
+                                                         JoinTypes.FieldCopy, typeof(String));
                 //---↓
                 String typeUserDefine = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                         JoinTypes.UserDefinition, typeof(String));
+                                                         JoinTypes.FieldCopyUserDefinition, typeof(String));
 
                 //---↑
 
@@ -848,13 +848,13 @@ namespace SylaRio.PropertyDataDialog
                             value = Convert.ToString(dataGridViewJoinDetail[e.ColumnIndex, e.RowIndex].Value, CultureInfo.InvariantCulture);
                             if (formattedValue == typeString)
                             {
-                                itemData.SetJoinType(e.RowIndex, JoinTypes.String);
-                                DataColumnBackColor(JoinTypes.String, e.RowIndex, String.Empty);
+                                itemData.SetJoinType(e.RowIndex, JoinTypes.Text);
+                                DataColumnBackColor(JoinTypes.Text, e.RowIndex, String.Empty);
                             }
                             else if (formattedValue == typeBinary)
                             {
-                                itemData.SetJoinType(e.RowIndex, JoinTypes.Binary);
-                                DataColumnBackColor(JoinTypes.Binary, e.RowIndex, String.Empty);
+                                itemData.SetJoinType(e.RowIndex, JoinTypes.BinaryData);
+                                DataColumnBackColor(JoinTypes.BinaryData, e.RowIndex, String.Empty);
                             }
                             else if (formattedValue == typeExChar)
                             {
@@ -863,16 +863,16 @@ namespace SylaRio.PropertyDataDialog
                             }
                             else if (formattedValue == typeCopy)
                             {
-                                itemData.SetJoinType(e.RowIndex, JoinTypes.Copy);
+                                itemData.SetJoinType(e.RowIndex, JoinTypes.FieldCopy);
                                 string copyData = Convert.ToString(dataGridViewJoinDetail[dataGridViewComboBoxColumnData.Index, e.RowIndex].Value, CultureInfo.InvariantCulture);
-                                DataColumnBackColor(JoinTypes.Copy, e.RowIndex, copyData);
+                                DataColumnBackColor(JoinTypes.FieldCopy, e.RowIndex, copyData);
                             }
                             //---↓
                             else if (formattedValue == typeUserDefine)
                             {
-                                itemData.SetJoinType(e.RowIndex, JoinTypes.UserDefinition);
+                                itemData.SetJoinType(e.RowIndex, JoinTypes.FieldCopyUserDefinition);
                                 string userDefinitionData = itemData.JoinFieldName[e.RowIndex];
-                                DataColumnBackColor(JoinTypes.UserDefinition, e.RowIndex, userDefinitionData);
+                                DataColumnBackColor(JoinTypes.FieldCopyUserDefinition, e.RowIndex, userDefinitionData);
                             }
                             //---↑
                             else
@@ -979,7 +979,7 @@ namespace SylaRio.PropertyDataDialog
                                 // model. The grid cells are then refilled from the model, not from
                                 // what was typed.
                                 itemData.SetJoinFieldName(e.RowIndex, formattedValue,true);
-                                DataColumnBackColor(JoinTypes.Copy, e.RowIndex, formattedValue);
+                                DataColumnBackColor(JoinTypes.FieldCopy, e.RowIndex, formattedValue);
                                 Int32 start = itemData.JoinFieldCopyStart[e.RowIndex];
                                 dataGridViewJoinDetail[dataGridViewTextBoxColumnStart.Index, e.RowIndex].Value = start.ToString(CultureInfo.InvariantCulture);
                                 Int32 copyLength = itemData.JoinFieldCopyLength[e.RowIndex];
@@ -1001,7 +1001,7 @@ namespace SylaRio.PropertyDataDialog
                                     ((DataGridViewComboBoxColumn)dataGridViewJoinDetail.Columns[e.ColumnIndex]).Items.Add(formattedValue);
                                 }
 
-                                DataColumnBackColor(JoinTypes.UserDefinition, e.RowIndex, itemData.JoinFieldName[e.RowIndex]);
+                                DataColumnBackColor(JoinTypes.FieldCopyUserDefinition, e.RowIndex, itemData.JoinFieldName[e.RowIndex]);
                                 Int32 start = itemData.JoinFieldCopyStart[e.RowIndex];
                                 dataGridViewJoinDetail[dataGridViewTextBoxColumnStart.Index, e.RowIndex].Value = start.ToString(CultureInfo.InvariantCulture);
                                 Int32 copyLength = itemData.JoinFieldCopyLength[e.RowIndex];
@@ -1069,7 +1069,7 @@ namespace SylaRio.PropertyDataDialog
                                 {
                                     EditTypes  editType = itemData.GetJoinFieldCopyEditType(e.RowIndex);
                                     // 編集不可能行以外にセット
-                                    if(!(editType.Equals(EditTypes.NonEdit) ))
+                                    if(!(editType.Equals(EditTypes.Calculation) ))
                                     {
                                         itemData.SetJoinFilling(e.RowIndex, (FillingTypes)editValue);
                                     }
@@ -1269,16 +1269,16 @@ namespace SylaRio.PropertyDataDialog
                         // コンボボックスの属性を文字入力可能に再設定
                         TypeConverter convert = GetConverter(PropertyNameJoinType);
                         String typeString = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                                      JoinTypes.String, typeof(String));
+                                                                      JoinTypes.Text, typeof(String));
                         String typeBinary = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                                      JoinTypes.Binary, typeof(String));
+                                                                      JoinTypes.BinaryData, typeof(String));
                         String typeExChar = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
                                                                       JoinTypes.ExChar, typeof(String));
                         String typeCopy = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                                    JoinTypes.Copy, typeof(String));
+                                                                    JoinTypes.FieldCopy, typeof(String));
                         //---↓
                         String typeUserDefine = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                                        JoinTypes.UserDefinition, typeof(String));
+                                                                        JoinTypes.FieldCopyUserDefinition, typeof(String));
                         //---↑
 
 
@@ -1444,14 +1444,14 @@ namespace SylaRio.PropertyDataDialog
                                     isAdd = true;
                                 }
                                 else if ((item is FillingTypes)
-                                && (((FillingTypes)item == FillingTypes.InputKey)
-                                || ((FillingTypes)item == FillingTypes.Auto))
+                                && (((FillingTypes)item == FillingTypes.AlignLeftWithSpace)
+                                || ((FillingTypes)item == FillingTypes.AlignRightWithSpace))
                                 && (!(IsEnabledJoinSpaceFilling)))
                                 {
                                     isAdd = false;
                                 }
                                 else if ((item is FillingTypes)
-                                && ((FillingTypes)item == FillingTypes.Space)
+                                && ((FillingTypes)item == FillingTypes.NotFill)
                                 && (!(IsAvailableJoinNotFill)))
                                 {
                                     isAdd = false;
@@ -1538,11 +1538,11 @@ namespace SylaRio.PropertyDataDialog
                     // 結合タイプの属性を文字入力可能に再設定
                     TypeConverter convert = GetConverter(PropertyNameJoinType);
                     String typeString = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                                  JoinTypes.String, typeof(String));
+                                                                  JoinTypes.Text, typeof(String));
                     String typeBinary = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                                  JoinTypes.Binary, typeof(String));
+                                                                  JoinTypes.BinaryData, typeof(String));
                     String  typeUserDefine = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                                  JoinTypes.UserDefinition, typeof(String));
+                                                                  JoinTypes.FieldCopyUserDefinition, typeof(String));
 
                     // セルの行位置を取得
                     Int32 rowIndex = dataGridViewJoinDetail.CurrentCell.RowIndex;
@@ -1637,12 +1637,12 @@ namespace SylaRio.PropertyDataDialog
             TypeConverter convert = GetConverter(PropertyNameJoinType);
             var join = (String)dataGridViewJoinDetail[dataGridViewComboBoxColumnKind.Index, rowIndex].Value;
             if (join == (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                     JoinTypes.String, typeof(String)))
+                                                     JoinTypes.Text, typeof(String)))
             {
                 ret = true;
             }
             else if (join == (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                          JoinTypes.Binary, typeof(String)))
+                                                          JoinTypes.BinaryData, typeof(String)))
             {
                 ret = true;
             }
@@ -1652,13 +1652,13 @@ namespace SylaRio.PropertyDataDialog
                 ret = true;
             }
             else if (join == (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                          JoinTypes.Copy, typeof(String)))
+                                                          JoinTypes.FieldCopy, typeof(String)))
             {
                 ret = true;
             }
             //---↓
             else if (join == (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                          JoinTypes.UserDefinition, typeof(String)))
+                                                          JoinTypes.FieldCopyUserDefinition, typeof(String)))
             {
                 ret = true;
             }
@@ -1957,16 +1957,16 @@ namespace SylaRio.PropertyDataDialog
                 // タイプ変更の判定
                 TypeConverter convert = GetConverter(PropertyNameJoinType);
                 String typeString = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                         JoinTypes.String, typeof(String));
+                                                         JoinTypes.Text, typeof(String));
                 String typeBinary = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                         JoinTypes.Binary, typeof(String));
+                                                         JoinTypes.BinaryData, typeof(String));
                 String typeExChar = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
                                                          JoinTypes.ExChar, typeof(String));
                 String typeCopy = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                         JoinTypes.Copy, typeof(String));
+                                                         JoinTypes.FieldCopy, typeof(String));
                 //---↓
                 String typeUserDefine = (String)convert.ConvertTo(null, CultureInfo.CurrentUICulture,
-                                                         JoinTypes.UserDefinition, typeof(String));
+                                                         JoinTypes.FieldCopyUserDefinition, typeof(String));
                 //---↑
 
                 // データ文字列リスト用コンボボックスの値を取得
@@ -2470,7 +2470,7 @@ namespace SylaRio.PropertyDataDialog
 
                 //結合タイプをチェック
                 JoinTypes type = mField.JoinType[e.RowIndex];
-                if (type != JoinTypes.UserDefinition)
+                if (type != JoinTypes.FieldCopyUserDefinition)
                 {
                     return;
                 }
@@ -2514,7 +2514,7 @@ namespace SylaRio.PropertyDataDialog
 
                     //結合タイプをチェック
                     JoinTypes type = mField.JoinType[currentRow];
-                    if (type != JoinTypes.UserDefinition)
+                    if (type != JoinTypes.FieldCopyUserDefinition)
                     {
                         return;
                     }

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using DalleTro.Elements;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 using DalleTro.Files;
 using DalleTro.Edit;
 using DalleTro.Projects;
@@ -266,13 +267,13 @@ namespace SylaRio.PropertyDataDialog
 
                     // With the Base setting, VAT rates come from the project, and otherwise from
                     // the layout settings. Any other rate type shows only TaxDiscountRate.
-                    if (settings.RateType == RateTypes.VAT)
+                    if (settings.RateType == RateTypes.Tax)
                     {
                         if (settings.IsMultipleTaxRate == true)
                         {
                             // 同時に2つの消費税率を使用している場合
 
-                            if (settings.UsedRateType == UsedRateTypes.Base)
+                            if (settings.UsedRateType == UsedRateTypes.Variable)
                             {
                                 // プロジェクトで設定されている基準の消費税率を使用する場合
                                 taxRate = project.VariableTaxRate1;
@@ -311,7 +312,7 @@ namespace SylaRio.PropertyDataDialog
                         {
                             // 単一の消費税率を使用している場合
 
-                            if (settings.UsedRateType == UsedRateTypes.Base)
+                            if (settings.UsedRateType == UsedRateTypes.Variable)
                             {
                                 // プロジェクトで設定されている基準の消費税率を使用する場合
                                 taxRate = project.VariableTaxRate1;
@@ -393,7 +394,7 @@ namespace SylaRio.PropertyDataDialog
                             string roundingString = Language.MessageString.RoundingDescription;
                             // The 576 example is used only when the round-up-first-decimal mode is
                             // both enabled and selected.
-                            if (price.IsEnabledRoundType == true && price.RoundType == PriceRoundTypes.RoundUpFirstDecimal)
+                            if (price.IsEnabledRoundType == true && price.RoundType == PriceRoundTypes.RoundUpFirstDecimalPlace)
                             {
                                 price1 = 576; // 本体が576円
                                 roundingString = Language.MessageString.RoundingDescriptionRoundUpFirstDecimal;
@@ -407,8 +408,8 @@ namespace SylaRio.PropertyDataDialog
                             // Only these totals go through DecimalPoint, RoundPoint and RoundType,
                             // so the example follows the current settings while the steps above
                             // stay unrounded.
-                            decimal priceTotal1 = EditPriceCalcResult.EditCalcResult(price1, taxRate / 100, price.DecimalPoint, PriceCalculationType.TaxIncluded, LayoutItemPriceCalcResult.CalcResultTypes.Total, price.RoundPoint, price.RoundType);
-                            decimal noTaxPrice1 = EditPriceCalcResult.EditCalcResult(price1, taxRate / 100, price.DecimalPoint, PriceCalculationType.TaxIncluded, LayoutItemPriceCalcResult.CalcResultTypes.Price, price.RoundPoint, price.RoundType);
+                            decimal priceTotal1 = EditPriceCalcResult.EditCalcResult(price1, taxRate / 100, price.DecimalPoint, PriceCalculationType.TaxIncluded, LayoutItemPriceCalcResult.CalcResultTypes.CalcResult1, price.RoundPoint, price.RoundType);
+                            decimal noTaxPrice1 = EditPriceCalcResult.EditCalcResult(price1, taxRate / 100, price.DecimalPoint, PriceCalculationType.TaxIncluded, LayoutItemPriceCalcResult.CalcResultTypes.CalcResult2, price.RoundPoint, price.RoundType);
 
                             // The argument order must match the numbered placeholders in the
                             // resource string.
@@ -427,8 +428,8 @@ namespace SylaRio.PropertyDataDialog
                             // set against the rounded results below.
                             decimal priceTotal3 = price3 + taxPrice3;
 
-                            decimal noTaxPrice3 = EditPriceCalcResult.EditCalcResult(price3, taxRate / 100, price.DecimalPoint, PriceCalculationType.TaxIncludedDecimal, LayoutItemPriceCalcResult.CalcResultTypes.Price, price.RoundPoint, price.RoundType);
-                            decimal calcResult3 = EditPriceCalcResult.EditCalcResult(price3, taxRate / 100, price.DecimalPoint, PriceCalculationType.TaxIncludedDecimal, LayoutItemPriceCalcResult.CalcResultTypes.Total, price.RoundPoint, price.RoundType);
+                            decimal noTaxPrice3 = EditPriceCalcResult.EditCalcResult(price3, taxRate / 100, price.DecimalPoint, PriceCalculationType.TaxIncludedDecimal, LayoutItemPriceCalcResult.CalcResultTypes.CalcResult2, price.RoundPoint, price.RoundType);
+                            decimal calcResult3 = EditPriceCalcResult.EditCalcResult(price3, taxRate / 100, price.DecimalPoint, PriceCalculationType.TaxIncludedDecimal, LayoutItemPriceCalcResult.CalcResultTypes.CalcResult1, price.RoundPoint, price.RoundType);
 
                             // This drops a zero scale so a whole result prints without trailing
                             // decimals before the currency format is applied.
@@ -438,7 +439,7 @@ namespace SylaRio.PropertyDataDialog
                             }
 
                             string labelResultMessage2 = calcResult3.ToString();
-                            labelResultMessage2 = EditPriceCalcResult.EditPriceCalcResultFormat(labelResultMessage2, false, CurrencySymbolPositionTypes.Latter, false, price.SubItemPriceCalcResult2, false);
+                            labelResultMessage2 = EditPriceCalcResult.EditPriceCalcResultFormat(labelResultMessage2, false, CurrencySymbolPositionTypes.Suffix, false, price.SubItemPriceCalcResult2, false);
 
                             // The argument order must match the numbered placeholders in the
                             // resource string.
@@ -451,7 +452,7 @@ namespace SylaRio.PropertyDataDialog
                             decimal price2 = 200;	// 本体が200円
 
                             string roundingString2 = Language.MessageString.RoundingDescription;
-                            if (price.IsEnabledRoundType == true && price.RoundType == PriceRoundTypes.RoundUpFirstDecimal)
+                            if (price.IsEnabledRoundType == true && price.RoundType == PriceRoundTypes.RoundUpFirstDecimalPlace)
                             {
                                 roundingString2 = Language.MessageString.RoundingDescriptionRoundUpFirstDecimal;
                             }
@@ -465,8 +466,8 @@ namespace SylaRio.PropertyDataDialog
                             decimal taxPrice2 = decimal.Truncate(price2 / rate2 * 100000) / 100000;
                             decimal taxAddPrice2 = price2 - taxPrice2;
 
-                            decimal priceTotal2 = EditPriceCalcResult.EditCalcResult(price2, taxRate / 100, price.DecimalPoint, PriceCalculationType.TaxExcluded, LayoutItemPriceCalcResult.CalcResultTypes.Total, price.RoundPoint, price.RoundType);
-                            decimal noTaxPrice2 = EditPriceCalcResult.EditCalcResult(price2, taxRate / 100, price.DecimalPoint, PriceCalculationType.TaxExcluded, LayoutItemPriceCalcResult.CalcResultTypes.Price, price.RoundPoint, price.RoundType);
+                            decimal priceTotal2 = EditPriceCalcResult.EditCalcResult(price2, taxRate / 100, price.DecimalPoint, PriceCalculationType.TaxExcluded, LayoutItemPriceCalcResult.CalcResultTypes.CalcResult1, price.RoundPoint, price.RoundType);
+                            decimal noTaxPrice2 = EditPriceCalcResult.EditCalcResult(price2, taxRate / 100, price.DecimalPoint, PriceCalculationType.TaxExcluded, LayoutItemPriceCalcResult.CalcResultTypes.CalcResult2, price.RoundPoint, price.RoundType);
 
                             // The argument order must match the numbered placeholders in the
                             // resource string.

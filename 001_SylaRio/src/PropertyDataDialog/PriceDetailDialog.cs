@@ -9,6 +9,7 @@ using SylaRio.Language;
 
 using DalleTro;
 using DalleTro.Elements;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 using DalleTro.PrinterInfos;
 using DalleTro.Files;
 using DalleTro.Help;
@@ -154,7 +155,7 @@ namespace SylaRio.PropertyDataDialog {
                         if (price.Proportional) {
                             // Only informs. Proportional stays on even with right or
                             // right-and-left filling on a non-scalable font.
-                            if (price.Filling == FillingTypes.Right || price.Filling == FillingTypes.RightAndLeft) {
+                            if (price.Filling == FillingTypes.AlignRightWithSpace || price.Filling == FillingTypes.AlignLeftWithSpace) {
                                 if (price.IsScalableFont == false) {
                                     MessageBox.Show(MessageString.FillingRightAndProportional, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 }
@@ -163,7 +164,7 @@ namespace SylaRio.PropertyDataDialog {
                     } else if (sender == checkBoxJustifyTop) {
                         price.VerticalAlignment = VerticalAlignmentTypes.Top;
                     } else if (sender == checkBoxJustifyVerticalCenter) {
-                        price.VerticalAlignment = VerticalAlignmentTypes.Center;
+                        price.VerticalAlignment = VerticalAlignmentTypes.Middle;
                     } else if (sender == checkBoxJustifyBottom) {
                         price.VerticalAlignment = VerticalAlignmentTypes.Bottom;
                     } else if (sender == checkBoxUseRectangleAdjust) {
@@ -257,7 +258,7 @@ namespace SylaRio.PropertyDataDialog {
                     price.SymbolPosition = (CurrencySymbolPositionTypes)selectedValue;
                     if (oldValue != price.SymbolPosition) {
                         // Warns when the symbol position leaves None while digit grouping is off.
-                        if (price.CommaFormat == false && oldValue == CurrencySymbolPositionTypes.None) {
+                        if (price.CommaFormat == false && oldValue == CurrencySymbolPositionTypes.NoSymbol) {
                             // 通貨記号位置の変更で、桁区切り書式が変更されていないのに、未設定から何かに変更された場合に警告
                             MessageBox.Show(MessageString.PriceFormatSelect, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         }
@@ -309,7 +310,7 @@ namespace SylaRio.PropertyDataDialog {
                     if (price.CommaFormat != oldValue) {
                         // Fires when CommaFormat turns from false to true while the symbol
                         // position is still None.
-                        if (price.SymbolPosition == CurrencySymbolPositionTypes.None && oldValue == false) {
+                        if (price.SymbolPosition == CurrencySymbolPositionTypes.NoSymbol && oldValue == false) {
                             // 桁区切りの変更で、通貨記号位置が変更されていないのに、未設定で桁区切りあり→なしに変更された場合に警告
                             MessageBox.Show(MessageString.PriceFormatSelect, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         }
@@ -538,7 +539,7 @@ namespace SylaRio.PropertyDataDialog {
                     VerticalAlignmentTypes align = price.VerticalAlignment;
                     // Exactly one alignment box is checked, so the three act as a radio group.
                     checkBoxJustifyTop.Checked = (align == VerticalAlignmentTypes.Top);
-                    checkBoxJustifyVerticalCenter.Checked = (align == VerticalAlignmentTypes.Center);
+                    checkBoxJustifyVerticalCenter.Checked = (align == VerticalAlignmentTypes.Middle);
                     checkBoxJustifyBottom.Checked = (align == VerticalAlignmentTypes.Bottom);
 
                     // 通貨記号の位置
@@ -564,7 +565,7 @@ namespace SylaRio.PropertyDataDialog {
                     // Millimeters are used when there is no printer info; otherwise the configured
                     // unit applies.
                     if (price.ProjectFinder.PrinterInfo == null) {
-                        unitOfLength = MeasureTypes.Millimeter;
+                        unitOfLength = MeasureTypes.Mm;
                     } else {
                         unitOfLength = LibraryConfiguration.Default.UnitOfLength;
                     }
@@ -689,7 +690,7 @@ namespace SylaRio.PropertyDataDialog {
                 if (text != null && price != item) {
                     DataComboBoxObject.cmbUnderlyingItem newUnderItem = new DataComboBoxObject.cmbUnderlyingItem(item.Name, item);
                     if (listVariableQuantity.Contains(newUnderItem) == false) {
-                        if (item.Rotation == RotationTypes.None)
+                        if (item.Rotation == RotationTypes.Rotation0)
                             if (!text.FontVertical)
                                 if (text.AutoAdjust)
                                     if (!text.Reverse)

@@ -250,7 +250,7 @@ namespace SylaRio.PropertyDataDialog
                 // Runs the formula in calculation-test mode against the sample values held on the
                 // fields. On failure the error text is shown and the previous result is left in
                 // place.
-                if (mField.RunExpression(mFormulaText, string.Empty, null, null, LayoutItem.EditMode.CalculationTest, 1, out result, out errorMessage, ref flag, out operators, out operands))
+                if (mField.RunExpression(mFormulaText, string.Empty, null, null, LayoutItem.EditMode.CalculateTest, 1, out result, out errorMessage, ref flag, out operators, out operands))
                 {
                     TextBoxResult.Text = result;
                 }
@@ -453,7 +453,7 @@ namespace SylaRio.PropertyDataDialog
                 {
                     // Seeds the sample value from the field's current reference value. If this
                     // throws, the row shows whatever sample value the field already held.
-                    field.InputValueCaluclationTest = EditField.EditReferenceField(field, LayoutItem.EditMode.Normal, 1, referencedFields, (IList<EditExCharInfo>)null, ref flag).ToString();
+                    field.InputValueCaluclationTest = EditField.EditReferenceField(field, LayoutItem.EditMode.Design, 1, referencedFields, (IList<EditExCharInfo>)null, ref flag).ToString();
                 }
                 catch
                 {

@@ -7,6 +7,7 @@ using System.Globalization;
 using DalleTro.PrinterInfos;
 using DalleTro.Files;
 using DalleTro.Elements;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 using DalleTro.Finder;
 using DalleTro;
 using DalleTro.Help;
@@ -798,8 +799,8 @@ namespace SylaRio.PropertyDataDialog
                         targetItem.Proportional = checkBoxProportional.Checked;
                         if (targetItem.Proportional)
                         {
-                            if (targetItem.Filling == FillingTypes.Right
-                                || targetItem.Filling == FillingTypes.Even)
+                            if (targetItem.Filling == FillingTypes.AlignRightWithSpace
+                                || targetItem.Filling == FillingTypes.AlignLeftWithSpace)
                             {
                                 if (!targetItem.IsScalableFont)
                                 {
@@ -820,7 +821,7 @@ namespace SylaRio.PropertyDataDialog
                     //垂直位置合わせ設定(中央揃え)
                     else if (sender == checkBoxJustifyVerticalCenter)
                     {
-                        targetItem.VerticalAlignment = VerticalAlignmentTypes.Center;
+                        targetItem.VerticalAlignment = VerticalAlignmentTypes.Middle;
                     }
                     //垂直位置合わせ設定(下揃え)
                     else if (sender == checkBoxJustifyBottom)
@@ -905,7 +906,7 @@ namespace SylaRio.PropertyDataDialog
                     //垂直位置合わせ設定(中央割り)
                     else if (sender == checkBoxJustifyVerticalCenter)
                     {
-                        OnPropertyValueVerticalAlignmentTypeChanged(VerticalAlignmentTypes.Center);
+                        OnPropertyValueVerticalAlignmentTypeChanged(VerticalAlignmentTypes.Middle);
                     }
                     //垂直位置合わせ設定(下割り)
                     else if (sender == checkBoxJustifyBottom)
@@ -1606,7 +1607,7 @@ namespace SylaRio.PropertyDataDialog
                         checkBoxJustifyVerticalCenter.Checked = false;
                         checkBoxJustifyBottom.Checked = false;
                     }
-                    else if (targetItem.VerticalAlignment == VerticalAlignmentTypes.Center)
+                    else if (targetItem.VerticalAlignment == VerticalAlignmentTypes.Middle)
                     {
                         checkBoxJustifyTop.Checked = false;
                         checkBoxJustifyVerticalCenter.Checked = true;
@@ -1632,8 +1633,8 @@ namespace SylaRio.PropertyDataDialog
                     // The items are rebuilt on every load. The selection is matched by the
                     // converted string, not by the enum value.
                     comboBoxLineFeedType.Items.Clear();
-                    comboBoxLineFeedType.Items.Add(convLineFeedType.ConvertToString(LineFeedTypes.Horizontal));
-                    comboBoxLineFeedType.Items.Add(convLineFeedType.ConvertToString(LineFeedTypes.Vertical));
+                    comboBoxLineFeedType.Items.Add(convLineFeedType.ConvertToString(LineFeedTypes.Pz));
+                    comboBoxLineFeedType.Items.Add(convLineFeedType.ConvertToString(LineFeedTypes.CharacterWrap));
                     comboBoxLineFeedType.SelectedItem = convLineFeedType.ConvertToString(targetItem.LineFeedType);
 
                     //1行に印刷できる文字数
@@ -1892,7 +1893,7 @@ namespace SylaRio.PropertyDataDialog
 
                             VerticalAlignmentTypes verticalValue = item.VerticalAlignment;
                             checkedVerticalAlignmentTop = checkedVerticalAlignmentTop && enabledVerticalAlignment && verticalValue == VerticalAlignmentTypes.Top;
-                            checkedVerticalAlignmentCenter = checkedVerticalAlignmentCenter && enabledVerticalAlignment && verticalValue == VerticalAlignmentTypes.Center;
+                            checkedVerticalAlignmentCenter = checkedVerticalAlignmentCenter && enabledVerticalAlignment && verticalValue == VerticalAlignmentTypes.Middle;
                             checkedVerticalAlignmentBottom = checkedVerticalAlignmentBottom && enabledVerticalAlignment && verticalValue == VerticalAlignmentTypes.Bottom;
 
                         }
@@ -1916,7 +1917,7 @@ namespace SylaRio.PropertyDataDialog
 
                             VerticalAlignmentTypes verticalValue = graphic.VerticalAlignment;
                             checkedVerticalAlignmentTop = checkedVerticalAlignmentTop && enabledVerticalAlignment && verticalValue == VerticalAlignmentTypes.Top;
-                            checkedVerticalAlignmentCenter = checkedVerticalAlignmentCenter && enabledVerticalAlignment && verticalValue == VerticalAlignmentTypes.Center;
+                            checkedVerticalAlignmentCenter = checkedVerticalAlignmentCenter && enabledVerticalAlignment && verticalValue == VerticalAlignmentTypes.Middle;
                             checkedVerticalAlignmentBottom = checkedVerticalAlignmentBottom && enabledVerticalAlignment && verticalValue == VerticalAlignmentTypes.Bottom;
                         }
 
@@ -2285,8 +2286,8 @@ namespace SylaRio.PropertyDataDialog
                             //行送り方法
                             LineFeedTypesConverter convLineFeedType =
                                     new LineFeedTypesConverter(typeof(LineFeedTypesConverter));
-                            comboBoxLineFeedType.Items.Add(convLineFeedType.ConvertToString(LineFeedTypes.Horizontal));
-                            comboBoxLineFeedType.Items.Add(convLineFeedType.ConvertToString(LineFeedTypes.Vertical));
+                            comboBoxLineFeedType.Items.Add(convLineFeedType.ConvertToString(LineFeedTypes.Pz));
+                            comboBoxLineFeedType.Items.Add(convLineFeedType.ConvertToString(LineFeedTypes.CharacterWrap));
                             comboBoxLineFeedType.SelectedItem = convLineFeedType.ConvertToString(mOldLineFeedTypeValue);
                         }
 
@@ -2691,7 +2692,7 @@ namespace SylaRio.PropertyDataDialog
                             //	逆印刷を行う設定があるなら表示しない
                             //	属しているラベルが違うなら表示しない
                             if (
-                                item.Rotation == RotationTypes.D0
+                                item.Rotation == RotationTypes.Rotation0
                                 && !text.FontVertical
                                 && text.AutoAdjust
                                 && !text.Reverse
@@ -2910,7 +2911,7 @@ namespace SylaRio.PropertyDataDialog
 
                         temp = item as LayoutItemText;
 
-                        if (temp.AutoAdjust && temp.LineFeedType == LineFeedTypes.Horizontal)
+                        if (temp.AutoAdjust && temp.LineFeedType == LineFeedTypes.Pz)
                         {
                             ret = true;
                             break;
@@ -2929,7 +2930,7 @@ namespace SylaRio.PropertyDataDialog
 
                         temp = item as LayoutItemText;
 
-                        if (temp.AutoAdjust && temp.LineFeedType == LineFeedTypes.Horizontal)
+                        if (temp.AutoAdjust && temp.LineFeedType == LineFeedTypes.Pz)
                         {
                             ret = true;
                             break;

@@ -968,7 +968,7 @@ namespace SylaRio.PropertyDataDialog
                     continue;
                 }
 
-                if ((item.Rotation != RotationTypes.Rotate0) || text.FontVertical)
+                if ((item.Rotation != RotationTypes.Rotation0) || text.FontVertical)
                 {
                     // Only unrotated, horizontal text items can be chosen as the item to position
                     // against; rotated or vertically written text is skipped.

@@ -12,6 +12,14 @@ namespace LorveVelEmu.GridTextEx
         /// <summary>
         /// レイアウトアイテムの文字列のみをコレクション編集ダイアログを利用して編集します。
         /// </summary>
-        LayoutItemOnly
+        LayoutItemOnly,
+        /// <summary>
+        /// Edited with this editing control and its calculator drop-down, like All.
+        /// </summary>
+        CustomEditingControl,
+        /// <summary>
+        /// Like All, and the column wraps its text, so the editor is a multi-line text box.
+        /// </summary>
+        Multiline
     }
 }

@@ -233,7 +233,7 @@ namespace DalleTro.CommandBuilder
                 string presetName = Convert.ToString(record[mPresetNameDefinition.Name]);
                 // The name is cut to PresetNameLength bytes in the printer encoding, not
                 // characters, so eight double-byte characters already fill the 16 bytes.
-                presetName = printerInfo.TrimByte(presetName, PresetNameLength, fromHead: true);
+                presetName = printerInfo.TrimByte(presetName, PresetNameLength, true);
                 // NUL padding gives every record the same width, which the fixed-length output
                 // depends on because Save writes no delimiter or line break there.
                 presetName = printerInfo.PadRightByte(presetName, PresetNameLength, '\0');
@@ -257,7 +257,7 @@ namespace DalleTro.CommandBuilder
                 foreach (PresetTableDefinition def in mUserDefinitions)
                 {
                     string value = Convert.ToString(record[def.Name]);
-                    value = printerInfo.TrimByte(value, def.Length, fromHead: true);
+                    value = printerInfo.TrimByte(value, def.Length, true);
                     // User fields are padded to their own Length with NUL, so each column keeps a
                     // fixed width just like the preset name.
                     value = printerInfo.PadRightByte(value, def.Length, '\0');
@@ -299,7 +299,7 @@ namespace DalleTro.CommandBuilder
 
                 // プリセット名称
                 string presetName = Convert.ToString(record[mPresetNameDefinition.Name]);
-                presetName = printerInfo.TrimByte(presetName, PresetNameLength, fromHead: true);
+                presetName = printerInfo.TrimByte(presetName, PresetNameLength, true);
                 row[c] = presetName;
                 c++;
 
@@ -314,7 +314,7 @@ namespace DalleTro.CommandBuilder
                 foreach (PresetTableDefinition def in mUserDefinitions)
                 {
                     string value = Convert.ToString(record[def.Name]);
-                    value = printerInfo.TrimByte(value, def.Length, fromHead: true);
+                    value = printerInfo.TrimByte(value, def.Length, true);
                     row[c] = value;
                     c++;
                 }

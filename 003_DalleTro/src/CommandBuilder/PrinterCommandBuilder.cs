@@ -3889,7 +3889,7 @@ namespace DalleTro.CommandBuilder
 			{
 				barcodeRatio = PrinterCommandBarcode.BarcodeRatio.Ratio2_5;
 			}
-			else if ((barcode.BarRatio == BarRatioTypes.Free) && (printerBarcodeInfo.IsAvailableRatioAny))
+			else if ((barcode.BarRatio == BarRatioTypes.AnyRatio) && (printerBarcodeInfo.IsAvailableRatioAny))
 			{
 				barcodeRatio = PrinterCommandBarcode.BarcodeRatio.RatioFree;
 			}
@@ -4949,6 +4949,11 @@ namespace DalleTro.CommandBuilder
 					stream.Write(item, 0, item.Length);
 				}
 			}
+		}
+
+		public static string EscapeXml(string data)
+		{
+			return EscapeXml(data, null, null);
 		}
 
 		public static string EscapeXml(string data, string prefix, string suffix)

@@ -660,11 +660,11 @@ namespace DalleTro.Edit
 				case BarcodeTypes.CODE128HighResolutionC:
 					for (i = 0; i < length; i++) {
 						if (joinEnabled[i] == true) {
-							if (barcode.Join[i].Filling == FillingTypes.AlignLeftWithZero && barcode.JoinField[i].DataType == DataTypes.Input) {
+							if (barcode.Join[i].Filling == FillingTypes.AlignRightWithZero && barcode.JoinField[i].DataType == DataTypes.Input) {
 								isFormatJoin = true;
 								isNumberingJoin = true;
 								break;
-							} else if (barcode.Join[i].Filling == FillingTypes.AlignLeftWithZero && barcode.JoinField[i].DataType == DataTypes.Text && barcode.JoinField[i].DataSet == true) {
+							} else if (barcode.Join[i].Filling == FillingTypes.AlignRightWithZero && barcode.JoinField[i].DataType == DataTypes.Text && barcode.JoinField[i].DataSet == true) {
 								isFormatJoin = true;
 							}
 						}
@@ -1864,7 +1864,7 @@ namespace DalleTro.Edit
 				string temp;
 				// Zero-filled fields are completed with '9' characters instead; other filling
 				// types use the normal filling. Example: fixed text "12", length 5 gives "12999".
-				if (fillingTypes == FillingTypes.AlignLeftWithZero) {
+				if (fillingTypes == FillingTypes.AlignRightWithZero) {
 					string numberChars = "9";
 					temp = new string(numberChars[0], length);
 				} else {

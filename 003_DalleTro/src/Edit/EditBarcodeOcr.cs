@@ -647,7 +647,7 @@ namespace DalleTro.Edit
             {
                 return result;
             }
-            if (field.FontType != FontTypes.Windows)
+            if (field.FontType != FontTypes.WindowsFont)
             {
                 return result;
             }

@@ -392,7 +392,7 @@ namespace DalleTro.Edit
           case LayoutItem.EditMode.DumpPrint:
             // In preview and dump modes the raw value is used whenever an interval is set. With no
             // interval, AddValue is used.
-            if (dateTime.AddInterval == DateTimeAddIntervalTypes.None)
+            if (dateTime.AddInterval == DateTimeAddIntervalTypes.NotAdd)
             {
               addValue = dateTime.AddValue;
             }
@@ -621,7 +621,7 @@ namespace DalleTro.Edit
     public static void CheckAdditionalValue(int additionalValue, LayoutItemDateTime dateTime)
     {
       // With the None interval the offset is not range-checked at all.
-      if (dateTime.AddInterval != DateTimeAddIntervalTypes.None)
+      if (dateTime.AddInterval != DateTimeAddIntervalTypes.NotAdd)
       {
         int copyValidMin = dateTime.AddValueMin;
         int copyValidMax = dateTime.AddValueMax;
@@ -697,7 +697,7 @@ namespace DalleTro.Edit
         }
       }
       var allowedType = dateTime.IsAllowedAdditionalValueReferenceField(additionalValueField, fields);
-      if (allowedType != LayoutItemField.ReferenceFieldAllowedTypes.OK)
+      if (allowedType != LayoutItemField.ReferenceFieldAllowedTypes.Allowed)
       {
         var fieldName = additionalValueField.Name.TrimStart(' ');
         var message = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.EditReferenceFieldTypeError, fieldName);

@@ -96,7 +96,7 @@ namespace DalleTro.Edit
                 Text = EditDateTime.EditDateTimeText(dateTimeValue, part.Format, enabledDayOfWeekInNumber,
                     part.EraAdditionalValue, part.Filling, part.HourFilling, part.MinuteFilling, inputEncoding);
                 // Fixed parts report Normal, and all other data types report Input.
-                Result = part.DataType == DateTimePartDataType.Fixed ?
+                Result = part.DataType == DalleTro.Files.DataTypes.Text ?
                     EditResultType.Normal : EditResultType.Input;
                 // This check runs after the text is built. If it throws, the text is replaced by
                 // blanks and the result is Error.

@@ -225,7 +225,7 @@ namespace DalleTro.Edit
 		{
 			#region 事前チェック
 
-			if (type == FillingTypes.NoUse)
+			if (type == FillingTypes.NotFill)
 			{
 				return text;
 			}
@@ -280,7 +280,7 @@ namespace DalleTro.Edit
 		{
 			#region 事前チェック
 
-			if (type == FillingTypes.NoUse)
+			if (type == FillingTypes.NotFill)
 			{
 				return data;
 			}
@@ -726,7 +726,7 @@ namespace DalleTro.Edit
 					EditTypes editType = field.GetJoinFieldCopyEditType(joinIndex);
 					int csvColumn = field.GetJoinFieldCopyColumnNumber(joinIndex);
 					char delimiter = field.Join[joinIndex].Delimiter;
-					char encallosingCharacter = field.Join[joinIndex].EnclosingCharacter;
+					string encallosingCharacter = field.Join[joinIndex].EnclosingCharacter;
 					string dateFormat = field.GetJoinFieldCopyDateFormat(joinIndex);
 					DataCompareTypes compareType = field.GetJoinFieldCopyDataCompareType(joinIndex);
 					List<string> compareList = field.GetJoinFieldCopyCompareDataList(joinIndex);
@@ -3051,7 +3051,7 @@ namespace DalleTro.Edit
 						else if (joinCopyEditTypes[i] == EditTypes.Calculation)
 						{
 							LayoutFileItemCalculateOperator[] calculateOperators =
-									field.JoinFieldCalculateSettings[i].CalculateOperators;
+									field.JoinFieldCalculateSettings[i].CalculateOperators.ToArray();
 
 							foreach (LayoutFileItemCalculateOperator calculateOperator in calculateOperators )
 							{
@@ -3305,7 +3305,7 @@ namespace DalleTro.Edit
 						LayoutItemFinder layoutFinder = field.LayoutFinder;
 						List<string> compareDatas = new List<string>();
 						LayoutFileItemCalculateOperator[] calculateOperators =
-								field.JoinFieldCalculateSettings[i].CalculateOperators;
+								field.JoinFieldCalculateSettings[i].CalculateOperators.ToArray();
 
 						foreach (LayoutFileItemCalculateOperator calculateOperator in calculateOperators)
 						{
@@ -4803,7 +4803,7 @@ namespace DalleTro.Edit
 				}
 
 				// Unfilled copies are only allowed when the field supports them.
-				if ((setting.Filling == FillingTypes.NoUse) &&
+				if ((setting.Filling == FillingTypes.NotFill) &&
 					(! field.IsAvailableJoinNotFill))
 				{
 					// 位置合わせ「合わせない」は使えない設定
@@ -5099,7 +5099,7 @@ namespace DalleTro.Edit
 					}
 
 					// 位置合わせ情報なし。
-					if (setting.Filling != FillingTypes.NoUse)
+					if (setting.Filling != FillingTypes.NotFill)
 					{
 						string fieldName = copyField.Name.TrimStart(' ');
 						string error = String.Format(CultureInfo.InvariantCulture,

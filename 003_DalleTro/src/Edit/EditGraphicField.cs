@@ -140,7 +140,7 @@ namespace DalleTro.Edit
                 // blocked here.
                 if (finder != null && !finder.IsGraphicTableEnabled)
                 {
-                    throw new InvalidOperationException(ErrorMessage.GraphicTableIsDisabled);
+                    throw new InvalidOperationException(Language.ErrorMessage.GraphicTableIsDisabled);
                 }
 
                 switch (graphicField.DataType)
@@ -158,7 +158,7 @@ namespace DalleTro.Edit
                         EditGraphicFieldReference(graphicField, graphicField.LayoutFinder, this.Mode, page);
                         break;
                     default:
-                        throw new InvalidOperationException(ErrorMessage.EditDataTypeError);
+                        throw new InvalidOperationException(Language.ErrorMessage.EditDataTypeError);
                 }
 
                 // Conversion runs on the Text produced by the data-type step above, so the two
@@ -390,7 +390,7 @@ namespace DalleTro.Edit
             LayoutItemField referenceField = graphicField.ReferenceField;
             if (referenceField == null)
             {
-                throw new InvalidOperationException(ErrorMessage.EditReferenceFieldNotSetError);
+                throw new InvalidOperationException(Language.ErrorMessage.EditReferenceFieldNotSetError);
             }
 
             // 参照フィールド印字文字列取得
@@ -415,7 +415,7 @@ namespace DalleTro.Edit
             {
                 // Leading spaces are trimmed from the reference name for the error text only.
                 string name = graphicField.ReferenceFieldName.TrimStart(' ');
-                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.EditReferenceFieldDataError, name, referenceResult.ErrorMessage);
+                string message = string.Format(CultureInfo.InvariantCulture, Language.ErrorMessage.EditReferenceFieldDataError, name, referenceResult.ErrorMessage);
                 throw new InvalidOperationException(message);
             }
         }
@@ -457,13 +457,13 @@ namespace DalleTro.Edit
             else
             {
                 // 画像型ではない
-                throw new InvalidOperationException(ErrorMessage.EditTableTypeError);
+                throw new InvalidOperationException(Language.ErrorMessage.EditTableTypeError);
             }
 
             if (imageTable == null)
             {
                 // テーブルが見つからない
-                throw new InvalidOperationException(ErrorMessage.EditNoTableError);
+                throw new InvalidOperationException(Language.ErrorMessage.EditNoTableError);
             }
 
             // The table-enabled check runs only when device input info exists.
@@ -474,7 +474,7 @@ namespace DalleTro.Edit
                 if (!info.TableInfo.IsEnabled(tableNo))
                 {
                     string name = projectTable.ToString();
-                    string message = string.Format(ErrorMessage.EditTableUnavailable, name);
+                    string message = string.Format(Language.ErrorMessage.EditTableUnavailable, name);
                     throw new InvalidOperationException(message);
                 }
             }

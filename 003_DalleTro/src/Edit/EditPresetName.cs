@@ -64,7 +64,7 @@ namespace DalleTro.Edit
                 // A null InputDeviceInfo skips the printer-number check.
                 if (inputInfo != null && !inputInfo.IsAvailablePrinterNo)
                 {
-                    throw new InvalidOperationException(ErrorMessage.PresetNameIsDisabled);
+                    throw new InvalidOperationException(Language.ErrorMessage.PresetNameIsDisabled);
                 }
                  
                 switch (this.Mode)

@@ -99,7 +99,7 @@ namespace DalleTro.Edit
 
 				LayoutItemPrice priceItem = priceCalcResult.Parent;
 				if (priceItem == null) {
-					throw new InvalidOperationException(ErrorMessage.EditPriceNoCalcSourceError);
+					throw new InvalidOperationException(Language.ErrorMessage.EditPriceNoCalcSourceError);
 				}
 
 				switch (priceItem.DataType) {
@@ -132,12 +132,12 @@ namespace DalleTro.Edit
 						}
 
 					default:
-						throw new InvalidOperationException(ErrorMessage.EditPriceCalculationSourceDataTypeError);
+						throw new InvalidOperationException(Language.ErrorMessage.EditPriceCalculationSourceDataTypeError);
 				}
 
 				LayoutSettings settings = priceCalcResult.Settings;
 				if (settings == null) {
-					throw new InvalidOperationException(ErrorMessage.EditPriceTaxRateError);
+					throw new InvalidOperationException(Language.ErrorMessage.EditPriceTaxRateError);
 				}
 
 				Project project = priceItem.ProjectFinder.Project;
@@ -242,7 +242,7 @@ namespace DalleTro.Edit
 			try {
 				LayoutItemPrice priceItem = priceCalcResult.Parent;
 				if (priceItem == null) {
-					throw new InvalidOperationException(ErrorMessage.EditPriceNoCalcSourceError);
+					throw new InvalidOperationException(Language.ErrorMessage.EditPriceNoCalcSourceError);
 				}
 
 				bool availableSettingsPriceFormat = false;
@@ -351,7 +351,7 @@ namespace DalleTro.Edit
 						}
 
 					default:
-						throw new InvalidOperationException(ErrorMessage.EditDataTypeError);
+						throw new InvalidOperationException(Language.ErrorMessage.EditDataTypeError);
 				}
 			} catch (DumpInputDefaultValueRequiredException) {
 				this.Text = string.Empty;
@@ -394,7 +394,7 @@ namespace DalleTro.Edit
 		{
 			LayoutItemPrice priceItem = priceCalcResult.Parent;
 			if (priceItem == null) {
-				throw new InvalidOperationException(ErrorMessage.EditPriceNoCalcSourceError);
+				throw new InvalidOperationException(Language.ErrorMessage.EditPriceNoCalcSourceError);
 			}
 
 			InputDeviceInfo inputDeviceInfo = priceItem.InputDeviceInfo;
@@ -402,17 +402,17 @@ namespace DalleTro.Edit
 			// These two checks apply only when a device is known. Without device info, every
 			// calculation and rounding type is accepted here.
 			if (calculation == PriceCalculationType.TaxIncludedDecimal && inputDeviceInfo != null && !inputDeviceInfo.PriceItemInfo.IsAvailableCalculationTaxIncludedDecimal) {
-				throw new InvalidOperationException(ErrorMessage.EditPriceCalculationTypeError);
+				throw new InvalidOperationException(Language.ErrorMessage.EditPriceCalculationTypeError);
 			}
 
 			PriceRoundTypes roundType = priceItem.RoundType;
 			if (roundType == PriceRoundTypes.RoundUpFirstDecimalPlace && inputDeviceInfo != null && !inputDeviceInfo.PriceItemInfo.IsAvailableCalculationRoundUpFirstDecimalPlaceValue) {
-				throw new InvalidOperationException(ErrorMessage.EditPriceRoundTypeError);
+				throw new InvalidOperationException(Language.ErrorMessage.EditPriceRoundTypeError);
 			}
 
 			LayoutSettings settings = priceCalcResult.Settings;
 			if (settings == null) {
-				throw new InvalidOperationException(ErrorMessage.EditPriceTaxRateError);
+				throw new InvalidOperationException(Language.ErrorMessage.EditPriceTaxRateError);
 			}
 
 			switch (calculation) {
@@ -422,14 +422,14 @@ namespace DalleTro.Edit
 						// The rate kind in the settings must match the calculation. Tax
 						// calculations need tax rates and a discount needs a discount rate.
 						if (settings.RateType != RateTypes.Tax) {
-							throw new InvalidOperationException(ErrorMessage.EditPriceTaxRateError);
+							throw new InvalidOperationException(Language.ErrorMessage.EditPriceTaxRateError);
 						}
 						break;
 					}
 
 				case PriceCalculationType.DiscountPercent: {
 						if (settings.RateType != RateTypes.Discount) {
-							throw new InvalidOperationException(ErrorMessage.EditPriceTaxRateError);
+							throw new InvalidOperationException(Language.ErrorMessage.EditPriceTaxRateError);
 						}
 						break;
 					}
@@ -444,7 +444,7 @@ namespace DalleTro.Edit
 						// passes, while 8.5 fails because (int)8.5 is 8.
 						int intTaxRate = (int)taxRate;
 						if (taxRate != intTaxRate) {
-							string errorString = string.Format(CultureInfo.InvariantCulture, ErrorMessage.EditPriceTaxRateWithDecimalPointError, taxRate);
+							string errorString = string.Format(CultureInfo.InvariantCulture, Language.ErrorMessage.EditPriceTaxRateWithDecimalPointError, taxRate);
 							throw new InvalidOperationException(errorString);
 						}
 						break;
@@ -454,7 +454,7 @@ namespace DalleTro.Edit
 						decimal discountRate = settings.DiscountRate;
 						decimal intDiscountRate = (int)discountRate;
 						if (discountRate != intDiscountRate) {
-							string errorString = string.Format(CultureInfo.InvariantCulture, ErrorMessage.EditPriceDiscountRateWithDecimalPointError, discountRate);
+							string errorString = string.Format(CultureInfo.InvariantCulture, Language.ErrorMessage.EditPriceDiscountRateWithDecimalPointError, discountRate);
 							throw new InvalidOperationException(errorString);
 						}
 						break;
@@ -500,9 +500,9 @@ namespace DalleTro.Edit
 
 					if (availableRoundPoints.Count == 1) {
 						string availableRoundPointString = converter.ConvertToString(availableRoundPoints[0]);
-						minpPoint = string.Format(CultureInfo.InvariantCulture, ErrorMessage.EditPriceRoundPointOnlyValueError, availableRoundPointString);
+						minpPoint = string.Format(CultureInfo.InvariantCulture, Language.ErrorMessage.EditPriceRoundPointOnlyValueError, availableRoundPointString);
 					} else {
-						minpPoint = ErrorMessage.EditPriceRoundPointError;
+						minpPoint = Language.ErrorMessage.EditPriceRoundPointError;
 					}
 					throw new InvalidOperationException(minpPoint);
 				}
@@ -532,7 +532,7 @@ namespace DalleTro.Edit
 			}
 
 			if ((separatorIndex >= 0) && ((priceString.Length - separatorIndex - 1) > decimalPoint)) {
-				string dpString = ErrorMessage.EditPriceDecimalPointError;
+				string dpString = Language.ErrorMessage.EditPriceDecimalPointError;
 				throw new InvalidOperationException(dpString);
 			}
 
@@ -550,7 +550,7 @@ namespace DalleTro.Edit
 				string convPriceString = priceString.Replace(",", iCulture.NumberFormat.NumberDecimalSeparator);
 				price = decimal.Parse(convPriceString, iCulture);
 			} catch (Exception ex) {
-				string sourceString = ErrorMessage.EditPriceSourceInputError;
+				string sourceString = Language.ErrorMessage.EditPriceSourceInputError;
 				throw new InvalidOperationException(sourceString, ex);
 			}
 
@@ -624,7 +624,7 @@ namespace DalleTro.Edit
 								}
 
 							default:
-								throw new InvalidOperationException(ErrorMessage.EditPriceCalculationResultTypeError);
+								throw new InvalidOperationException(Language.ErrorMessage.EditPriceCalculationResultTypeError);
 						}
 						break;
 					}
@@ -651,7 +651,7 @@ namespace DalleTro.Edit
 								}
 
 							default:
-								throw new InvalidOperationException(ErrorMessage.EditPriceCalculationResultTypeError);
+								throw new InvalidOperationException(Language.ErrorMessage.EditPriceCalculationResultTypeError);
 						}
 						break;
 					}
@@ -676,7 +676,7 @@ namespace DalleTro.Edit
 								}
 
 							default:
-								throw new InvalidOperationException(ErrorMessage.EditPriceCalculationResultTypeError);
+								throw new InvalidOperationException(Language.ErrorMessage.EditPriceCalculationResultTypeError);
 						}
 						break;
 					}
@@ -698,13 +698,13 @@ namespace DalleTro.Edit
 								}
 
 							default:
-								throw new InvalidOperationException(ErrorMessage.EditPriceCalculationResultTypeError);
+								throw new InvalidOperationException(Language.ErrorMessage.EditPriceCalculationResultTypeError);
 						}
 						break;
 					}
 
 				default:
-					throw new InvalidOperationException(ErrorMessage.EditPriceCalculationTypeError);
+					throw new InvalidOperationException(Language.ErrorMessage.EditPriceCalculationTypeError);
 			}
 
 			return result;
@@ -775,7 +775,7 @@ namespace DalleTro.Edit
 				case RoundPointTypes.OnePlaceofDecimals: round = 1;      break;
 				case RoundPointTypes.TwoPlacesofDecimals: round = 0.1M;   break;
 				case RoundPointTypes.ThreePlacesofDecimals: round = 0.01M; break;
-				default: throw new InvalidOperationException(ErrorMessage.EditPriceRoundPointError);
+				default: throw new InvalidOperationException(Language.ErrorMessage.EditPriceRoundPointError);
 			}
 
 			value /= round;

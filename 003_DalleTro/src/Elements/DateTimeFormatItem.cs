@@ -294,10 +294,10 @@ namespace DalleTro.Elements
             //和暦の書式を和暦名に置き換える。
             string eraName = mEraName;
             var printerInfo = PrinterInfo;
-            // With any filling except AlignLeft, the era name is trimmed to 4 bytes and then
+            // With any filling except AlignLeftWithSpace, the era name is trimmed to 4 bytes and then
             // left-padded to 4 bytes. This keeps its width fixed, like zero-padded numbers. Byte
             // width depends on the printer, so this step only runs when printer info exists.
-            if (mFilling != FillingTypes.AlignLeft && printerInfo != null)
+            if (mFilling != FillingTypes.AlignLeftWithSpace && printerInfo != null)
             {
                 eraName = printerInfo.TrimByte(eraName, 4, true);//日本語の和暦名
                 eraName = printerInfo.PadLeftByte(eraName, 4);//日本語の和暦名

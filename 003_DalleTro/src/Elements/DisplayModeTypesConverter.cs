@@ -163,9 +163,9 @@ namespace DalleTro.Elements
                     }
                     // Date fields with a day-level or coarser interval offer AddValues and
                     // DoramSelected, but only if the device format allows date display options.
-                    // Standard and Hour intervals are left out.
+                    // NotAdd and Hour intervals are left out.
                     if (layoutItem is LayoutItemDateTime
-                        && ((LayoutItemDateTime)layoutItem).AddInterval != DateTimeAddIntervalTypes.Standard
+                        && ((LayoutItemDateTime)layoutItem).AddInterval != DateTimeAddIntervalTypes.NotAdd
                         && ((LayoutItemDateTime)layoutItem).AddInterval != DateTimeAddIntervalTypes.Hour
                         && layoutItem.InputDeviceInfo.FormatInfo.EnableDateTimeFieldDisplayOption )
                     {
@@ -197,7 +197,7 @@ namespace DalleTro.Elements
                     // Here standard fields qualify as well as table-conversion fields, unlike the
                     // LayoutInputItem branch above.
                     if ( ((LayoutItemField)layoutItem).TableConversion
-						|| ((LayoutItemField)layoutItem).FieldType == DalleTro.Files.FieldTypes.Standard)
+						|| ((LayoutItemField)layoutItem).FieldType == FieldTypes.Standard)
                     {	// テーブルからコードを取得する
                         values.Add(DisplayModeTypes.DontCare);
 						// Media modes need two things: device support and the project user

@@ -1832,10 +1832,10 @@ namespace DalleTro.Elements
 			GraphicTableUndoTransaction undoTransaction = undoManager.StartTransaction();
 			try
 			{
-				// Overwrite first removes every current record in the same transaction. Because of
+				// Remove first removes every current record in the same transaction. Because of
 				// this, currentRecords below is empty and every import is appended starting at
 				// record number 1.
-				if (existingDataHandling == ExistingDataHandlingType.Overwrite)
+				if (existingDataHandling == ExistingDataHandlingType.Remove)
 				{
 					// mRecords.Values is passed directly. The command receives the live collection
 					// of the dictionary it removes from.

@@ -158,7 +158,7 @@ namespace DalleTro.Elements
                     }
                     // Built white, then converted, so the placeholder matches the monochrome
                     // format of stored graphics.
-                    mEmptyGraphic1bpp = DalleTro.Bitmap2.TransformFormat(baseGraphic, Bitmap2.BinarizationMethodTypes.Threshold);
+                    mEmptyGraphic1bpp = Bitmap2.TransformFormat(baseGraphic, Bitmap2.BinarizationMethodTypes.Threshold);
                 }
                 return mEmptyGraphic1bpp;
             }
@@ -311,7 +311,7 @@ namespace DalleTro.Elements
                         {
                             // Stored images are always converted to the monochrome format by
                             // threshold binarisation.
-                            mGraphicTableFileRecord.Graphic = DalleTro.Bitmap2.TransformFormat(value, Bitmap2.BinarizationMethodTypes.Threshold);
+                            mGraphicTableFileRecord.Graphic = Bitmap2.TransformFormat(value, Bitmap2.BinarizationMethodTypes.Threshold);
                         }
                     }
 

@@ -440,7 +440,7 @@ namespace DalleTro.Elements
 
 			LayoutSheet sheet = new LayoutSheet(g, settings, this.Origin, this.Zoom / 100.0f);
 			//印刷数チェック
-			this.mItemPrintQuantity.DrawError(preview ? LayoutItem.EditMode.Preview : LayoutItem.EditMode.Dump, 1);
+			this.mItemPrintQuantity.DrawError(preview ? LayoutItem.EditMode.Preview : LayoutItem.EditMode.Design, 1);
 			// A print quantity error draws the sheet border red and 5 pixels wide.
 			if (this.mItemPrintQuantity.LastDrawingMessage != null)
 			{
@@ -1261,7 +1261,7 @@ namespace DalleTro.Elements
 						LayoutItemBarcode layout_barcode = (LayoutItemBarcode)layout_item;
 
 						// A barcode counts only when it has OCR text in the standard font type.
-						if (layout_barcode.FontType != LayoutItemBarcodeOcr.ElementFontTypes.Standard || layout_barcode.OCR == false)
+						if (layout_barcode.FontType != FontTypes.WindowsFont || layout_barcode.OCR == false)
 						{
 							continue;
 						}
@@ -1273,7 +1273,7 @@ namespace DalleTro.Elements
 					{
 						LayoutItemField layout_field = (LayoutItemField)layout_item;
 
-						if (layout_field.FontType == LayoutItemField.ElementFontTypes.Windows)
+						if (layout_field.FontType == FontTypes.WindowsFont)
 						{
 							is_used = true;
 							break;
@@ -2342,7 +2342,7 @@ namespace DalleTro.Elements
 							}
 
 							//アイテムに配置された文字列ではなく、付加的に配置されたものを描画
-							if (mode == LayoutItem.EditMode.Dump)
+							if (mode == LayoutItem.EditMode.Design)
 							{
 								//タグビットマップの描画
 								if (result.TagBitmaps.Count > 0)
@@ -5890,7 +5890,7 @@ namespace DalleTro.Elements
 			}
 
 			// Layouts that do not use the customer tax rate ignore rate changes.
-			if (this.mSettings.UsedRateType == TaxRateRelatedType.CheckBoxAndPropertyUnspecified)
+			if (this.mSettings.UsedRateType == UsedRateTypes.Variable)
 			{	// 処理不要(取引先消費税率を使わないので)
 				return;
 			}
@@ -6534,10 +6534,10 @@ namespace DalleTro.Elements
 
 					if (tmpSheetHeightValueDot < clientRectDot.Y + clientRectDot.Height)
 					{
-						// In Dump mode the Printable flag decides. In other modes a field must be
+						// In Design mode the Printable flag decides. In other modes a field must be
 						// printable for that mode, and text with a minimum line count of zero
 						// never raises the height.
-						if (mode == LayoutItem.EditMode.Dump)
+						if (mode == LayoutItem.EditMode.Design)
 						{
 							if (item.Printable)
 							{

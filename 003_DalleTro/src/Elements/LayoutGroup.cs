@@ -1588,7 +1588,7 @@ namespace DalleTro.Elements
 
             // The vertical gap in mm runs from the item's bottom edge to the group's top; a
             // positive value means the group lies below the item.
-            decimal yDifferenceRealValue = underlyingObject.ConvertMeasureTypeFromDot(YDot - (underlyingObject.YDot + underlyingObject.HeightDot), Elements.MeasureTypes.Mm);
+            decimal yDifferenceRealValue = underlyingObject.ConvertMeasureTypeFromDot(YDot - (underlyingObject.YDot + underlyingObject.HeightDot), MeasureTypes.Mm);
             if (yDifferenceRealValue >= 0)
             {
                 // Gaps of 0.05 mm or less in either direction are drawn as a fixed 0.05 mm stub,
@@ -1598,15 +1598,15 @@ namespace DalleTro.Elements
                 {
                     return LayoutFinder.PrinterToDisplay(new Rectangle(XDot,
                                                             underlyingObject.YDot + underlyingObject.HeightDot,
-                                                            underlyingObject.ConvertMeasureTypeToDot(3, Elements.MeasureTypes.Mm),
+                                                            underlyingObject.ConvertMeasureTypeToDot(3, MeasureTypes.Mm),
                                                             (int)(YDot - (underlyingObject.YDot + underlyingObject.HeightDot))));
                 }
                 else
                 {
                     return LayoutFinder.PrinterToDisplay(new Rectangle(XDot,
                                                             underlyingObject.YDot + underlyingObject.HeightDot,
-                                                            underlyingObject.ConvertMeasureTypeToDot(3, Elements.MeasureTypes.Mm),
-                                                            underlyingObject.ConvertMeasureTypeToDot(0.05m, Elements.MeasureTypes.Mm)));
+                                                            underlyingObject.ConvertMeasureTypeToDot(3, MeasureTypes.Mm),
+                                                            underlyingObject.ConvertMeasureTypeToDot(0.05m, MeasureTypes.Mm)));
                 }
             }
             else
@@ -1617,7 +1617,7 @@ namespace DalleTro.Elements
                 {
                     return LayoutFinder.PrinterToDisplay(new Rectangle(XDot,
                                                             underlyingObject.YDot + underlyingObject.HeightDot,
-                                                            underlyingObject.ConvertMeasureTypeToDot(3, Elements.MeasureTypes.Mm),
+                                                            underlyingObject.ConvertMeasureTypeToDot(3, MeasureTypes.Mm),
                                                             (int)(YDot - (underlyingObject.YDot + underlyingObject.HeightDot))));
 
                 }
@@ -1625,8 +1625,8 @@ namespace DalleTro.Elements
                 {
                     return LayoutFinder.PrinterToDisplay(new Rectangle(XDot,
                                                             underlyingObject.YDot,
-                                                            underlyingObject.ConvertMeasureTypeToDot(3, Elements.MeasureTypes.Mm),
-                                                            underlyingObject.ConvertMeasureTypeToDot(-0.05m, Elements.MeasureTypes.Mm)));
+                                                            underlyingObject.ConvertMeasureTypeToDot(3, MeasureTypes.Mm),
+                                                            underlyingObject.ConvertMeasureTypeToDot(-0.05m, MeasureTypes.Mm)));
                 }
 
             }

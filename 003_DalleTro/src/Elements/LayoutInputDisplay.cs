@@ -11,6 +11,7 @@ using DalleTro.Finder;
 using DalleTro.Elements;
 using DalleTro.Undo;
 using DalleTro.PrinterInfos;
+using DalleTro.PropertyDisplay;
 
 namespace DalleTro.Elements
 {

@@ -147,7 +147,7 @@ namespace DalleTro.Elements
 					// are added to the minimum.
 					if (IsExtensionBarcode(BarcodeType))
 					{
-						if (pi.BarcodeBehaviorInfo.HeightType == BarcodeHeightType.SpecificHeight)
+						if (pi.BarcodeBehaviorInfo.HeightType == BarcodeHeightTypes.IncludingExtension)
 						{
 							minheight += 20;
 						}

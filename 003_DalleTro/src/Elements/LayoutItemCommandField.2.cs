@@ -32,7 +32,7 @@ namespace DalleTro.Elements
             this.InitPrinterFont(printerInfo.DefaultFontInfo, printerInfo.InitialSelectFontInfo, printerInfo.BasicInfo);
             // The Japan setting is written on the file item directly, because the proportional
             // option is disabled on this class.
-            if (printerInfo.Country == CountryTypes.Japan) { ((LayoutFileItemField)mLayoutFileItem).PrinterFontProportional = true; }
+            if (printerInfo.Country == PrinterCountryType.Japan) { ((LayoutFileItemField)mLayoutFileItem).PrinterFontProportional = true; }
         }
 
         public LayoutItemCommandField(LayoutFileItemCommandField fileItemText, LayoutItemFinder layoutFinder)
@@ -591,9 +591,9 @@ namespace DalleTro.Elements
             Color drawingColor;
             if (this.Printable)
             {
-                // The search-barcode color wins only in Effective mode and never over an error. A
+                // The search-barcode color wins only in Design mode and never over an error. A
                 // non-printable item always gets NoPrintColor, whatever the edit result.
-                if (editResult != EditField.EditResultType.Error && mode == EditMode.Effective && this.IsSearchBarcode)
+                if (editResult != EditField.EditResultType.Error && mode == EditMode.Design && this.IsSearchBarcode)
                 {
                     drawingColor = this.SearchBarcodeColor;
                 }
@@ -697,10 +697,10 @@ namespace DalleTro.Elements
                 default:
                     if (insheet == false || incalpaper == false)
                     {
-                        // The out-of-sheet error is raised only in Effective mode and only when
+                        // The out-of-sheet error is raised only in Design mode and only when
                         // the field has data. In other modes the item is drawn with its normal
                         // color.
-                        if (mode == EditMode.Effective && editField.Result != EditField.EditResultType.NoData)
+                        if (mode == EditMode.Design && editField.Result != EditField.EditResultType.NoData)
                         {
                             // アイテムがシートの範囲外にあった場合は、エラー
                             // シートの範囲外か、シートの範囲内を計算する場合は

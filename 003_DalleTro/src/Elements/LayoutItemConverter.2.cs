@@ -117,7 +117,7 @@ namespace DalleTro.Elements
                 // number; any missing link leaves info or familyInfo null and the list empty.
                 if (datasourceBuffer is PrinterFont printerFont)
                 {
-                    var deviceInfo = PrinterInfos.DeviceInfo.GetDeviceInfo(printerFont.PrinterNo);
+                    var deviceInfo = PrinterInfos.DeviceInfo.GetDeviceInfo(printerFont.PrinterNo, null);
                     info = deviceInfo?.PrinterInfo;
                     var fontInfo = info?.GetFont(printerFont.No);
                     familyInfo = fontInfo?.FontFamily;
@@ -249,7 +249,7 @@ namespace DalleTro.Elements
                 PrinterInfos.PrinterFontFamilyInfo familyInfo;
                 if (datasourceBuffer is PrinterFont printerFont)
                 {
-                    var deviceInfo = PrinterInfos.DeviceInfo.GetDeviceInfo(printerFont.PrinterNo);
+                    var deviceInfo = PrinterInfos.DeviceInfo.GetDeviceInfo(printerFont.PrinterNo, null);
                     var fontInfo = deviceInfo?.PrinterInfo.GetFont(printerFont.No);
                     familyInfo = fontInfo?.FontFamily;
                 }
@@ -310,7 +310,7 @@ namespace DalleTro.Elements
                 PrinterInfos.PrinterFontFamilyInfo familyInfo;
                 if (datasourceBuffer is PrinterFont printerFont)
                 {
-                    var deviceInfo = PrinterInfos.DeviceInfo.GetDeviceInfo(printerFont.PrinterNo);
+                    var deviceInfo = PrinterInfos.DeviceInfo.GetDeviceInfo(printerFont.PrinterNo, null);
                     info = deviceInfo?.PrinterInfo;
                     var fontInfo = info?.GetFont(printerFont.No);
                     familyInfo = fontInfo?.FontFamily;
@@ -441,7 +441,7 @@ namespace DalleTro.Elements
             // PrinterFontContextInstance gives an empty list.
             if (datasourceBuffer is PrinterFont)
             {
-                var deviceInfo = PrinterInfos.DeviceInfo.GetDeviceInfo(((PrinterFont)datasourceBuffer).PrinterNo);
+                var deviceInfo = PrinterInfos.DeviceInfo.GetDeviceInfo(((PrinterFont)datasourceBuffer).PrinterNo, null);
                 var info = deviceInfo?.PrinterInfo;
                 var fontInfo = info?.GetFont(((PrinterFont)datasourceBuffer).No);
                 var familyInfo = fontInfo?.FontFamily;
@@ -543,7 +543,7 @@ namespace DalleTro.Elements
                 PrinterInfos.PrinterFontFamilyInfo familyInfo;
                 if (datasourceBuffer is PrinterFont printerFont)
                 {
-                    var deviceInfo = PrinterInfos.DeviceInfo.GetDeviceInfo(printerFont.PrinterNo);
+                    var deviceInfo = PrinterInfos.DeviceInfo.GetDeviceInfo(printerFont.PrinterNo, null);
                     fontInfo = deviceInfo?.PrinterInfo.GetFont(printerFont.No);
                     familyInfo = fontInfo?.FontFamily;
                 }
@@ -600,7 +600,7 @@ namespace DalleTro.Elements
 
             if (datasourceBuffer is PrinterFont printerFont)
             {
-                var deviceInfo = PrinterInfos.DeviceInfo.GetDeviceInfo(printerFont.PrinterNo);
+                var deviceInfo = PrinterInfos.DeviceInfo.GetDeviceInfo(printerFont.PrinterNo, null);
                 var info = deviceInfo?.PrinterInfo;
                 var fontInfo = info?.GetFont(printerFont.No);
                 var familyInfo = fontInfo?.FontFamily;

@@ -4442,9 +4442,9 @@ namespace DalleTro.Elements
       // limits are on. A reference bound counts only when its field qualifies.
       if (AddValueInputRangeLowerLimit && AddValueInputRangeUpperLimit)
       {
-        if (this.AddValueInputRangeUpperLimitType == DateTimeAddValueInputRangeTypes.Value)
+        if (this.AddValueInputRangeUpperLimitType == DateTimeAddValueInputRangeTypes.Fixed)
         {
-          if (this.AddValueInputRangeLowerLimitType == DateTimeAddValueInputRangeTypes.Value)
+          if (this.AddValueInputRangeLowerLimitType == DateTimeAddValueInputRangeTypes.Fixed)
           {
             if (this.AddValueInputRangeLowerLimitValue > this.AddValueInputRangeUpperLimitValue)
             {
@@ -4468,7 +4468,7 @@ namespace DalleTro.Elements
         {
           if (upperReferenceCheck)
           {
-            if (this.AddValueInputRangeLowerLimitType == DateTimeAddValueInputRangeTypes.Value)
+            if (this.AddValueInputRangeLowerLimitType == DateTimeAddValueInputRangeTypes.Fixed)
             {
               if (this.AddValueInputRangeLowerLimitValue > upper)
               {

@@ -173,7 +173,7 @@ namespace DalleTro.Elements
 
 							if (!(string.IsNullOrEmpty(fieldName) || layoutItemFinder == null || allFields == null))
 							{
-								fieldName = this.ConvertReferenceFieldNameFromFileToDisplay(fieldName, layoutItemFinder, allFields);
+								fieldName = ConvertReferenceFieldNameFromFileToDisplay(fieldName, layoutItemFinder, allFields);
 							}
 
 							break;
@@ -184,7 +184,7 @@ namespace DalleTro.Elements
 
 							if (!(string.IsNullOrEmpty(fieldName) || layoutItemFinder == null || allFields == null))
 							{
-								fieldName = this.ConvertReferenceFieldNameFromFileToDisplay(fieldName, layoutItemFinder, allFields);
+								fieldName = ConvertReferenceFieldNameFromFileToDisplay(fieldName, layoutItemFinder, allFields);
 							}
 
 							// A name that matches no field in the layout is shown as empty, so a
@@ -264,7 +264,7 @@ namespace DalleTro.Elements
 						var fieldName = fileItem.FieldName;
 						if (!(string.IsNullOrEmpty(fieldName) || layoutItemFinder == null || allFields == null))
 						{
-							fieldName = this.ConvertReferenceFieldNameFromFileToDisplay(fieldName, layoutItemFinder, allFields);
+							fieldName = ConvertReferenceFieldNameFromFileToDisplay(fieldName, layoutItemFinder, allFields);
 						}
 
 						joinField = null;
@@ -324,7 +324,7 @@ namespace DalleTro.Elements
 					var filling = joinData.Filling;
 
 					// 新しいFieldNameを設定する
-					var fileFieldName = this.ConvertReferenceFieldNameFromDisplayToFile(value, this.LayoutFinder);
+					var fileFieldName = ConvertReferenceFieldNameFromDisplayToFile(value, this.LayoutFinder);
 					
 					SetFieldValue(transaction, joinData, "FieldName", fileFieldName);
 
@@ -412,7 +412,7 @@ namespace DalleTro.Elements
 					var filling = joinData.Filling;
 
 					// 新しいFieldNameを設定する
-					var fileFieldName = this.ConvertReferenceFieldNameFromDisplayToFile(value, this.LayoutFinder);
+					var fileFieldName = ConvertReferenceFieldNameFromDisplayToFile(value, this.LayoutFinder);
 
 					if (this.JoinFieldName[index] != value)
 					{

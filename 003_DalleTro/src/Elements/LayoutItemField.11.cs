@@ -574,7 +574,7 @@ namespace DalleTro.Elements
                 LayoutUndoTransaction transaction = StartTransaction();
                 try
                 {
-                    string propertyName = this.GetJoinPropertyName(index) + "FieldCopyLength";
+                    string propertyName = GetJoinPropertyName(index) + "FieldCopyLength";
                     PropertyDescriptor propertyDescriptor = TypeDescriptorUtility.GetProperty(this, propertyName, false);
                     // The input check runs before the value is written, so a rejected value leaves
                     // the join data unchanged.
@@ -1455,7 +1455,7 @@ namespace DalleTro.Elements
                 LayoutUndoTransaction transaction = this.StartTransaction();
                 try
                 {
-                    string propertyName = this.GetJoinPropertyName(index) + "FieldCopyEnd";
+                    string propertyName = GetJoinPropertyName(index) + "FieldCopyEnd";
                     PropertyDescriptor propertyDescriptor = TypeDescriptorUtility.GetProperty(this, propertyName, false);
                     // The end value is checked before anything is written, so a rejected end
                     // changes nothing.

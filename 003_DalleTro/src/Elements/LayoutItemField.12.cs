@@ -501,7 +501,7 @@ namespace DalleTro.Elements
                                     // mEditValue is created again for every field referenced, so
                                     // afterwards it holds only the last field's value.
                                     mEditValue = new Dictionary<string, string>();
-                                    if (mode == EditMode.UserInput)
+                                    if (mode == EditMode.TestPrint)
                                     {
                                         EditField fEdit = field.GetEditField(mode);
                                         if (fEdit.Result == EditField.EditResultType.Error)
@@ -572,10 +572,10 @@ namespace DalleTro.Elements
             }
             catch (Exception e)
             {
-                // In user-input mode an empty input field is not reported as an error: the result
+                // In test-print (user input) mode an empty input field is not reported as an error: the result
                 // is empty and true is returned, so the later required-field check reports it
                 // instead.
-                if (mode == EditMode.UserInput && (e is CalculateExceptionForInputField))
+                if (mode == EditMode.TestPrint && (e is CalculateExceptionForInputField))
                 {
                     //入力演算は空項目だとエラーになるので無視する（ｘであり得るため）。後の必須チェックで必須エラーを表示してくれる。
                     sResult = string.Empty;

@@ -1079,7 +1079,7 @@ namespace DalleTro.Elements
             catch(Exception ex)
             {
                 // 計算の中で入力待ちのフィールド値を参照している場合に、参照先が入力対象の場合はエディタ上は値を表示しない
-                if (ex is DalleTro.CalculateExceptionForInputField)
+                if (ex is CalculateExceptionForInputField)
                 {
                     isInputFieldItem = true;
                     result = ToString((System.Decimal)0);
@@ -1172,7 +1172,7 @@ namespace DalleTro.Elements
             DalleTro.Finder.LayoutItemFinder finder = this.LayoutFinder;
             if (finder != null)
             {
-                System.Collections.ObjectModel.ReadOnlyCollection<LayoutItem> fields = finder.AllFields;
+                IList<LayoutItemField> fields = finder.AllFields;
             }
 
             // Runs even when finder is null, because the null check above only guards an unused

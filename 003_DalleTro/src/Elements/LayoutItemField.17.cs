@@ -634,7 +634,7 @@ namespace DalleTro.Elements {
                     }
                 }
                 if (pFamilyInfo != null) {
-                    FontFamilyTypes type = pFamilyInfo.Type;
+                    PrinterInfos.PrinterFontType type = pFamilyInfo.Type;
                 }
             }
 

@@ -35,7 +35,7 @@ namespace DalleTro.Elements {
 			LayoutItemField foundItemField = LayoutFinder.GetLayoutItem(this.Name) as LayoutItemField;
 
 			// 入力データ進捗方法が「指示しない」場合はチェックを行わない
-			if (finalInputLengthCheck != InputLengthCheckTypes.NotInstructions) {
+			if (finalInputLengthCheck != InputLengthCheckTypes.DontCare) {
 				var inputLengthCheck = definition.InputLengthCheck; // データ進捗テーブル入力フォーマット（タスク）の設定値
 				if (finalInputLengthCheck != inputLengthCheck) {
 					string message;
@@ -50,7 +50,7 @@ namespace DalleTro.Elements {
 					if (!(DataType == DataTypes.Input && TextUseage == TextUseageTypes.Fixed && !string.IsNullOrEmpty(Text)) && IsEnabledInputLengthCheck) {
 						// A sequence item gets the generic message when the definition says not to
 						// instruct.
-						if (foundItemField is LayoutItemSequence && inputLengthCheck == InputLengthCheckTypes.NotInstructions) {
+						if (foundItemField is LayoutItemSequence && inputLengthCheck == InputLengthCheckTypes.DontCare) {
 							message = string.Format(CultureInfo.InvariantCulture, MessageString.PresetTableDefinitionInputLengthCheckDifferentInvalid, taskValue, settingValue);
 						} else {
 							message = string.Format(CultureInfo.InvariantCulture, MessageString.PresetTableDefinitionInputLengthCheckDifferent, taskValue, settingValue, this.Name);
@@ -73,7 +73,7 @@ namespace DalleTro.Elements {
 			var inputCharCheckType = InputCharCheckType;
 
 			// 入力データ進捗方法が「指示しない」場合はチェックを行わない
-			if (inputCharCheckType != InputCharCheckTypes.NotInstructions) {
+			if (inputCharCheckType != InputCharCheckTypes.DontCare) {
 				var defInputLenCheckType = definition.InputCharCheck;
 				if (inputCharCheckType != definition.InputCharCheck) {
 					string message;
@@ -882,7 +882,7 @@ namespace DalleTro.Elements {
 				try {
 					// The property name is built from the join's prefix, for example the first
 					// join's prefix plus "FieldCopyEditType".
-					string propertyName = this.GetJoinPropertyName(index) + "FieldCopyEditType";
+					string propertyName = GetJoinPropertyName(index) + "FieldCopyEditType";
 					TypeDescriptorUtility.GetProperty(this, propertyName, false);
 					// The change goes through the transaction so it can be undone.
 					SetFieldValue(transaction, join, "FieldCopyEditType", value);

@@ -223,9 +223,9 @@ namespace DalleTro.Elements
                     else if (!refName.Equals(""))
                     {
                         text = "[" + refName + "]" + editType;
-                        // Only Copy shows which column is taken, written as the column number
+                        // Only CSVToFixedLength shows which column is taken, written as the column number
                         // followed by the 列目 suffix.
-                        if (join.FieldCopyEditType == EditTypes.Copy)
+                        if (join.FieldCopyEditType == EditTypes.CSVToFixedLength)
                         {
                             text += "," + join.FieldCopyColumnNumber + "列目";
                         }
@@ -261,7 +261,7 @@ namespace DalleTro.Elements
         /// <returns>true if the development is allowed otherwise, false.</returns>
         public bool GetIsEnabledJoinAllNotFill()
         {
-            // Returns true only when the first join is enabled and every enabled join uses Fill.
+            // Returns true only when the first join is enabled and every enabled join uses NotFill.
             // Disabled joins after the first are ignored. An empty join array returns true.
             LayoutFileItemJoin[] joins = this.Join;
             int count = joins.Length;
@@ -272,7 +272,7 @@ namespace DalleTro.Elements
                 {
                     return false;
                 }
-                if (join.Enabled && join.Filling != FillingTypes.Fill)
+                if (join.Enabled && join.Filling != FillingTypes.NotFill)
                 {
                     return false;
                 }

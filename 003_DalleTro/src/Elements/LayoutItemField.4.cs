@@ -258,7 +258,7 @@ namespace DalleTro.Elements
 
                     try
                     {
-                        if (DataType == DataTypes.String && this is LayoutItemText)
+                        if (DataType == DataTypes.Text && this is LayoutItemText)
                         {
 
                             PropertyDescriptor propertyDescriptor = TypeDescriptorUtility.GetProperty(this, "Text", false);

@@ -1087,11 +1087,11 @@ namespace DalleTro.Elements
 			get
 			{
 				bool ret;
-				// A variable-length field can be padded only when it is a constant, area
+				// A variable-length field can be padded only when it is fixed text, area
 				// definition is not in effect, and the input device supports character wrap.
 				if (this.VariableLength == true)
 				{
-					if (this.DataType == DataTypes.Constant)
+					if (this.DataType == DataTypes.Text)
 					{
 						bool isAreaDefinition = false;
 						#region TextEditing

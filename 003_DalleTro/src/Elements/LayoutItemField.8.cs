@@ -937,7 +937,7 @@ namespace DalleTro.Elements {
 
 
                     // ContextMenuStripのチェック用PropertyDescriptorを取得
-                    string pathcyName = this.GetJoinPropertyName(index) + "Enabled";
+                    string pathcyName = GetJoinPropertyName(index) + "Enabled";
                     PropertyDescriptor property = TypeDescriptorUtility.GetProperty(this, pathcyName, false);
                     // 連結フィールドデータの有効無効チェック
                     Elements.PropertyInputCheck.CheckInputJoinEnabled(index, value, this, property);

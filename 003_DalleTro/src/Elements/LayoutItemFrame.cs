@@ -281,7 +281,7 @@ namespace DalleTro.Elements
                         int temp = Math.Max(1, value);
                         LayoutItem objectHeight = LayoutFinder.GetLayoutItem(UnderlyingObjectHeight);
                         if (objectHeight != null && IsVariableLabel
-                            && objectHeight.Rotation == RotationTypes.Normal)
+                            && objectHeight.Rotation == RotationTypes.Rotation0)
                         {
                             temp = Math.Max(temp, HeightDotMin);
                         }
@@ -374,14 +374,14 @@ namespace DalleTro.Elements
             if (IsVariableLabel
                 && LayoutItem.IsUseRelativePositionNotReferenceCircular(ov, layoutItems)
                 && ov != null
-                && ov.Rotation == RotationTypes.Normal)
+                && ov.Rotation == RotationTypes.Rotation0)
             {
                 underlyingObjectHeightDotMax = (ov.YDot + ov.HeightDot) - YDot + relativeValueHeightDot;
 
                 // An empty text with no data would give a frame that is too short, so the result
                 // is raised to HeightDotMin. Text with content is left as computed, even if it
                 // falls below the minimum.
-                if (!ov.DataSet && ov.DataType == DataType.None && String.IsNullOrEmpty(ov.Text)
+                if (!ov.DataSet && ov.DataType == DataTypes.Text && String.IsNullOrEmpty(ov.Text)
                      && underlyingObjectHeightDotMax < HeightDotMin)
                 {
                     underlyingObjectHeightDotMax = HeightDotMin;
@@ -403,7 +403,7 @@ namespace DalleTro.Elements
             if (IsVariableLabel
                 && LayoutItem.IsUseRelativePositionNotReferenceCircular(underlyingObjectHeight, layoutItems)
                 && underlyingObjectHeight != null
-                && underlyingObjectHeight.Rotation == RotationTypes.Normal)
+                && underlyingObjectHeight.Rotation == RotationTypes.Rotation0)
             {
                 int height;
                 // A clone is measured so that building edit fields and measuring text leave the
@@ -424,7 +424,7 @@ namespace DalleTro.Elements
 
                     // With no data bound, the reference text's own height counts if it is taller
                     // than the measured lines.
-                    if (!underlyingObjectHeight.DataSet && underlyingObjectHeight.DataType == DataType.None)
+                    if (!underlyingObjectHeight.DataSet && underlyingObjectHeight.DataType == DataTypes.Text)
                     {
                         int underlyingObjectHeightDot = underlyingObjectHeight.HeightDot;
                         if (underlyingObjectHeightDot > height)
@@ -444,7 +444,7 @@ namespace DalleTro.Elements
                 {
                     height = cloneObj.HeightDot;
 
-                    if (!cloneObj.DataSet && cloneObj.DataType == DataType.None && String.IsNullOrEmpty(cloneObj.Text))
+                    if (!cloneObj.DataSet && cloneObj.DataType == DataTypes.Text && String.IsNullOrEmpty(cloneObj.Text))
                     {
                         underlyingObjectHeightDotMax = (underlyingObjectHeight.YDot + height) - YDot + relativeValueHeightDot;
                         if (underlyingObjectHeightDotMax < HeightDotMin)
@@ -867,7 +867,7 @@ namespace DalleTro.Elements
                 if (objHeight != null)
                 {
                     //基準オブジェクトが"90度回転","違うラベル上の座標"の場合は無効
-                    if (objHeight.Rotation != RotationTypes.Normal || IsSameLabel(objHeight) == false)
+                    if (objHeight.Rotation != RotationTypes.Rotation0 || IsSameLabel(objHeight) == false)
                     {
                         return null;
                     }
@@ -1023,7 +1023,7 @@ namespace DalleTro.Elements
             if (baseYObject != null)
             {
                 // Height guides apply only to an unrotated frame.
-                if (Rotation == RotationTypes.Normal)
+                if (Rotation == RotationTypes.Rotation0)
                 {
                     DrawdividingLineRelativeHeight(g, mode, baseYObject);
                     DrawArrowRelativeLength(g, mode, baseYObject);
@@ -1050,7 +1050,7 @@ namespace DalleTro.Elements
             }
 
             // The red line is drawn only while both minimum-height conditions report a problem.
-            if (underlyingObject == null || underlyingObject.Rotation != RotationTypes.Normal ||
+            if (underlyingObject == null || underlyingObject.Rotation != RotationTypes.Rotation0 ||
                 !isErrorRelativeValueUnderMinDot || !isErrorRelativeValueUnderMinDotMinimumNumberOfLines)
             {
                 return;
@@ -1126,7 +1126,7 @@ namespace DalleTro.Elements
             {
                 isErrorRelativeValueUnderMinDotMinimumNumberOfLines = LayoutItem.IsErrorRelativeValueUnderMinDotMinimumNumberOfLines(this);
             }
-            if (underlyingObject == null || underlyingObject.Rotation != RotationTypes.Normal ||
+            if (underlyingObject == null || underlyingObject.Rotation != RotationTypes.Rotation0 ||
                 !isErrorRelativeValueUnderMinDot || !isErrorRelativeValueUnderMinDotMinimumNumberOfLines)
             {
                 return new Rectangle(0, 0, 0, 0);
@@ -1494,7 +1494,7 @@ namespace DalleTro.Elements
                     // printability from that field.
                     LayoutItem relative = LayoutFinder.GetLayoutItem(UnderlyingObjectHeight);
 
-                    if (relative != null && IsVariableLabel && Rotation == RotationTypes.Normal)
+                    if (relative != null && IsVariableLabel && Rotation == RotationTypes.Rotation0)
                     {
                         LayoutItemField relativeField = relative as LayoutItemField;
 

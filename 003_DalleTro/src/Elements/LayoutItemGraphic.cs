@@ -2017,12 +2017,12 @@ namespace DalleTro.Elements
             Color backColor;
             if (this.DataSet && mode == EditMode.Design)
             {
-                backColor = LayoutItem.DataSetColor;
+                backColor = this.DataSetColor;
             }
             else
             {
                 // With no bitmap, the back colour is the no-print colour, except in preview.
-                backColor = ((graphic == null) && (mode != EditMode.Preview)) ? LayoutItem.NoPrintColor : this.BackColor;
+                backColor = ((graphic == null) && (mode != EditMode.Preview)) ? this.NoPrintColor : this.BackColor;
             }
             DrawResult result = new DrawResult(backColor, foreColor, string.Empty);
             return result;

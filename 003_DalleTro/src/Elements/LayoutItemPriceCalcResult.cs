@@ -273,9 +273,9 @@ namespace DalleTro.Elements
 							// The label shows the tax rate only for registered tax rates.
 							// Otherwise it shows the discount rate, which is the same for all four
 							// result types.
-							if (this.Settings.RateType == RateTypes.RegisteredTaxRate)
+							if (this.Settings.RateType == RateTypes.Tax)
 							{
-								if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+								if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 								{
 									calcBaseName = string.Format(CultureInfo.InvariantCulture, DisplayString.DisplayNameSpecialFieldNamePriceTaxRate1, project.VariableTaxRate1);
 								}
@@ -292,9 +292,9 @@ namespace DalleTro.Elements
 
 						case CalcResultTypes.CalcResult3:
 						case CalcResultTypes.CalcResult4:
-							if (this.Settings.RateType == RateTypes.RegisteredTaxRate)
+							if (this.Settings.RateType == RateTypes.Tax)
 							{
-								if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+								if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 								{
 									calcBaseName = string.Format(CultureInfo.InvariantCulture, DisplayString.DisplayNameSpecialFieldNamePriceTaxRate2, project.VariableTaxRate2);
 								}
@@ -703,7 +703,7 @@ namespace DalleTro.Elements
 						{
 						case CalcResultTypes.CalcResult1:
 						case CalcResultTypes.CalcResult2:
-							if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+							if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 							{
 								// Results 1 and 2 use the first rate and results 3 and 4 use the
 								// second. The project rate is used when the rate comes from the
@@ -718,7 +718,7 @@ namespace DalleTro.Elements
 
 						case CalcResultTypes.CalcResult3:
 						case CalcResultTypes.CalcResult4:
-							if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+							if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 							{
 								rate = project.VariableTaxRate2 / 100;
 							}
@@ -729,7 +729,7 @@ namespace DalleTro.Elements
 							break;
 
 						default:
-							if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+							if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 							{
 								rate = project.VariableTaxRate1 / 100;
 							}
@@ -983,7 +983,7 @@ namespace DalleTro.Elements
 						{
 						case CalcResultTypes.CalcResult1:
 						case CalcResultTypes.CalcResult2:
-							if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+							if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 							{
 								// Rates are held as percentages and turned into fractions here.
 								// For example, 8 becomes 0.08.
@@ -997,7 +997,7 @@ namespace DalleTro.Elements
 
 						case CalcResultTypes.CalcResult3:
 						case CalcResultTypes.CalcResult4:
-							if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+							if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 							{
 								rate = project.VariableTaxRate2 / 100;
 							}
@@ -1008,7 +1008,7 @@ namespace DalleTro.Elements
 							break;
 
 						default:
-							if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+							if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 							{
 								rate = project.VariableTaxRate1 / 100;
 							}
@@ -1021,7 +1021,7 @@ namespace DalleTro.Elements
 					}
 					else
 					{
-						if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+						if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 						{
 							rate = project.VariableTaxRate1 / 100;
 						}
@@ -1073,7 +1073,7 @@ namespace DalleTro.Elements
 						{
 						case CalcResultTypes.CalcResult1:
 						case CalcResultTypes.CalcResult2:
-							if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+							if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 							{
 								rate = project.VariableTaxRate1 / 100;
 							}
@@ -1085,7 +1085,7 @@ namespace DalleTro.Elements
 
 						case CalcResultTypes.CalcResult3:
 						case CalcResultTypes.CalcResult4:
-							if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+							if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 							{
 								rate = project.VariableTaxRate2 / 100;
 							}
@@ -1096,7 +1096,7 @@ namespace DalleTro.Elements
 							break;
 
 						default:
-							if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+							if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 							{
 								rate = project.VariableTaxRate1 / 100;
 							}
@@ -1109,7 +1109,7 @@ namespace DalleTro.Elements
 					}
 					else
 					{
-						if (this.Settings.UsedRateType == UsedRateTypes.TaxRateByPrinter)
+						if (this.Settings.UsedRateType == UsedRateTypes.Variable)
 						{
 							rate = project.VariableTaxRate1 / 100;
 						}

@@ -93,11 +93,11 @@ namespace DalleTro.Elements
             get { return false; }
         }
 
-        public override LayoutItemField.FieldTypes FieldType
+        public override FieldTypes FieldType
         {
             get
             {
-                LayoutItemField.FieldTypes result;
+                FieldTypes result;
                 if (this.IsInputFieldItem)
                 {
                     result = FieldTypes.Sequence;
@@ -107,15 +107,15 @@ namespace DalleTro.Elements
                     LayoutItemField referenceField = this.ReferenceField;
                     if (referenceField == null)
                     {
-                        result = LayoutItemField.FieldTypes.None;
+                        result = FieldTypes.None;
                     }
                     else if (referenceField.IsInputFieldItem)
                     {
-                        result = LayoutItemField.FieldTypes.Reference;
+                        result = FieldTypes.Reference;
                     }
                     else
                     {
-                        result = LayoutItemField.FieldTypes.None;
+                        result = FieldTypes.None;
                     }
                 }
                 return result;

@@ -151,7 +151,7 @@ namespace DalleTro.Elements
         /// </summary>
         public static bool ContainsSpecialName(string name)
         {
-            if (name.Contains(LayoutItemTableInput.NameTableInput))
+            if (name.Contains(LayoutItemTableInput.NameGuid))
             {
                 return true;
             }
@@ -161,19 +161,19 @@ namespace DalleTro.Elements
             {
                 return true;
             }
-            if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult1))
+            if (name.Contains(LayoutItemPriceCalcResult.NameGuid1))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult2))
+            if (name.Contains(LayoutItemPriceCalcResult.NameGuid2))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult3))
+            if (name.Contains(LayoutItemPriceCalcResult.NameGuid3))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult4))
+            if (name.Contains(LayoutItemPriceCalcResult.NameGuid4))
             {
                 return true;
             }
@@ -185,87 +185,87 @@ namespace DalleTro.Elements
             {
                 return true;
             }
-            if (name.Contains(LayoutItemPresetNo.NamePresetNo))
+            if (name.Contains(LayoutItemPresetNo.NameGuid))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemPresetName.NamePresetName))
+            if (name.Contains(LayoutItemPresetName.NameGuid))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemPrinterNo.NamePrinterNo))
+            if (name.Contains(LayoutItemPrinterNo.NameGuid))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemPrintQuantity.NamePrintQuantity))
+            if (name.Contains(LayoutItemPrintQuantity.NameGuid))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeYear4))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidYear4))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeYear2))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidYear2))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeYearEra))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidYearEra))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeEraName))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidEraName))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeMonth))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidMonth))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeMonthEngligh))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidMonthEngligh))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeDay))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidDay))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeHour24))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidHour24))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeHour12))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidHour12))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeMinute))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidMinute))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeAmPmUpperCase))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidAmPmUpperCase))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeAmPmLowerCase))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidAmPmLowerCase))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeAmPmJapanese))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidAmPmJapanese))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimePart.NameDateTimeDayOfWeekInNumber))
+            if (name.Contains(LayoutItemDateTimePart.NameGuidDayOfWeekInNumber))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemDateTimeAdditionalValue.NameDateTimeAdditionalValue))
+            if (name.Contains(LayoutItemDateTimeAdditionalValue.NameGuid))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemBaseDate.NameBaseDate))
+            if (name.Contains(LayoutItemBaseDate.NameGuid))
             {
                 return true;
             }
-            if (name.Contains(LayoutItemScanDataSetField.NameScanDataSetField))
+            if (name.Contains(LayoutItemScanDataSetField.NameGuid))
             {
                 return true;
             }
@@ -273,7 +273,7 @@ namespace DalleTro.Elements
             {
                 return true;
             }
-            if (name.Contains(LayoutItemPrintQuantity.NamePrintQuantity))
+            if (name.Contains(LayoutItemPrintQuantity.NameGuid))
             {
                 return true;
             }
@@ -288,25 +288,25 @@ namespace DalleTro.Elements
         /// </summary>
         public static string ConvertUnknownNameFromFileToDisplay(string name, ProjectLayout projectLayout)
         {
-            if (name.Contains(LayoutItemTableInput.NameTableInput))
+            if (name.Contains(LayoutItemTableInput.NameGuid))
             {
-                return name.Replace(LayoutItemTableInput.NameTableInput, LayoutItemTableInput.DisplayNameTableInput);
+                return name.Replace(LayoutItemTableInput.NameGuid, LayoutItemTableInput.DisplayNameTableInput);
             }
-            else if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult1))
+            else if (name.Contains(LayoutItemPriceCalcResult.NameGuid1))
             {
-                return name.Replace(LayoutItemPriceCalcResult.NamePriceCalcResult1, LayoutItemPriceCalcResult.DisplayNamePriceCalcResult1);
+                return name.Replace(LayoutItemPriceCalcResult.NameGuid1, LayoutItemPriceCalcResult.DisplayNamePriceCalcResult1);
             }
-            else if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult2))
+            else if (name.Contains(LayoutItemPriceCalcResult.NameGuid2))
             {
-                return name.Replace(LayoutItemPriceCalcResult.NamePriceCalcResult2, LayoutItemPriceCalcResult.DisplayNamePriceCalcResult2);
+                return name.Replace(LayoutItemPriceCalcResult.NameGuid2, LayoutItemPriceCalcResult.DisplayNamePriceCalcResult2);
             }
-            else if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult3))
+            else if (name.Contains(LayoutItemPriceCalcResult.NameGuid3))
             {
-                return name.Replace(LayoutItemPriceCalcResult.NamePriceCalcResult3, LayoutItemPriceCalcResult.DisplayNamePriceCalcResult3);
+                return name.Replace(LayoutItemPriceCalcResult.NameGuid3, LayoutItemPriceCalcResult.DisplayNamePriceCalcResult3);
             }
-            else if (name.Contains(LayoutItemPriceCalcResult.NamePriceCalcResult4))
+            else if (name.Contains(LayoutItemPriceCalcResult.NameGuid4))
             {
-                return name.Replace(LayoutItemPriceCalcResult.NamePriceCalcResult4, LayoutItemPriceCalcResult.DisplayNamePriceCalcResult4);
+                return name.Replace(LayoutItemPriceCalcResult.NameGuid4, LayoutItemPriceCalcResult.DisplayNamePriceCalcResult4);
             }
             else if (name.Contains(LayoutItemLayoutNo.NameLayoutNo))
             {
@@ -320,93 +320,93 @@ namespace DalleTro.Elements
                 string name2 = LayoutItemLayoutName.GetDefaultName(projectLayout);
                 return name.Replace(LayoutItemLayoutName.NameLayoutName, name2);
             }
-            else if (name.Contains(LayoutItemPresetNo.NamePresetNo))
+            else if (name.Contains(LayoutItemPresetNo.NameGuid))
             {
-                return name.Replace(LayoutItemPresetNo.NamePresetNo, LayoutItemPresetNo.DisplayNamePresetNo);
+                return name.Replace(LayoutItemPresetNo.NameGuid, LayoutItemPresetNo.DisplayNamePresetNo);
             }
-            else if (name.Contains(LayoutItemPresetName.NamePresetName))
+            else if (name.Contains(LayoutItemPresetName.NameGuid))
             {
-                return name.Replace(LayoutItemPresetName.NamePresetName, LayoutItemPresetName.DisplayNamePresetName);
+                return name.Replace(LayoutItemPresetName.NameGuid, LayoutItemPresetName.DisplayNamePresetName);
             }
-            else if (name.Contains(LayoutItemPrinterNo.NamePrinterNo))
+            else if (name.Contains(LayoutItemPrinterNo.NameGuid))
             {
                 // projectLayout is dereferenced directly here, so it must not be null when the
                 // name holds the printer-number identifier.
                 string displayName = LayoutItemPrinterNo.GetDisplayName(projectLayout.InputDeviceInfo);
-                return name.Replace(LayoutItemPrinterNo.NamePrinterNo, displayName);
+                return name.Replace(LayoutItemPrinterNo.NameGuid, displayName);
             }
-            else if (name.Contains(LayoutItemPrintQuantity.NamePrintQuantity))
+            else if (name.Contains(LayoutItemPrintQuantity.NameGuid))
             {
-                return name.Replace(LayoutItemPrintQuantity.NamePrintQuantity, LayoutItemPrintQuantity.DisplayNamePrintQuantity);
+                return name.Replace(LayoutItemPrintQuantity.NameGuid, LayoutItemPrintQuantity.DisplayNamePrintQuantity);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeYear4))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidYear4))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeYear4, LayoutItemDateTimePart.DisplayNameDateTimeYear4);
+                return name.Replace(LayoutItemDateTimePart.NameGuidYear4, LayoutItemDateTimePart.DisplayNameDateTimeYear4);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeYear2))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidYear2))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeYear2, LayoutItemDateTimePart.DisplayNameDateTimeYear2);
+                return name.Replace(LayoutItemDateTimePart.NameGuidYear2, LayoutItemDateTimePart.DisplayNameDateTimeYear2);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeYearEra))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidYearEra))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeYearEra, LayoutItemDateTimePart.DisplayNameDateTimeYearEra);
+                return name.Replace(LayoutItemDateTimePart.NameGuidYearEra, LayoutItemDateTimePart.DisplayNameDateTimeYearEra);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeEraName))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidEraName))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeEraName, LayoutItemDateTimePart.DisplayNameDateTimeEraName);
+                return name.Replace(LayoutItemDateTimePart.NameGuidEraName, LayoutItemDateTimePart.DisplayNameDateTimeEraName);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeMonthEngligh))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidMonthEngligh))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeMonthEngligh, LayoutItemDateTimePart.DisplayNameDateTimeMonthEngligh);
+                return name.Replace(LayoutItemDateTimePart.NameGuidMonthEngligh, LayoutItemDateTimePart.DisplayNameDateTimeMonthEngligh);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeMonth))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidMonth))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeMonth, LayoutItemDateTimePart.DisplayNameDateTimeMonth);
+                return name.Replace(LayoutItemDateTimePart.NameGuidMonth, LayoutItemDateTimePart.DisplayNameDateTimeMonth);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeDayOfWeekInNumber))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidDayOfWeekInNumber))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeDayOfWeekInNumber, LayoutItemDateTimePart.DisplayNameDateTimeDayOfWeekInNumber);
+                return name.Replace(LayoutItemDateTimePart.NameGuidDayOfWeekInNumber, LayoutItemDateTimePart.DisplayNameDateTimeDayOfWeekInNumber);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeDay))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidDay))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeDay, LayoutItemDateTimePart.DisplayNameDateTimeDay);
+                return name.Replace(LayoutItemDateTimePart.NameGuidDay, LayoutItemDateTimePart.DisplayNameDateTimeDay);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeHour24))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidHour24))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeHour24, LayoutItemDateTimePart.DisplayNameDateTimeHour24);
+                return name.Replace(LayoutItemDateTimePart.NameGuidHour24, LayoutItemDateTimePart.DisplayNameDateTimeHour24);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeHour12))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidHour12))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeHour12, LayoutItemDateTimePart.DisplayNameDateTimeHour12);
+                return name.Replace(LayoutItemDateTimePart.NameGuidHour12, LayoutItemDateTimePart.DisplayNameDateTimeHour12);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeMinute))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidMinute))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeMinute, LayoutItemDateTimePart.DisplayNameDateTimeMinute);
+                return name.Replace(LayoutItemDateTimePart.NameGuidMinute, LayoutItemDateTimePart.DisplayNameDateTimeMinute);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeAmPmUpperCase))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidAmPmUpperCase))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeAmPmUpperCase, LayoutItemDateTimePart.DisplayNameDateTimeAmPmUpperCase);
+                return name.Replace(LayoutItemDateTimePart.NameGuidAmPmUpperCase, LayoutItemDateTimePart.DisplayNameDateTimeAmPmUpperCase);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeAmPmLowerCase))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidAmPmLowerCase))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeAmPmLowerCase, LayoutItemDateTimePart.DisplayNameDateTimeAmPmLowerCase);
+                return name.Replace(LayoutItemDateTimePart.NameGuidAmPmLowerCase, LayoutItemDateTimePart.DisplayNameDateTimeAmPmLowerCase);
             }
-            else if (name.Contains(LayoutItemDateTimePart.NameDateTimeAmPmJapanese))
+            else if (name.Contains(LayoutItemDateTimePart.NameGuidAmPmJapanese))
             {
-                return name.Replace(LayoutItemDateTimePart.NameDateTimeAmPmJapanese, LayoutItemDateTimePart.DisplayNameDateTimeAmPmJapanese);
+                return name.Replace(LayoutItemDateTimePart.NameGuidAmPmJapanese, LayoutItemDateTimePart.DisplayNameDateTimeAmPmJapanese);
             }
-            else if (name.Contains(LayoutItemDateTimeAdditionalValue.NameDateTimeAdditionalValue))
+            else if (name.Contains(LayoutItemDateTimeAdditionalValue.NameGuid))
             {
-                return name.Replace(LayoutItemDateTimeAdditionalValue.NameDateTimeAdditionalValue, LayoutItemDateTimeAdditionalValue.DisplayNameDateTimeAdditionalValue);
+                return name.Replace(LayoutItemDateTimeAdditionalValue.NameGuid, LayoutItemDateTimeAdditionalValue.DisplayNameDateTimeAdditionalValue);
             }
-            else if (name.Contains(LayoutItemBaseDate.NameBaseDate))
+            else if (name.Contains(LayoutItemBaseDate.NameGuid))
             {
                 // 表記は旧バージョンには無かったデフォルトの「基準日」のままにしておく
-                return name.Replace(LayoutItemBaseDate.NameBaseDate, LayoutItemBaseDate.GetDefaultName());
+                return name.Replace(LayoutItemBaseDate.NameGuid, LayoutItemBaseDate.GetDefaultName());
             }
-            else if (name.Contains(LayoutItemScanDataSetField.NameScanDataSetField))
+            else if (name.Contains(LayoutItemScanDataSetField.NameGuid))
             {
-                return name.Replace(LayoutItemScanDataSetField.NameScanDataSetField, LayoutItemScanDataSetField.DisplayNameScanDataSetField);
+                return name.Replace(LayoutItemScanDataSetField.NameGuid, LayoutItemScanDataSetField.DisplayNameScanDataSetField);
             }
             else if (name.Contains(LayoutItemBinaryData.NameBinaryDataEsc))
             {

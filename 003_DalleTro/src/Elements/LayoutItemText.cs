@@ -79,7 +79,7 @@ namespace DalleTro.Elements
 			this.InitPrinterFont(printerInfo.DefaultFontInfo, printerInfo.InitialSelectFontInfo, printerInfo.BasicInfo);
 
 			// プリンタのセットは必須なので、インスタンス化の時点で日本ロットかどうかの分岐を行う
-			if (printerInfo.Country == Countries.JP)
+			if (printerInfo.Country == PrinterCountryType.Japan)
 			{
 				((LayoutFileItemField)this.mLayoutFileItem).PrinterFontProportional = true;
 			}

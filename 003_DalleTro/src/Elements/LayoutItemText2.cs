@@ -748,7 +748,7 @@ namespace DalleTro.Elements
 				// 不定幅を考慮
 				this.SetFieldValue(transaction, this.mLayoutFileItem, "Height", this.PrinterFontOutlineHeightDot);
 
-				PrinterInfos.BasicInfo basicInfo = this.PrinterInfo.BasicInfo;
+				PrinterInfos.PrinterBasicInfo basicInfo = this.PrinterInfo.BasicInfo;
 
 				// 桁ずらしの補正値
 				int adjustDot = 0;
@@ -882,7 +882,7 @@ namespace DalleTro.Elements
 		{
 			if (this.AutoWidthReduction)
 			{
-				PrinterInfos.BasicInfo basicInfo = this.PrinterInfo.BasicInfo;
+				PrinterInfos.PrinterBasicInfo basicInfo = this.PrinterInfo.BasicInfo;
 				// Uses the design-mode edited text length in bytes; when it is empty, the field
 				// name is used instead.
 				int length = this.Encoding.GetByteCount(this.GetEditField(LayoutItem.EditMode.Design).Text);

@@ -3065,7 +3065,7 @@ namespace DalleTro.Elements {
                 bool overflow = IsFlipInvalidAround;
                 if ( PrintDirection == PrintDirections.Forward ) {
                     int offsetX = 0;
-                    if ( SheetType == SheetTypes.ImarkLabel && printerBasicInfo.IMarkSensor == IMarkSensors.IgnoreLowerEdge ) {
+                    if ( SheetType == SheetTypes.ImarkLabel && printerBasicInfo.IMarkSensor == IMarkSensorType.Top ) {
                         // ［印字方向正＋識別マーク検出ラベル＋下辺継続検出無効なし］
                         // ラベルギャップ（縦）指定分減ずる
                         result.Y += printerBasicInfo.MmToDot( (float)LabelGapV );
@@ -3103,7 +3103,7 @@ namespace DalleTro.Elements {
                     }
                 } else {
                     int offsetX = 0;
-                    if ( SheetType == SheetTypes.ImarkLabel && printerBasicInfo.IMarkSensor == IMarkSensors.IgnoreLowerEdge ) {
+                    if ( SheetType == SheetTypes.ImarkLabel && printerBasicInfo.IMarkSensor == IMarkSensorType.Top ) {
                         // ［印字方向正＋識別マーク検出ラベル＋下辺継続検出無効なし］
                         // ラベルギャップ（縦）指定分減ずる
                         result.Y -= printerBasicInfo.MmToDot( (float)LabelGapV );
@@ -3190,7 +3190,7 @@ namespace DalleTro.Elements {
             // 入力値より求めた用紙高を[最終ラベル垂直ギャップ]としてます。
             // [最終ラベル垂直ギャップ] < 割り出したラベルの高さ >
             if ( PrintDirection == PrintDirections.Forward ) {
-                if ( SheetType == SheetTypes.ImarkLabel && printerBasicInfo.IMarkSensor == IMarkSensors.IgnoreLowerEdge ) {
+                if ( SheetType == SheetTypes.ImarkLabel && printerBasicInfo.IMarkSensor == IMarkSensorType.Top ) {
                     // ［印字方向正＋識別マーク検出ラベル＋下辺継続検出無効なし］
                     // ラベルギャップ（縦）指定分減ずる
                     result.Y += printerBasicInfo.MmToDot( (float)LabelGapV );
@@ -3200,7 +3200,7 @@ namespace DalleTro.Elements {
                     result.Y -= printerBasicInfo.MmToDot( (float)printerAreaInfo.InvalidHeight );
                 }
             } else {
-                if ( SheetType == SheetTypes.ImarkLabel && printerBasicInfo.IMarkSensor == IMarkSensors.IgnoreLowerEdge ) {
+                if ( SheetType == SheetTypes.ImarkLabel && printerBasicInfo.IMarkSensor == IMarkSensorType.Top ) {
                     // ［印字方向正＋識別マーク検出ラベル＋下辺継続検出無効なし］
                     // ラベルギャップ（縦）指定分減ずる
                     result.Y -= printerBasicInfo.MmToDot( (float)LabelGapV );

@@ -59,13 +59,13 @@ namespace DalleTro.Elements
         public LayoutTextMergeItem(PresetTableDefinition presetTableDefinition)
         {
             mType = TextMergeItemType.DataSetField;
-            // Preset numbers map to int, flags to bool, everything else to string; the
+            // Preset numbers map to int, delivery availability to bool, everything else to string; the
             // PresetTableDefinition setter repeats this rule and both must stay in step.
             if (PresetTableDefinitionTypes.PresetNo == presetTableDefinition.DefinitionType)
             {
                 mDataType = typeof(int);
             }
-            else if (PresetTableDefinitionTypes.Flag == presetTableDefinition.DefinitionType)
+            else if (PresetTableDefinitionTypes.DeliveryAvailability == presetTableDefinition.DefinitionType)
             {
                 mDataType = typeof(bool);
             }
@@ -211,7 +211,7 @@ namespace DalleTro.Elements
                     {
                         mDataType = typeof(int);
                     }
-                    else if (PresetTableDefinitionTypes.Flag == value.DefinitionType)
+                    else if (PresetTableDefinitionTypes.DeliveryAvailability == value.DefinitionType)
                     {
                         mDataType = typeof(bool);
                     }

@@ -907,7 +907,7 @@ namespace DalleTro.Elements {
       //プリンター情報がなくても出力可能するためにトリミングする
       PrinterInfos.PrinterInfo printerInfo = dateTime.PrinterInfo;
       //指定がある場合は実際に印刷されるサイズに切る（ページタグでにも処理を行う：AutoCutを配慮してControlの指定値は切らない）
-      if (printerInfo != null && dateTime.Filling != Filling.NotFilling) {
+      if (printerInfo != null && dateTime.Filling != FillingTypes.NotFill) {
         //トリミングして
         eraName = printerInfo.TrimByte(eraName, 4, true);
         //パディングする
@@ -1008,7 +1008,7 @@ namespace DalleTro.Elements {
       //プリンター情報がなくても出力可能するためにトリミングする
       PrinterInfos.PrinterInfo printerInfo = dateTime.PrinterInfo;
       //指定がある場合は実際に印刷されるサイズに切る（ページタグでにも処理を行う：AutoCutを配慮してControlの指定値は切らない）
-      if (printerInfo != null && dateTime.Filling != Filling.NotFilling) {
+      if (printerInfo != null && dateTime.Filling != FillingTypes.NotFill) {
         //トリミングして
         eraName = printerInfo.TrimByte(eraName, 4, true);
         //パディングする
@@ -1091,7 +1091,7 @@ namespace DalleTro.Elements {
       //プリンター情報がなくても出力可能するためにトリミングする
       PrinterInfos.PrinterInfo printerInfo = dateTime.PrinterInfo;
       //指定がある場合は実際に印刷されるサイズに切る（ページタグでにも処理を行う：AutoCutを配慮してControlの指定値は切らない）
-      if (printerInfo != null && dateTime.Filling != Filling.NotFilling) {
+      if (printerInfo != null && dateTime.Filling != FillingTypes.NotFill) {
         //トリミングして
         eraName = printerInfo.TrimByte(eraName, 4, true);
         //パディングする

@@ -360,8 +360,8 @@ namespace DalleTro.Elements
 		/// <exception cref="System.ArgumentException">入力値が範囲外</exception>
 		public static void CheckInputHorizontalZoom(double inputValue, LayoutItemGraphic graphic, string parameterName)
 		{
-			double min = graphic.HorizontalZoomMin;
-			double max = graphic.HorizontalZoomMax;
+			double min = (double)graphic.HorizontalZoomMin;
+			double max = (double)graphic.HorizontalZoomMax;
 
 			// The lower bound is exclusive, so a zoom equal to the minimum is rejected. The
 			// message shows the bound as a percentage rounded to one decimal place. For example, a
@@ -411,8 +411,8 @@ namespace DalleTro.Elements
 		/// <exception cref="System.ArgumentException">入力値が範囲外</exception>
 		public static void CheckInputVerticalZoom(double inputValue, LayoutItemGraphic graphic, string parameterName)
 		{
-			double min = graphic.VerticalZoomMin;
-			double max = graphic.VerticalZoomMax;
+			double min = (double)graphic.VerticalZoomMin;
+			double max = (double)graphic.VerticalZoomMax;
 
 			// The lower bound is exclusive, matching the horizontal zoom check, and the message
 			// value is scaled the same way: (min * 1000 + 0.5) / 10.
@@ -1227,7 +1227,7 @@ namespace DalleTro.Elements
 			// in bytes of the field's encoding.
 			if (inputDevice != null)
 			{
-				FunctionInputDeviceFormatInfo formatInfo = inputDevice.FormatInfo;
+				InputDeviceFormatInfo formatInfo = inputDevice.FormatInfo;
 				int max = formatInfo.FormatNameLengthMax;
 				int byteCount = field.Encoding.GetByteCount(inputValue);
 

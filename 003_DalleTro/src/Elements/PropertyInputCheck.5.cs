@@ -535,10 +535,10 @@ namespace DalleTro.Elements
         //入力値チェック
         public static void CheckDuplicationPresetTableDefinitionGrantAttribute(DalleTro.Files.GrantAttributeTypes inputValue, PresetTableDefinition presetTableDefinition)
         {
-            // Unknown is exempt, so any number of definitions may leave the attribute unset.
+            // None is exempt, so any number of definitions may leave the attribute unset.
             // Duplicates are only checked when the definition has a parent table.
             if (presetTableDefinition.Parent is PresetTable presetTable
-                && inputValue != DalleTro.Files.GrantAttributeTypes.Unknown)
+                && inputValue != DalleTro.Files.GrantAttributeTypes.None)
             {
                 foreach (PresetTableDefinition definition in presetTable.UserDefinitions)
                 {
@@ -577,8 +577,8 @@ namespace DalleTro.Elements
                 double wrkValue = double.Parse(inputValue);//作業位置開始座標確認
                 // The work start position must lie within the pasting position limits from the
                 // printer's container masters.
-                double wrkMax = printerInfo.OperationInfo.ContainerMasters.PastingPosition.PastingPositionMax;
-                double wrkMin = printerInfo.OperationInfo.ContainerMasters.PastingPosition.PastingPositionMin;
+                double wrkMax = (double)printerInfo.OperationInfo.ContainerMasters.PastingPosition.PastingPositionMax;
+                double wrkMin = (double)printerInfo.OperationInfo.ContainerMasters.PastingPosition.PastingPositionMin;
                 if (wrkValue > wrkMax || wrkValue < wrkMin)
                 {
                     string parameter = parameterName.TrimStart(' ');
@@ -592,8 +592,8 @@ namespace DalleTro.Elements
             {
                 //停止位置の範囲チェックと桁数チェック
                 double wrkValue = double.Parse(inputValue);//停止位置の値
-                double wrkMax = printerInfo.OperationInfo.ContainerMasters.StopPosition.StopPositionMax;
-                double wrkMin = printerInfo.OperationInfo.ContainerMasters.StopPosition.StopPositionMin;
+                double wrkMax = (double)printerInfo.OperationInfo.ContainerMasters.StopPosition.StopPositionMax;
+                double wrkMin = (double)printerInfo.OperationInfo.ContainerMasters.StopPosition.StopPositionMin;
                 if (wrkValue > wrkMax || wrkValue < wrkMin)
                 {
                     string parameter = parameterName.TrimStart(' ');

@@ -659,8 +659,7 @@ namespace DalleTro.Elements
                                     break;
                                 }
 
-                            // CardID mode and any mode not listed get no length check at all.
-                            case MAXI_ModeTypes.CardID:
+                            // Any mode not listed gets no length check at all.
                             default:
                                 {
                                     break;

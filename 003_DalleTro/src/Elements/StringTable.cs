@@ -1712,7 +1712,7 @@ namespace DalleTro.Elements
             {
                 //他のアプリケーションのテーブル番号を変換する
                 PathUtils pathUtils = PathUtils.GetInstanceForProject(ProjectFinder.Project);
-                if (ProjectFinder.IsBelongingToOtherApp && pathUtils.ToolType == ToolTypes.Lite7sPrinter)
+                if (ProjectFinder.IsBelongingToOtherApp && pathUtils.ToolType == ToolTypes.ELabeDesigner)
                 {
                     tableNo = StringTable.ConvertTableNumber(mLoadedTableNo, oldDeviceInfo.InputDeviceInfo.ExtendedCommandInfo.IsTableExpansion99);
                 }
@@ -2500,7 +2500,7 @@ namespace DalleTro.Elements
             {
                 // Replace clears the table first, so every imported record then counts as new and
                 // is appended.
-                if (existingDataHandling == ExistingDataHandlingType.Replace)
+                if (existingDataHandling == ExistingDataHandlingType.Remove)
                 {
                     // すべてのレコードを削除する
                     StringTableRemoveRecordsCommand removeAllCommand = new StringTableRemoveRecordsCommand(mRecords, mRecords.Values);
@@ -3292,7 +3292,7 @@ namespace DalleTro.Elements
                         // Table numbers stored by other tools of these types are mapped into this
                         // tool's numbering. When the project has no device info, the expansion
                         // flag is taken from whether the project is a standard project.
-                        if (pathUtils.ToolType == ToolTypes.Lite7sPrinter || pathUtils.ToolType == ToolTypes.ELabeDesigner)
+                        if (pathUtils.ToolType == ToolTypes.ELabeDesigner)
                         {
                             if (projectFinder.InputDeviceInfo == null)
                             {

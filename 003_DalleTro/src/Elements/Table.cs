@@ -131,7 +131,7 @@ namespace DalleTro.Elements
         /// numbers above 100 move down by 100 (125 becomes 25) and 80 becomes 100. All other
         /// values, including 1 to 10, pass through unchanged.
         /// </summary>
-        public int ConvertTableNumber(int tableNumber, bool isTableExpansion99)
+        public static int ConvertTableNumber(int tableNumber, bool isTableExpansion99)
         {
             if (isTableExpansion99)
             {

@@ -772,6 +772,10 @@ namespace DalleTro.Files
 		/// ユーザー入力 <DataTypeUserTable.png>
 		/// </summary>
 		ReferenceInput	= 7,
+		/// <summary>
+		/// データなし (このバージョンのファイルには保存されない)
+		/// </summary>
+		None		= -1,
 	}
 	/// <summary>
 	/// データ比較を表す値
@@ -928,6 +932,10 @@ namespace DalleTro.Files
 		/// 演算 <PartEditingCalculation.png>
 		/// </summary>
 		Calculation =  5,
+		/// <summary>
+		/// CSVの指定列を固定長に変換
+		/// </summary>
+		CSVToFixedLength = 6,
 	}
 	/// <summary>
 	/// PriceCalculationType の概要の説明です。

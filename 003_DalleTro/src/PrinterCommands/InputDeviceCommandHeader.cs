@@ -13,6 +13,7 @@ using DalleTro.PrinterInfos;
 using DalleTro.CommandBuilder;
 using DalleTro.Files;
 using DalleTro.Projects;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace DalleTro.PrinterCommands
 {
@@ -132,7 +133,7 @@ namespace DalleTro.PrinterCommands
 						case TaxDiscountRate:
 							// In tax mode the first and second rates come from separate settings,
 							// but in discount mode both parameters get the same TaxDiscountRate.
-							if (settings.RateType == RateType.Tax)
+							if (settings.RateType == RateTypes.Tax)
 							{
 								if (settings.IsReferenceCommonSettingsTaxRate)
 								{
@@ -149,7 +150,7 @@ namespace DalleTro.PrinterCommands
 							}//if~else
 							break;
 						case TaxDiscountRate2:
-							if (settings.RateType == RateType.Tax)
+							if (settings.RateType == RateTypes.Tax)
 							{
 								if (settings.IsReferenceCommonSettingsTaxRate)
 								{
@@ -387,7 +388,7 @@ namespace DalleTro.PrinterCommands
 											// checked here; fields filled from data are only known
 											// at print time and are passed on unchecked.
 											if (!UpperLimitField.DataSet 
-												&& UpperLimitField.DataType == DataTypes.Decimal)
+												&& UpperLimitField.DataType == DataTypes.Text)
 											{
 
 												if (string.IsNullOrEmpty(UpperLimitField.Text))
@@ -407,7 +408,7 @@ namespace DalleTro.PrinterCommands
 														//下限の矛盾チェック
 														if (settings.LowerLimitCheck)
 														{
-															if (settings.LowerLimitCheckType == DateTimeAddValueInputRangeTypes.Value)
+															if (settings.LowerLimitCheckType == DateTimeAddValueInputRangeTypes.Fixed)
 															{
 																int convLowerLimitValue = settings.LowerLimitValue;
 
@@ -436,7 +437,7 @@ namespace DalleTro.PrinterCommands
 															}
 															else if (LowerLimitField != null
 																	 && !LowerLimitField.DataSet
-																	 && LowerLimitField.DataType == DataTypes.Decimal
+																	 && LowerLimitField.DataType == DataTypes.Text
 																	 && !string.IsNullOrEmpty(LowerLimitField.Text))
 															{
 																// errorFieldName is set before this parse so that a
@@ -603,7 +604,7 @@ namespace DalleTro.PrinterCommands
 										if (LowerLimitField != null)
 										{
 											if (!LowerLimitField.DataSet 
-												&& LowerLimitField.DataType == DataTypes.Decimal)
+												&& LowerLimitField.DataType == DataTypes.Text)
 											{
 												if (string.IsNullOrEmpty(LowerLimitField.Text))
 												{
@@ -619,7 +620,7 @@ namespace DalleTro.PrinterCommands
 														//矛盾チェック：上限値（規定値）
 														if (settings.UpperLimitCheck)
 														{
-															if (settings.UpperLimitCheckType == DateTimeAddValueInputRangeTypes.Value)
+															if (settings.UpperLimitCheckType == DateTimeAddValueInputRangeTypes.Fixed)
 															{
 																int convUpperLimitValue = settings.UpperLimitValue;
 
@@ -646,7 +647,7 @@ namespace DalleTro.PrinterCommands
 															//矛盾チェック：上限値（参照）
 															else if (UpperLimitField != null
 																	&& !UpperLimitField.DataSet 
-																	&& UpperLimitField.DataType == DataTypes.Decimal
+																	&& UpperLimitField.DataType == DataTypes.Text
 																	&& !string.IsNullOrEmpty(UpperLimitField.Text))
 															{
 																errorFieldName = UpperLimitField.Name;

@@ -1,4 +1,5 @@
 using System.Data;
+using DalleTro.CommandBuilder;
 
 
 namespace DalleTro.PrinterCommands

@@ -3,6 +3,7 @@ using System.Text;
 using DalleTro.CommandBuilder;
 using DalleTro.Elements;
 using DalleTro.Language;
+using DalleTro.PrinterInfos;
 
 namespace DalleTro.PrinterCommands
 {

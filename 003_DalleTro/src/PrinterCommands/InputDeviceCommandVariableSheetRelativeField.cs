@@ -158,23 +158,23 @@ namespace DalleTro.PrinterCommands
                         } else{
                             if (item is LayoutItemText)
                             {
-                                param.Value = (((((LayoutItemText)item).DataType == FieldDataType.Input)) && (string.IsNullOrEmpty(((LayoutItemText)item).Text)));
+                                param.Value = (((((LayoutItemText)item).DataType == DataTypes.Input)) && (string.IsNullOrEmpty(((LayoutItemText)item).Text)));
                             }
                             else if (item is LayoutItemPrice)
                             {
                                 // A price whose text is "0" also counts as empty. int.Parse throws
                                 // on text that is not an integer.
-                                param.Value = (((((LayoutItemPrice)item).DataType == FieldDataType.Input)) && ((string.IsNullOrEmpty(((LayoutItemPrice)item).Text)) || (int.Parse(((LayoutItemPrice)item).Text) == 0)));
+                                param.Value = (((((LayoutItemPrice)item).DataType == DataTypes.Input)) && ((string.IsNullOrEmpty(((LayoutItemPrice)item).Text)) || (int.Parse(((LayoutItemPrice)item).Text) == 0)));
                             }
                             else if (item is LayoutItemBarcode)
                             {
                                 // A barcode is treated as empty whenever its data type is not
                                 // Input, unlike the other field types.
-                                param.Value = ((((LayoutItemBarcode)item).DataType != FieldDataType.Input)) || (string.IsNullOrEmpty(((LayoutItemBarcode)item).Text));
+                                param.Value = ((((LayoutItemBarcode)item).DataType != DataTypes.Input)) || (string.IsNullOrEmpty(((LayoutItemBarcode)item).Text));
                             }
                             else if (item is LayoutItemSequence)
                             {
-                                param.Value = (((((LayoutItemSequence)item).DataType == FieldDataType.Input)) && (string.IsNullOrEmpty(((LayoutItemSequence)item).Text)));
+                                param.Value = (((((LayoutItemSequence)item).DataType == DataTypes.Input)) && (string.IsNullOrEmpty(((LayoutItemSequence)item).Text)));
 
                             }
                             else if (item is LayoutItemGraphic)
@@ -185,7 +185,7 @@ namespace DalleTro.PrinterCommands
                             }
                             else if (item is LayoutItemGraphicField)
                             {
-                                param.Value = (((((LayoutItemGraphicField)item).DataType == FieldDataType.Input)) && (string.IsNullOrEmpty(((LayoutItemGraphicField)item).Text)));
+                                param.Value = (((((LayoutItemGraphicField)item).DataType == DataTypes.Input)) && (string.IsNullOrEmpty(((LayoutItemGraphicField)item).Text)));
                             }
                             else
                             {

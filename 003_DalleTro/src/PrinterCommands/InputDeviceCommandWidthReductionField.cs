@@ -1,4 +1,5 @@
 using System.Data;
+using DalleTro.CommandBuilder;
 using DalleTro.Elements;
 using DalleTro.Language;
 

@@ -7,6 +7,7 @@ using LayoutItem = DalleTro.Elements.LayoutItem;
 using LayoutItemFrame = DalleTro.Elements.LayoutItemFrame;
 using LayoutItemTable = DalleTro.Elements.LayoutItemTable;
 using BuildStatus = DalleTro.CommandBuilder.BuildStatus;
+using CommandFormatException = DalleTro.CommandBuilder.CommandFormatException;
 using ErrorMessage = DalleTro.Language.ErrorMessage;
 using DisplayString = DalleTro.Language.DisplayString;
 using RotationTypes = DalleTro.Files.RotationTypes;

@@ -1,5 +1,4 @@
 using System.Data;
-using System.Windows.Forms;
 
 using DalleTro.Elements;
 using DalleTro.PrinterInfos;

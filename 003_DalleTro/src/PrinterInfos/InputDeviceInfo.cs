@@ -581,6 +581,9 @@ namespace DalleTro.PrinterInfos
                     case "FX3":
                         _deviceType = InputDeviceTypes.FX3;
                         break;
+                    case "TitanOne":
+                        _deviceType = InputDeviceTypes.TitanOne;
+                        break;
                     default:
                         _deviceType = InputDeviceTypes.Unknown;
                         break;
@@ -2122,7 +2125,8 @@ namespace DalleTro.PrinterInfos
             FI212T,
             BarlabeTempo,
             SmaPri,
-            FX3
+            FX3,
+            TitanOne
         }
 
     }

@@ -85,14 +85,13 @@ namespace DalleTro.PrinterInfos
             get
             {
                 // Matching is exact and case-sensitive. Any other text, including an empty
-                // DefaultFontType element, yields FontTypes.None rather than the printer-font
-                // default.
+                // DefaultFontType element, yields the printer-font default.
                 switch (mDefaultFontType)
                 {
                     case ENUM_FontType_PrinterFont: return FontTypes.PrinterFont;
                     case ENUM_FontType_WindowsFont: return FontTypes.WindowsFont;
                 }
-                return FontTypes.None;
+                return FontTypes.PrinterFont;
             }
         }
 

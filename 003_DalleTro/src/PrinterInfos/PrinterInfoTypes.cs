@@ -274,6 +274,10 @@ namespace DalleTro.PrinterInfos
 		/// CODE128高精度(C) <CODE128High-tec.png>
 		/// </summary>
 		CODE128HighResolutionC,
+		/// <summary>
+		/// Websid
+		/// </summary>
+		Websid,
 	}
 
 	/// <summary>
@@ -667,7 +671,11 @@ namespace DalleTro.PrinterInfos
 		/// <summary>
 		/// 可変サイズ センサなし サイズ送り
 		/// </summary>
-		VariableSizeNotSensorSize
+		VariableSizeNotSensorSize,
+		/// <summary>
+		/// セット単位で入力するラベル
+		/// </summary>
+		EtkD
 	}
 
 	/// <summary>

@@ -576,7 +576,7 @@ namespace DalleTro.PrinterInfos
                         case TAG_PrintSheetMax:
                             returnValue.mPrintSheetMax = reader.ReadElementContentAsInt();
                             break;
-                        case PrinterOperationContainerMasterInfo.TAG_ContainerMaster:
+                        case PrinterOperationContainerMasterInfo.TAG_PasteMethodInfo:
                             // Only one container master is kept. If the element repeats, the last
                             // non-null one replaces the earlier ones.
                             tmpContainerMaster = PrinterOperationContainerMasterInfo.Read(reader);

@@ -195,9 +195,9 @@ namespace DalleTro.Transfer
             List<string> l = new List<string>();
             l.Add(fileId);
             fileNotificationRequest.Files = l.ToArray();
-            // "1" asks for a forced update only for the Update notification type; every other type
-            // sends "0".
-            fileNotificationRequest.ForcedUpdate = mTransferSettings.FileNotificationType == SasFileNotificationType.Update ? "1" : "0";
+            // "1" asks for a forced update only for the ForcedUpdate notification type; every other
+            // type sends "0".
+            fileNotificationRequest.ForcedUpdate = mTransferSettings.FileNotificationType == FileNotificationTypes.ForcedUpdate ? "1" : "0";
             FileNotification apiFileNotification = new FileNotification();
             apiFileNotification.SetRequest(fileNotificationRequest);
             mFileNotificationResponse = apiFileNotification.Execute();

@@ -423,7 +423,6 @@ namespace DalleTro.Transfer
                 presetTableDataFileName = null;
             }
 
-            DalleTro.PrinterInfos.KeyInputLayoutInfo keyInputLayoutInfo = printerInfo.KeyInputLayout;
             IList<FormatGroup> presetFormatGroups;
             IList<FormatGroup> layoutFormatGroups;
             if (isPresetTable)

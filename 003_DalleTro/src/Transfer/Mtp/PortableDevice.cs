@@ -217,7 +217,11 @@ namespace DalleTro.Transfer.Mtp
             }
             finally
             {
-                Marshal.ReleaseComObject(tempStream);
+                // Only a COM stream has a reference to release.
+                if (Marshal.IsComObject(tempStream))
+                {
+                    Marshal.ReleaseComObject(tempStream);
+                }
             }
         }
 

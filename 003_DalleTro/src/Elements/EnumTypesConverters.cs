@@ -1,0 +1,117 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using DalleTro.Files;
+
+namespace DalleTro.Elements
+{
+    /// <summary>
+    /// 条件テーブルの動作(ConditionTableActionTypes)のコンバータ
+    /// </summary>
+    internal class JudgmentConditionActionTypesConverter : EnumConverter
+    {
+        public JudgmentConditionActionTypesConverter(Type type)
+            : base(type)
+        {
+        }
+    }
+
+    /// <summary>
+    /// 条件テーブルの動作の値の指定方法(固定/参照)のコンバータ
+    /// </summary>
+    internal class JudgmentTypesConverter : EnumConverter
+    {
+        public JudgmentTypesConverter(Type type)
+            : base(type)
+        {
+        }
+    }
+
+    /// <summary>
+    /// 条件テーブルの判定値の表示形式のコンバータ
+    /// </summary>
+    internal class JudgmentFormatTypesConverter : EnumConverter
+    {
+        public JudgmentFormatTypesConverter(Type type)
+            : base(type)
+        {
+        }
+    }
+
+    /// <summary>
+    /// 条件テーブルの判定値の種類のコンバータ
+    /// </summary>
+    internal class JudgmentValueTypesConverter : EnumConverter
+    {
+        public JudgmentValueTypesConverter(Type type)
+            : base(type)
+        {
+        }
+    }
+
+    /// <summary>
+    /// 印字方向のコンバータ
+    /// </summary>
+    internal class PrintDirectionsConverter : EnumConverter
+    {
+        public PrintDirectionsConverter(Type type)
+            : base(type)
+        {
+        }
+    }
+
+    /// <summary>
+    /// 率の種類(税率/割引率)のコンバータ
+    /// </summary>
+    internal class RateTypesConverter : EnumConverter
+    {
+        public RateTypesConverter(Type type)
+            : base(type)
+        {
+        }
+    }
+
+    /// <summary>
+    /// 使用する税率(共通/レイアウト)のコンバータ
+    /// </summary>
+    internal class UsedRateTypesConverter : EnumConverter
+    {
+        public UsedRateTypesConverter(Type type)
+            : base(type)
+        {
+        }
+    }
+
+    /// <summary>
+    /// 個別印字のオン・オフのコンバータ
+    /// </summary>
+    internal class SeparatelyPrintingTypesConverter : EnumConverter
+    {
+        public SeparatelyPrintingTypesConverter(Type type)
+            : base(type)
+        {
+        }
+    }
+
+    /// <summary>
+    /// フィールド複写の比較方法(数値/日付)のコンバータ。
+    /// 連結の表示文字列を作るときは、列挙型でない型を渡して生成されるので、
+    /// DataCompareTypes の値はここで文字列にする。
+    /// </summary>
+    internal class DataCompareTypesConverter : EnumConverter
+    {
+        public DataCompareTypesConverter(Type type)
+            : base(type)
+        {
+        }
+
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+        {
+            if (destinationType == typeof(string) && value is DataCompareTypes)
+            {
+                return ((DataCompareTypes)value).ToString();
+            }
+            return base.ConvertTo(context, culture, value, destinationType);
+        }
+    }
+}
