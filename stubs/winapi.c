@@ -3,16 +3,18 @@
  * winspool.drv), which do not exist on Linux. Built into libwinapi.so by stubs/Stubs.csproj and
  * mapped to those DLL names by the dllmap entries of DalleTro.dll.config, LorveVelEmu.exe.config and
  * SylaRio.exe.config, so only the suite's own P/Invokes reach it (Mono's Windows Forms keeps its own
- * maps). Exactly the entry points the code declares. Plain names and "A" names take UTF-8 strings
- * (Mono marshals CharSet.Ansi and CharSet.Auto as UTF-8), "W" names UTF-16. Win32 error codes are
- * left in errno, which is what Marshal.GetLastWin32Error returns under Mono.
+ * maps). Exactly the entry points the code declares. Strings come as UTF-8 (Mono marshals
+ * CharSet.Ansi and CharSet.Auto so); the text buffers and structures that the declarations make
+ * UTF-16 (GDI text, TEXTMETRIC, SHFILEINFO) stay UTF-16. Win32 error codes are left in errno, which
+ * is what Marshal.GetLastWin32Error returns under Mono.
  *
  * Real work where it is small: file search over the directory API, INI reads, DBCS lead bytes of
  * the ANSI code page (WINAPI_ACP, default 932), an empty message queue, device-path I/O on files
  * or FIFOs (so that a stand-in printer can answer the USB frames), the fonts folder
  * (WINAPI_FONTS_DIR), file type names, and a spooler whose printers (WINSPOOL_PRINTERS, entries
- * "name=folder" separated by ';') write each raw job into their folder as "<job id>_<document>.prn"
- * (".tmp" while spooling; deleting the file cancels the job). GDI text output is a renderer: the
+ * "name=folder" separated by ';'; a printer's driver name is its name) write each raw job into their
+ * folder as "<job id>_<document>.prn"; a job is queued while it is being written (as ".tmp"), and
+ * cancelling it then drops it. GDI text output is a renderer: the
  * device contexts keep their state and answer with plausible metrics and extents derived from the
  * font height, but nothing is drawn.
  */
@@ -77,40 +79,6 @@ static char *unix_path(const char *path)
 		if (*c == '\\')
 			*c = '/';
 	return p;
-}
-
-/* UTF-16 to UTF-8 (the caller frees it); NULL stays NULL. */
-static char *utf8_from_wide(const WCHAR *w)
-{
-	size_t n = 0, i, o = 0;
-	char *s;
-	if (!w)
-		return NULL;
-	while (w[n])
-		n++;
-	s = malloc(n * 3 + 1);
-	for (i = 0; i < n; i++) {
-		uint32_t c = w[i];
-		if (c >= 0xD800 && c < 0xDC00 && i + 1 < n && w[i + 1] >= 0xDC00 && w[i + 1] < 0xE000)
-			c = 0x10000 + ((c - 0xD800) << 10) + (w[++i] - 0xDC00);
-		if (c < 0x80) {
-			s[o++] = (char)c;
-		} else if (c < 0x800) {
-			s[o++] = (char)(0xC0 | (c >> 6));
-			s[o++] = (char)(0x80 | (c & 0x3F));
-		} else if (c < 0x10000) {
-			s[o++] = (char)(0xE0 | (c >> 12));
-			s[o++] = (char)(0x80 | ((c >> 6) & 0x3F));
-			s[o++] = (char)(0x80 | (c & 0x3F));
-		} else {
-			s[o++] = (char)(0xF0 | (c >> 18));
-			s[o++] = (char)(0x80 | ((c >> 12) & 0x3F));
-			s[o++] = (char)(0x80 | ((c >> 6) & 0x3F));
-			s[o++] = (char)(0x80 | (c & 0x3F));
-		}
-	}
-	s[o] = 0;
-	return s;
 }
 
 /* UTF-8 to UTF-16 into out (at most max units with the terminator); returns the units written. */
@@ -540,9 +508,10 @@ typedef struct {
 	unsigned char tmItalic, tmUnderlined, tmStruckOut, tmPitchAndFamily, tmCharSet;
 } TEXTMETRICW;
 
-#define FONT_MAGIC 0x466F6E74
-typedef struct { int magic, height, width, weight, italic, underline, strikeOut, charSet; } FONT;
-static FONT systemFont = { FONT_MAGIC, -16, 0, 400, 0, 0, 0, 1 };
+typedef struct { int height, width, weight, italic, underline, strikeOut, charSet; } FONT;
+static FONT systemFont = { -16, 0, 400, 0, 0, 0, 1 };
+static FONT **fonts;
+static size_t fontCount, fontCapacity;
 
 #define MAX_DCS 64
 typedef struct {
@@ -626,7 +595,13 @@ EXPORT HANDLE CreateFont(int height, int width, int escapement, int orientation,
 	DWORD quality, DWORD pitchAndFamily, const WCHAR *face)
 {
 	FONT *font = malloc(sizeof(FONT));
-	font->magic = FONT_MAGIC;
+	pthread_mutex_lock(&lock);
+	if (fontCount == fontCapacity) {
+		fontCapacity = fontCapacity ? fontCapacity * 2 : 64;
+		fonts = realloc(fonts, fontCapacity * sizeof(FONT *));
+	}
+	fonts[fontCount++] = font;
+	pthread_mutex_unlock(&lock);
 	font->height = height;
 	font->width = width < 0 ? -width : width;
 	font->weight = weight ? weight : 400;
@@ -637,9 +612,16 @@ EXPORT HANDLE CreateFont(int height, int width, int escapement, int orientation,
 	return font;
 }
 
+/* Whether the object is the default font or one CreateFont made (the caller holds the lock). */
 static int is_font(HANDLE object)
 {
-	return object && (object == &systemFont || ((FONT *)object)->magic == FONT_MAGIC);
+	size_t i;
+	if (object == &systemFont)
+		return TRUE;
+	for (i = 0; object && i < fontCount; i++)
+		if (fonts[i] == object)
+			return TRUE;
+	return FALSE;
 }
 
 /* Fonts are the objects CreateFont made; anything else (a bitmap) is kept as the bitmap. */
@@ -660,20 +642,21 @@ EXPORT HANDLE SelectObject(HANDLE hdc, HANDLE object)
 	return old;
 }
 
+/* Frees a font; other objects (bitmaps of System.Drawing) are not this library's to free. */
 EXPORT BOOL DeleteObject(HANDLE object)
 {
-	int i;
-	if (!object || object == &systemFont)
-		return TRUE;
-	if (is_font(object)) {
-		pthread_mutex_lock(&lock);
+	size_t i;
+	pthread_mutex_lock(&lock);
+	if (object && object != &systemFont && is_font(object)) {
 		for (i = 0; i < MAX_DCS; i++)
 			if (dcs[i].font == object)
 				dcs[i].font = &systemFont;
-		pthread_mutex_unlock(&lock);
-		((FONT *)object)->magic = 0;
+		for (i = 0; i < fontCount; i++)
+			if (fonts[i] == object)
+				fonts[i] = fonts[--fontCount];
 		free(object);
 	}
+	pthread_mutex_unlock(&lock);
 	return TRUE;
 }
 
@@ -981,19 +964,9 @@ static BOOL open_printer(char *name, HANDLE *printer)
 	return TRUE;
 }
 
-EXPORT BOOL OpenPrinter(const char *name, HANDLE *printer, void *defaults)
-{
-	return open_printer(name ? strdup(name) : NULL, printer);
-}
-
 EXPORT BOOL OpenPrinterA(const char *name, HANDLE *printer, void *defaults)
 {
-	return OpenPrinter(name, printer, defaults);
-}
-
-EXPORT BOOL OpenPrinterW(const WCHAR *name, HANDLE *printer, void *defaults)
-{
-	return open_printer(utf8_from_wide(name), printer);
+	return open_printer(name ? strdup(name) : NULL, printer);
 }
 
 /* A job's file: "<id>_<document>.tmp" while it is written, ".prn" once it is complete. */
@@ -1041,24 +1014,10 @@ static DWORD start_doc(PRINTER *p, const char *document)
 }
 
 typedef struct { char *pDocName, *pOutputFile, *pDatatype; } DOC_INFO_1A;
-typedef struct { WCHAR *pDocName, *pOutputFile, *pDatatype; } DOC_INFO_1W;
-
-EXPORT DWORD StartDocPrinter(HANDLE printer, DWORD level, DOC_INFO_1A *info)
-{
-	return start_doc(printer, info ? info->pDocName : NULL);
-}
 
 EXPORT DWORD StartDocPrinterA(HANDLE printer, DWORD level, DOC_INFO_1A *info)
 {
-	return StartDocPrinter(printer, level, info);
-}
-
-EXPORT DWORD StartDocPrinterW(HANDLE printer, DWORD level, DOC_INFO_1W *info)
-{
-	char *doc = info ? utf8_from_wide(info->pDocName) : NULL;
-	DWORD id = start_doc(printer, doc);
-	free(doc);
-	return id;
+	return start_doc(printer, info ? info->pDocName : NULL);
 }
 
 EXPORT BOOL StartPagePrinter(HANDLE printer)
@@ -1117,35 +1076,29 @@ EXPORT BOOL ClosePrinter(HANDLE printer)
 
 /* The strings of the structures go after them in the caller's buffer, as on Windows. A first pass
    without a buffer counts the bytes needed. */
-typedef struct { char *buffer; DWORD needed; int wide; } OUT;
+typedef struct { char *buffer; DWORD needed; } OUT;
 
 static void *out_string(OUT *o, const char *s)
 {
-	DWORD bytes = o->wide ? (DWORD)(strlen(s) + 1) * 2 : (DWORD)strlen(s) + 1;
+	DWORD bytes = (DWORD)strlen(s) + 1;
 	void *at = NULL;
-	o->needed = (o->needed + 1) & ~1u;
 	if (o->buffer) {
 		at = o->buffer + o->needed;
-		if (o->wide)
-			wide_from_utf8(s, at, strlen(s) + 1);
-		else
-			memcpy(at, s, bytes);
+		memcpy(at, s, bytes);
 	}
 	o->needed += bytes;
 	return at;
 }
 
-typedef struct { DWORD Flags; void *pDescription, *pName, *pComment; } PRINTER_INFO_1;
 typedef struct {
 	void *pServerName, *pPrinterName, *pShareName, *pPortName, *pDriverName, *pComment, *pLocation, *pDevMode,
 		*pSepFile, *pPrintProcessor, *pDatatype, *pParameters, *pSecurityDescriptor;
 	DWORD Attributes, Priority, DefaultPriority, StartTime, UntilTime, Status, cJobs, AveragePPM;
 } PRINTER_INFO_2;
-typedef struct { void *pPrinterName, *pServerName; DWORD Attributes; } PRINTER_INFO_4;
 
-static DWORD fill_printers(DWORD level, OUT *o)
+/* The driver of a printer is its name, the port its folder. */
+static DWORD fill_printers(OUT *o)
 {
-	size_t itemSize = level == 1 ? sizeof(PRINTER_INFO_1) : level == 2 ? sizeof(PRINTER_INFO_2) : sizeof(PRINTER_INFO_4);
 	DWORD count = 0, i;
 	char *name = NULL, *folder;
 	while ((folder = printer_folder(NULL, (int)count, &name)) != NULL) {
@@ -1153,51 +1106,40 @@ static DWORD fill_printers(DWORD level, OUT *o)
 		free(name);
 		count++;
 	}
-	o->needed = (DWORD)(itemSize * count);
+	o->needed = (DWORD)(sizeof(PRINTER_INFO_2) * count);
 	for (i = 0; i < count; i++) {
-		char *item = o->buffer ? o->buffer + itemSize * i : NULL;
+		PRINTER_INFO_2 info;
 		folder = printer_folder(NULL, (int)i, &name);
-		if (level == 1) {
-			PRINTER_INFO_1 info = { 0x800000, out_string(o, name), out_string(o, name), out_string(o, "") };
-			if (item)
-				memcpy(item, &info, sizeof(info));
-		} else if (level == 2) {
-			PRINTER_INFO_2 info;
-			memset(&info, 0, sizeof(info));
-			info.pServerName = out_string(o, "");
-			info.pPrinterName = out_string(o, name);
-			info.pShareName = out_string(o, "");
-			info.pPortName = out_string(o, folder);
-			info.pDriverName = out_string(o, name);
-			info.pComment = out_string(o, "");
-			info.pLocation = out_string(o, "");
-			info.pSepFile = out_string(o, "");
-			info.pPrintProcessor = out_string(o, "winprint");
-			info.pDatatype = out_string(o, "RAW");
-			info.pParameters = out_string(o, "");
-			info.Attributes = 0x40;
-			if (item)
-				memcpy(item, &info, sizeof(info));
-		} else {
-			PRINTER_INFO_4 info = { out_string(o, name), out_string(o, ""), 0x40 };
-			if (item)
-				memcpy(item, &info, sizeof(info));
-		}
+		memset(&info, 0, sizeof(info));
+		info.pServerName = out_string(o, "");
+		info.pPrinterName = out_string(o, name);
+		info.pShareName = out_string(o, "");
+		info.pPortName = out_string(o, folder);
+		info.pDriverName = out_string(o, name);
+		info.pComment = out_string(o, "");
+		info.pLocation = out_string(o, "");
+		info.pSepFile = out_string(o, "");
+		info.pPrintProcessor = out_string(o, "winprint");
+		info.pDatatype = out_string(o, "RAW");
+		info.pParameters = out_string(o, "");
+		info.Attributes = 0x40;
+		if (o->buffer)
+			memcpy(o->buffer + sizeof(PRINTER_INFO_2) * i, &info, sizeof(info));
 		free(folder);
 		free(name);
 	}
 	return count;
 }
 
-/* Levels 1, 2 and 4; the driver of a printer is its name, the port its folder. */
-static BOOL enum_printers(DWORD level, char *buffer, DWORD size, DWORD *needed, DWORD *returned, int wide)
+/* Level 2 only (PRINTER_INFO_2). */
+static BOOL enum_printers(DWORD level, char *buffer, DWORD size, DWORD *needed, DWORD *returned)
 {
-	OUT o = { NULL, 0, wide };
-	if (level != 1 && level != 2 && level != 4) {
+	OUT o = { NULL, 0 };
+	if (level != 2) {
 		errno = ERROR_INVALID_LEVEL;
 		return FALSE;
 	}
-	fill_printers(level, &o);
+	fill_printers(&o);
 	*needed = o.needed;
 	*returned = 0;
 	if (!buffer || o.needed > size) {
@@ -1205,23 +1147,13 @@ static BOOL enum_printers(DWORD level, char *buffer, DWORD size, DWORD *needed, 
 		return FALSE;
 	}
 	o.buffer = buffer;
-	*returned = fill_printers(level, &o);
+	*returned = fill_printers(&o);
 	return TRUE;
-}
-
-EXPORT BOOL EnumPrinters(DWORD flags, const char *name, DWORD level, char *buffer, DWORD size, DWORD *needed, DWORD *returned)
-{
-	return enum_printers(level, buffer, size, needed, returned, 0);
 }
 
 EXPORT BOOL EnumPrintersA(DWORD flags, const char *name, DWORD level, char *buffer, DWORD size, DWORD *needed, DWORD *returned)
 {
-	return enum_printers(level, buffer, size, needed, returned, 0);
-}
-
-EXPORT BOOL EnumPrintersW(DWORD flags, const WCHAR *name, DWORD level, char *buffer, DWORD size, DWORD *needed, DWORD *returned)
-{
-	return enum_printers(level, buffer, size, needed, returned, 1);
+	return enum_printers(level, buffer, size, needed, returned);
 }
 
 typedef struct {
@@ -1231,7 +1163,7 @@ typedef struct {
 	uint16_t Submitted[8];
 } JOB_INFO_1;
 
-/* The jobs in a printer's folder, by id. */
+/* The queued jobs of a printer (those still being written), by id. */
 static int job_list(PRINTER *p, char ***names)
 {
 	struct dirent **entries;
@@ -1239,8 +1171,7 @@ static int job_list(PRINTER *p, char ***names)
 	*names = calloc(n > 0 ? (size_t)n : 1, sizeof(char *));
 	for (i = 0; i < n; i++) {
 		size_t len = strlen(entries[i]->d_name);
-		if (strtoul(entries[i]->d_name, NULL, 10) > 0 && len > 4 &&
-			(strcmp(entries[i]->d_name + len - 4, ".prn") == 0 || strcmp(entries[i]->d_name + len - 4, ".tmp") == 0))
+		if (strtoul(entries[i]->d_name, NULL, 10) > 0 && len > 4 && strcmp(entries[i]->d_name + len - 4, ".tmp") == 0)
 			(*names)[count++] = strdup(entries[i]->d_name);
 		free(entries[i]);
 	}
@@ -1272,7 +1203,7 @@ static DWORD fill_jobs(PRINTER *p, DWORD first, DWORD count, OUT *o)
 		JOB_INFO_1 info;
 		memset(&info, 0, sizeof(info));
 		info.JobId = (DWORD)strtoul(file, NULL, 10);
-		info.Status = strcmp(file + len - 4, ".tmp") == 0 ? 0x8 : 0;
+		info.Status = 0x8;
 		file[len - 4] = 0;
 		info.pPrinterName = out_string(o, p->name);
 		info.pMachineName = out_string(o, "");
@@ -1291,11 +1222,11 @@ static DWORD fill_jobs(PRINTER *p, DWORD first, DWORD count, OUT *o)
 	return n;
 }
 
-/* Level 1 only (JOB_INFO_1); a job being written has the status JOB_STATUS_SPOOLING. */
+/* Level 1 only (JOB_INFO_1); every queued job has the status JOB_STATUS_SPOOLING. */
 static BOOL enum_jobs(PRINTER *p, DWORD first, DWORD count, DWORD level, char *buffer, DWORD size,
-	DWORD *needed, DWORD *returned, int wide)
+	DWORD *needed, DWORD *returned)
 {
-	OUT o = { NULL, 0, wide };
+	OUT o = { NULL, 0 };
 	if (level != 1) {
 		errno = ERROR_INVALID_LEVEL;
 		return FALSE;
@@ -1312,24 +1243,14 @@ static BOOL enum_jobs(PRINTER *p, DWORD first, DWORD count, DWORD level, char *b
 	return TRUE;
 }
 
-EXPORT BOOL EnumJobs(HANDLE printer, DWORD first, DWORD count, DWORD level, char *buffer, DWORD size, DWORD *needed, DWORD *returned)
-{
-	return enum_jobs(printer, first, count, level, buffer, size, needed, returned, 0);
-}
-
 EXPORT BOOL EnumJobsA(HANDLE printer, DWORD first, DWORD count, DWORD level, char *buffer, DWORD size, DWORD *needed, DWORD *returned)
 {
-	return enum_jobs(printer, first, count, level, buffer, size, needed, returned, 0);
+	return enum_jobs(printer, first, count, level, buffer, size, needed, returned);
 }
 
-EXPORT BOOL EnumJobsW(HANDLE printer, DWORD first, DWORD count, DWORD level, char *buffer, DWORD size, DWORD *needed, DWORD *returned)
-{
-	return enum_jobs(printer, first, count, level, buffer, size, needed, returned, 1);
-}
-
-/* JOB_CONTROL_CANCEL (3) and JOB_CONTROL_DELETE (5) remove the job's file; other commands are
-   accepted and change nothing. */
-EXPORT BOOL SetJob(HANDLE printer, DWORD jobId, DWORD level, void *job, DWORD command)
+/* JOB_CONTROL_CANCEL (3) and JOB_CONTROL_DELETE (5) drop the job; other commands are accepted and
+   change nothing. */
+EXPORT BOOL SetJobA(HANDLE printer, DWORD jobId, DWORD level, void *job, DWORD command)
 {
 	PRINTER *p = printer;
 	char **names;
@@ -1352,14 +1273,4 @@ EXPORT BOOL SetJob(HANDLE printer, DWORD jobId, DWORD level, void *job, DWORD co
 	if (!found)
 		errno = ERROR_INVALID_PARAMETER;
 	return found;
-}
-
-EXPORT BOOL SetJobA(HANDLE printer, DWORD jobId, DWORD level, void *job, DWORD command)
-{
-	return SetJob(printer, jobId, level, job, command);
-}
-
-EXPORT BOOL SetJobW(HANDLE printer, DWORD jobId, DWORD level, void *job, DWORD command)
-{
-	return SetJob(printer, jobId, level, job, command);
 }

@@ -9,6 +9,7 @@ using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio
 {
@@ -328,9 +329,9 @@ namespace SylaRio
 		{
 			get
 			{
-				// Without multiple-layout support the search mode is always OnlyCurrentLayout,
+				// Without multiple-layout support the search mode is always the default (selectPresetTableField),
 				// whatever was stored.
-				return (this.IsEnabledSelectMultipleLayout) ? mSearchBarcodeMode : SearchBarcodeModes.OnlyCurrentLayout;
+				return (this.IsEnabledSelectMultipleLayout) ? mSearchBarcodeMode : SearchBarcodeModes.selectPresetTableField;
 			}
 		}
 		public bool IsEnabledSearchByMultipleKeywords

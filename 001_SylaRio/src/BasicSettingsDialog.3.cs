@@ -8,6 +8,7 @@ using DalleTro.Elements;
 using DalleTro.PrinterInfos;
 using SylaRio.Language;
 using SylaRio.Properties;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio
 {
@@ -173,11 +174,6 @@ namespace SylaRio
 
 						switch (inputDeviceInfo.DeviceType)
 						{
-							case InputDeviceInfo.InputDeviceTypes.PrinterKey:
-							case InputDeviceInfo.InputDeviceTypes.DifferentPrinterKey:
-								versionType = Strings.PrintProgramLowerCase;
-								break;
-
 							default:
 								versionType = Strings.FirmwareLowerCase;
 								break;
@@ -317,38 +313,34 @@ namespace SylaRio
 						var sheetTypes = (SheetTypes)value;
 						switch (sheetTypes)
 						{
-							case SheetTypes.Staple: //ベアタグ
-							case SheetTypes.HManola: //変形商品券
-								continue;
-
-							case SheetTypes.ImarkPitch: //Imarkピッチ
+							case SheetTypes.ImarkLabel: //Imarkピッチ
 								IsEnabledLabelAndGap = true;
 								continue;
 
-							case SheetTypes.GapPitch: //ギャップピッチ
+							case SheetTypes.GapLabel: //ギャップピッチ
 								IsEnabledLabelGap = true;
 								continue;
 
-							case SheetTypes.Tag_Rect: //Tag
-							case SheetTypes.Tag_Round: //Tag
-							case SheetTypes.Tag_Wave1: //Tag
-							case SheetTypes.Tag_Wave2: //Tag
-							case SheetTypes.Tag_Wave3: //Tag
-							case SheetTypes.Tag_Wave4: //Tag
-							case SheetTypes.Tag_Wave5: //Tag
+							case SheetTypes.CenterHoleTag: //Tag
+							case SheetTypes.SideHoleTag: //Tag
+							case SheetTypes.RAngleTag: //Tag
+							case SheetTypes.ImarkTag: //Tag
+							case SheetTypes.SingleThreadTag: //Tag
+							case SheetTypes.SingleTag: //Tag
+							case SheetTypes.TagNotSpecified: //Tag
 								IsEnabledNonSeparatorLabel = true;
 								continue;
 
-							case SheetTypes.Journal: //ジャーナル
-							case SheetTypes.Journal6: // Journal 6x6 
-							case SheetTypes.Journal_15: // ジャーナル(最大15cm) 
-							case SheetTypes.Journal_15_2:// ジャーナル(最大15cm) 二連ミシン目
+							case SheetTypes.JournalFeedBySize: //ジャーナル
+							case SheetTypes.JournalNoFeed: // Journal 6x6 
+							case SheetTypes.JournalVariableSize: // ジャーナル(最大15cm) 
+							case SheetTypes.JournalNotSpecified:// ジャーナル(最大15cm) 二連ミシン目
 								IsEnabledJournal = true;
 								continue;
 
-							case SheetTypes.ImarkHole: //Imark
-							case SheetTypes.ImarkPitch3: //Imarkピッチ
-							case SheetTypes.ImarkHalf: // Imark@,B,C,D
+							case SheetTypes.IntermediateImarkDivided2: //Imark
+							case SheetTypes.IntermediateImarkDivided3: //Imarkピッチ
+							case SheetTypes.IntermediateImarkDivided4: // Imark@,B,C,D
 								IsEnabledIntermediateImarkLabel = true;
 								continue;
 						}
@@ -357,13 +349,13 @@ namespace SylaRio
 					{
 						switch ((LabelSubTypes)value)
 						{
-							case LabelSubTypes.BarLabelLine: //BarLALINE
-							case LabelSubTypes.BarLabel: //BarLA
-							case LabelSubTypes.BarLabelDouble: //BarLA double
+							case LabelSubTypes.BarlabeFixed: //BarLALINE
+							case LabelSubTypes.BarlabeFree: //BarLA
+							case LabelSubTypes.PetitLapin: //BarLA double
 								IsEnabledLabelAndGap = true;
 								continue;
 
-							case LabelSubTypes.Label: //ラベル
+							case LabelSubTypes.NotSpecified: //ラベル
 								break;
 						}
 
@@ -376,13 +368,13 @@ namespace SylaRio
 							var sheetFormat = sheetInfo.TypeDefault;
 							switch (sheetFormat)
 							{
-								case SheetTypes.ImarkPitch:
+								case SheetTypes.ImarkLabel:
 									IsEnabledLabelAndGap = true;
 									// This "continue" moves on to the next value in the foreach.
 									// The availability checks below are skipped.
 									continue;
 
-								case SheetTypes.GapPitch: //ギャップピッチ
+								case SheetTypes.GapLabel: //ギャップピッチ
 									IsEnabledLabelGap = true;
 									continue;
 							}
@@ -697,7 +689,7 @@ namespace SylaRio
 				}
 				else
 				{
-					currencySymbolPre = currencyInfo.SymbolType == CurrencySymbolTypes.Pre;
+					currencySymbolPre = currencyInfo.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified;
 				}
 
 				bool isAvailableZeroPricePrinting;

@@ -12,6 +12,8 @@ using SylaRio.Properties;
 using DeviceInfo = DalleTro.PrinterInfos.DeviceInfo;
 using System.Drawing.Printing;
 using System.IO;
+using ToolTypes = SylaRio.Properties.ToolTypes;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio {
 	/// <summary>
@@ -97,7 +99,7 @@ namespace SylaRio {
 				if (existsDevice) {
 					// In the designer only the last matching device type is remembered, not added.
 					// The list is filled further below.
-					if (Settings.Default.ToolType != ToolTypes.ELabeDesigner) {
+					if (Properties.Settings.Default.ToolType != ToolTypes.ELabeDesigner) {
 						// eLabeProgram用具以外
 						comboBoxItems.Add(deviceType.DeviceTypeString);
 					} else {
@@ -108,13 +110,13 @@ namespace SylaRio {
 			}
 
 			bool availabledEnabledPrinterInfo = false;
-			var setting = Settings.Default;
+			var setting = Properties.Settings.Default;
 			bool enabledEnabledPrinterInfo = false;
 			if (printerInfo != null) {
 				enabledEnabledPrinterInfo = printerInfo.EnabledIsSettingsLorveVelCompatiblePrinter;
 			}
 			// タイプ
-			if (Settings.Default.ToolType == ToolTypes.ELabeDesigner) {
+			if (Properties.Settings.Default.ToolType == ToolTypes.ELabeDesigner) {
 				// In the designer, the choice between standard and LorveVel printer appears only if
 				// at least one known device is a LorveVel-compatible printer. Otherwise the single
 				// remembered device type is the only entry.
@@ -140,7 +142,7 @@ namespace SylaRio {
 			// 用具タイプを選択
 			if (inputDeviceInfo != null) {
 				// eLabeProgram用具の場合
-				if (Settings.Default.ToolType == ToolTypes.ELabeDesigner && (setting.AllPrinter || enabledEnabledPrinterInfo)) {
+				if (Properties.Settings.Default.ToolType == ToolTypes.ELabeDesigner && (setting.AllPrinter || enabledEnabledPrinterInfo)) {
 					// KeyBo用テンプレートまたは標準プリンタとして動作可能なプリンタを開いた場合はセットした値によって選択肢を標準プリンタとKeyBoプリンタのいずれかにする
 					if (enabledEnabledPrinterInfo) {
 						comboBoxInputDevice.SelectedItem = getPrinterTypesString(PrinterTypes.LorveVelPrinter);
@@ -217,9 +219,9 @@ namespace SylaRio {
 				checkBoxZeroPricePrinting.Enabled = false;
 			} else {
 				var priceItem = inputDeviceInfo.PriceItemInfo;
-				comboBoxCurrencySymbol.Enabled = priceItem.SymbolType == CurrencySymbolTypes.UserDesinated;
-				comboBoxDecimalSeparator.Enabled = priceItem.SymbolType == CurrencySymbolTypes.UserDesinated;
-				comboBoxGroupSeparator.Enabled = priceItem.SymbolType == CurrencySymbolTypes.UserDesinated;
+				comboBoxCurrencySymbol.Enabled = priceItem.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified;
+				comboBoxDecimalSeparator.Enabled = priceItem.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified;
+				comboBoxGroupSeparator.Enabled = priceItem.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified;
 				checkBoxZeroPricePrinting.Enabled = priceItem.IsAvailableZeroPricePrinting;
 			}
 
@@ -273,20 +275,6 @@ namespace SylaRio {
 				firmwareDownloadStr = Strings.FirmwareLowerCase;
 			} else {
 				switch (inputDeviceInfo.DeviceType) {
-					// Emulation and program devices show "program" wording instead of "firmware".
-					// The wording depends on whether the tool is the designer.
-					case InputDeviceInfo.InputDeviceTypes.Printer_PC_Emulation:
-					case InputDeviceInfo.InputDeviceTypes.eLabeProgram:
-						// eLabeProgram用具
-						if (Settings.Default.ToolType == ToolTypes.ELabeDesigner) {
-							firmwareStr = Strings.eLabeProgramUpperCase;
-							firmwareDownloadStr = Strings.eLabeProgramLowerCase;
-						} else {
-							// eLabe用ソフト
-							firmwareStr = Strings.PrintProgramUpperCase;
-							firmwareDownloadStr = Strings.PrintProgramLowerCase;
-						}
-						break;
 					default:
 						firmwareStr = Strings.FirmwareUpperCase;
 						firmwareDownloadStr = Strings.FirmwareLowerCase;
@@ -371,7 +359,7 @@ namespace SylaRio {
 
 			MeasureTypes measure;
 			if (printerInfo == null) {
-				measure = MeasureTypes.Millimetre;
+				measure = MeasureTypes.Mm;
 			} else {
 				measure = LibraryConfiguration.Default.UnitOfLength;
 			}
@@ -381,7 +369,7 @@ namespace SylaRio {
 
 			// Converting to measurement unit and to dots
 			switch (measure) {
-				case MeasureTypes.Millimetre:
+				case MeasureTypes.Mm:
 					break;
 				case MeasureTypes.Dot:
 					// The Dot and Inch branches read printerInfo.BasicInfo without a null check.
@@ -473,7 +461,7 @@ namespace SylaRio {
 				}
 			}
 
-			var setting = Settings.Default;
+			var setting = Properties.Settings.Default;
 
 			// 計算方法
 			if (mType == SettingTypes.Layout || mType == SettingTypes.ProjectConvert) {
@@ -543,7 +531,7 @@ namespace SylaRio {
 			checkBoxUnvisible.Checked = !setting.VisibleSelectDefaultLayout;
 			// Preset table is chosen only if available and stored as the default; otherwise the
 			// layout option is forced.
-			if (IsAvailablePresetTable && (DefaultProjectType)setting.DefaultProjectType == DefaultProjectType.TemplatePrintTable) {
+			if (IsAvailablePresetTable && setting.DefaultProjectType == DefaultProjectTypes.PresetTable) {
 				radioButtonPresetTable.Checked = true;
 				radioButtonLayout.Checked = false;
 			} else {
@@ -572,7 +560,7 @@ namespace SylaRio {
 			// When the device has no base date range check, every range control is disabled but
 			// still shows its stored value.
 			bool existsBaseDateCangedRange = mLayoutSettings.InputDeviceInfo.FormatInfo.BaseDateCangedRangeCheck;
-			bool isAllowToReferPrinterNo = Settings.Default.AllowToReferPrinterNo;
+			bool isAllowToReferPrinterNo = Properties.Settings.Default.AllowToReferPrinterNo;
 
 			labelSpecifiedUnit.Enabled = existsBaseDateCangedRange;
 			comboBoxSpecifiedUnit.Enabled = existsBaseDateCangedRange;
@@ -582,31 +570,31 @@ namespace SylaRio {
 			// The selected index follows the item order Minute, Hour, Day; any other unit falls
 			// back to index 0. This must match the order in which CreateItemComboBoxProperty fills
 			// the list.
-			if (specifiedUnit == SpecifiedUnit.Hour) {
+			if (specifiedUnit == SpecifiedUnit.Hours) {
 				specifiedUnitIndex = 1;
-			} else if (specifiedUnit == SpecifiedUnit.Day) {
+			} else if (specifiedUnit == SpecifiedUnit.Days) {
 				specifiedUnitIndex = 2;
 			}
 			comboBoxSpecifiedUnit.SelectedIndex = specifiedUnitIndex;
 			checkBoxUpperLimitCheck.Enabled = existsBaseDateCangedRange;
 			checkBoxUpperLimitCheck.Checked = mLayoutSettings.UpperLimitCheck;
 			radioButtonUpperLimitCheckFixed.Enabled = mLayoutSettings.UpperLimitCheck && existsBaseDateCangedRange;
-			radioButtonUpperLimitCheckFixed.Checked = mLayoutSettings.UpperLimitCheckType == DateTimeAddValueInputRangeTypes.FixedValue;
+			radioButtonUpperLimitCheckFixed.Checked = mLayoutSettings.UpperLimitCheckType == DateTimeAddValueInputRangeTypes.Fixed;
 			// A reference field as a limit is possible only in layout mode.
 			radioButtonUpperLimitCheckReference.Enabled = mLayoutSettings.UpperLimitCheck && mType == SettingTypes.Layout && existsBaseDateCangedRange;
-			radioButtonUpperLimitCheckReference.Checked = mLayoutSettings.UpperLimitCheckType == DateTimeAddValueInputRangeTypes.ReferenceValue;
-			numericUpDownUpperLimitCheck.Enabled = mLayoutSettings.UpperLimitCheck && (mLayoutSettings.UpperLimitCheckType == DateTimeAddValueInputRangeTypes.FixedValue) && existsBaseDateCangedRange;
+			radioButtonUpperLimitCheckReference.Checked = mLayoutSettings.UpperLimitCheckType == DateTimeAddValueInputRangeTypes.Reference;
+			numericUpDownUpperLimitCheck.Enabled = mLayoutSettings.UpperLimitCheck && (mLayoutSettings.UpperLimitCheckType == DateTimeAddValueInputRangeTypes.Fixed) && existsBaseDateCangedRange;
 			int upperLimitValue = mLayoutSettings.UpperLimitValue;
-			if (specifiedUnit == SpecifiedUnit.Hour) {
+			if (specifiedUnit == SpecifiedUnit.Hours) {
 				// UpperLimitValue is stored in minutes and shown in the chosen unit with integer
 				// division, so any remainder is dropped. Example: 1500 minutes shows as 25 hours,
 				// or as 1 day (1500 / 60 / 24 = 1.04, truncated).
 				upperLimitValue = upperLimitValue / 60;
-			} else if (specifiedUnit == SpecifiedUnit.Day) {
+			} else if (specifiedUnit == SpecifiedUnit.Days) {
 				upperLimitValue = upperLimitValue / 60 / 24;
 			}
 			numericUpDownUpperLimitCheck.Value = upperLimitValue;
-			comboBoxUpperLimitCheckReference.Enabled = mLayoutSettings.UpperLimitCheck && (mLayoutSettings.UpperLimitCheckType == DateTimeAddValueInputRangeTypes.ReferenceValue) && existsBaseDateCangedRange;
+			comboBoxUpperLimitCheckReference.Enabled = mLayoutSettings.UpperLimitCheck && (mLayoutSettings.UpperLimitCheckType == DateTimeAddValueInputRangeTypes.Reference) && existsBaseDateCangedRange;
 			setComboBoxBaseDate(mAllLayoutItems, comboBoxUpperLimitCheckReference, isAllowToReferPrinterNo);
 			if (radioButtonUpperLimitCheckReference.Checked) {
 				comboBoxUpperLimitCheckReference.SelectedItem = mLayoutSettings.UpperLimitReferenceFieldName;
@@ -617,20 +605,20 @@ namespace SylaRio {
 			checkBoxLowerLimitCheck.Enabled = existsBaseDateCangedRange;
 			checkBoxLowerLimitCheck.Checked = mLayoutSettings.LowerLimitCheck;
 			radioButtonLowerLimitCheckFixed.Enabled = mLayoutSettings.LowerLimitCheck && existsBaseDateCangedRange;
-			radioButtonLowerLimitCheckFixed.Checked = mLayoutSettings.LowerLimitCheckType == DateTimeAddValueInputRangeTypes.FixedValue;
+			radioButtonLowerLimitCheckFixed.Checked = mLayoutSettings.LowerLimitCheckType == DateTimeAddValueInputRangeTypes.Fixed;
 			radioButtonLowerLimitCheckReference.Enabled = mLayoutSettings.LowerLimitCheck && mType == SettingTypes.Layout && existsBaseDateCangedRange;
-			radioButtonLowerLimitCheckReference.Checked = mLayoutSettings.LowerLimitCheckType == DateTimeAddValueInputRangeTypes.ReferenceValue;
-			numericUpDownLowerLimitCheck.Enabled = mLayoutSettings.LowerLimitCheck && (mLayoutSettings.LowerLimitCheckType == DateTimeAddValueInputRangeTypes.FixedValue) && existsBaseDateCangedRange;
+			radioButtonLowerLimitCheckReference.Checked = mLayoutSettings.LowerLimitCheckType == DateTimeAddValueInputRangeTypes.Reference;
+			numericUpDownLowerLimitCheck.Enabled = mLayoutSettings.LowerLimitCheck && (mLayoutSettings.LowerLimitCheckType == DateTimeAddValueInputRangeTypes.Fixed) && existsBaseDateCangedRange;
 			int lowerLimitValue = mLayoutSettings.LowerLimitValue;
-			if (specifiedUnit == SpecifiedUnit.Hour) {
+			if (specifiedUnit == SpecifiedUnit.Hours) {
 				// Same minute-to-unit conversion as the upper limit; a stored value below one full
 				// unit, such as 90 minutes in Day mode, shows as 0.
 				lowerLimitValue = lowerLimitValue / 60;
-			} else if (specifiedUnit == SpecifiedUnit.Day) {
+			} else if (specifiedUnit == SpecifiedUnit.Days) {
 				lowerLimitValue = lowerLimitValue / 60 / 24;
 			}
 			numericUpDownLowerLimitCheck.Value = lowerLimitValue;
-			comboBoxLowerLimitCheckReference.Enabled = mLayoutSettings.LowerLimitCheck && (mLayoutSettings.LowerLimitCheckType == DateTimeAddValueInputRangeTypes.ReferenceValue) && existsBaseDateCangedRange;
+			comboBoxLowerLimitCheckReference.Enabled = mLayoutSettings.LowerLimitCheck && (mLayoutSettings.LowerLimitCheckType == DateTimeAddValueInputRangeTypes.Reference) && existsBaseDateCangedRange;
 			setComboBoxBaseDate(mAllLayoutItems, comboBoxLowerLimitCheckReference, isAllowToReferPrinterNo);
 			if (radioButtonLowerLimitCheckReference.Checked) {
 				comboBoxLowerLimitCheckReference.SelectedItem = mLayoutSettings.LowerLimitReferenceFieldName;

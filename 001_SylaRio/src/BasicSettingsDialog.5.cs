@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio
 {
@@ -91,18 +92,18 @@ namespace SylaRio
 			// 単位の情報を格納
 			int unitIndex = this.comboBoxSpecifiedUnit.SelectedIndex;
 			if (unitIndex == 0) {
-				this.mLayoutSettings.SpecifiedUnit = SpecifiedUnit.Min;
+				this.mLayoutSettings.SpecifiedUnit = SpecifiedUnit.Minutes;
 			} else if (unitIndex == 1) {
-				this.mLayoutSettings.SpecifiedUnit = SpecifiedUnit.Hour;
+				this.mLayoutSettings.SpecifiedUnit = SpecifiedUnit.Hours;
 			} else if (unitIndex == 2) {
-				this.mLayoutSettings.SpecifiedUnit = SpecifiedUnit.Day;
+				this.mLayoutSettings.SpecifiedUnit = SpecifiedUnit.Days;
 			}
 
 			// 日付の上限チェックの情報を格納
 			this.mLayoutSettings.UpperLimitCheck = this.checkBoxUpperLimitCheck.Checked;
 			// 上限チェックで設定「固定値」の情報を格納
 			if (this.radioButtonUpperLimitCheckFixed.Checked) {
-				this.mLayoutSettings.UpperLimitCheckType = DateTimeAddValueInputRangeTypes.Fixedvalue;
+				this.mLayoutSettings.UpperLimitCheckType = DateTimeAddValueInputRangeTypes.Fixed;
 			} else if (this.radioButtonUpperLimitCheckReference.Checked) {
 				this.mLayoutSettings.UpperLimitCheckType = DateTimeAddValueInputRangeTypes.Reference;
 			}
@@ -116,9 +117,9 @@ namespace SylaRio
 				// gives 120, and 2 with Day gives 2880. If no unit index matched, SpecifiedUnit
 				// keeps its earlier value, and that value decides the scaling.
 				int val = (int)this.numericUpDownUpperLimitCheck.Value;
-				if( mLayoutSettings.SpecifiedUnit == SpecifiedUnit.Hour)
+				if( mLayoutSettings.SpecifiedUnit == SpecifiedUnit.Hours)
 					val *= 60;
-				else if( mLayoutSettings.SpecifiedUnit == SpecifiedUnit.Day)
+				else if( mLayoutSettings.SpecifiedUnit == SpecifiedUnit.Days)
 					val *= 60 * 24;
 				this.mLayoutSettings.UpperLimitValue = val;	// 上限値
 			} else {
@@ -140,7 +141,7 @@ namespace SylaRio
 			this.mLayoutSettings.LowerLimitCheck = this.checkBoxLowerLimitCheck.Checked;
 			// 下限チェックで設定「固定値」の情報を格納
 			if (this.radioButtonLowerLimitCheckFixed.Checked) {
-				this.mLayoutSettings.LowerLimitCheckType = DateTimeAddValueInputRangeTypes.Fixedvalue;
+				this.mLayoutSettings.LowerLimitCheckType = DateTimeAddValueInputRangeTypes.Fixed;
 			} else if (this.radioButtonLowerLimitCheckReference.Checked) {
 				this.mLayoutSettings.LowerLimitCheckType = DateTimeAddValueInputRangeTypes.Reference;
 			}
@@ -150,9 +151,9 @@ namespace SylaRio
 				// This uses the same minute scaling as the upper limit. It relies on SpecifiedUnit
 				// having been set at the top of this method.
 				int val = (int)this.numericUpDownLowerLimitCheck.Value;
-				if( mLayoutSettings.SpecifiedUnit == SpecifiedUnit.Hour)
+				if( mLayoutSettings.SpecifiedUnit == SpecifiedUnit.Hours)
 					val *= 60;
-				else if( mLayoutSettings.SpecifiedUnit == SpecifiedUnit.Day)
+				else if( mLayoutSettings.SpecifiedUnit == SpecifiedUnit.Days)
 					val *= 60 * 24;
 				this.mLayoutSettings.LowerLimitValue = val;	// 下限値
 			} else {
@@ -199,17 +200,17 @@ namespace SylaRio
 					// be true for an item.
 					SheetTypes? sheetType = item as SheetTypes?;
 					LabelSubTypes? labelSubType = item as LabelSubTypes?;
-					if (sheetType.Equals(SheetTypes.Label))
+					if (sheetType.Equals(SheetTypes.ImarkLabel))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.Normal))
+					else if (sheetType.Equals(SheetTypes.GapLabel))
 						items2.Add(item);
-					else if (labelSubType.Equals(LabelSubTypes.Hanger))
+					else if (labelSubType.Equals(LabelSubTypes.NotSpecified))
 						items2.Add(item);
-					else if (labelSubType.Equals(LabelSubTypes.Aseptic))
+					else if (labelSubType.Equals(LabelSubTypes.BarlabeFixed))
 						items2.Add(item);
-					else if (labelSubType.Equals(LabelSubTypes.TwoRowPrint))
+					else if (labelSubType.Equals(LabelSubTypes.BarlabeFree))
 						items2.Add(item);
-					else if (labelSubType.Equals(LabelSubTypes.TwoLamination))
+					else if (labelSubType.Equals(LabelSubTypes.PetitLapin))
 						items2.Add(item);
 				}
 
@@ -223,29 +224,29 @@ namespace SylaRio
 					SheetTypes? sheetType = item as SheetTypes?;
 					LabelSubTypes? labelSubType = item as LabelSubTypes?;
 
-					if (sheetType.Equals(SheetTypes.Label))
+					if (sheetType.Equals(SheetTypes.ImarkLabel))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.UserSize_Optical_NonSeparator)) {
+					else if (sheetType.Equals(SheetTypes.NotSensorSize)) {
 						// Non-separator user-size sensors are offered only for the printer numbers
 						// listed here. For any other printer they are left out of the candidates.
 						if( pri.No == 45 || pri.No == 54 || pri.No == 55 || pri.No == 48 || pri.No == 49 || pri.No == 56 || pri.No == 70 || pri.No == 71 || pri.No == 72)
 							items2.Add(item);
 					}
-					else if (sheetType.Equals(SheetTypes.UserSize_Static_NonSeparator)) {
+					else if (sheetType.Equals(SheetTypes.NotSensorPos)) {
 						if( pri.No == 45 || pri.No == 54 || pri.No == 55 || pri.No == 48 || pri.No == 49 || pri.No == 56 || pri.No == 70 || pri.No == 71 || pri.No == 72)
 							items2.Add(item);
 					}
-					else if (labelSubType.Equals(LabelSubTypes.Aseptic))
+					else if (labelSubType.Equals(LabelSubTypes.BarlabeFixed))
 						items2.Add(item);
-					else if (labelSubType.Equals(LabelSubTypes.TwoRowPrint))
+					else if (labelSubType.Equals(LabelSubTypes.BarlabeFree))
 						items2.Add(item);
-					else if (labelSubType.Equals(LabelSubTypes.TwoLamination))
+					else if (labelSubType.Equals(LabelSubTypes.PetitLapin))
 						items2.Add(item);
 
 				}
 
 				// ラベル小種別をデフォルトにする。
-				this.mLayoutSettings.LabelSubType = LabelSubTypes.Default;
+				this.mLayoutSettings.LabelSubType = LabelSubTypes.NotInUse;
 
 				nonSeparatorLabel = true;
 			}
@@ -256,12 +257,12 @@ namespace SylaRio
 				foreach (var item in items1) {
 					SheetTypes? sheetType = item as SheetTypes?;
 
-					if (sheetType.Equals(SheetTypes.VariableSize_NonSeparator_Optical))
+					if (sheetType.Equals(SheetTypes.VariableSizeNotSensorSize))
 						items2.Add(item);
 				}
 
 				// ラベル小種別をデフォルトにする。
-				this.mLayoutSettings.LabelSubType = LabelSubTypes.Default;
+				this.mLayoutSettings.LabelSubType = LabelSubTypes.NotInUse;
 
 				nonSeparatorLabel = true;
 			}
@@ -271,19 +272,19 @@ namespace SylaRio
 
 				foreach (var item in items1) {
 					SheetTypes? sheetType = item as SheetTypes?;
-					if (sheetType.Equals(SheetTypes.Bank))
+					if (sheetType.Equals(SheetTypes.CenterHoleTag))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.Recirculation))
+					else if (sheetType.Equals(SheetTypes.SideHoleTag))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.Admission))
+					else if (sheetType.Equals(SheetTypes.RAngleTag))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.PassbookAnother))
+					else if (sheetType.Equals(SheetTypes.ImarkTag))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.PassbookCross))
+					else if (sheetType.Equals(SheetTypes.SingleThreadTag))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.TagAnother))
+					else if (sheetType.Equals(SheetTypes.SingleTag))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.TagCross))
+					else if (sheetType.Equals(SheetTypes.TagNotSpecified))
 						items2.Add(item);
 				}
 
@@ -295,13 +296,13 @@ namespace SylaRio
 
 				foreach (var item in items1) {
 					SheetTypes? sheetType = item as SheetTypes?;
-					if (sheetType.Equals(SheetTypes.Judgment))
+					if (sheetType.Equals(SheetTypes.JournalFeedBySize))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.JudgmentNotch))
+					else if (sheetType.Equals(SheetTypes.JournalNoFeed))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.NormalJournal))
+					else if (sheetType.Equals(SheetTypes.JournalVariableSize))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.Route))
+					else if (sheetType.Equals(SheetTypes.JournalNotSpecified))
 						items2.Add(item);
 				}
 
@@ -313,7 +314,7 @@ namespace SylaRio
 
 				foreach (var item in items1) {
 					SheetTypes? sheetType = item as SheetTypes?;
-					if (sheetType.Equals(SheetTypes.VariableJournal))
+					if (sheetType.Equals(SheetTypes.VariableSizeJournalFeedBySize))
 						items2.Add(item);
 				}
 
@@ -325,11 +326,11 @@ namespace SylaRio
 
 				foreach (var item in items1) {
 					SheetTypes? sheetType = item as SheetTypes?;
-					if (sheetType.Equals(SheetTypes.BondIntermediateImark))
+					if (sheetType.Equals(SheetTypes.IntermediateImarkDivided2))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.BondIntermediateImarkCut))
+					else if (sheetType.Equals(SheetTypes.IntermediateImarkDivided3))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.BondIntermediateImarkPerfo))
+					else if (sheetType.Equals(SheetTypes.IntermediateImarkDivided4))
 						items2.Add(item);
 				}
 
@@ -357,7 +358,7 @@ namespace SylaRio
 					// Both branches end up assigning sheetFormat.SheetType, so the assignment
 					// above decides the result.
 					if (sheetFormat.SheetTypeNotSensor) {
-						if (mLayoutSettings.SheetType != SheetTypes.UserSize_Optical_NonSeparator && mLayoutSettings.SheetType != SheetTypes.UserSize_Static_NonSeparator)
+						if (mLayoutSettings.SheetType != SheetTypes.NotSensorSize && mLayoutSettings.SheetType != SheetTypes.NotSensorPos)
 							this.mLayoutSettings.SheetType = sheetFormat.SheetType;
 					} else {
 						this.mLayoutSettings.SheetType = sheetFormat.SheetType;
@@ -392,30 +393,30 @@ namespace SylaRio
 						SheetTypes? sheetType = item as SheetTypes?;
 						LabelSubTypes? labelSubType = item as LabelSubTypes?;
 
-						if (sheetType.Equals(SheetTypes.Label)) {
+						if (sheetType.Equals(SheetTypes.ImarkLabel)) {
 							items2.Add(item);
 						}
-						else if (sheetType.Equals(SheetTypes.Normal)) {
+						else if (sheetType.Equals(SheetTypes.GapLabel)) {
 							// 用紙は候補に追加しない
 						}
-						else if (sheetType.Equals(SheetTypes.UserSize_Optical_NonSeparator)) {
+						else if (sheetType.Equals(SheetTypes.NotSensorSize)) {
 							items2.Add(item);
 						}
-						else if (sheetType.Equals(SheetTypes.UserSize_Static_NonSeparator)) {
+						else if (sheetType.Equals(SheetTypes.NotSensorPos)) {
 							items2.Add(item);
 						}
-						else if (labelSubType.Equals(LabelSubTypes.Hanger))
+						else if (labelSubType.Equals(LabelSubTypes.NotSpecified))
 						{
 							if (!isJournalWithoutDetachSensor)
 								items2.Add(item);
 						}
-						else if (labelSubType.Equals(LabelSubTypes.Aseptic)) {
+						else if (labelSubType.Equals(LabelSubTypes.BarlabeFixed)) {
 							items2.Add(item);
 						}
-						else if (labelSubType.Equals(LabelSubTypes.TwoRowPrint)) {
+						else if (labelSubType.Equals(LabelSubTypes.BarlabeFree)) {
 							items2.Add(item);
 						}
-						else if (labelSubType.Equals(LabelSubTypes.TwoLamination)) {
+						else if (labelSubType.Equals(LabelSubTypes.PetitLapin)) {
 							items2.Add(item);
 						}
 					}
@@ -454,7 +455,7 @@ namespace SylaRio
 			// The unit falls back to MM when there is no printer info. However, info.SheetInfo is
 			// dereferenced below, so a null info still reaches the loop.
 			if (info == null) {
-				unit = MeasureTypes.MM;
+				unit = MeasureTypes.Mm;
 			} else {
 				unit = LibraryConfiguration.Default.UnitOfLength;
 			}
@@ -586,8 +587,8 @@ namespace SylaRio
 			}
 
 			// 可変長ジャーナルか？
-			this.numericUpDownHeight.Enabled = (!((this.mLayoutSettings.SheetType == SheetTypes.VariableJournal) && this.mLayoutSettings.IsJournalPaper))
-				&& (!((this.mLayoutSettings.SheetType == SheetTypes.VariableSize_NonSeparator_Optical) && this.mLayoutSettings.NonSeparatorLabel));
+			this.numericUpDownHeight.Enabled = (!((this.mLayoutSettings.SheetType == SheetTypes.VariableSizeJournalFeedBySize) && this.mLayoutSettings.IsJournalPaper))
+				&& (!((this.mLayoutSettings.SheetType == SheetTypes.VariableSizeNotSensorSize) && this.mLayoutSettings.NonSeparatorLabel));
 		}
 
 		/// <summary>
@@ -679,8 +680,8 @@ namespace SylaRio
 						// one of the two non-separator user-size types. The check further down,
 						// however, still requires an exact SheetType match for every sheet.
 						match = match && (sheetType == sheet.SheetType
-							|| sheetType == SheetTypes.UserSize_Optical_NonSeparator
-							|| sheetType == SheetTypes.UserSize_Static_NonSeparator);
+							|| sheetType == SheetTypes.NotSensorSize
+							|| sheetType == SheetTypes.NotSensorPos);
 					}
 					else
 					{
@@ -701,16 +702,16 @@ namespace SylaRio
 					// overall height. Cut adds section 3 and Perfo adds section 4, and all other
 					// types compare the height.
 					switch (sheet.SheetType) {
-						case SheetTypes.BondIntermediateImark:
+						case SheetTypes.IntermediateImarkDivided2:
 							match = match && section1 == sheetSection1;
 							match = match && section2 == sheetSection2;
 							break;
-						case SheetTypes.BondIntermediateImarkCut:
+						case SheetTypes.IntermediateImarkDivided3:
 							match = match && section1 == sheetSection1;
 							match = match && section2 == sheetSection2;
 							match = match && section3 == sheetSection3;
 							break;
-						case SheetTypes.BondIntermediateImarkPerfo:
+						case SheetTypes.IntermediateImarkDivided4:
 							match = match && section1 == sheetSection1;
 							match = match && section2 == sheetSection2;
 							match = match && section3 == sheetSection3;
@@ -735,22 +736,22 @@ namespace SylaRio
 				this.mLayoutSettings.SheetTypeId = string.Empty;
 
 				switch (this.mLayoutSettings.SheetType) {
-					case SheetTypes.Normal:
+					case SheetTypes.GapLabel:
 						formatKey = Language.Strings.SheetFormatFreeSizeLabel;
 						break;
-					case SheetTypes.Bank:
-					case SheetTypes.Recirculation:
-					case SheetTypes.Admission:
-					case SheetTypes.PassbookAnother:
-					case SheetTypes.PassbookCross:
-					case SheetTypes.TagAnother:
-					case SheetTypes.TagCross:
+					case SheetTypes.CenterHoleTag:
+					case SheetTypes.SideHoleTag:
+					case SheetTypes.RAngleTag:
+					case SheetTypes.ImarkTag:
+					case SheetTypes.SingleThreadTag:
+					case SheetTypes.SingleTag:
+					case SheetTypes.TagNotSpecified:
 						formatKey = Language.Strings.SheetFormatFreeSizeTag;
 						break;
-					case SheetTypes.NormalJournal:
-					case SheetTypes.Judgment:
-					case SheetTypes.JudgmentNotch:
-					case SheetTypes.Route:
+					case SheetTypes.JournalVariableSize:
+					case SheetTypes.JournalFeedBySize:
+					case SheetTypes.JournalNoFeed:
+					case SheetTypes.JournalNotSpecified:
 						// When a sheet name is already selected, formatKey stays empty and the
 						// current selection is kept. The free-size entry is chosen only when
 						// nothing is selected.
@@ -759,25 +760,25 @@ namespace SylaRio
 						else
 							formatKey = Language.Strings.SheetFormatFreeSizeJournal;
 						break;
-					case SheetTypes.VariableJournal:
+					case SheetTypes.VariableSizeJournalFeedBySize:
 						if (this.comboBoxSheetType.SelectedItem != null)
 							formatKey = string.Empty;
 						else
 							formatKey = Language.Strings.SheetFormatVariableSizeJournal;
 						break;
-					case SheetTypes.BondIntermediateImark:
-					case SheetTypes.BondIntermediateImarkCut:
-					case SheetTypes.BondIntermediateImarkPerfo:
+					case SheetTypes.IntermediateImarkDivided2:
+					case SheetTypes.IntermediateImarkDivided3:
+					case SheetTypes.IntermediateImarkDivided4:
 						formatKey = Language.Strings.SheetFormatFreeSizeIntermediateImark;
 						break;
-					case SheetTypes.UserSize_Optical_NonSeparator:
-					case SheetTypes.UserSize_Static_NonSeparator:
+					case SheetTypes.NotSensorSize:
+					case SheetTypes.NotSensorPos:
 						if (this.comboBoxSheetType.SelectedItem != null)
 							formatKey = string.Empty;
 						else
 							formatKey = Language.Strings.SheetFormatFreeSizeNonSeparatorLabel;
 						break;
-					case SheetTypes.VariableSize_NonSeparator_Optical:
+					case SheetTypes.VariableSizeNotSensorSize:
 						if (this.comboBoxSheetType.SelectedItem != null)
 							formatKey = string.Empty;
 						else

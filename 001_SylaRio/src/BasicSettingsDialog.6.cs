@@ -9,6 +9,8 @@ using DalleTro.Files;
 using DalleTro.PrinterInfos;
 using SylaRio.Language;
 using SylaRio.Properties;
+using ToolTypes = SylaRio.Properties.ToolTypes;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio
 {
@@ -90,7 +92,7 @@ namespace SylaRio
                     string deviceTypeString = comboBoxInputDevice.SelectedItem as string;
                     // For this tool type the device is taken from mDeviceTypeString instead of the
                     // combo box selection.
-                    if (Settings.Default.ToolType == ToolTypes.ELabeDesigner)
+                    if (Properties.Settings.Default.ToolType == ToolTypes.ELabeDesigner)
                     {
                         deviceTypeString = mDeviceTypeString;
                     }
@@ -116,16 +118,16 @@ namespace SylaRio
                 }
 
                 bool isUsePresetTable = IsAvailablePresetTable;
-                if (Settings.Default.ToolType == ToolTypes.ELabeDesigner)
+                if (Properties.Settings.Default.ToolType == ToolTypes.ELabeDesigner)
                 {
                     isUsePresetTable = isUsePresetTable &&
-                        Settings.Default.IsShowPresetTableWhenCreateProjectByELabeDesignner;
+                        Properties.Settings.Default.IsShowPresetTableWhenCreateProjectByELabeDesignner;
                 }
                 // The layout page and the project type page are alternatives. The layout page is
                 // offered only when no preset table is used, the layout selection is set to be
                 // visible and a template layout exists.
                 if (!isUsePresetTable &&
-                    Settings.Default.VisibleSelectDefaultLayout &&
+                    Properties.Settings.Default.VisibleSelectDefaultLayout &&
                     IsAvailableTemplateLayout)
                 {
                     if (!mWizardPages.Contains(tabPageLayout))
@@ -274,7 +276,7 @@ namespace SylaRio
         private void UpdateVersion(DeviceInfo deviceInfo)
         {
             InputDeviceInfo inputDeviceInfo = deviceInfo == null ? null : deviceInfo.InputDeviceInfo;
-            Settings settings = Settings.Default;
+            Settings settings = Properties.Settings.Default;
             List<InputDeviceInfo> tmp = new List<InputDeviceInfo>();
             if (deviceInfo != null && inputDeviceInfo != null)
             {
@@ -340,9 +342,9 @@ namespace SylaRio
 
             ComboBox.ObjectCollection items = comboBoxClearTimingSelectedLayout.Items;
             items.Clear();
-            items.Add(ClearTimingSequenceTypes.SelectingInInput);
-            items.Add(ClearTimingSequenceTypes.StatusChange);
-            items.Add(ClearTimingSequenceTypes.OnlyBeforeStatus);
+            items.Add(ClearTimingSequenceTypes.None);
+            items.Add(ClearTimingSequenceTypes.BootCompleted);
+            items.Add(ClearTimingSequenceTypes.DateChanged);
             comboBoxClearTimingSelectedLayout.SelectedItem = ClearTimingSelectedLayout;
         }
 
@@ -499,13 +501,13 @@ namespace SylaRio
                 groupBoxSearchBarcode.Enabled = mIsPresetTableProject;
                 switch (SearchBarcodeMode)
                 {
-                    case SearchBarcodeModes.SelectPresetTableField:
+                    case SearchBarcodeModes.selectPresetTableField:
                         radioButtonSelectPresetTableField.Checked = true;
                         radioButtonCompatibilityModeByFItoolPRO.Checked = false;
                         radioButtonCompatibilityModeByFItoolPRO.Enabled = !SelectMultipleLayout;
                         checkBoxUseDataJoinedItemForSearchBarcode.Enabled = false;
                         break;
-                    case SearchBarcodeModes.CompatibilityModeByFItoolPRO:
+                    case SearchBarcodeModes.compatibilityModeByFItoolPRO:
                         // While multiple layouts are selected, the compatibility mode is replaced
                         // by the preset table field choice. It also cannot be picked then.
                         radioButtonSelectPresetTableField.Checked = SelectMultipleLayout;
@@ -600,7 +602,7 @@ namespace SylaRio
                     minWidth = (decimal)pbi.MmToInch((float)mLayoutSettings.SheetWidthMin);
                     maxWidth = (decimal)pbi.MmToInch((float)mLayoutSettings.SheetWidthMax);
                     break;
-                case MeasureTypes.Millimeter:
+                case MeasureTypes.Mm:
                 default:
                     minHeight = mLayoutSettings.SheetHeightMin;
                     maxHeight = mLayoutSettings.SheetHeightMax;
@@ -697,7 +699,7 @@ namespace SylaRio
                                 comboBoxUpperLimitCheckReference.Text);
                             if (fi != null &&
                                 !string.IsNullOrEmpty(fi.Text) &&
-                                fi.DataType == DataTypes.Numeric &&
+                                fi.InputCharCheckType == InputCharCheckTypes.Numeric &&
                                 !fi.DataSet)
                             {
                                 double lowerLimit =
@@ -719,7 +721,7 @@ namespace SylaRio
                             comboBoxLowerLimitCheckReference.Text);
                         if (fi != null &&
                             !string.IsNullOrEmpty(fi.Text) &&
-                            fi.DataType == DataTypes.Numeric &&
+                            fi.InputCharCheckType == InputCharCheckTypes.Numeric &&
                             !fi.DataSet)
                         {
                             double lowerLimit = double.Parse(fi.Text);
@@ -739,7 +741,7 @@ namespace SylaRio
                                     comboBoxUpperLimitCheckReference.Text);
                                 if (ofi != null &&
                                     !string.IsNullOrEmpty(ofi.Text) &&
-                                    ofi.DataType == DataTypes.Numeric &&
+                                    ofi.InputCharCheckType == InputCharCheckTypes.Numeric &&
                                     !ofi.DataSet)
                                 {
                                     double upperLimit = double.Parse(ofi.Text);
@@ -763,7 +765,7 @@ namespace SylaRio
                         comboBoxUpperLimitCheckReference.Text);
                     if (fi != null &&
                         !string.IsNullOrEmpty(fi.Text) &&
-                        fi.DataType == DataTypes.Numeric &&
+                        fi.InputCharCheckType == InputCharCheckTypes.Numeric &&
                         !fi.DataSet)
                     {
                         // Surrounding spaces are trimmed before parsing. Text that is not numeric
@@ -790,7 +792,7 @@ namespace SylaRio
                             comboBoxLowerLimitCheckReference.Text);
                         if (fi != null &&
                             !string.IsNullOrEmpty(fi.Text) &&
-                            fi.DataType == DataTypes.Numeric &&
+                            fi.InputCharCheckType == InputCharCheckTypes.Numeric &&
                             !fi.DataSet)
                         {
                             double limit = double.Parse(fi.Text.Trim());
@@ -857,7 +859,7 @@ namespace SylaRio
             if (mType == SettingTypes.LayoutDefault)
             {
                 ComboBox tmp;
-                Settings settings = Settings.Default;
+                Settings settings = Properties.Settings.Default;
 
                 // The page set combines the wizard pages with those still in the TabControl, so
                 // the project type and layout pages count whether or not the dialog ran as a

@@ -9,6 +9,7 @@ using DalleTro.PrinterInfos;
 using DalleTro.Elements;
 using DalleTro.Help;
 using DalleTro.Files;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio
 {
@@ -342,7 +343,7 @@ namespace SylaRio
                 // The stored values are rounded to the millimetre precision of sheet sizes,
                 // whatever unit the user typed in. A value kept unchanged above can therefore
                 // still be re-rounded here.
-                int decimalPlaces = LayoutSettings.GetDecimalPlacesOfSheetSize(DalleTro.MeasureTypes.Millimeter);
+                int decimalPlaces = LayoutSettings.GetDecimalPlacesOfSheetSize(DalleTro.MeasureTypes.Mm);
                 settings.SheetHeight = Math.Round(height, decimalPlaces, MidpointRounding.AwayFromZero);
                 settings.SheetWidth = Math.Round(width, decimalPlaces, MidpointRounding.AwayFromZero);
                 settings.Section1Height = Math.Round(section1Height, decimalPlaces, MidpointRounding.AwayFromZero);
@@ -367,11 +368,11 @@ namespace SylaRio
             // below; this only records which source is used.
             if (this.checkBoxIsReferenceCommonSettingsTaxRate.Checked)
             {
-                settings.UsedRateType = UsedRateTypes.CommonSettings;
+                settings.UsedRateType = UsedRateTypes.Variable;
             }
             else
             {
-                settings.UsedRateType = UsedRateTypes.ProjectSetting;
+                settings.UsedRateType = UsedRateTypes.Layout;
             }
 
             // A rate is written only when the compared value differs from the stored one, and it
@@ -427,37 +428,8 @@ namespace SylaRio
             /* カッター設定の初期化が有効な場合だけ、切り取り動作を初期化設定する */
             if (this.mCutterDefaultSet)
             {
-                // FullCut is the fallback, so any sheet type not listed, including ones added
-                // later, gets a full cut.
-                DalleTro.Files.CutterActions cutterAction = CutterActions.FullCut;
-                switch (this.mLayoutSettings.SheetType)
-                {
-                    case DalleTro.PrinterInfos.SheetTypes.SheetUn:
-                    case DalleTro.PrinterInfos.SheetTypes.SheetEc:
-                        cutterAction = CutterActions.FullCut;
-                        break;
-                    case DalleTro.PrinterInfos.SheetTypes.SheetNh:
-                    case DalleTro.PrinterInfos.SheetTypes.SheetBs:
-                    case DalleTro.PrinterInfos.SheetTypes.SheetMb64:
-                    case DalleTro.PrinterInfos.SheetTypes.Printable:
-                    case DalleTro.PrinterInfos.SheetTypes.Postcard:
-                        cutterAction = CutterActions.HalfCut;
-                        break;
-                    case DalleTro.PrinterInfos.SheetTypes.Label:
-                    case DalleTro.PrinterInfos.SheetTypes.TransferSheet:
-                    case DalleTro.PrinterInfos.SheetTypes.Envelope:
-                    case DalleTro.PrinterInfos.SheetTypes.Photo:
-                    case DalleTro.PrinterInfos.SheetTypes.Receipt:
-                    case DalleTro.PrinterInfos.SheetTypes.Provisional:
-                    case DalleTro.PrinterInfos.SheetTypes.SheetHs:
-                    case DalleTro.PrinterInfos.SheetTypes.SheetBank:
-                    case DalleTro.PrinterInfos.SheetTypes.A4:
-                    default:
-                        cutterAction = CutterActions.FullCut;
-                        break;
-                }
-                // The cutter action is chosen from SheetType after SensorType has been assigned
-                // above, so the assignment must stay before the switch.
+                // Every sheet type gets a cut after each label.
+                DalleTro.Files.CutterActions cutterAction = CutterActions.EachCut;
                 this.mLayoutSettings.CutterAction = cutterAction;
 
                 /* 強制排出時の切り取り動作が有効な場合だけ、強制排出時の切り取り動作も初期化設定する */
@@ -492,16 +464,16 @@ namespace SylaRio
             {
                 switch ((SheetTypes)sensorType)
                 {
-                    case SheetTypes.SheetHs:
+                    case SheetTypes.IntermediateImarkDivided2:
                         isEnabledFirstIntermediateImark = true;
                         isEnabledSecondIntermediateImark = true;
                         break;
-                    case SheetTypes.SheetBank:
+                    case SheetTypes.IntermediateImarkDivided3:
                         isEnabledFirstIntermediateImark = true;
                         isEnabledSecondIntermediateImark = true;
                         isEnabledThirdIntermediateImark = true;
                         break;
-                    case SheetTypes.A4:
+                    case SheetTypes.IntermediateImarkDivided4:
                         isEnabledFirstIntermediateImark = true;
                         isEnabledSecondIntermediateImark = true;
                         isEnabledThirdIntermediateImark = true;
@@ -555,8 +527,8 @@ namespace SylaRio
 
             /* ジャーナル紙および区切りなしラベルの場合は用紙の高さを操作できないようにする */
             var isHeightAutoSizingType =
-                (this.mLayoutSettings.SheetType == SheetTypes.Receipt && this.mLayoutSettings.IsJournalPaper) ||
-                (this.mLayoutSettings.SheetType == SheetTypes.Label2 && this.mLayoutSettings.NonSeparatorLabel);
+                (this.mLayoutSettings.SheetType == SheetTypes.JournalVariableSize && this.mLayoutSettings.IsJournalPaper) ||
+                (this.mLayoutSettings.SheetType == SheetTypes.ImarkLabel && this.mLayoutSettings.NonSeparatorLabel);
             // Journal receipts and labels without separators size their height automatically, so
             // the height stays locked for them as well.
             this.numericUpDownHeight.Enabled = this.numericUpDownHeight.Enabled && (!isHeightAutoSizingType);
@@ -741,7 +713,7 @@ namespace SylaRio
                 MeasureTypes measure = LibraryConfiguration.Default.UnitOfLength;
                 switch (measure)
                 {
-                    case MeasureTypes.Millimeter:
+                    case MeasureTypes.Mm:
                     {
                         minHeight = this.mLayoutSettings.SheetHeightMin;
                         maxHeight = this.mLayoutSettings.SheetHeightMax;

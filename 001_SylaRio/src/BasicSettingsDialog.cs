@@ -6,6 +6,7 @@ using DalleTro.Elements;
 using DalleTro.Projects;
 using System.Collections.Generic;
 using DalleTro.PrinterInfos;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio
 {

@@ -11,6 +11,8 @@ using DalleTro.PrinterInfos;
 
 using SylaRio.Properties;
 using SylaRio.Language;
+using ToolTypes = SylaRio.Properties.ToolTypes;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio
 {
@@ -60,7 +62,7 @@ namespace SylaRio
                     // info is never null here because the enclosing check already requires it, so
                     // the unit always comes from LibraryConfiguration and the mm branch is never
                     // taken.
-                    MeasureTypes measure = info == null ? MeasureTypes.mm : LibraryConfiguration.Default.UnitOfLength;
+                    MeasureTypes measure = info == null ? MeasureTypes.Mm : LibraryConfiguration.Default.UnitOfLength;
                     int unitPlaces = LayoutSettings.GetDecimalPlacesOfSheetSize(measure);
                     decimal num = neSender.Value;
                     // Only the fractional part is kept. For example, 12.345 gives a span of 0.345.
@@ -560,7 +562,7 @@ namespace SylaRio
                     radioButtonSelectPresetTableField.Checked = true;
                     radioButtonCompatibilityModeByFItoolPRO.Enabled = false;
                     checkBoxUseDataJoinedItemForSearchBarcode.Enabled = false;
-                    mSearchBarcodeMode = SearchBarcodeModes.SelectPresetTableField;
+                    mSearchBarcodeMode = SearchBarcodeModes.selectPresetTableField;
                     // AwtH_
                     if (IsEnabledSelectedLayout)
                     {
@@ -629,12 +631,12 @@ namespace SylaRio
             {
                 if (sender == radioButtonSelectPresetTableField)
                 {
-                    mSearchBarcodeMode = SearchBarcodeModes.SelectPresetTableField;
+                    mSearchBarcodeMode = SearchBarcodeModes.selectPresetTableField;
                     checkBoxUseDataJoinedItemForSearchBarcode.Enabled = false;
                 }
                 else if (sender == radioButtonCompatibilityModeByFItoolPRO)
                 {
-                    mSearchBarcodeMode = SearchBarcodeModes.CompatibilityModeByFItoolPRO;
+                    mSearchBarcodeMode = SearchBarcodeModes.compatibilityModeByFItoolPRO;
                     checkBoxUseDataJoinedItemForSearchBarcode.Enabled = true;
                 }
             }
@@ -662,7 +664,7 @@ namespace SylaRio
             {
                 PrinterInfo selectedPrinterInfo;
                 string selectedDeviceTypeString;
-                if (mType == SettingTypes.NewProject)
+                if (mType == SettingTypes.ProjectNew)
                 {
                     try
                     {
@@ -791,7 +793,7 @@ namespace SylaRio
         {
             try
             {
-                if(mType == SettingTypes.NewProject)
+                if(mType == SettingTypes.ProjectNew)
                 {
                     // In the wizard, Cancel acts as Back. Setting DialogResult to None stops the
                     // cancel button's result from closing the form.
@@ -874,7 +876,7 @@ namespace SylaRio
             mLayoutSettings.InitializePrinter(selectedPrinterInfo.No, selectedInputDeviceInfo.DeviceTypeString);
 
             var printerSheetInfo = mLayoutSettings.PrinterInfo?.SheetInfo;
-            if (mType == SettingTypes.NewProject || mType == SettingTypes.ProjectConvert) // J[^Cvɍ쐬VpČS̃v^ɑΉ
+            if (mType == SettingTypes.ProjectNew || mType == SettingTypes.ProjectConvert) // J[^Cvɍ쐬VpČS̃v^ɑΉ
             {
                 if (printerSheetInfo != null)
                 {

@@ -235,7 +235,7 @@ namespace SylaRio
 
             // Handheld-printer projects with date and time enabled ask for confirmation first. The
             // GUID lets MessageBoxCheck remember a "do not show again" choice.
-            if (inputDeviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.HandyPrinter &&
+            if (inputDeviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.LorveVel &&
                 project.IsDateTimeEnabled)
             {
                 DialogResult dialogResult = DalleTro.MessageBoxCheck.Show(
@@ -350,14 +350,14 @@ namespace SylaRio
                 default:
                     return CommandOutput.OutputToSdCard(commandOutputSettings, progress);
 
-                case CommandOutputTypes.Ftp:
+                case CommandOutputTypes.FtpUpload:
                     return CommandOutput.OutputToFtpServer(commandOutputSettings, progress);
 
                 case CommandOutputTypes.Archive:
                     {
                         switch (commandOutputSettings.TransferType)
                         {
-                            case TransferTypes.None:
+                            case TransferTypes.DeviceAndDrive:
                                 return CommandOutput.OutputToArchive(commandOutputSettings, progress);
 
                             case TransferTypes.Mtp:
@@ -374,7 +374,7 @@ namespace SylaRio
                         }
                     }
 
-                case CommandOutputTypes.Usb:
+                case CommandOutputTypes.UsbDownload:
                     return CommandOutput.OutputToUsb(commandOutputSettings, progress);
             }
         }
@@ -422,7 +422,7 @@ namespace SylaRio
                 return null;
             }
 
-            if (inputDeviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.HandyPrinter &&
+            if (inputDeviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.LorveVel &&
                 project.IsDateTimeEnabled)
             {
                 DialogResult dialogResult = DalleTro.MessageBoxCheck.Show(
@@ -764,7 +764,7 @@ namespace SylaRio
                 return null;
             }
 
-            if (inputDeviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.HandyPrinter &&
+            if (inputDeviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.LorveVel &&
                 project.IsDateTimeEnabled)
             {
                 DialogResult dialogResult = DalleTro.MessageBoxCheck.Show(
@@ -833,7 +833,7 @@ namespace SylaRio
             using (CommandOutputDialog commandOutputDialog = new CommandOutputDialog(
                 project,
                 transferProFile,
-                CommandOutputTypes.Usb,
+                CommandOutputTypes.UsbDownload,
                 Language.Strings.UsbDownload,
                 false))
             {
@@ -1391,7 +1391,7 @@ namespace SylaRio
                     // an archive.
                     switch (ftpUploadSettings.Value.TransferSettings.CommandOutputFtpUploadType)
                     {
-                        case FtpUploadTypes.FtpServer:
+                        case FtpUploadTypes.Server:
                             {
                                 Uri ftpUri = new Uri(
                                     ftpUploadSettings.Value.TransferSettings.CommandOutputFtpServerAddress);
@@ -1504,7 +1504,7 @@ namespace SylaRio
                     if (isSucceeded)
                     {
                         return new CommandOutputResult(
-                            CommandOutputTypes.Ftp,
+                            CommandOutputTypes.FtpUpload,
                             outputFileGenerator.OutputDateTime,
                             null);
                     }
@@ -1551,33 +1551,7 @@ namespace SylaRio
 
             ftpTransferSettings.SetSasFileName(project);
 
-            // For this tool type the confirmation dialog is used and the settings are not written
-            // back. In the other branch the edited settings are saved to the application settings.
-            if (LibraryConfiguration.Default.ToolType == ToolTypes.LorveVelSqlite)
-            {
-                using (FtpTransferConfirmationDialog dialog = new FtpTransferConfirmationDialog())
-                {
-                    dialog.SetValues(ftpTransferSettings);
-                    dialog.ProFileName = ftpProfileName;
-                    dialog.IsProFile = (ftpDataFile != null);
-                    dialog.CheckFtpServerSettings();
-                    dialog.Text = Language.Strings.FtpServerConnectionConfirmation;
-
-                    DialogResult dialogResult = dialog.ShowDialog();
-                    if (dialogResult != DialogResult.OK)
-                    {
-                        return null;
-                    }
-
-                    ftpTransferSettings.FtpFileName = dialog.FileName;
-                    ftpTransferSettings.CommandOutputFtpServerAddress = dialog.Address;
-                    ftpTransferSettings.CommandOutputFtpServerUserName = dialog.UserName;
-                    ftpTransferSettings.CryptoCommandOutputFtpServerPassword = dialog.Password;
-                    ftpTransferSettings.CommandOutputFtpServerEnableSsl = dialog.EnableSsl;
-                    ftpTransferSettings.FtpTransferMode = dialog.FtpTransferMode;
-                }
-            }
-            else
+            // The edited settings are saved to the application settings.
             {
                 using (FtpUploadSettingsDialog dialog = new FtpUploadSettingsDialog())
                 {
@@ -1600,7 +1574,7 @@ namespace SylaRio
                     ftpTransferSettings.CommandOutputFtpUploadType = dialog.UploadType;
                     switch (ftpTransferSettings.CommandOutputFtpUploadType)
                     {
-                        case FtpUploadTypes.FtpServer:
+                        case FtpUploadTypes.Server:
                             {
                                 ftpTransferSettings.CommandOutputFtpServerAddress = dialog.FtpServerAddress;
                                 ftpTransferSettings.CommandOutputFtpServerUserName = dialog.FtpServerUserName;
@@ -3118,7 +3092,7 @@ namespace SylaRio
 
                     switch (ftpUploadSettings.Value.TransferSettings.CommandOutputFtpUploadType)
                     {
-                        case FtpUploadTypes.FtpServer:
+                        case FtpUploadTypes.Server:
                             {
                                 Uri ftpUri = new Uri(
                                     ftpUploadSettings.Value.TransferSettings.CommandOutputFtpServerAddress);
@@ -3616,7 +3590,7 @@ namespace SylaRio
                     if (isSucceeded)
                     {
                         result = new CommandOutputResult(
-                            CommandOutputTypes.Usb,
+                            CommandOutputTypes.UsbDownload,
                             outputFileGenerator.OutputDateTime,
                             null);
                     }
@@ -3743,7 +3717,7 @@ namespace SylaRio
             }
 
             if (inputDeviceInfo != null &&
-                inputDeviceInfo.PriceItemInfo.SymbolType == CurrencySymbolTypes.TelriviaChange)
+                inputDeviceInfo.PriceItemInfo.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified)
             {
                 string outputCurrencySymbolDirectory = CommandOutputCurrencySymbol.GetCurrencySymbolOutputDirectory(
                 outputDirectory, commandDataDirectory);
@@ -4042,7 +4016,7 @@ namespace SylaRio
                                 response.Target);
                             break;
                         }
-                    case TransferMethod.UploadFile:
+                    case TransferMethod.Upload:
                         {
                             method = string.Format(
                                 CultureInfo.InvariantCulture,

@@ -290,9 +290,9 @@ namespace SylaRio
                 return presetTableInfo != null
                     ? this.CommandOutputType switch
                     {
-                        CommandOutputTypes.SDCard => presetTableInfo.IsEditableOnConsoleThroughSDCard,
-                        CommandOutputTypes.Usb => presetTableInfo.IsEditableOnConsoleThroughUsb,
-                        CommandOutputTypes.Ftp => presetTableInfo.IsEditableOnConsoleThroughFtp,
+                        CommandOutputTypes.SdCard => presetTableInfo.IsEditableOnConsoleThroughSDCard,
+                        CommandOutputTypes.UsbDownload => presetTableInfo.IsEditableOnConsoleThroughUsb,
+                        CommandOutputTypes.FtpUpload => presetTableInfo.IsEditableOnConsoleThroughFtp,
                         _ => false,
                     }
                     : false;
@@ -316,13 +316,13 @@ namespace SylaRio
                 bool isAvailableSDCard = functionInfo.IsAvailableSDCardOutput;
                 if (isAvailableSDCard)
                 {
-                    list.Add(CommandOutputTypes.SDCard);
+                    list.Add(CommandOutputTypes.SdCard);
                 }
                 // FTP upload is offered only for preset-table projects on devices that can write
                 // to an SD card.
                 if (isAvailableSDCard && this.mProject.IsPresetTableProject)
                 {
-                    list.Add(CommandOutputTypes.Ftp);
+                    list.Add(CommandOutputTypes.FtpUpload);
                 }
                 if (functionInfo.IsAvailableArchiveOutput)
                 {
@@ -331,7 +331,7 @@ namespace SylaRio
                 // USB download is offered only when the device defines a USB ID.
                 if (!string.IsNullOrEmpty(functionInfo.UsbId))
                 {
-                    list.Add(CommandOutputTypes.Usb);
+                    list.Add(CommandOutputTypes.UsbDownload);
                 }
             }
             return list;
@@ -343,12 +343,12 @@ namespace SylaRio
         /// 選択されている出力タイプを返す
         /// </summary>
         private CommandOutputTypes CommandOutputType => comboBoxOutputType.SelectedItem is string selectedStr
-                    ? selectedStr == Strings.SDCardOutput ? CommandOutputTypes.SDCard
-                    : selectedStr == Strings.FtpUpload ? CommandOutputTypes.Ftp
+                    ? selectedStr == Strings.SDCardOutput ? CommandOutputTypes.SdCard
+                    : selectedStr == Strings.FtpUpload ? CommandOutputTypes.FtpUpload
                     : selectedStr == Strings.ArchiveOutput ? CommandOutputTypes.Archive
-                    : selectedStr == Strings.UsbDownload ? CommandOutputTypes.Usb
-                    : CommandOutputTypes.SDCard
-                    : CommandOutputTypes.SDCard;
+                    : selectedStr == Strings.UsbDownload ? CommandOutputTypes.UsbDownload
+                    : CommandOutputTypes.SdCard
+                    : CommandOutputTypes.SdCard;
         #endregion // プロパティ
 
         #region プロパティ
@@ -378,10 +378,10 @@ namespace SylaRio
                         {
                             if (string.Equals(selectedStr, sasDataFile.ToString()))
                             {
-                                // Undefined here means "a transfer profile is selected". The
+                                // ProFile here means "a transfer profile is selected". The
                                 // property getters below and GetCommandOutputSettings resolve it
                                 // to the profile's own type.
-                                return TransferTypes.Undefined;
+                                return TransferTypes.ProFile;
                             }
                         }
                     }
@@ -392,7 +392,7 @@ namespace SylaRio
                         {
                             if (string.Equals(selectedStr, ftpDataFile.ToString()))
                             {
-                                return TransferTypes.Undefined;
+                                return TransferTypes.ProFile;
                             }
                         }
                     }
@@ -403,7 +403,7 @@ namespace SylaRio
                         {
                             if (string.Equals(selectedStr, deviceAndDriveDataFile.ToString()))
                             {
-                                return TransferTypes.Undefined;
+                                return TransferTypes.ProFile;
                             }
                         }
                     }
@@ -438,7 +438,7 @@ namespace SylaRio
                 SasDataFile selectedFile = null;
                 // Each profile property looks up its own profile type. At most one of the three
                 // returns a file, and only when a profile is selected.
-                if (this.TransferType == TransferTypes.Undefined && this.mTransferProFile != null)
+                if (this.TransferType == TransferTypes.ProFile && this.mTransferProFile != null)
                 {
                     SasDataFile[] sasDataFiles = this.mTransferProFile.SasDataFiles();
                     if (sasDataFiles != null)
@@ -467,7 +467,7 @@ namespace SylaRio
             get
             {
                 FtpDataFile selectedFile = null;
-                if (this.TransferType == TransferTypes.Undefined && this.mTransferProFile != null)
+                if (this.TransferType == TransferTypes.ProFile && this.mTransferProFile != null)
                 {
                     FtpDataFile[] ftpDataFiles = this.mTransferProFile.FtpDataFiles();
                     if (ftpDataFiles != null)
@@ -496,7 +496,7 @@ namespace SylaRio
             get
             {
                 DeviceAndDriveDataFile selectedFile = null;
-                if (this.TransferType == TransferTypes.Undefined && this.mTransferProFile != null)
+                if (this.TransferType == TransferTypes.ProFile && this.mTransferProFile != null)
                 {
                     DeviceAndDriveDataFile[] deviceAndDriveDataFiles = this.mTransferProFile.DeviceAndDriveDataFiles();
                     if (deviceAndDriveDataFiles != null)
@@ -913,7 +913,7 @@ namespace SylaRio
             // The order of the checks decides the type when a profile is selected. A SAS profile
             // gives Sas, an FTP profile gives Ftp, and anything else, including a device-and-drive
             // profile, gives DeviceAndDrive.
-            if (transferType == TransferTypes.Undefined)
+            if (transferType == TransferTypes.ProFile)
             {
                 // 選択された転送プロファイルの種類から転送タイプを決定する
                 if (sasDataFile != null)
@@ -967,7 +967,7 @@ namespace SylaRio
                     {
                         string projectName = Project.GetProjectFolderName(project.Name);
                         string projectCommandFolder = Path.Combine(projectName, DalleTro.PathUtils.CommandFolder);
-                        if (inputDeviceInfo.FormatInfo.OutputFormat == CommandOutputFormatTypes.Kibacom)
+                        if (inputDeviceInfo.FormatInfo.OutputFormat == CommandOutputFormatTypes.Xml)
                         {
                             string commandIndexPath = Path.Combine(projectCommandFolder, inputDeviceInfo.CommandXmlIndexPath);
                             // プロジェクトからファイルを取得する
@@ -1037,7 +1037,7 @@ namespace SylaRio
                         string projectName = Project.GetProjectFolderName(project.Name);
                         string projectCommandFolder = Path.Combine(projectName, DalleTro.PathUtils.CommandFolder);
                         // プロジェクトからファイルを取得する
-                        if (inputDeviceInfo.FormatInfo.OutputFormat == CommandOutputFormatTypes.Kibacom)
+                        if (inputDeviceInfo.FormatInfo.OutputFormat == CommandOutputFormatTypes.Xml)
                         {
                             string commandIndexPath = Path.Combine(projectCommandFolder, inputDeviceInfo.CommandXmlIndexPath);
                             project.ProjectArchive.CopyFileTo(commandIndexPath, tempStatusFile);
@@ -1087,7 +1087,7 @@ namespace SylaRio
                         string projectName = Project.GetProjectFolderName(project.Name);
                         string projectCommandFolder = Path.Combine(projectName, DalleTro.PathUtils.CommandFolder);
                         // プロジェクトからファイルを取得する
-                        if (inputDeviceInfo.FormatInfo.OutputFormat == CommandOutputFormatTypes.Kibacom)
+                        if (inputDeviceInfo.FormatInfo.OutputFormat == CommandOutputFormatTypes.Xml)
                         {
                             string commandIndexPath = Path.Combine(projectCommandFolder, inputDeviceInfo.CommandXmlIndexPath);
                             project.ProjectArchive.CopyFileTo(commandIndexPath, tempStatusFile);
@@ -1190,16 +1190,16 @@ namespace SylaRio
             {
                 switch (item)
                 {
-                    case CommandOutputTypes.SDCard:
+                    case CommandOutputTypes.SdCard:
                         items.Add(Strings.SDCardOutput);
-                        if (commandOutputType == CommandOutputTypes.SDCard)
+                        if (commandOutputType == CommandOutputTypes.SdCard)
                         {
                             this.comboBoxOutputType.SelectedIndex = items.Count - 1;
                         }
                         break;
-                    case CommandOutputTypes.Ftp:
+                    case CommandOutputTypes.FtpUpload:
                         items.Add(Strings.FtpUpload);
-                        if (commandOutputType == CommandOutputTypes.Ftp)
+                        if (commandOutputType == CommandOutputTypes.FtpUpload)
                         {
                             this.comboBoxOutputType.SelectedIndex = items.Count - 1;
                         }
@@ -1211,9 +1211,9 @@ namespace SylaRio
                             this.comboBoxOutputType.SelectedIndex = items.Count - 1;
                         }
                         break;
-                    case CommandOutputTypes.Usb:
+                    case CommandOutputTypes.UsbDownload:
                         items.Add(Strings.UsbDownload);
-                        if (commandOutputType == CommandOutputTypes.Usb)
+                        if (commandOutputType == CommandOutputTypes.UsbDownload)
                         {
                             this.comboBoxOutputType.SelectedIndex = items.Count - 1;
                         }
@@ -1265,9 +1265,9 @@ namespace SylaRio
                         {
 
                             items.Add(dataFile.ToString());
-                            // Undefined as the saved type means a transfer profile was chosen last
+                            // ProFile as the saved type means a transfer profile was chosen last
                             // time. It is matched again by its display name.
-                            if (defaultTransferType == TransferTypes.Undefined && string.Equals(dataFile.ToString(), transferProFileName))
+                            if (defaultTransferType == TransferTypes.ProFile && string.Equals(dataFile.ToString(), transferProFileName))
                             {
                                 this.comboBoxTransferType.SelectedIndex = items.Count - 1;
                             }
@@ -1341,9 +1341,9 @@ namespace SylaRio
                         default:
                             break;
                     }
-                    // Undefined is skipped, so a saved profile selection made above is not
+                    // ProFile is skipped, so a saved profile selection made above is not
                     // replaced by an enum item.
-                    if (defaultTransferType == value && value != TransferTypes.Undefined)
+                    if (defaultTransferType == value && value != TransferTypes.ProFile)
                     {
                         this.comboBoxTransferType.SelectedIndex = items.Count - 1;
                     }

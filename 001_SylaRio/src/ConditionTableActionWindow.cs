@@ -626,7 +626,7 @@ namespace SylaRio
             if ((converter != null) && (context != null))
             {
                 // Item
-                colActionTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionTypes.Item, typeof(string)));
+                colActionTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionTypes.PrintingStatus, typeof(string)));
             }
         }
 
@@ -651,7 +651,7 @@ namespace SylaRio
             if ((converter != null) && (context != null))
             {
                 // Reference
-                colTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionFixOrReferenceTypes.Reference, typeof(string)));
+                colTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionFixOrReferenceTypes.Fixed, typeof(string)));
             }
         }
 
@@ -677,8 +677,8 @@ namespace SylaRio
             {
                 // Print
                 colValueTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionValueTypes.Print, typeof(string)));
-                colValueTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionValueTypes.NotPrint, typeof(string)));
-                colValueTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionValueTypes.Undefined, typeof(string)));
+                colValueTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionValueTypes.DoNotPrint, typeof(string)));
+                colValueTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionValueTypes.UsePropertyIsPrint, typeof(string)));
             }
         }
 
@@ -791,13 +791,13 @@ namespace SylaRio
                     context = new TypeDescriptorContext(this.Site, mConditionTableAction, property);
                 }
 
-                // An empty selection is replaced by the converter's text for Undefined before it
+                // An empty selection is replaced by the converter's text for the default value before it
                 // is converted back into the property value.
                 if (null == e.FormattedValue || e.FormattedValue.ToString().Equals(""))
                 {
                     if (context != null)
                     {
-                        type = (string)converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.Undefined, typeof(string));
+                        type = (string)converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionTypes.PrintingStatus, typeof(string));
                     }
                     else
                     {
@@ -838,7 +838,7 @@ namespace SylaRio
                 {
                     if (context != null)
                     {
-                        type = (string)converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentValueTypes.Undefined, typeof(string));
+                        type = (string)converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionFixOrReferenceTypes.Fixed, typeof(string));
                     }
                     else
                     {
@@ -876,7 +876,7 @@ namespace SylaRio
                 {
                     if (context != null)
                     {
-                        type = (string)converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentValueTypes.Undefined, typeof(string));
+                        type = (string)converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionValueTypes.UsePropertyIsPrint, typeof(string));
                     }
                     else
                     {

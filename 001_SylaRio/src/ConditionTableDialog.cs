@@ -94,7 +94,7 @@ namespace SylaRio {
             string judgmentValue = item.JudgmentValue1;
             // Text judgment values are shown inside double quotes. The quotes are written into the
             // item itself here and taken off again in FormClosed. An empty value is left unquoted.
-            if (item.JudgmentFormatType == ConditionTableJudgmentFormatTypes.Text && !judgmentValue.Equals("")) {
+            if (item.JudgmentFormatType == ConditionTableJudgmentFormatTypes.CharacterString && !judgmentValue.Equals("")) {
               item.JudgmentValue1 = "\"" + judgmentValue + "\"";
             }
 
@@ -139,7 +139,7 @@ namespace SylaRio {
           LayoutConditionTableItem item = GetConditionTableItem(row);
           if (item != null) {
             string judgmentValue = item.JudgmentValue1;
-            if (item.JudgmentFormatType == ConditionTableJudgmentFormatTypes.Text && 
+            if (item.JudgmentFormatType == ConditionTableJudgmentFormatTypes.CharacterString && 
                 judgmentValue.StartsWith("\"") && judgmentValue.EndsWith("\"")) {
               item.JudgmentValue1 = judgmentValue.Substring(1, judgmentValue.Length - 2);
             }
@@ -347,7 +347,7 @@ namespace SylaRio {
     // 判定値１を表示する
     private void setDataGridViewRowJudgmentValue1(LayoutConditionTableItem conditionTableItem, DataGridViewRow dataGridViewRow) {
         String judgmentValue1 = conditionTableItem.JudgmentValue1;
-        if (conditionTableItem.JudgmentFormatType == ConditionTableJudgmentFormatTypes.Text) {
+        if (conditionTableItem.JudgmentFormatType == ConditionTableJudgmentFormatTypes.CharacterString) {
             // The check on both ends stops the quotes from being added twice when the value
             // already carries them from LoadConditionTable. An empty text value is shown as "".
             if (!judgmentValue1.StartsWith("\"") || !judgmentValue1.EndsWith("\"")) {
@@ -690,8 +690,8 @@ namespace SylaRio {
             context = new TypeDescriptorContext(this.Site, mConditionTable, property);
         }
         if (converter != null && context != null) {
-            items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentFormatTypes.Text, typeof(string)));
-            items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentFormatTypes.Number, typeof(string)));
+            items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentFormatTypes.CharacterString, typeof(string)));
+            items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentFormatTypes.Value, typeof(string)));
             ret = false;
         }
         if (!ret && value != null) {
@@ -729,23 +729,23 @@ namespace SylaRio {
             // The choices depend on the row's format type: six text comparisons or eight number
             // comparisons. Equal and NotEqual are in both lists, and EqualSmall is in the number
             // list only.
-            if (mConditionTable.Items[rowIndex].JudgmentFormatType == ConditionTableJudgmentFormatTypes.Text) {
-                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.Equal, typeof(string)));
+            if (mConditionTable.Items[rowIndex].JudgmentFormatType == ConditionTableJudgmentFormatTypes.CharacterString) {
+                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.Equals, typeof(string)));
                 items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.NotEqual, typeof(string)));
-                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.PartialMatch, typeof(string)));
-                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.NotPartialMatch, typeof(string)));
-                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.PartialMatchBegin, typeof(string)));
-                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.PartialMatchEnd, typeof(string)));
+                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.ContainsValue, typeof(string)));
+                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.NotContainsValue, typeof(string)));
+                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.StartWithAValue, typeof(string)));
+                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.EndWithAValue, typeof(string)));
                 ret = false;
-            } else if (mConditionTable.Items[rowIndex].JudgmentFormatType == ConditionTableJudgmentFormatTypes.Number) {
-                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.EqualSmall, typeof(string)));
-                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.Small, typeof(string)));
-                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.Equal, typeof(string)));
+            } else if (mConditionTable.Items[rowIndex].JudgmentFormatType == ConditionTableJudgmentFormatTypes.Value) {
+                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.LessThanOrEqualTo, typeof(string)));
+                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.LessThan, typeof(string)));
+                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.Equals, typeof(string)));
                 items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.NotEqual, typeof(string)));
-                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.EqualBig, typeof(string)));
-                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.Big, typeof(string)));
-                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.EqualRange, typeof(string)));
-                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.OutRange, typeof(string)));
+                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.GreaterThanOrEqualTo, typeof(string)));
+                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.GreaterThan, typeof(string)));
+                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.BetweenFollowingValues, typeof(string)));
+                items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.ExceptForFollowingValues, typeof(string)));
                 ret = false;
             }
         }
@@ -781,7 +781,7 @@ namespace SylaRio {
             context = new TypeDescriptorContext(this.Site, mConditionTable, property);
         }
         if (converter != null && context != null) {
-            items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentValueTypes.Standard, typeof(string)));
+            items.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentValueTypes.Fixed, typeof(string)));
             ret = false;
         }
         if (!ret && value != null) {
@@ -894,7 +894,7 @@ namespace SylaRio {
       // An emptied combo falls back to Text, so a row always keeps a format type.
       if (e.FormattedValue == null || e.FormattedValue.ToString().Equals("")) {
           if (context != null) {
-              strValue = (string)converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentFormatTypes.Text, typeof(string));
+              strValue = (string)converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentFormatTypes.CharacterString, typeof(string));
           } else {
               return;
           }
@@ -911,12 +911,12 @@ namespace SylaRio {
         // stays selected.
         if (type != item.JudgmentFormatType) {
           switch (item.JudgmentFormatType) {
-            case ConditionTableJudgmentFormatTypes.Text:
-              item.JudgmentCondition = ConditionTableJudgmentConditionTypes.Equal;
+            case ConditionTableJudgmentFormatTypes.CharacterString:
+              item.JudgmentCondition = ConditionTableJudgmentConditionTypes.Equals;
               break;
 
-            case ConditionTableJudgmentFormatTypes.Number:
-              item.JudgmentCondition = ConditionTableJudgmentConditionTypes.EqualSmall;
+            case ConditionTableJudgmentFormatTypes.Value:
+              item.JudgmentCondition = ConditionTableJudgmentConditionTypes.LessThanOrEqualTo;
               break;
           }
         }
@@ -942,7 +942,7 @@ namespace SylaRio {
       // An emptied condition falls back to EqualSmall, whatever the format type.
       if (e.FormattedValue == null || e.FormattedValue.ToString().Equals("")) {
           if (context != null) {
-              strValue = (string)converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.EqualSmall, typeof(string));
+              strValue = (string)converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentConditionTypes.LessThanOrEqualTo, typeof(string));
           } else {
               return;
           }
@@ -972,7 +972,7 @@ namespace SylaRio {
       // An emptied value type falls back to Standard, the only choice offered.
       if (e.FormattedValue == null || e.FormattedValue.ToString().Equals("")) {
           if (context != null) {
-              strValue = (string)converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentValueTypes.Standard, typeof(string));
+              strValue = (string)converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableJudgmentValueTypes.Fixed, typeof(string));
           } else {
               return;
           }

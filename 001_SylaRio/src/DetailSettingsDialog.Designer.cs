@@ -12,6 +12,7 @@ using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Help;
 using DalleTro.PrinterInfos;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio
 {
@@ -388,7 +389,7 @@ namespace SylaRio
 						PrinterInfo printer = this.mLayoutSettings.PrinterInfo;
 						if (printer == null)
 						{
-							unit = MeasureTypes.mm;
+							unit = MeasureTypes.Mm;
 						}
 						else
 						{
@@ -619,7 +620,7 @@ namespace SylaRio
 			else
 			{
 				PrinterOperationInfo operationInfo = printer.OperationInfo;
-				if (LibraryConfiguration.Default.UnitOfLength == MeasureTypes.inch)
+				if (LibraryConfiguration.Default.UnitOfLength == MeasureTypes.Inch)
 				{
 					text = operationInfo.Speeds[trackBarSpeed.Value].DescriptionForEnglishUnits;
 				}
@@ -769,19 +770,9 @@ namespace SylaRio
 				{
 					cutterAction = (CutterActions)converter.ConvertFrom(context, CultureInfo.CurrentUICulture, comboBoxCutterAction.SelectedItem);
 				}
-				if (cutterAction == CutterActions.SetCut && !mLayoutSettings.IsSetPrint)
+				if (cutterAction == CutterActions.EachSetCut && !mLayoutSettings.IsSetPrint)
 				{
-					cutterAction = CutterActions.Cut;
-					mLayoutSettings.CutterAction = cutterAction;
-				}
-				if (cutterAction == CutterActions.SetHalfCut && !mLayoutSettings.IsSetPrint)
-				{
-					cutterAction = CutterActions.Cut;
-					mLayoutSettings.CutterAction = cutterAction;
-				}
-				if (cutterAction == CutterActions.HalfCut && mLayoutSettings.IsSetPrint)
-				{
-					cutterAction = CutterActions.Cut;
+					cutterAction = CutterActions.EachCut;
 					mLayoutSettings.CutterAction = cutterAction;
 				}
 			}
@@ -952,11 +943,11 @@ namespace SylaRio
 				decimal max;
 				switch (unit)
 				{
-					case MeasureTypes.dot:
+					case MeasureTypes.Dot:
 						min = minDot;
 						max = maxDot;
 						break;
-					case MeasureTypes.inch:
+					case MeasureTypes.Inch:
 						min = (decimal)basicInfo.DotToInch(minDot);
 						max = (decimal)basicInfo.DotToInch(maxDot);
 						break;
@@ -1012,7 +1003,7 @@ namespace SylaRio
 
 			MeasureTypes unit = LibraryConfiguration.Default.UnitOfLength;
 			int decimalPlaces = LayoutSettings.GetDecimalPlacesOfSheetSize(unit);
-			int mmDecimalPlaces = LayoutSettings.GetDecimalPlacesOfSheetSize(MeasureTypes.mm);
+			int mmDecimalPlaces = LayoutSettings.GetDecimalPlacesOfSheetSize(MeasureTypes.Mm);
 
 			// オフセット
 			decimal offsetY = ConvertTextToMm(basicInfo, unit, decimalPlaces, textBoxPrintOffsetV.Text, mLayoutSettings.OffsetY, OffsetMmMin, OffsetMmMax);
@@ -1071,9 +1062,9 @@ namespace SylaRio
 		{
 			switch (unit)
 			{
-				case MeasureTypes.dot:
+				case MeasureTypes.Dot:
 					return basicInfo.MmToDot((float)valueMm);
-				case MeasureTypes.inch:
+				case MeasureTypes.Inch:
 					return (decimal)basicInfo.MmToInch((float)valueMm);
 				default:
 					return valueMm;
@@ -1088,7 +1079,7 @@ namespace SylaRio
 			decimal valueMm;
 			switch (unit)
 			{
-				case MeasureTypes.dot:
+				case MeasureTypes.Dot:
 					int dot = int.Parse(text, NumberStyles.Integer, CultureInfo.InvariantCulture);
 					if (basicInfo.MmToDot((float)currentMm) == dot)
 					{
@@ -1096,7 +1087,7 @@ namespace SylaRio
 					}
 					valueMm = (decimal)basicInfo.DotToMm(dot);
 					break;
-				case MeasureTypes.inch:
+				case MeasureTypes.Inch:
 					decimal inch = decimal.Parse(text, NumberStyles.Number, CultureInfo.InvariantCulture);
 					decimal currentInch = Math.Round((decimal)basicInfo.MmToInch((float)currentMm), decimalPlaces, MidpointRounding.AwayFromZero);
 					if (currentInch == inch)
@@ -1119,7 +1110,7 @@ namespace SylaRio
 		{
 			try
 			{
-				if (unit == MeasureTypes.dot)
+				if (unit == MeasureTypes.Dot)
 				{
 					return int.Parse(textBox.Text, NumberStyles.Integer, CultureInfo.InvariantCulture);
 				}

@@ -372,14 +372,14 @@ namespace SylaRio
                     // Layouts take priority over preset rows. An instance built with one
                     // constructor never has both, so only one branch produces a window.
                     if (layouts.Count > 0) {
-                        window = new PreviewWindow(layouts, LayoutItem.EditMode.Normal, mProject.SelectMultipleLayoutValue);
+                        window = new PreviewWindow(layouts, LayoutItem.EditMode.DumpPreview, mProject.SelectMultipleLayoutValue);
                     }
                     else if (presetData.Count > 0) {
                         // Preset rows are validated before previewing. CheckPresetData shows its
                         // own error dialogs, so a failed check just yields no window and no
                         // further message.
                         if (this.CheckPresetData(presetData) && mProject.PresetTable != null && mProject.PresetTable.PresetTableReference != null) {
-                            window = new PreviewWindow(mProject.PresetTable.PresetTableReference, presetData, LayoutItem.EditMode.Normal, 0);
+                            window = new PreviewWindow(mProject.PresetTable.PresetTableReference, presetData, LayoutItem.EditMode.DumpPreview, 0);
                         }
                         else {
                             window = null;
@@ -618,7 +618,7 @@ namespace SylaRio
         {
             PresetTableDefinition definition = null;
             if (presetTable != null) {
-                definition = new PresetTableDefinition(presetTable, PresetTableDefinitionTypes.Storage | PresetTableDefinitionTypes.Tag);
+                definition = new PresetTableDefinition(presetTable, PresetTableDefinitionTypes.DeliveryDestination);
                 if (definition != null) {
                     presetTable.SetCheckDataReplaceValue(definition.Name, Strings.PresetTableTargetAllStoreTable, "");
                 }

@@ -46,14 +46,14 @@ namespace SylaRio
                 string currentString = this.comboBoxFtpTransferMode.SelectedItem.ToString();
                 if (Language.Strings.FtpTransferModePassive.Equals(currentString))
                 {
-                    return FtpTransferModes.Passive;
+                    return FtpTransferModes.PassiveMode;
                 }
                 if (Language.Strings.FtpTransferModeActive.Equals(currentString))
                 {
-                    return FtpTransferModes.Active;
+                    return FtpTransferModes.ActiveMode;
                 }
                 // Text matching neither localized mode string falls back to Passive.
-                return FtpTransferModes.Passive;
+                return FtpTransferModes.PassiveMode;
             }
 
             set
@@ -66,7 +66,7 @@ namespace SylaRio
                 {
                     switch (ftpTransferMode)
                     {
-                        case FtpTransferModes.Passive:
+                        case FtpTransferModes.PassiveMode:
                             this.comboBoxFtpTransferMode.Items.Add(Language.Strings.FtpTransferModePassive);
                             // Only the entry matching value gets selected; a value outside these
                             // two cases leaves no selection.
@@ -76,7 +76,7 @@ namespace SylaRio
                             }
 
                             break;
-                        case FtpTransferModes.Active:
+                        case FtpTransferModes.ActiveMode:
                             this.comboBoxFtpTransferMode.Items.Add(Language.Strings.FtpTransferModeActive);
                             if (ftpTransferMode.Equals(value))
                             {

@@ -106,15 +106,15 @@ namespace SylaRio
                 // exactly the strings the setter adds. Any other text falls back to Passive.
                 if (Language.Strings.FtpTransferModePassive.Equals(value))
                 {
-                    ret = FtpTransferModes.Passive;
+                    ret = FtpTransferModes.PassiveMode;
                 }
                 else if (Language.Strings.FtpTransferModeActive.Equals(value))
                 {
-                    ret = FtpTransferModes.Active;
+                    ret = FtpTransferModes.ActiveMode;
                 }
                 else
                 {
-                    ret = FtpTransferModes.Passive;
+                    ret = FtpTransferModes.PassiveMode;
                 }
                 return ret;
             }
@@ -128,14 +128,14 @@ namespace SylaRio
                 {
                     switch (item)
                     {
-                        case FtpTransferModes.Passive:
+                        case FtpTransferModes.PassiveMode:
                             this.comboBoxFtpTransferMode.Items.Add(Language.Strings.FtpTransferModePassive);
                             if (item.Equals(value))
                             {
                                 this.comboBoxFtpTransferMode.SelectedItem = Language.Strings.FtpTransferModePassive;
                             }
                             break;
-                        case FtpTransferModes.Active:
+                        case FtpTransferModes.ActiveMode:
                             this.comboBoxFtpTransferMode.Items.Add(Language.Strings.FtpTransferModeActive);
                             if (item.Equals(value))
                             {

@@ -69,13 +69,13 @@ namespace SylaRio
                 string selectedText = this.comboBoxFtpTransferMode.SelectedItem.ToString();
                 if (Strings.FtpTransferModePassive.Equals(selectedText))
                 {
-                    return FtpTransferModes.Passive;
+                    return FtpTransferModes.PassiveMode;
                 }
                 if (Strings.FtpTransferModeActive.Equals(selectedText))
                 {
-                    return FtpTransferModes.Active;
+                    return FtpTransferModes.ActiveMode;
                 }
-                return FtpTransferModes.Passive;
+                return FtpTransferModes.PassiveMode;
             }
             set
             {
@@ -86,14 +86,14 @@ namespace SylaRio
                 {
                     switch (ftpTransferMode)
                     {
-                        case FtpTransferModes.Passive:
+                        case FtpTransferModes.PassiveMode:
                             this.comboBoxFtpTransferMode.Items.Add(Strings.FtpTransferModePassive);
                             if (ftpTransferMode.Equals(value))
                             {
                                 this.comboBoxFtpTransferMode.SelectedItem = Strings.FtpTransferModePassive;
                             }
                             break;
-                        case FtpTransferModes.Active:
+                        case FtpTransferModes.ActiveMode:
                             this.comboBoxFtpTransferMode.Items.Add(Strings.FtpTransferModeActive);
                             if (ftpTransferMode.Equals(value))
                             {

@@ -207,21 +207,21 @@ namespace SylaRio
                 }
                 else if (this.radioButtonLocalDisk.Checked == true)
                 {
-                    return FtpUploadTypes.LocalDiskMirroring;
+                    return FtpUploadTypes.LocalDisk;
                 }
                 else
                 {   // 未選択
-                    // With neither radio button checked, this reports LocalDiskMirroring, the same
+                    // With neither radio button checked, this reports LocalDisk, the same
                     // as the local disk choice.
-                    return FtpUploadTypes.LocalDiskMirroring;
+                    return FtpUploadTypes.LocalDisk;
                 }
             }
             set
             {
                 // A value other than the two handled here unchecks both buttons. The getter then
-                // reports LocalDiskMirroring.
+                // reports LocalDisk.
                 this.radioButtonFtpServer.Checked = value == FtpUploadTypes.Server;
-                this.radioButtonLocalDisk.Checked = value == FtpUploadTypes.LocalDiskMirroring;
+                this.radioButtonLocalDisk.Checked = value == FtpUploadTypes.LocalDisk;
             }
         }
 
@@ -347,17 +347,16 @@ namespace SylaRio
                 this.textBoxFolderPath.SelectionStart = this.textBoxFolderPath.Text.Length;
 
                 // ツールによっては表示しない
-                this.labelFtpFileName.Visible = DalleTro.LibraryConfiguration.Default.ToolType == DalleTro.ToolTypes.Syvoza;
-                // For the Syvoza tool type, only the file name is shown. The local disk radio
-                // button, folder path, Browse button and delete option are hidden, and the delete
-                // option is also disabled.
-                this.textBoxFtpFileName.Visible = DalleTro.LibraryConfiguration.Default.ToolType == DalleTro.ToolTypes.Syvoza;
-                this.radioButtonLocalDisk.Visible = DalleTro.LibraryConfiguration.Default.ToolType != DalleTro.ToolTypes.Syvoza;
-                this.labelFolderPath.Visible = DalleTro.LibraryConfiguration.Default.ToolType != DalleTro.ToolTypes.Syvoza;
-                this.textBoxFolderPath.Visible = DalleTro.LibraryConfiguration.Default.ToolType != DalleTro.ToolTypes.Syvoza;
-                this.buttonBrowse.Visible = DalleTro.LibraryConfiguration.Default.ToolType != DalleTro.ToolTypes.Syvoza;
-                this.checkBoxDeleteFiles.Visible = DalleTro.LibraryConfiguration.Default.ToolType != DalleTro.ToolTypes.Syvoza;
-                this.checkBoxDeleteFiles.Enabled = DalleTro.LibraryConfiguration.Default.ToolType != DalleTro.ToolTypes.Syvoza;
+                this.labelFtpFileName.Visible = false;
+                // This tool shows the local disk choice, folder path, Browse button and delete
+                // option, and no FTP file name.
+                this.textBoxFtpFileName.Visible = false;
+                this.radioButtonLocalDisk.Visible = true;
+                this.labelFolderPath.Visible = true;
+                this.textBoxFolderPath.Visible = true;
+                this.buttonBrowse.Visible = true;
+                this.checkBoxDeleteFiles.Visible = true;
+                this.checkBoxDeleteFiles.Enabled = true;
             }
             catch (Exception error)
             {
@@ -588,7 +587,7 @@ namespace SylaRio
                             ftpTransfer = new FtpServerTransfer(serverUri, networkCredential, FtpServerEnableSsl, DeleteFiles, FtpTransferMode);
                         }
                         break;
-                    case FtpUploadTypes.LocalDiskMirroring:
+                    case FtpUploadTypes.LocalDisk:
                         {
                             ftpTransfer = new FtpLocalDiskTransfer(FolderPath, DeleteFiles);
                         }

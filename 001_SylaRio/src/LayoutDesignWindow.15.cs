@@ -11,7 +11,6 @@ using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using SylaRio.Events;
 using SylaRio.Language;
-using ObjectStrings = DalleTro.Language.ObjectStrings;
 
 namespace SylaRio
 {

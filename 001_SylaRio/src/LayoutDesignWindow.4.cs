@@ -12,7 +12,6 @@ using DalleTro.Files;
 using DalleTro.Projects;
 
 using SylaRio.Language;
-using ObjectStrings = DalleTro.Language.ObjectStrings;
 
 namespace SylaRio
 {

@@ -45,11 +45,11 @@ namespace SylaRio
                 {
                     ILayoutLocatedItem item = tracker.LocatedItem;
                     LayoutItem layoutItem = item as LayoutItem;
-                    // Items that are not a LayoutItem carry no rotation and are handled as Left,
+                    // Items that are not a LayoutItem carry no rotation and are handled as Rotation0,
                     // the unrotated case.
                     RotationTypes rotation = (layoutItem == null) ? RotationTypes.Rotation0 : layoutItem.Rotation;
                     // XDot is the item's anchor, which moves with the rotation; each case turns
-                    // the shared right edge back into an anchor. For Left, width 30 and right 100
+                    // the shared right edge back into an anchor. For Rotation0, width 30 and right 100
                     // give XDot 70.
                     switch (rotation)
                     {
@@ -57,13 +57,13 @@ namespace SylaRio
                             item.XDot = right - item.WidthDot;
                             break;
                         case RotationTypes.Rotation90:
-                            // Up swaps width and height on the sheet, so the drawn width here is
+                            // Rotation90 swaps width and height on the sheet, so the drawn width here is
                             // HeightDot.
                             item.XDot = right - item.HeightDot;
                             break;
                         case RotationTypes.Rotation180:
                         case RotationTypes.Rotation270:
-                            // For Right and Down the anchor already sits on the drawn right edge,
+                            // For Rotation180 and Rotation270 the anchor already sits on the drawn right edge,
                             // so it takes the edge value unchanged.
                             item.XDot = right;
                             break;
@@ -147,7 +147,7 @@ namespace SylaRio
                             item.XDot = centerX - item.HeightDot / 2;
                             break;
                         case RotationTypes.Rotation180:
-                            // For Right the anchor is on the drawn right edge, so half the width
+                            // For Rotation180 the anchor is on the drawn right edge, so half the width
                             // is added rather than taken away.
                             item.XDot = centerX + item.WidthDot / 2;
                             break;
@@ -274,7 +274,7 @@ namespace SylaRio
                             item.XDot = left;
                             break;
                         case RotationTypes.Rotation180:
-                            // For Right the anchor is the drawn right edge, so the item's width is
+                            // For Rotation180 the anchor is the drawn right edge, so the item's width is
                             // added to the target left edge.
                             item.XDot = left + item.WidthDot;
                             break;
@@ -355,7 +355,7 @@ namespace SylaRio
                             item.YDot = top;
                             break;
                         case RotationTypes.Rotation90:
-                            // For Up the anchor is on the drawn bottom edge, so the drawn height,
+                            // For Rotation90 the anchor is on the drawn bottom edge, so the drawn height,
                             // WidthDot, is added to the top.
                             item.YDot = top + item.WidthDot;
                             break;
@@ -428,7 +428,7 @@ namespace SylaRio
                     switch (rotation)
                     {
                         case RotationTypes.Rotation0:
-                            // Only Left needs its drawn height taken away; Up and Right already
+                            // Only Rotation0 needs its drawn height taken away; Rotation90 and Rotation180 already
                             // have their anchor on the bottom edge.
                             item.YDot = bottom - item.HeightDot;
                             break;
@@ -507,8 +507,8 @@ namespace SylaRio
                             item.YDot = middle - item.HeightDot / 2;
                             break;
                         case RotationTypes.Rotation90:
-                            // The anchor sits on the drawn bottom for Up and Right, so half the
-                            // drawn height is added; for Left and Down it sits on the top and half
+                            // The anchor sits on the drawn bottom for Rotation90 and Rotation180, so half the
+                            // drawn height is added; for Rotation0 and Rotation270 it sits on the top and half
                             // is taken away.
                             item.YDot = middle + item.WidthDot / 2;
                             break;

@@ -108,49 +108,49 @@ namespace SylaRio
 
                     // 保管場所
 
-                    this.DeleteCategories(categories, isAlawaysDelete: true);
+                    this.DeleteCategories(categories, showConfirmMessage: true);
 
                     // 印字枠
 
-                    this.DeleteGroups(groups, isAlawaysDelete: true);
+                    this.DeleteGroups(groups, showConfirmMessage: true);
 
                     // プリセットレイアウト
 
-                    this.DeletePresetLayouts(presetLayouts, isAlawaysDelete: true);
+                    this.DeletePresetLayouts(presetLayouts, showConfirmMessage: true);
 
                     // テンプレート
 
-                    this.DeleteTemplates(templates, isAlawaysDelete: true);
+                    this.DeleteTemplates(templates, showConfirmMessage: true);
 
                     // レイアウト
 
-                    this.DeleteLayouts(layouts, isAlawaysDelete: true);
+                    this.DeleteLayouts(layouts, showConfirmMessage: true);
 
                     // プリセットデータ
 
-                    this.DeletePresets(presets, isAlawaysDelete: true);
+                    this.DeletePresets(presets, showConfirmMessage: true);
 
                     // 条件内容データ
 
-                    this.DeleteTables(tables, isAlawaysDelete: true);
+                    this.DeleteTables(tables, showConfirmMessage: true);
 
                     // グラフィック
 
-                    this.DeleteGraphics(graphics, isAlawaysDelete: true);
+                    this.DeleteGraphics(graphics, showConfirmMessage: true);
 
                     // 外字データ
 
-                    this.DeleteExChars(exChars, isAlawaysDelete: true);
+                    this.DeleteExChars(exChars, showConfirmMessage: true);
 
                     // 記憶領域
 
-                    this.DeleteInternals(internals, isAlawaysDelete: true);
+                    this.DeleteInternals(internals, showConfirmMessage: true);
 
                     // ファームウェア
 
                     if (firmware != null)
                     {
-                        this.DeleteFirmware(isAlawaysDelete: true);
+                        this.DeleteFirmware(showConfirmMessage: true);
                     }
                 }
                 else
@@ -161,7 +161,7 @@ namespace SylaRio
                     switch (e.FolderType)
                     {
                         case ProjectViewFolderTypes.Internal:
-                            this.DeleteInternalFolder(isAlawaysDelete: true);
+                            this.DeleteInternalFolder(showConfirmMessage: true);
                             break;
                     }
                 }

@@ -848,7 +848,7 @@ namespace SylaRio
 				DalleTro.IProgress owner = Owner as DalleTro.IProgress;
 
 				// 選択テンプレート保存
-				bool ret = this.SaveTemplate(this.mProject, template, owner);
+				bool ret = SaveTemplate(this.mProject, template, owner);
 				// False means saving was cancelled; the combo is reset so no template stays
 				// selected.
 				if (!ret)

@@ -670,7 +670,7 @@ namespace SylaRio
 
           // The delimiter is chosen from the file path, so the extension picks comma, semicolon or
           // tab.
-          DelimiterTypes delimiterType = this.GetDelimitersType(filePath);
+          DelimiterTypes delimiterType = GetDelimitersType(filePath);
           TextFileUtility.WriteDataTable(filePath, table, delimiterType, unicode, encoding, true);
         }
         finally

@@ -85,7 +85,7 @@ namespace SylaRio
 
                 // レイアウトの作成
                 if (checkBoxCommandOutput.Checked &&
-                    deviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.BuiltInSD &&
+                    deviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.LorveVel &&
                     mProject.IsDateTimeEnabled)
                 {
                     // SD カード直接出力
@@ -221,7 +221,7 @@ namespace SylaRio
 
                     IProgress progress = Owner as IProgress;
                     int saveResult = SavingProjectHelper.SaveAll(
-                        project, Project.SaveProjectType.OnlyToTemporarySaveFolder, progress);
+                        project, Project.SaveProjectType.Save, progress);
                     // SaveAll returns 0 on success and a negative value when cancelled. Any other
                     // value counts as an error. In every non-zero case, creation stops before
                     // anything is changed.
@@ -346,13 +346,6 @@ namespace SylaRio
                             break;
                         }
 
-                        // 単独入力の場合は素通し
-                        if (((LayoutItemSequence)item).SequenceInputLengthCheck == SequenceInputLengthCheckTypes.Frexible &&
-                            ((LayoutItemSequence)item).DataType == DataTypes.Precision)
-                        {
-                            continue;
-                        }
-
                         // 入力値
                         string inputValue = item.InputValue;
                         if (inputValue != "")
@@ -437,13 +430,13 @@ namespace SylaRio
                         if (!string.IsNullOrEmpty(destinationPath))
                         {
                             CommandOutput.RunSdCardOutput(
-                                project, group, destinationPath, mProgress, LayoutItem.EditMode.Patient);
+                                project, group, destinationPath, mProgress, LayoutItem.EditMode.Command);
                             message = MessageString.CreatingLayoutsAndSDCardOutputCompleted;
                         }
                         else if (archiveOutputSettings.HasValue)
                         {
                             CommandOutput.RunArchiveOutput(
-                                project, group, archiveOutputSettings.Value, mProgress, LayoutItem.EditMode.Patient);
+                                project, group, archiveOutputSettings.Value, mProgress, LayoutItem.EditMode.Command);
                             message = MessageString.CreatingLayoutsAndDataOutputCompleted;
                         }
                         else
@@ -633,7 +626,7 @@ namespace SylaRio
                     }
 
                     using (var window = new PreviewWindow(
-                        new List<PreviewLayout> { previewLayout }, LayoutItem.EditMode.PreviewPresetData, mProject.SelectMultipleLayoutValue))
+                        new List<PreviewLayout> { previewLayout }, LayoutItem.EditMode.Preview, mProject.SelectMultipleLayoutValue))
                     {
                         window.ShowInTaskbar = false;
                         window.MinimizeBox = false;

@@ -429,7 +429,7 @@ namespace SylaRio
 			// Matched rows are taken out of this copy so that each row can protect only one
 			// layout.
 			DataTable deletedChanges = PresetDataTable?.GetChanges(DataRowState.Unchanged);
-			ProjectGroup group = mLayoutPreset.ProjectFinder?.GetProjectGroup(CurrentTemplate);
+			ProjectGroup group = mLayoutPreset.ProjectFinder?.GetProjectGroupByTemplate(CurrentTemplate);
 
 			List<ProjectLayout> removeLayoutList = new List<ProjectLayout>();
 			if (group == null)
@@ -493,7 +493,7 @@ namespace SylaRio
 
 			// In change-only mode unchanged rows need no new layout, since their layouts are kept.
 			Boolean existingOnly = this.checkBoxChangeOnly.Checked;
-			ProjectGroup group = finder.GetProjectGroup(this.CurrentTemplate);
+			ProjectGroup group = finder.GetProjectGroupByTemplate(this.CurrentTemplate);
 
 			List<ProjectLayout> remainedLayouts;
 			if (group == null)
@@ -576,7 +576,7 @@ namespace SylaRio
 		/// <param name="removeLayouts"></param>
 		void RemoveLayouts(IList<ProjectLayout> removeLayouts)
 		{
-			ProjectGroup group = mLayoutPreset.ProjectFinder?.GetProjectGroup(CurrentTemplate);
+			ProjectGroup group = mLayoutPreset.ProjectFinder?.GetProjectGroupByTemplate(CurrentTemplate);
 			if (group == null)
 				return;
 
@@ -664,10 +664,8 @@ namespace SylaRio
 			LayoutTextMerge setting = mProjectPreset.GetImportSetting();
 
 			DelimiterTypes delimiterType;
-			// A .csv extension or content read as CSV selects comma delimiting; everything else is
-			// read as tab-delimited.
-			if (string.Compare(Path.GetExtension(filePath), ".csv", StringComparison.OrdinalIgnoreCase) == 0
-				|| PathUtils.Default.GetReadableFileType(filePath) == PathUtils.FileTypes.Csv)
+			// A .csv extension selects comma delimiting; everything else is read as tab-delimited.
+			if (string.Compare(Path.GetExtension(filePath), ".csv", StringComparison.OrdinalIgnoreCase) == 0)
 			{
 				delimiterType = DelimiterTypes.Comma;
 			}
@@ -676,21 +674,9 @@ namespace SylaRio
 				delimiterType = DelimiterTypes.Tab;
 			}
 
-			bool hasHeader;
-			System.Text.Encoding encoding;
-			// The header and encoding choice depends only on the detected content type, not on the
-			// extension, so a .csv file whose content is not detected as CSV is read with a header
-			// in the default encoding.
-			if (PathUtils.Default.GetReadableFileType(filePath) == PathUtils.FileTypes.Csv)
-			{
-				hasHeader = false;
-				encoding = System.Text.Encoding.Unicode;
-			}
-			else
-			{
-				hasHeader = true;
-				encoding = System.Text.Encoding.Default;
-			}
+			// The file is read with a header line in the default encoding.
+			bool hasHeader = true;
+			System.Text.Encoding encoding = System.Text.Encoding.Default;
 
 			DataTable input;
 			try
@@ -751,7 +737,7 @@ namespace SylaRio
 				TextMergeType mergeFileType;
 				if (delimiterType == DelimiterTypes.Comma)
 				{
-					mergeFileType = TextMergeType.Preset;
+					mergeFileType = TextMergeType.CommaSeparated;
 				}
 				else
 				{
@@ -810,7 +796,7 @@ namespace SylaRio
 			// Only the Higher handling merges into a copy of the existing table; the copy is
 			// adopted only when rows were actually merged, otherwise the current data stays. Every
 			// other mode replaces the table with the imported one.
-			if (hasData && setting.ExistingDataHandling == ExistingDataHandlingType.Higher)
+			if (hasData && setting.ExistingDataHandling == ExistingDataHandlingType.Update)
 			{
 				DataTable existingTable = PresetDataTable.Copy();
 				inputRows = UpdateImportedData(input, existingTable);

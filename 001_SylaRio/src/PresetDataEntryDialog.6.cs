@@ -375,7 +375,7 @@ namespace SylaRio
                 DataRowView row = bindingSource[0] as DataRowView;
                 if (row != null)
                 {
-                    bool isDataExist = this.IsDataExist(row.Row);
+                    bool isDataExist = IsDataExist(row.Row);
                     if (!isDataExist)
                     {
                         row.Delete();
@@ -423,7 +423,7 @@ namespace SylaRio
                 DataRowView row = bindingSource[0] as DataRowView;
                 if (row != null)
                 {
-                    bool isDataExist = this.IsDataExist(row.Row);
+                    bool isDataExist = IsDataExist(row.Row);
                     if (!isDataExist)
                     {
                         row.Delete();
@@ -925,14 +925,14 @@ namespace SylaRio
             DelimiterTypes delimitersType;
             string extension = Path.GetExtension(filePath);
             // The comparison is exact and case-sensitive, so ".TXT", other extensions or no
-            // extension all give Tab.
+            // extension all give Comma.
             if (extension == ".txt")
             {
-                delimitersType = DelimiterTypes.Space;
+                delimitersType = DelimiterTypes.Tab;
             }
             else
             {
-                delimitersType = DelimiterTypes.Tab;
+                delimitersType = DelimiterTypes.Comma;
             }
             return delimitersType;
         }

@@ -431,7 +431,7 @@ namespace SylaRio
             switch (InputMode)
             {
                 case PresetInputModes.List:
-                    dataGridViewPresetData.GetClipboardContent();
+                    dataGridViewPresetData.CopyToClipboard();
                     break;
                 case PresetInputModes.Page:
                     dataGridViewPresetData.CopyToClipboard();
@@ -934,7 +934,7 @@ namespace SylaRio
                     }
 
                     IProgress progress = this.Owner as IProgress;
-                    int ret = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Normal, progress);
+                    int ret = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Save, progress);
                     // SaveAll reports success with zero.
                     result = (ret == 0);
                 }

@@ -255,7 +255,7 @@ namespace SylaRio
                                 // A field is checked only when the layout references it. In
                                 // numeric barcode search mode, number-attributed fields are also
                                 // checked even when no layout references them.
-                                if (fields.Count > 0 || (mProject.SearchBarcodeModeValue == SearchBarcodeModes.Numeric && definition.GrantAttribute == GrantAttributeTypes.Number))
+                                if (fields.Count > 0 || (mProject.SearchBarcodeModeValue == SearchBarcodeModes.selectPresetTableField && definition.GrantAttribute == GrantAttributeTypes.BarocdeSearchKey))
                                 {
                                     foreach (LayoutItemField field in fields)
                                     {
@@ -394,7 +394,7 @@ namespace SylaRio
             }
 
             // Tables without a layout column are left unchanged.
-            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.Layout);
+            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo);
             if (definition == null)
             {
                 return;
@@ -486,7 +486,7 @@ namespace SylaRio
                 return;
             }
 
-            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.Layout);
+            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo);
             if (definition == null)
             {
                 return;
@@ -590,7 +590,7 @@ namespace SylaRio
                 return;
             }
 
-            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainMaster);
+            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainerMaster);
             if (definition == null)
             {
                 return;
@@ -650,7 +650,7 @@ namespace SylaRio
                 return;
             }
 
-            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainMaster);
+            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainerMaster);
             if (definition == null)
             {
                 return;
@@ -721,7 +721,7 @@ namespace SylaRio
                 return;
             }
 
-            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.StoreTable);
+            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.DeliveryDestination);
             if (definition == null)
             {
                 return;
@@ -783,7 +783,7 @@ namespace SylaRio
                 return;
             }
 
-            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.StoreTable);
+            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.DeliveryDestination);
             if (definition == null)
             {
                 return;
@@ -1047,7 +1047,7 @@ namespace SylaRio
                     if (innerCellColorSetting == CellColorSetting.mDefaultColor)
                     {
                         PresetTableDefinition definition = mPresetTable.AllDefinitions[row.Index];
-                        if (definition.DefinitionType == PresetTableDefinitionTypes.MakeOrReject
+                        if (definition.DefinitionType == PresetTableDefinitionTypes.DeliveryAvailability
                             && rowView != null)
                         {
                             object makeOrRejectValue = rowView.Row[definition.Name];
@@ -1066,7 +1066,7 @@ namespace SylaRio
                     if (innerCellColorSetting == CellColorSetting.mDefaultColor)
                     {
                         PresetTableDefinition difinitionStart = mPresetTable.AllDefinitions[row.Index];
-                        if (difinitionStart.DefinitionType == PresetTableDefinitionTypes.DeliveryBaseDate
+                        if (difinitionStart.DefinitionType == PresetTableDefinitionTypes.DeliveryStartDate
                             && rowView != null)
                         {
                             object deliveryStartDateValue = rowView.Row[difinitionStart.Name];
@@ -1123,7 +1123,7 @@ namespace SylaRio
                     if (innerCellColorSetting == CellColorSetting.mDefaultColor)
                     {
                         PresetTableDefinition difinitionEnd = mPresetTable.AllDefinitions[row.Index];
-                        if (difinitionEnd.DefinitionType == PresetTableDefinitionTypes.DeliveryLastDate
+                        if (difinitionEnd.DefinitionType == PresetTableDefinitionTypes.DeliveryEndDate
                             && rowView != null)
                         {
                             object deliveryEndDateValue = rowView.Row[difinitionEnd.Name];
@@ -1237,7 +1237,7 @@ namespace SylaRio
                         PresetTableDefinition definition = mPresetTable.AllDefinitions[e.ColumnIndex];
                         // In List mode the rejected-product check reads the painted cell value,
                         // not the bound row.
-                        if (definition.DefinitionType == PresetTableDefinitionTypes.MakeOrReject
+                        if (definition.DefinitionType == PresetTableDefinitionTypes.DeliveryAvailability
                             && e.Value != null
                             && e.Value != System.DBNull.Value
                             && e.Value is Boolean
@@ -1252,7 +1252,7 @@ namespace SylaRio
                     if (innerCellColorSetting == CellColorSetting.mDefaultColor)
                     {
                         PresetTableDefinition difinitionStart = mPresetTable.AllDefinitions[e.ColumnIndex];
-                        if (difinitionStart.DefinitionType == PresetTableDefinitionTypes.DeliveryBaseDate
+                        if (difinitionStart.DefinitionType == PresetTableDefinitionTypes.DeliveryStartDate
                             && rowView != null)
                         {
                             object deliveryStartDateValue = rowView.Row[difinitionStart.Name];
@@ -1304,7 +1304,7 @@ namespace SylaRio
                     if (innerCellColorSetting == CellColorSetting.mDefaultColor)
                     {
                         PresetTableDefinition difinitionEnd = mPresetTable.AllDefinitions[e.ColumnIndex];
-                        if (difinitionEnd.DefinitionType == PresetTableDefinitionTypes.DeliveryLastDate
+                        if (difinitionEnd.DefinitionType == PresetTableDefinitionTypes.DeliveryEndDate
                             && rowView != null)
                         {
                             object deliveryEndDateValue = rowView.Row[difinitionEnd.Name];

@@ -669,8 +669,8 @@ namespace SylaRio
             DataGridView dataGridView = (DataGridView)sender;
             // These definitions are fetched before the index check, so mPresetTable is
             // dereferenced even for header clicks.
-            var presetLayoutDef = mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetLayout);
-            var presetDeliveryDestDef = mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetDeliveryDestination);
+            var presetLayoutDef = mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo);
+            var presetDeliveryDestDef = mPresetTable.GetDefinition(PresetTableDefinitionTypes.DeliveryDestination);
 
             if (e.ColumnIndex < 0 || e.RowIndex < 0)
             {

@@ -603,23 +603,23 @@ namespace SylaRio
                             textBoxEditingControl.TextChanged		    += new EventHandler(this.DataGridViewTextBoxEditingControlPresetName_TextChanged);
 
                             break;
-                        case PresetTableDefinitionTypes.Layout:     // 項目：レイアウト№
+                        case PresetTableDefinitionTypes.LayoutNo:     // 項目：レイアウト№
                             this.EditingComboBoxLayoutNoShowing(comboBoxEditingControl);
 
                             break;
-                        case PresetTableDefinitionTypes.CategoryName: // 項目：カテゴリ名
+                        case PresetTableDefinitionTypes.CategoryLarge: // 項目：カテゴリ名
                             // カテゴリ名⇒ドロップダウンリスト
                             this.EditingComboBoxCategoryShowing(comboBoxEditingControl, null,
                                                                 "{1AF9A465-81F9-4CA9-BFF3-C86AADA3CC5E}", dv, rowIndex);
                             break;
-                        case PresetTableDefinitionTypes.CategoryGunName: // 項目：カテゴリ群名
+                        case PresetTableDefinitionTypes.CategoryMiddle: // 項目：カテゴリ群名
                             DataGridViewCell selectionCellName;
                             selectionCellName = this.dataGridViewPresetTableData.CurrentCell;
                             
                             DataGridViewCell categoryCell;
                             // Group names are offered under the category already entered in the
                             // same record. With no category, the list gets a null parent.
-                            if (selectionCellName == null) categoryCell = null; else categoryCell = this.GetSearchCell(selectionCellName.RowIndex, selectionCellName.ColumnIndex, PresetTableDefinitionTypes.CategoryName);
+                            if (selectionCellName == null) categoryCell = null; else categoryCell = this.GetSearchCell(selectionCellName.RowIndex, selectionCellName.ColumnIndex, PresetTableDefinitionTypes.CategoryLarge);
                             
                             string categoryCellstr;
                             if (categoryCell == null) categoryCellstr = null; else categoryCellstr = Convert.ToString(categoryCell.Value);
@@ -634,7 +634,7 @@ namespace SylaRio
                                                                 "{8D7D59EC-A068-4955-8E5B-CE2746844AE0}", dv, rowIndex);
                             
                             break;
-                        case PresetTableDefinitionTypes.CategoryHinName: // 項目：カテゴリ名 品名
+                        case PresetTableDefinitionTypes.CategorySmall: // 項目：カテゴリ名 品名
                             DataGridViewCell selectionCellGunHinName;
                             selectionCellGunHinName = this.dataGridViewPresetTableData.CurrentCell;
                             
@@ -643,7 +643,7 @@ namespace SylaRio
                             {
                             	categoryCellGunHinName = null;
                             }else{
-                            	categoryCellGunHinName = this.GetSearchCell(selectionCellGunHinName.RowIndex, selectionCellGunHinName.ColumnIndex, PresetTableDefinitionTypes.CategoryName);
+                            	categoryCellGunHinName = this.GetSearchCell(selectionCellGunHinName.RowIndex, selectionCellGunHinName.ColumnIndex, PresetTableDefinitionTypes.CategoryLarge);
                             }
 
                             DataGridViewCell categoryCellForHin;
@@ -651,7 +651,7 @@ namespace SylaRio
                             {
                             	categoryCellForHin = null;
                             }else{
-                            	categoryCellForHin = this.GetSearchCell(selectionCellGunHinName.RowIndex, selectionCellGunHinName.ColumnIndex, PresetTableDefinitionTypes.CategoryGunName);
+                            	categoryCellForHin = this.GetSearchCell(selectionCellGunHinName.RowIndex, selectionCellGunHinName.ColumnIndex, PresetTableDefinitionTypes.CategoryMiddle);
                             }
                             
                             string categoryGunCellStr;
@@ -696,12 +696,12 @@ namespace SylaRio
 
                             break;
 
-                        case PresetTableDefinitionTypes.ContainMasterRegNo:	// ContainMasterのMasterRegNo
+                        case PresetTableDefinitionTypes.ContainerMaster:	// ContainMasterのMasterRegNo
                             this.EditingComboBoxContainMastrerRegNoShowing(comboBoxEditingControl);
                             break;
 
                         //項目：配信日時専用のコントロールを当てる
-                        case PresetTableDefinitionTypes.DeliveryDestinationDateTime:
+                        case PresetTableDefinitionTypes.DeliveryStartDate:
                             if (calendarEditingControl == null) return;
                             // データがない場合は、現在日時を設定する。
                             if (drw == null)
@@ -727,7 +727,7 @@ namespace SylaRio
                             break;
 
                         //項目：配信人日時専用のコントロールを当てる
-                        case PresetTableDefinitionTypes.DeliveryDestinationOperationDateTime:
+                        case PresetTableDefinitionTypes.DeliveryEndDate:
                             {
                                 if (calendarEditingControl == null) return;
                                 // データがない場合は、日付の欄は現在日時になる。
@@ -836,9 +836,9 @@ namespace SylaRio
 				PresetTableDefinition presetNoDefinition =
 					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo);
 				PresetTableDefinition layoutNoDefinition =
-					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.Layout);
+					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo);
 				PresetTableDefinition containMasterRegNoDefinition =
-					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainMasterRegNo);
+					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainerMaster);
 				// Number columns turn the IME off. Other columns get back the IME mode saved when
 				// the last text cell was left.
 				if (columnName == presetNoDefinition.Name ||
@@ -901,9 +901,9 @@ namespace SylaRio
 				PresetTableDefinition presetNoDefinition =
 					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo);
 				PresetTableDefinition layoutNoDefinition =
-					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.Layout);
+					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo);
 				PresetTableDefinition containMasterRegNoDefinition =
-					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainMasterRegNo);
+					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainerMaster);
 				// Only the IME mode of text columns is saved, so the forced Off from number
 				// columns is never stored as the user's choice.
 				if (columnName != presetNoDefinition.Name &&

@@ -75,10 +75,10 @@ namespace SylaRio
 			// Only the file-name part of these paths is used below. The directory comes from the
 			// data file picked on the card, so the header, definition and search files must sit
 			// beside it.
-			var presetDataOnlyFileName = CommandOutputPresetTable.GetOutputPresetTableDataFile(string.Empty, commandDataDirectory, OutputFormatTypes.Binary);
-			var masterDataHeaderFileName = CommandOutputPresetTable.GetOutputPresetTableHeaderFile(string.Empty, commandDataDirectory, OutputFormatTypes.Binary);
+			var presetDataOnlyFileName = CommandOutputPresetTable.GetOutputPresetTableDataFile(string.Empty, commandDataDirectory, OutputFormatTypes.FixedLength);
+			var masterDataHeaderFileName = CommandOutputPresetTable.GetOutputPresetTableHeaderFile(string.Empty, commandDataDirectory, OutputFormatTypes.FixedLength);
 			var masterDataDefinition1FileName = CommandOutputPresetTable.GetOutputPresetTableDefinition1File(string.Empty, commandDataDirectory);
-			var searchStringHeaderFileName = CommandOutputSearchIndex.GetOutputSearchNameIndexFile(string.Empty, commandDataDirectory, true, OutputFormatTypes.Binary);
+			var searchStringHeaderFileName = CommandOutputSearchIndex.GetOutputSearchNameIndexFile(string.Empty, commandDataDirectory, true, OutputFormatTypes.FixedLength);
 
 			string importFilePath;
 			using (var dialog = new ImportRemovableDiskSelectionDialog(presetDataOnlyFileName))
@@ -126,7 +126,7 @@ namespace SylaRio
 					{
 						headerBuilder.AddPresetTableDefinition(definition);
 					}
-					headerBuilder.Build(OutputFormatTypes.Binary);
+					headerBuilder.Build(OutputFormatTypes.FixedLength);
 					byte[] headerData;
 					using (var ms = new System.IO.MemoryStream())
 					{
@@ -320,7 +320,7 @@ namespace SylaRio
 				// Cached culture data is refreshed so a changed regional setting takes effect. A
 				// ";" result for the comma delimiter switches the first filter to semicolon files.
 				System.Globalization.CultureInfo.CurrentCulture.ClearCachedData();
-				var res = DelimiterTypeConverter.ConvertToString(DelimiterTypes.CommaDelimiter, true);
+				var res = DelimiterTypeConverter.ConvertToString(DelimiterTypes.Comma, true);
 				if (res == ";")
 				{
 					filter += Language.Strings.FilterSemicolonFile;
@@ -400,7 +400,7 @@ namespace SylaRio
 				{
 					string filter = string.Empty;
 					System.Globalization.CultureInfo.CurrentCulture.ClearCachedData();
-					var res = DalleTro.Files.DelimiterTypeConverter.ConvertToString(DelimiterTypes.CommaDelimiter, true);
+					var res = DalleTro.Files.DelimiterTypeConverter.ConvertToString(DelimiterTypes.Comma, true);
 					if (res == ";")
 					{
 						filter += Language.Strings.FilterSemicolonFile;
@@ -440,7 +440,7 @@ namespace SylaRio
                     this.ConvertContainMasterNameToRegNumber(originalData);
 					originalData.AcceptChanges();
 
-					var delimiterType = this.GetDelimitersType(filePath);
+					var delimiterType = GetDelimitersType(filePath);
 
 					// Encoding.Default writes in the system's ANSI code page.
 					TextFileUtility.WriteDataTable(filePath, originalData, delimiterType, true, System.Text.Encoding.Default, true);
@@ -568,7 +568,7 @@ namespace SylaRio
 
 					var targetColumns = columns;
 					// The preset-number column is never offered for word wrap.
-					var removeDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetNumber);
+					var removeDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo);
 					if (dataGridViewPresetTableData.Columns.Contains(removeDefinition.Name))
 					{
 						targetColumns.Remove(dataGridViewPresetTableData.Columns[removeDefinition.Name]);
@@ -686,7 +686,7 @@ namespace SylaRio
 				if (this.InputMode == PresetTableDataInputModes.List)
 				{
 					var columns = SelectedColumns;
-					var removeDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetNumber);
+					var removeDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo);
 					if (dataGridViewPresetTableData.Columns.Contains(removeDefinition.Name))
 					{
 						columns.Remove(dataGridViewPresetTableData.Columns[removeDefinition.Name]);

@@ -72,7 +72,7 @@ namespace SylaRio
                 int keyColumnIndex = 0;
                 for (int i = 0; i < definitions.Count; i++)
                 {
-                    if (definitions[i].DefinitionType == PresetTableDefinitionTypes.No)
+                    if (definitions[i].DefinitionType == PresetTableDefinitionTypes.PresetNo)
                     {
                         keyColumnIndex = i;
                         break;
@@ -250,13 +250,13 @@ namespace SylaRio
                 // The definitions list is indexed by grid column index, so the grid columns must
                 // be in the same order as the definitions.
                 PresetTableDefinition definition = definitions[cell.ColumnIndex];
-                if (definition.DefinitionType == PresetTableDefinitionTypes.LayoutName)
+                if (definition.DefinitionType == PresetTableDefinitionTypes.LayoutNo)
                 {
                     // Layout and registration master names are shown as names but matched as
                     // numbers, so the search string is compared against the number form.
                     cellValue = this.ConvertPresetLayoutNameToNumber(cellValue);
                 }
-                else if (definition.DefinitionType == PresetTableDefinitionTypes.RegistrationMasterName)
+                else if (definition.DefinitionType == PresetTableDefinitionTypes.ContainerMaster)
                 {
                     cellValue = this.ConvertContainMasterNameToRegNumber(cellValue);
                 }
@@ -295,11 +295,11 @@ namespace SylaRio
             {
                 string cellValue = Convert.ToString(cell.Value);
                 PresetTableDefinition definition = definitions[cell.ColumnIndex];
-                if (definition.DefinitionType == PresetTableDefinitionTypes.LayoutName)
+                if (definition.DefinitionType == PresetTableDefinitionTypes.LayoutNo)
                 {
                     cellValue = this.ConvertPresetLayoutNameToNumber(cellValue);
                 }
-                else if (definition.DefinitionType == PresetTableDefinitionTypes.RegistrationMasterName)
+                else if (definition.DefinitionType == PresetTableDefinitionTypes.ContainerMaster)
                 {
                     cellValue = this.ConvertContainMasterNameToRegNumber(cellValue);
                 }
@@ -315,11 +315,11 @@ namespace SylaRio
                 }
                 // The replaced number is converted back to a name, since the grid holds names for
                 // these column types.
-                if (definition.DefinitionType == PresetTableDefinitionTypes.LayoutName)
+                if (definition.DefinitionType == PresetTableDefinitionTypes.LayoutNo)
                 {
                     result = this.ConvertPresetLayoutNumberToName(result);
                 }
-                else if (definition.DefinitionType == PresetTableDefinitionTypes.RegistrationMasterName)
+                else if (definition.DefinitionType == PresetTableDefinitionTypes.ContainerMaster)
                 {
                     result = this.ConvertContainMasterRegNumberToName(result);
                 }
@@ -524,7 +524,7 @@ namespace SylaRio
                         // runs on the numeric values.
                         this.ConvertStoreTableNumberToName(this.PresetTableDataTable);
                         this.SetDataToGrid();
-                        this.ShowErrorDialog(exceptions, true, true);
+                        ShowErrorDialog(exceptions, true, true);
                     }
                     else
                     {
@@ -649,7 +649,7 @@ namespace SylaRio
                                 importSetting.ExistingDataHandling = importExistingDataHandlingDialog.ExistingDataHandling;
                             }
 
-                            if (importSetting.ExistingDataHandling == ExistingDataHandlingType.Replace)
+                            if (importSetting.ExistingDataHandling == ExistingDataHandlingType.Remove)
                             {
                                 DialogResult resultReplaceRow = MessageBox.Show(MessageString.PresetTableDataImportOverride, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
                                 if (resultReplaceRow != DialogResult.Yes)
@@ -679,7 +679,7 @@ namespace SylaRio
                     TextMergeType textMergeType;
                     if (fileType == DelimiterTypes.Comma)
                     {
-                        textMergeType = TextMergeType.Comma;     // CSV
+                        textMergeType = TextMergeType.CommaSeparated;     // CSV
                     }
                     else
                     {
@@ -696,7 +696,7 @@ namespace SylaRio
                         {
                             // The replace warning defaults to No, so pressing Enter keeps existing
                             // data.
-                            if (hasData && importSetting.ExistingDataHandling == ExistingDataHandlingType.Replace)
+                            if (hasData && importSetting.ExistingDataHandling == ExistingDataHandlingType.Remove)
                             {
                                 DialogResult resultReplaceRow = MessageBox.Show(MessageString.PresetTableDataImportOverride, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
                                 if (resultReplaceRow != DialogResult.Yes)
@@ -708,16 +708,16 @@ namespace SylaRio
                             int newPresetNo;
                             switch (importSetting.ExistingDataHandling)
                             {
-                                case ExistingDataHandlingType.Replace:
+                                case ExistingDataHandlingType.Remove:
                                     // Replacing starts numbering at 1; adding continues after the
                                     // highest existing No, or at 1 when the table has none (Max
                                     // returns DBNull). With Nos 1 to 7 present, new rows start at
                                     // 8.
                                     newPresetNo = 1;
                                     break;
-                                case ExistingDataHandlingType.Add:
+                                case ExistingDataHandlingType.Update:
                                 default:
-                                    PresetTableDefinition noDefinition = this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.No);
+                                    PresetTableDefinition noDefinition = this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo);
                                     // The column name is bracketed so names with spaces or symbols
                                     // still work in the DataTable expression.
                                     string expression = "Max([" + noDefinition.Name + "])";
@@ -742,7 +742,7 @@ namespace SylaRio
                 this.ConvertContainMasterRegNoToName(dataTable);
 
                 IList<DataRow> importDataRowList;
-                if (hasData && importSetting.ExistingDataHandling == ExistingDataHandlingType.Add)
+                if (hasData && importSetting.ExistingDataHandling == ExistingDataHandlingType.Update)
                 {
                     // 存在するPresetNoと存在しないPresetNoの差分取得
                     DataTable resultData = this.PresetTableDataTable.Copy();
@@ -828,7 +828,7 @@ namespace SylaRio
                         this.ConvertStoreTableNumberToName(this.PresetTableDataTable);
 
                         this.SetDataToGrid();
-                        this.ShowErrorDialog(exceptions, true, true);
+                        ShowErrorDialog(exceptions, true, true);
                     }
                     else
                     {
@@ -955,7 +955,7 @@ namespace SylaRio
             Dictionary<int, DataRow> existNoDic = new Dictionary<int, DataRow>();   // Noや行数が欠損していないもの
             Dictionary<int, DataRow> duplicatedNoDic = new Dictionary<int, DataRow>();
 
-            PresetTableDefinition noDef = this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.No);
+            PresetTableDefinition noDef = this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo);
             object noObj;
 
             foreach(DataRow row in dataTable.Rows)

@@ -377,7 +377,7 @@ namespace SylaRio
         private string GetStringTableViewRowFilter(StringTableRecord selectedStringTableRecode)
         {
             string result;
-            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.StringTableRegstrationNo);
+            PresetTableDefinition definition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.DeliveryDestination);
             if (selectedStringTableRecode == null || definition == null)
             {
                 result = string.Empty;
@@ -462,7 +462,7 @@ namespace SylaRio
                 }
             }
 
-            PresetTableDefinition containerMasterDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.StringTableContainerMasterNo);
+            PresetTableDefinition containerMasterDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainerMaster);
             if (containerMasterDefinition != null && columns.Contains(containerMasterDefinition.Name))
             {
                 var column = columns[containerMasterDefinition.Name];
@@ -575,7 +575,7 @@ namespace SylaRio
                             // layout mode, because then every row shows the same value.
                             visible = selectedLayout == null || mProject.SelectMultipleLayoutValue;
                             break;
-                        case PresetTableDefinitionTypes.ReferenceText:
+                        case PresetTableDefinitionTypes.DataSet:
                             if (selectedLayout != null && mProject.SelectMultipleLayoutValue == false)
                             {
                                 Layout layout = selectedLayout.GetLayout();
@@ -583,14 +583,14 @@ namespace SylaRio
                                 // A reference text column stays visible if the selected layout
                                 // uses it. It also stays visible when barcode search is not needed
                                 // and the definition has the unique-value attribute.
-                                visible = ((fields.Count > 0) || ((mProject.SearchBarcodeModeValue == SearchBarcodeModes.NoNeed) && (definition.GrantAttribute == GrantAttributeTypes.UniqueValue)));
+                                visible = ((fields.Count > 0) || ((mProject.SearchBarcodeModeValue == SearchBarcodeModes.selectPresetTableField) && (definition.GrantAttribute == GrantAttributeTypes.BarocdeSearchKey)));
                             }
                             else
                             {
                                 visible = true;
                             }
                             break;
-                        case PresetTableDefinitionTypes.StringTableContainerMasterNo:
+                        case PresetTableDefinitionTypes.ContainerMaster:
                             visible = true;
                             break;
                         default:
@@ -696,7 +696,7 @@ namespace SylaRio
                 }
             }
             // 納品予定の有無
-            PresetTableDefinition availabilityDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.Availability);
+            PresetTableDefinition availabilityDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.DeliveryAvailability);
             int availabilityDefinitionIndex;
             if (columns == null || availabilityDefinition == null)
             {
@@ -713,7 +713,7 @@ namespace SylaRio
             }
 
             // 納品先
-            PresetTableDefinition destinationDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.StringTableRegstrationNo);
+            PresetTableDefinition destinationDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.DeliveryDestination);
             int destinationDefinitionIndex;
             if (columns == null || destinationDefinition == null)
             {
@@ -729,7 +729,7 @@ namespace SylaRio
             }
 
             // 納品更新日
-            PresetTableDefinition updateDeliveryDateDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.UpdateDeliveryDate);
+            PresetTableDefinition updateDeliveryDateDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.DeliveryStartDate);
             int updateDeliveryDateDefinitionIndex;
             if (columns == null || updateDeliveryDateDefinition == null)
             {
@@ -745,7 +745,7 @@ namespace SylaRio
             }
 
             // 印刷予定日
-            PresetTableDefinition printDeliveryDateDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.PrintDeliveryDate);
+            PresetTableDefinition printDeliveryDateDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.DeliveryEndDate);
             int printDeliveryDateDefinitionIndex;
             if (columns == null || printDeliveryDateDefinition == null)
             {
@@ -761,7 +761,7 @@ namespace SylaRio
             }
 
             // 納品コンテナ型式
-            PresetTableDefinition containerMasterDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.StringTableContainerMasterNo);
+            PresetTableDefinition containerMasterDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainerMaster);
             int containerMasterDefinitionIndex;
             if (columns == null || containerMasterDefinition == null)
             {
@@ -805,19 +805,19 @@ namespace SylaRio
                         case PresetTableDefinitionTypes.LayoutNo:
                             visible = selectedLayout == null || mProject.SelectMultipleLayoutValue;
                             break;
-                        case PresetTableDefinitionTypes.ReferenceText:
+                        case PresetTableDefinitionTypes.DataSet:
                             if (selectedLayout != null && mProject.SelectMultipleLayoutValue == false)
                             {
                                 Layout layout = selectedLayout.GetLayout();
                                 IList<LayoutItemField> fields = PresetTable.GetPresetTableReferenceField(layout, definition);
-                                visible = ((fields.Count > 0) || ((mProject.SearchBarcodeModeValue == SearchBarcodeModes.NoNeed) && (definition.GrantAttribute == GrantAttributeTypes.UniqueValue)));
+                                visible = ((fields.Count > 0) || ((mProject.SearchBarcodeModeValue == SearchBarcodeModes.selectPresetTableField) && (definition.GrantAttribute == GrantAttributeTypes.BarocdeSearchKey)));
                             }
                             else
                             {
                                 visible = true;
                             }
                             break;
-                        case PresetTableDefinitionTypes.StringTableContainerMasterNo:
+                        case PresetTableDefinitionTypes.ContainerMaster:
                             visible = true;
                             break;
                         default:
@@ -847,7 +847,7 @@ namespace SylaRio
                 else
                 {
                     var temp = definition.DefinitionType;
-                    if (temp == PresetTableDefinitionTypes.ReferenceText)
+                    if (temp == PresetTableDefinitionTypes.DataSet)
                     {
                         // Only reference text fields can be locked, and only when their definition
                         // marks them as not writable. A locked field also gets the not-writable
@@ -881,7 +881,7 @@ namespace SylaRio
                 else
                 {
                     var temp = definition.DefinitionType;
-                    if (temp == PresetTableDefinitionTypes.ReferenceText)
+                    if (temp == PresetTableDefinitionTypes.DataSet)
                     {
                         isReadOnlyColumn = definition.IsNotWriteble;
                     }

@@ -69,7 +69,7 @@ namespace SylaRio
             // count. If the table has no PresetLayout column, the result is an empty array.
             var collection = new List<string>();
             PresetTableDefinition definition = mPresetTable.GetDefinition(
-                PresetTableDefinitionTypes.PresetLayout);
+                PresetTableDefinitionTypes.LayoutNo);
             if (definition != null)
             {
                 foreach (DataRowView rowView in dataView)
@@ -109,7 +109,7 @@ namespace SylaRio
             // is empty when that column is not defined.
             var collection = new List<string>();
             PresetTableDefinition definition = mPresetTable.GetDefinition(
-                PresetTableDefinitionTypes.ContainMaster);
+                PresetTableDefinitionTypes.ContainerMaster);
             if (definition != null)
             {
                 foreach (DataRowView rowView in dataView)
@@ -347,11 +347,11 @@ namespace SylaRio
                 PresetTableDefinition definition = definitions[columnNo];
 
                 // データリストの値に表示名が含まれていたら、変換
-                if (definition.DefinitionType == PresetTableDefinitionTypes.PresetLayout)
+                if (definition.DefinitionType == PresetTableDefinitionTypes.LayoutNo)
                 {
                     inputValue = ConvertPresetLayoutNameToNumber(inputValue);
                 }
-                else if (definition.DefinitionType == PresetTableDefinitionTypes.ContainMaster)
+                else if (definition.DefinitionType == PresetTableDefinitionTypes.ContainerMaster)
                 {
                     inputValue = ConvertContainMasterNameToRegNumber(inputValue);
                 }
@@ -381,7 +381,7 @@ namespace SylaRio
 
                         searchCell = null;
                         break;
-                    case PresetTableDefinitionTypes.Search:
+                    case PresetTableDefinitionTypes.SearchName:
                         // 使用文字コードによっては、無効な文字になることも
                         definition.ValidateInputValue(inputValue);
 
@@ -391,7 +391,7 @@ namespace SylaRio
                             // the Name still holds the value it had when editing began, nothing is
                             // copied, so a name the user has not touched is not overwritten.
                             searchCell = GetSearchCell(
-                                editingCell.RowIndex, editingCell.ColumnIndex, PresetTableDefinitionTypes.Name);
+                                editingCell.RowIndex, editingCell.ColumnIndex, PresetTableDefinitionTypes.PresetName);
                             if ((searchCell != null) && (mInitialSearchName == searchCell.Value as string))
                             {
                                 searchCell = null;
@@ -406,9 +406,9 @@ namespace SylaRio
                     // Category and search codes are not validated here. Any new value is added to
                     // the combo choices, so the combo cell accepts it and does not raise a
                     // DataError.
-                    case PresetTableDefinitionTypes.CategoryCode:
-                    case PresetTableDefinitionTypes.CategoryCode2:
-                    case PresetTableDefinitionTypes.SearchCode:
+                    case PresetTableDefinitionTypes.CategoryLarge:
+                    case PresetTableDefinitionTypes.CategoryMiddle:
+                    case PresetTableDefinitionTypes.CategorySmall:
                         switch (InputMode)
                         {
                             case PresetTableDataInputModes.List:
@@ -456,7 +456,7 @@ namespace SylaRio
 
                         searchCell = null;
                         break;
-                    case PresetTableDefinitionTypes.PresetLayout:
+                    case PresetTableDefinitionTypes.LayoutNo:
                         definition.ValidateInputValue(inputValue);
 
                         // After validating the number, it is turned back into the display name.
@@ -511,7 +511,7 @@ namespace SylaRio
 
                         searchCell = null;
                         break;
-                    case PresetTableDefinitionTypes.ContainMaster:
+                    case PresetTableDefinitionTypes.ContainerMaster:
                         definition.ValidateInputValue(inputValue);
 
                         // Same as the layout: the registration number is validated, then shown as
@@ -566,7 +566,7 @@ namespace SylaRio
 
                         searchCell = null;
                         break;
-                    case PresetTableDefinitionTypes.Layout:
+                    case PresetTableDefinitionTypes.DataSet:
                         DalleTro.Projects.ProjectPresetLayout presetLayout;
                         if (rowView == null)
                         {
@@ -657,36 +657,22 @@ namespace SylaRio
                     case PresetTableDataInputModes.List:
                         // These column types affect the print preview and warning colours of the
                         // whole record, so the whole row is repainted and not only the cell.
-                        if (definition.DefinitionType == PresetTableDefinitionTypes.PresetLayout)
+                        if (definition.DefinitionType == PresetTableDefinitionTypes.LayoutNo)
                         {
                             // 印刷結果プレビューのためにデータ警告色表示
                             dataGridViewPresetTableData.InvalidateRow(rowNo);
                         }
 
                         // ラベル(プレビュー用文字列)
-                        if (definition.DefinitionType == PresetTableDefinitionTypes.Label)
+                        if (definition.DefinitionType == PresetTableDefinitionTypes.DataSet)
                         {
                             // 印刷結果プレビューのために品名データ警告色表示
-                            dataGridViewPresetTableData.InvalidateRow(rowNo);
-                        }
-
-                        // Vアイコン
-                        if (definition.DefinitionType == PresetTableDefinitionTypes.VIcon)
-                        {
-                            // 印刷結果プレビューのためにVアイコンデータ警告色表示
-                            dataGridViewPresetTableData.InvalidateRow(rowNo);
-                        }
-
-                        // オリジナルイメージファイル
-                        if (definition.DefinitionType == PresetTableDefinitionTypes.OriginalImage)
-                        {
-                            // 印刷結果プレビューのためにオリジナルイメージファイルデータ警告色表示
                             dataGridViewPresetTableData.InvalidateRow(rowNo);
                         }
                         break;
                     case PresetTableDataInputModes.Page:
                         PresetTableDefinition nameDefinition = mPresetTable.GetDefinition(
-                            PresetTableDefinitionTypes.Name);
+                            PresetTableDefinitionTypes.PresetName);
                         // In page view the edited cell and the "name" cell are the same grid cell.
                         // nameChanged is really whether the typed value differs from the value
                         // stored in that cell. Its Value may still hold the number or the raw
@@ -740,29 +726,15 @@ namespace SylaRio
                         PresetTableDefinition definition = definitions[columnNo];
 
                         // プリセットレイアウト
-                        if (definition.DefinitionType == PresetTableDefinitionTypes.PresetLayout)
+                        if (definition.DefinitionType == PresetTableDefinitionTypes.LayoutNo)
                         {
                             dataGridViewPresetTableData.InvalidateRow(rowNo);
                         }
 
                         // ラベル(プレビュー用文字列)
-                        if (definition.DefinitionType == PresetTableDefinitionTypes.Label)
+                        if (definition.DefinitionType == PresetTableDefinitionTypes.DataSet)
                         {
                             // 印刷結果プレビューのために品名データ警告色表示
-                            dataGridViewPresetTableData.InvalidateRow(rowNo);
-                        }
-
-                        // Vアイコン
-                        if (definition.DefinitionType == PresetTableDefinitionTypes.VIcon)
-                        {
-                            // 印刷結果プレビューのためにVアイコンデータ警告色表示
-                            dataGridViewPresetTableData.InvalidateRow(rowNo);
-                        }
-
-                        // オリジナルイメージファイル
-                        if (definition.DefinitionType == PresetTableDefinitionTypes.OriginalImage)
-                        {
-                            // 印刷結果プレビューのためにオリジナルイメージファイルデータ警告色表示
                             dataGridViewPresetTableData.InvalidateRow(rowNo);
                         }
                         break;
@@ -786,11 +758,11 @@ namespace SylaRio
             if (mPresetTable != null)
             {
                 layoutDefinition = mPresetTable.GetDefinition(
-                    PresetTableDefinitionTypes.PresetLayout);
+                    PresetTableDefinitionTypes.LayoutNo);
                 if (mPresetTable.IsUseContainMaster)
                 {
                     containerMasterDefinition = mPresetTable.GetDefinition(
-                        PresetTableDefinitionTypes.ContainMaster);
+                        PresetTableDefinitionTypes.ContainerMaster);
                 }
                 else
                 {
@@ -1073,11 +1045,11 @@ namespace SylaRio
             if (mPresetTable != null)
             {
                 layoutDefinition = mPresetTable.GetDefinition(
-                    PresetTableDefinitionTypes.PresetLayout);
+                    PresetTableDefinitionTypes.LayoutNo);
                 if (mPresetTable.IsUseContainMaster)
                 {
                     containerMasterDefinition = mPresetTable.GetDefinition(
-                        PresetTableDefinitionTypes.ContainMaster);
+                        PresetTableDefinitionTypes.ContainerMaster);
                 }
                 else
                 {

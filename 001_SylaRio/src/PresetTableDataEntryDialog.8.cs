@@ -124,7 +124,7 @@ namespace SylaRio
                         project.setProjectCategoryForPreset();
                         // プロジェクトを保存する表記に統一
                         var progressor = this.Owner as IProgress;
-                        var saveResult = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.All, progressor);
+                        var saveResult = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Save, progressor);
                         // Any nonzero result from SaveAll counts as failure.
                         ok = saveResult == 0;
                     }
@@ -566,7 +566,7 @@ namespace SylaRio
             {
                 // The layout column is filled in automatically for new rows, so it is skipped.
                 // Otherwise a fresh row would look filled in.
-                string layoutColumnName = selectedLayout == null ? null : this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutName).Name;
+                string layoutColumnName = selectedLayout == null ? null : this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo).Name;
                 foreach (DataColumn column in dataRow.Table.Columns)
                 {
                     if (string.IsNullOrEmpty(layoutColumnName) || column.ColumnName != layoutColumnName)
@@ -779,7 +779,7 @@ namespace SylaRio
 
         private void SetLayoutNamePresetTableDataNewRow(DataTableNewRowEventArgs e)
         {
-            var columnDefinition = this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutName);
+            var columnDefinition = this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo);
             if (columnDefinition==null)
             {
                 return;

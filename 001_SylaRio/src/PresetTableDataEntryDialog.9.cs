@@ -445,7 +445,7 @@ namespace SylaRio
 
 			    List<PreviewLayout> previewLayoutList = new List<PreviewLayout>();
 			    previewLayoutList.Add(previewLayout);
-			    LayoutItem.EditMode runMode = LayoutItem.EditMode.ProjectData;
+			    LayoutItem.EditMode runMode = LayoutItem.EditMode.Preview;
 			    bool isSubtable = mProject.SelectMultipleLayoutValue;
 
                 using (PreviewWindow dialog = new PreviewWindow(previewLayoutList, runMode, isSubtable))
@@ -603,7 +603,7 @@ namespace SylaRio
 					IProgress progress = this.Owner as IProgress;
 					int code = SavingProjectHelper.SaveAll(
 						project,
-						Project.SaveProjectType.All,
+						Project.SaveProjectType.Save,
 						progress
 						);
 					// A negative code means the save was cancelled, and a positive code means it
@@ -751,7 +751,7 @@ namespace SylaRio
 					break;
 			}
 
-			if (definition.DefinitionType == PresetTableDefinitionTypes.LayoutField)
+			if (definition.DefinitionType == PresetTableDefinitionTypes.DataSet)
 			{
 				if (mProject != null && mProject.SelectMultipleLayoutValue)
 				{
@@ -810,8 +810,8 @@ namespace SylaRio
 				// A field can be edited only if the row's layout refers to it. A master code field
 				// is an exception when barcode search is off.
 				enabled = fields.Count > 0 ||
-				          (mProject.SearchBarcodeModeValue == SearchBarcodeModes.None &&
-				           definition.GrantAttribute == GrantAttributeTypes.MasterCode);
+				          (mProject.SearchBarcodeModeValue == SearchBarcodeModes.selectPresetTableField &&
+				           definition.GrantAttribute == GrantAttributeTypes.BarocdeSearchKey);
 			}
 
 			return enabled;
@@ -867,8 +867,8 @@ namespace SylaRio
 				}
 				
 				// 検索バーコードなしでマスターコードの場合
-				if (mProject.SearchBarcodeModeValue == SearchBarcodeModes.None &&
-					definition.GrantAttribute == GrantAttributeTypes.MasterCode)
+				if (mProject.SearchBarcodeModeValue == SearchBarcodeModes.selectPresetTableField &&
+					definition.GrantAttribute == GrantAttributeTypes.BarocdeSearchKey)
 				{
 					enabled = true;
 				}
@@ -1039,8 +1039,8 @@ namespace SylaRio
 				return;
 			}
 
-			PresetTableDefinition presetLayoutDefinition = mPresetTable == null ? null : mPresetTable.GetDefinition(PresetTableDefinitionTypes.ProjectLayoutName);
-			PresetTableDefinition containMasterDefinition = (mPresetTable == null) ? null : mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainMaster);
+			PresetTableDefinition presetLayoutDefinition = mPresetTable == null ? null : mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo);
+			PresetTableDefinition containMasterDefinition = (mPresetTable == null) ? null : mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainerMaster);
 
 			DataGridViewRowCollection rows = this.dataGridViewPresetTableData.Rows;
 			foreach (DataGridViewRow row in rows)
@@ -1105,9 +1105,9 @@ namespace SylaRio
 			}
 			else
 			{
-				PresetTableDefinition presetLayoutDefinition = mPresetTable == null ? null : this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.ProjectLayoutName);
+				PresetTableDefinition presetLayoutDefinition = mPresetTable == null ? null : this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo);
 				int presetLayoutRecordIndex = presetLayoutDefinition == null ? -1 : this.mPresetTable.AllDefinitions.IndexOf(presetLayoutDefinition);
-				PresetTableDefinition containMasterDefinition = mPresetTable == null ? null : this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainMaster);
+				PresetTableDefinition containMasterDefinition = mPresetTable == null ? null : this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainerMaster);
 				int containMasterRecordIndex = containMasterDefinition == null ? -1 : this.mPresetTable.AllDefinitions.IndexOf(containMasterDefinition);
 
 				DataGridViewRowCollection rows = this.dataGridViewPresetTableData.Rows;

@@ -16,6 +16,8 @@ using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using SylaRio.Language;
 using SylaRio.Properties;
+using ToolTypes = SylaRio.Properties.ToolTypes;
+using Editions = SylaRio.Properties.Editions;
 
 #endregion Using
 
@@ -596,7 +598,7 @@ namespace SylaRio
                             TypeConverter converter = TypeDescriptor.GetConverter(typeof(InputLengthCheckTypes));
                             if (converter == null)
                             {
-                                chk = InputLengthCheckTypes.Exact; // 0
+                                chk = InputLengthCheckTypes.DontCare; // 0
                             }
                             else
                             {
@@ -635,7 +637,7 @@ namespace SylaRio
                             TypeConverter converter = TypeDescriptor.GetConverter(typeof(InputCharCheckTypes));
                             if (converter == null)
                             {
-                                check = InputCharCheckTypes.DoesNotCheck; // 0
+                                check = InputCharCheckTypes.DontCare; // 0
                             }
                             else
                             {
@@ -1354,7 +1356,7 @@ namespace SylaRio
         {
             // In this barcode mode the search attribute is not used, so the column is hidden and
             // its item list stays empty.
-            if (mSearchBarcodeMode == SearchBarcodeModes.ConvertByConvertRule)
+            if (mSearchBarcodeMode == SearchBarcodeModes.compatibilityModeByFItoolPRO)
             {
                 //バーコード変換時は利用しないので非表示
                 dataGridViewComboBoxColumnAttribute.Visible = false;
@@ -1497,7 +1499,7 @@ namespace SylaRio
                     IProgress progress = Owner as IProgress;
                     // SaveAll returns 0 on success. Any other value counts as a failed save and
                     // keeps the dialog open.
-                    int saveResult = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Normal, progress);
+                    int saveResult = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Save, progress);
                     saved = saveResult == 0;
                 }
                 else
@@ -1672,7 +1674,7 @@ namespace SylaRio
                     row.Cells[dataGridViewComboBoxColumnAttribute.Index].Value = atttyp;
 
                     //検索属性詳細設定
-                    if (definition.GrantAttribute != GrantAttributeTypes.Disable && mEditingPresetTable.IsEnableBarcodeSearchKeyDetailSettings)
+                    if (definition.GrantAttribute != GrantAttributeTypes.None && mEditingPresetTable.IsEnableBarcodeSearchKeyDetailSettings)
                     {
                         //検索属性が有効かつ検索属性詳細条件の設定対象の場合は
                         //データグリッドビューセルにボタンを表示し有効にする。
@@ -1919,8 +1921,8 @@ namespace SylaRio
                         //利用可能な定義情報だけ反映する
                         switch (definition.GrantAttribute)
                         {
-                            case GrantAttributeTypes.Species4:
-                                // Only the Species4 attribute has detail settings. The dialog
+                            case GrantAttributeTypes.BarocdeSearchKey:
+                                // Only the barcode search key attribute has detail settings. The dialog
                                 // edits a clone, so Cancel leaves the definition's settings as
                                 // they were.
                                 if (mEditingPresetTable.IsEnableBarcodeSearchKeyDetailSettings)
@@ -2040,11 +2042,11 @@ namespace SylaRio
                     definition = GetDefinitionItem(row.Index);
                     if (definition != null)
                     {
-                        // The other rows are cleared to Disable and their detail buttons are
+                        // The other rows are cleared to None and their detail buttons are
                         // locked before this row takes the attribute, so that at no point do two
                         // rows hold it together.
-                        row.Cells[e.ColumnIndex].Value = GrantAttributeTypes.Disable;
-                        definition.GrantAttribute = GrantAttributeTypes.Disable;
+                        row.Cells[e.ColumnIndex].Value = GrantAttributeTypes.None;
+                        definition.GrantAttribute = GrantAttributeTypes.None;
 
                         if (mEditingPresetTable != null)
                         {
@@ -2095,11 +2097,11 @@ namespace SylaRio
         {
             GrantAttributeTypes attribute;
             TypeConverter converter = TypeDescriptor.GetConverter(typeof(GrantAttributeTypes));
-            // A null string or a missing converter gives Disable. An unknown name makes
+            // A null string or a missing converter gives None. An unknown name makes
             // ConvertFrom throw, and the caller's catch handles that.
             if (converter == null || attributeString == null)
             {
-                attribute = GrantAttributeTypes.Disable; // 0
+                attribute = GrantAttributeTypes.None; // 0
             }
             else
             {

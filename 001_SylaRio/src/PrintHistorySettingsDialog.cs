@@ -968,26 +968,26 @@ namespace SylaRio
 				}
 				else
 				{
-					editField = layoutItemField.GetEditField(DalleTro.Elements.LayoutItem.EditMode.Normal);
+					editField = layoutItemField.GetEditField(DalleTro.Elements.LayoutItem.EditMode.Design);
 					DalleTro.Elements.LayoutItemBarcode layoutItemBarcode = layoutItemField as DalleTro.Elements.LayoutItemBarcode;
 					if (layoutItemBarcode != null)
 					{
 						// For barcodes, an error in the barcode data or in its OCR text takes the
 						// place of a field result that has no error, so the sample shows the first
 						// failure found.
-						if (editField.Result != DalleTro.Edit.EditField.EditResultType.Exception)
+						if (editField.Result != DalleTro.Edit.EditField.EditResultType.Error)
 						{
-							DalleTro.Edit.EditField editBarcode = layoutItemBarcode.GetEditBarcode(DalleTro.Elements.LayoutItem.EditMode.Normal);
-							if (editBarcode.Result == DalleTro.Edit.EditField.EditResultType.Exception)
+							DalleTro.Edit.EditField editBarcode = layoutItemBarcode.GetEditBarcode(DalleTro.Elements.LayoutItem.EditMode.Design);
+							if (editBarcode.Result == DalleTro.Edit.EditField.EditResultType.Error)
 							{
 								editField = editBarcode;
 							}
 						}
 
-						if ((editField.Result != DalleTro.Edit.EditField.EditResultType.Exception) && layoutItemBarcode.OCR)
+						if ((editField.Result != DalleTro.Edit.EditField.EditResultType.Error) && layoutItemBarcode.OCR)
 						{
-							DalleTro.Edit.EditField editBarcodeOCR = layoutItemBarcode.GetEditBarcodeOCR(DalleTro.Elements.LayoutItem.EditMode.Normal);
-							if (editBarcodeOCR.Result == DalleTro.Edit.EditField.EditResultType.Exception)
+							DalleTro.Edit.EditField editBarcodeOCR = layoutItemBarcode.GetEditBarcodeOCR(DalleTro.Elements.LayoutItem.EditMode.Design);
+							if (editBarcodeOCR.Result == DalleTro.Edit.EditField.EditResultType.Error)
 							{
 								editField = editBarcodeOCR;
 							}
@@ -1000,7 +1000,7 @@ namespace SylaRio
 				if (editField == null)
 				{
 					fieldString = string.Empty;
-					result = DalleTro.Edit.EditField.EditResultType.Exception;
+					result = DalleTro.Edit.EditField.EditResultType.Error;
 				}
 				else
 				{
@@ -1009,21 +1009,21 @@ namespace SylaRio
 						bool fieldUsed;
 						DalleTro.Edit.EncodedString fieldValue =
 							DalleTro.Edit.EditField.EditReferenceField(layoutItemField,
-								DalleTro.Elements.LayoutItem.EditMode.Normal, 1, null, out fieldUsed);
+								DalleTro.Elements.LayoutItem.EditMode.Design, 1, null, out fieldUsed);
 						fieldString = fieldValue.ToString();
 						result = editField.Result;
 					}
 					catch
 					{
 						fieldString = string.Empty;
-						result = DalleTro.Edit.EditField.EditResultType.Exception;
+						result = DalleTro.Edit.EditField.EditResultType.Error;
 					}
 				}
 
 				Color color;
 				bool valid;
 
-				if ((editField == null) || (result == DalleTro.Edit.EditField.EditResultType.Exception))
+				if ((editField == null) || (result == DalleTro.Edit.EditField.EditResultType.Error))
 				{
 					bool canInsert = false;
 					if (layoutItemField is DalleTro.Elements.LayoutItemBaseDate)
@@ -1040,7 +1040,7 @@ namespace SylaRio
 						//レイアウトデータに各時刻項目がないときも、基準日付項目は常に選択可能。(#429)
 						var layoutItemBaseDate = layoutItemField as DalleTro.Elements.LayoutItemBaseDate;
 						fieldString = layoutItemBaseDate.Text;
-						result = DalleTro.Edit.EditField.EditResultType.OK;
+						result = DalleTro.Edit.EditField.EditResultType.Normal;
 						color = dataGridViewItems.ForeColor;
 						valid = true;
 					}

@@ -138,7 +138,7 @@ namespace SylaRio
 				if (DeviceInfo.IsAvailableFontEmbeddingOfEnabledDevices && settings.UseWindowsFont)
 				{
 					// システム フォント一覧が必要となったときに、再度処理が呼ばれないように先に呼び出す
-					FontInfo.SystemFontInfo.Prepare();
+					DalleTro.FontInfo.SystemFontInfo.Prepare();
 				}
 
 				// ライセンス

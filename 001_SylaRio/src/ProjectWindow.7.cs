@@ -567,9 +567,9 @@ namespace SylaRio
         /// <param name="template"></param>
         protected void OnOpenTemplateSettingsDataRequest(ProjectTemplate template)
         {
-            if (this.OpenTemplateSettingsDataRequest != null)
+            if (this.OpenDefineExternalDataRequest != null)
             {
-                this.OpenTemplateSettingsDataRequest(this, new OpenTemplateSettingsEventArgs(template));
+                this.OpenDefineExternalDataRequest(this, new OpenTemplateSettingsEventArgs(template));
             }
         }
         /// <summary>
@@ -614,12 +614,12 @@ namespace SylaRio
         /// <param name="ce"></param>
         protected void OnSetLayoutItemContextMenuRequest(LayoutItem layoutItem, CancelEventArgs ce)
         {
-            if (this.SetLayoutItemContextMenuRequest != null)
+            if (this.SetLayoutMenuItemContextMenuRequest != null)
             {
                 // The layout item context menu strip is passed along so handlers can set which of
                 // its items are visible. The CancelEventArgs lets a handler stop the menu from
                 // opening.
-                this.SetLayoutItemContextMenuRequest(this, new SetLayoutMenuItemContextMenuEventArgs(layoutItem, contextMenuStripLayoutItem, ce));
+                this.SetLayoutMenuItemContextMenuRequest(this, new SetLayoutMenuItemContextMenuEventArgs(layoutItem, contextMenuStripLayoutItem, ce));
             }
         }
         /// <summary>
@@ -629,11 +629,11 @@ namespace SylaRio
         /// <param name="ce"></param>
         protected void OnSetLayoutItemContextMenuRequest(LayoutGroup layoutGroup, CancelEventArgs ce)
         {
-            if (this.SetLayoutItemContextMenuRequest != null)
+            if (this.SetLayoutMenuItemContextMenuRequest != null)
             {
                 // Groups use the same event and the same menu strip as single layout items. Only
                 // the argument constructor differs.
-                this.SetLayoutItemContextMenuRequest(this, new SetLayoutMenuItemContextMenuEventArgs(layoutGroup, contextMenuStripLayoutItem, ce));
+                this.SetLayoutMenuItemContextMenuRequest(this, new SetLayoutMenuItemContextMenuEventArgs(layoutGroup, contextMenuStripLayoutItem, ce));
             }
         }
         /// <summary>

@@ -12,6 +12,7 @@ using DalleTro.PrinterInfos;
 
 
 using SylaRio.Properties;
+using ToolTypes = SylaRio.Properties.ToolTypes;
 using SylaRio.PropertyDataDialog;
 
 using Settings = SylaRio.Properties.Settings;

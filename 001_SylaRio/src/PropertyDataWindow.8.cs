@@ -16,6 +16,7 @@ using DalleTro.Projects;
 using DalleTro.PrinterInfos;
 using SylaRio.Language;
 using SylaRio.Properties;
+using ToolTypes = SylaRio.Properties.ToolTypes;
 
 namespace SylaRio
 {
@@ -42,7 +43,7 @@ namespace SylaRio
                 // because its converter parses the text for that property.
                 if (CurrentObject is LayoutItemField)
                 {
-                    switch (Settings.Default.ToolType)
+                    switch ((int)Settings.Default.ToolType)
                     {
                         case (int)ToolTypes.FITool:
                         case (int)ToolTypes.BarlabeTempoTool:
@@ -105,7 +106,7 @@ namespace SylaRio
                     CultureInfo.CurrentUICulture, input_text);
 
                 decimal old_fontwidth, now_fontwidth;
-                switch (Settings.Default.ToolType)
+                switch ((int)Settings.Default.ToolType)
                 {
                     case (int)ToolTypes.FITool:
                     case (int)ToolTypes.BarlabeTempoTool:
@@ -182,7 +183,7 @@ namespace SylaRio
 
                 if (CurrentObject is LayoutItemField)
                 {
-                    switch (Settings.Default.ToolType)
+                    switch ((int)Settings.Default.ToolType)
                     {
                         case (int)ToolTypes.FITool:
                         case (int)ToolTypes.BarlabeTempoTool:
@@ -246,7 +247,7 @@ namespace SylaRio
                     }
                     if (firstEnabledField != null)
                     {
-                        switch (Settings.Default.ToolType)
+                        switch ((int)Settings.Default.ToolType)
                         {
                             case (int)ToolTypes.FITool:
                             case (int)ToolTypes.BarlabeTempoTool:
@@ -336,7 +337,7 @@ namespace SylaRio
                     decimal old_fontwidth, now_fontwidth;
                     try
                     {
-                        switch (Settings.Default.ToolType)
+                        switch ((int)Settings.Default.ToolType)
                         {
                             case (int)ToolTypes.FITool:
                             case (int)ToolTypes.BarlabeTempoTool:
@@ -400,7 +401,7 @@ namespace SylaRio
                         // selected so it can be typed over.
                         if (result == DialogResult.Cancel)
                         {
-                            switch (Settings.Default.ToolType)
+                            switch ((int)Settings.Default.ToolType)
                             {
                                 case (int)ToolTypes.FITool:
                                 case (int)ToolTypes.BarlabeTempoTool:

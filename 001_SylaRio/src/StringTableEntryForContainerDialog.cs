@@ -384,9 +384,7 @@ namespace SylaRio
 
                 // 表示する列情報
                 int[] nColumns = table.GetTableNoOfColumn(projectTable.No);
-                // For every paste method other than IndexPhonogramRomajiSymbol, the last column
-                // listed for the table is not shown.
-                if(pasteMethod != PasteMethods.IndexPhonogramRomajiSymbol)
+                // The last column listed for the table is not shown.
                 {
                     // 最後の列を除外
                     int[] dest = new int[nColumns.Length - 1];
@@ -1468,11 +1466,11 @@ namespace SylaRio
                 StringTable.SortTarget sortTarget = new StringTable.SortTarget();
                 if (e.ColumnIndex == this.dataGridViewTextBoxColumnNo.Index)
                 {
-                    sortTarget.TargetType = StringTable.SortTargetTypes.RegistrationData;
+                    sortTarget.TargetType = StringTable.SortTargetTypes.RegistrationNo;
                 }
                 else if (e.ColumnIndex >= this.dataGridViewTextExColumnValue.Index)
                 {
-                    sortTarget.TargetType = StringTable.SortTargetTypes.TableData;
+                    sortTarget.TargetType = StringTable.SortTargetTypes.Data;
                     sortTarget.DataIndex = e.ColumnIndex - this.dataGridViewTextExColumnValue.Index;
                 }
                 else
@@ -1915,7 +1913,7 @@ namespace SylaRio
                 // a preset table project that is editable on the console. Otherwise a file is
                 // read.
                 if (isPresetTableProject && isEditableOnConsole
-                    && this.mProjectTable.TableType == TableTypes.PresetEditable)
+                    && this.mProjectTable.TableType == TableTypes.Entry)
                 {
                     using (ImportSourceDialog dialog = new ImportSourceDialog())
                     {
@@ -1987,17 +1985,6 @@ namespace SylaRio
                     ss += "|";
                     ss += String.Format(CultureInfo.InvariantCulture, Language.Strings.FilterTableFile, pathUtils.StringTableExtension(mProjectTable.ProjectFinder.IsPresetTableProject));
                     string fileNameDefault = String.Empty;
-                    // A default file name is set only for this tool type and table number.
-                    // Otherwise the name field starts empty.
-                    if (LibraryConfiguration.Default.ToolType == ToolTypes.EfoSigner)
-                    {
-                        // テーブルNo.94の場合は、ファイル名を初期表示。
-                        int tableNo = this.mProjectTable.No;
-                        if (tableNo == 94)
-                        {
-                            fileNameDefault = "ContainerMasterTable_#94";
-                        }
-                    }
                     dialog.FileName = fileNameDefault;
                     dialog.Filter = ss;
                     dialog.Title = Language.Strings.TitleExportTable;
@@ -2870,7 +2857,7 @@ namespace SylaRio
 
             // インポート可能なファイルパス一覧を取得
             InputDeviceInfo inputDeviceInfo = this.mProjectTable.InputDeviceInfo;
-            IDictionary<int, string> outputFiles = DalleTro.CommandBuilder.CommandOutputTable.GetOutputFiles(String.Empty, inputDeviceInfo.CommandDataDirectory, this.mProjectTable.No, inputDeviceInfo, OutputFormatTypes.SDCard);
+            IDictionary<int, string> outputFiles = DalleTro.CommandBuilder.CommandOutputTable.GetOutputFiles(String.Empty, inputDeviceInfo.CommandDataDirectory, this.mProjectTable.No, inputDeviceInfo, OutputFormatTypes.FixedLength);
 
             // Exactly one output file is required, and its path is what the selection dialog
             // receives.

@@ -24,6 +24,7 @@ using System.IO;
 using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
+using RefreshEventArgs = DalleTro.Elements.RefreshEventArgs;
 
 namespace SylaRio
 {
@@ -495,8 +496,8 @@ namespace SylaRio
                         string title;
                         switch (this.mProject.InputDeviceInfo.DeviceType)
                         {
-                            case InputDeviceInfo.InputDeviceTypes.GFO0048:
-                            case InputDeviceInfo.InputDeviceTypes.GFO0058:
+                            case InputDeviceInfo.InputDeviceTypes.SmaPri:
+                            case InputDeviceInfo.InputDeviceTypes.FX3:
                                 title = Strings.TerminalNo;
                                 break;
                             default:
@@ -1007,8 +1008,8 @@ namespace SylaRio
             {
                 switch (info.InputDeviceInfo.DeviceType)
                 {
-                    case InputDeviceInfo.InputDeviceTypes.GFO0048:
-                    case InputDeviceInfo.InputDeviceTypes.GFO0058:
+                    case InputDeviceInfo.InputDeviceTypes.SmaPri:
+                    case InputDeviceInfo.InputDeviceTypes.FX3:
                         if (suffix == null)
                         {
                             suffix = Strings.TerminalNo;
@@ -1439,14 +1440,14 @@ namespace SylaRio
             {
                 switch (mode)
                 {
-                    case FtpTransferModes.Passive:
+                    case FtpTransferModes.PassiveMode:
                         this.comboBoxToolFtpTransferMode.Items.Add(SylaRio.Language.Strings.FtpTransferModePassive);
                         if (mode.Equals(ftpTransferMode))
                         {
                             this.comboBoxToolFtpTransferMode.SelectedItem = SylaRio.Language.Strings.FtpTransferModePassive;
                         }
                         break;
-                    case FtpTransferModes.Active:
+                    case FtpTransferModes.ActiveMode:
                         this.comboBoxToolFtpTransferMode.Items.Add(SylaRio.Language.Strings.FtpTransferModeActive);
                         if (mode.Equals(ftpTransferMode))
                         {
@@ -1468,19 +1469,19 @@ namespace SylaRio
             // Expects a selected item. The combo box is filled and a selection made in
             // InitilizeSetComboBoxFtpTransferMode, and unknown text falls back to Passive.
             string strFtpTransferMode = this.comboBoxToolFtpTransferMode.SelectedItem.ToString();
-            FtpTransferModes ret = FtpTransferModes.Passive;
+            FtpTransferModes ret = FtpTransferModes.PassiveMode;
 
             if (SylaRio.Language.Strings.FtpTransferModePassive.Equals(strFtpTransferMode))
             {
-                ret = FtpTransferModes.Passive;
+                ret = FtpTransferModes.PassiveMode;
             }
             else if (SylaRio.Language.Strings.FtpTransferModeActive.Equals(strFtpTransferMode))
             {
-                ret = FtpTransferModes.Active;
+                ret = FtpTransferModes.ActiveMode;
             }
             else
             {
-                ret = FtpTransferModes.Passive;
+                ret = FtpTransferModes.PassiveMode;
             }
 
             return ret;
@@ -2159,8 +2160,8 @@ namespace SylaRio
 
 
                 // The handling dialog is shown only when profiles already exist. With an empty
-                // list the default of None is kept, and Import then takes the ImportRemove path.
-                ExistingDataHandlingType existingDataHandling = ExistingDataHandlingType.None;
+                // list the default of Remove is kept, and Import then takes the ImportRemove path.
+                ExistingDataHandlingType existingDataHandling = ExistingDataHandlingType.Remove;
 
                 if (this.mTransferProFile.IsDataFilesExist())
                 {
@@ -2196,7 +2197,7 @@ namespace SylaRio
                 }
 
                 // 取り込みにより、最大数を超える場合はエラーを表示する
-                if (existingDataHandling == ExistingDataHandlingType.None)
+                if (existingDataHandling == ExistingDataHandlingType.Remove)
                 {
                     if (ImportTransferProfile.DataFiles().Length > this.TransferProFileCountMax())
                     {
@@ -2268,7 +2269,7 @@ namespace SylaRio
         /// <param name="existingDataHandling">取り込みの場合の独自情報の取り込み設定使用しない　or　独自情報を取り込む</param>
         private void Import(TransferProFile ImportTransferProfile, ExistingDataHandlingType existingDataHandling)
         {
-            if (existingDataHandling == ExistingDataHandlingType.None)
+            if (existingDataHandling == ExistingDataHandlingType.Remove)
             {
                 this.ImportRemove(ImportTransferProfile);
             }
@@ -2387,7 +2388,7 @@ namespace SylaRio
         /// <param name="e">イベントデータ</param>
         private void buttonMoveDown_Click(object sender, EventArgs e)
         {
-            this.transferProfileMove(TransferProFileDatas.MoveType.Down);
+            this.transferProfileMove(TransferProFileDatas.MoveType.DOWN);
         }
 
         /// <summary>
@@ -2397,7 +2398,7 @@ namespace SylaRio
         /// <param name="e">イベントデータ</param>
         private void buttonMoveUp_Click(object sender, EventArgs e)
         {
-            this.transferProfileMove(TransferProFileDatas.MoveType.Up);
+            this.transferProfileMove(TransferProFileDatas.MoveType.UP);
         }
 
         /// <summary>

@@ -288,7 +288,7 @@ namespace SylaRio {
                     IProgress pro = Owner as IProgress;
 
                     int saveResult = SavingProjectHelper.SaveAll(project,
-                            Project.SaveProjectType.ProjectAndTableCompressOption, pro);
+                            Project.SaveProjectType.Save, pro);
 
                     result = (saveResult == 0);
                 } else {

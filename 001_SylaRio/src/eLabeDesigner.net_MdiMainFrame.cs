@@ -20,6 +20,8 @@ namespace SylaRio {
             this.mDeserializeDockContent = new DeserializeDockContent(this.GetContentFromPersistString);
 
             this.InitializeComponent();
+            // DockPanelSuite shows no DockContent until a theme is set.
+            this.dockPanel.Theme = new DockPanelPlainTheme();
 
             this.Icon = Properties.Settings.Default.ApplicationIcon;
 

@@ -10,7 +10,7 @@ namespace DalleTro
 		/// <param name="name">プロパティ名</param>
 		/// <param name="ignoreCase">大文字小文字を区別しない場合true</param>
 		/// <returns>見つかったプロパティ記述子。見つからない場合はnull</returns>
-		public static PropertyDescriptor GetProperty(object component, string name, bool ignoreCase = false)
+		public static PropertyDescriptor GetProperty(this object component, string name, bool ignoreCase = false)
 		{
 			PropertyDescriptorCollection properties;
 			PropertyDescriptor property;

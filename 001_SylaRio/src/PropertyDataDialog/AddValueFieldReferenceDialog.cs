@@ -1151,7 +1151,7 @@ namespace SylaRio.PropertyDataDialog
                        dateTime.AddValueInputRangeLowerLimitValue = int.Parse(referenceItem.Text);
                     } else if (dateTime.AddValueInputRangeUniqueProcessTypes == DateTimeAddValueInputRangeUniqueProcessTypes.OneThirdRoundUp) {
                         int tempValue = 0;
-                        // For three-second steps the referenced count is turned into a rounded-up
+                        // For day steps the referenced count is turned into a rounded-up
                         // step count, then lowered by one. Example: text "7" gives 7 + 1 = 8, 8 /
                         // 3 = 2 remainder 2, so 3, minus 1 gives a lower limit of 2.
                         if (dateTime.AddInterval == DateTimeAddIntervalTypes.Day) {

@@ -3972,7 +3972,7 @@ namespace DalleTro.CommandBuilder
 		protected bool BuildCommandLine(LayoutItemLine line, LayoutItem.EditMode editMode)
 		{
 			PrinterCommandLine.LineType type;
-			if (line.Direction == DirectionTypes.Horizontal)
+			if (line.Direction == LineDirectionTypes.Horizontal)
 			{
 				type = PrinterCommands.PrinterCommandLine.LineType.Horizontal;
 			}

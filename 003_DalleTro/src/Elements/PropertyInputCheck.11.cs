@@ -24,6 +24,17 @@ namespace DalleTro.Elements
 		/// </summary>
 		private static void ThrowIfOutOfRangeDot(int inputValue, int min, int max, LayoutItem item, MeasureTypes measureType, string parameterName)
 		{
+			// A maximum below the minimum (0 for items with no upper limit) leaves only the lower bound.
+			if (max < min)
+			{
+				if (inputValue < min)
+				{
+					string name = parameterName.TrimStart(' ');
+					decimal minValue = item.ConvertMeasureTypeFromDot(min, measureType);
+					throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputUnderX, name, minValue));
+				}
+				return;
+			}
 			if (inputValue < min || inputValue > max)
 			{
 				string errorMesg;
@@ -249,7 +260,7 @@ namespace DalleTro.Elements
 		{
 			int min = field.LengthMin;
 			int max = field.LengthMax;
-			if (inputValue < min || inputValue > max)
+			if (inputValue < min || (min <= max && inputValue > max))
 			{
 				string name = parameterName.TrimStart(' ');
 				string errorMesg = (min == max)

@@ -343,9 +343,10 @@ namespace DalleTro.Files
                     //現行のLayoutFileのReadOnlyプロパティが使えない為、
                     //LayoutFileOld2を一度デシリアライズし、現行のLayoutFileのプロパティを設定している
                     XmlCorrectingDeserializer xmlCorrectingDeserializer2 = new XmlCorrectingDeserializer(typeof(LayoutFileOld2));
-                    // This second pass reads the same stream from its current position, not from
-                    // the start; files of version 0 to 2 are rebuilt from the older schema because
-                    // the current class cannot carry their read-only properties.
+                    // The second pass reads the same stream again from the start; files of
+                    // version 0 to 2 are rebuilt from the older schema because the current class
+                    // cannot carry their read-only properties.
+                    stream.Seek(0, SeekOrigin.Begin);
                     LayoutFileOld2 layoutFileOld2 = (LayoutFileOld2)xmlCorrectingDeserializer2.Deserialize(stream);
                     layoutFile = new LayoutFile(layoutFileOld2, null);
                     layoutFile.mIsErrorCorrected = xmlCorrectingDeserializer2.ErrorCorrected;
@@ -954,7 +955,7 @@ namespace DalleTro.Files
                                 sequenceItem.AddAndSubSequenceValue = 1;
                                 break;
                         }
-                        if (sequenceItem.DataType == SequenceDataTypes.Number)
+                        if (sequenceItem.DataType == DataTypes.Text)
                         {
                             // Example: a numeric sequence whose text is "0001" gets a length of 4.
                             sequenceItem.Length = sequenceItem.Text.Length;

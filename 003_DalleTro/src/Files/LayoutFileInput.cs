@@ -15,6 +15,9 @@ namespace DalleTro.Files
         [XmlArrayItem(Type = typeof(LayoutFileInputSmartDisplay), ElementName = "SmartDisplay")]
         public List<object> Items;
 
+        [XmlElement(ElementName = "DisplayOption")]
+        public LayoutFileInputDisplayOption DisplayOption;
+
         public LayoutFileInput()
         {
             Items = new List<object>();
@@ -28,6 +31,10 @@ namespace DalleTro.Files
             // The false argument makes the copy get a new remoting identity instead of sharing the
             // source's lease.
             LayoutFileInput retval = (LayoutFileInput)this.MemberwiseClone(false);
+            if (this.DisplayOption != null)
+            {
+                retval.DisplayOption = (LayoutFileInputDisplayOption)this.DisplayOption.Clone();
+            }
 
             if (this.Items != null)
             {

@@ -92,7 +92,7 @@ namespace DalleTro.Files
         public FontOutlineShapeTypes PrinterFontOutlineShape;
 
         [XmlElement(ElementName = "FontCharset")]
-        public DalleTro.PrinterInfos.FontCharSetTypes FontCharset;
+        public DalleTro.Files.FontCharSetTypes FontCharset;
 
 
         [XmlElement(ElementName = "FontVertical")]

@@ -9,7 +9,7 @@ namespace DalleTro.Files
     /// レイアウトファイルを表わすクラス
     /// </summary>
     [Serializable()]
-    [XmlRoot(ElementName = "Layout", Namespace = "http://www.telrivia.co.jp/SylaRio/LayoutFile")]
+    [XmlRoot(ElementName = "Layout", Namespace = "http://www.labelprinter.example/SylaRio/LayoutFile")]
     public class LayoutFileOld2
     {
         /// <summary>

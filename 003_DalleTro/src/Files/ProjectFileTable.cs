@@ -101,4 +101,49 @@ namespace DalleTro.Files {
   }
 
   #endregion
+
+  #region PresetTable設定
+
+  [Serializable]
+  [XmlType(TypeName = "PresetTable", IncludeInSchema = true)]
+  public class ProjectFilePresetTable : MarshalByRefObject, ICloneable {
+
+    public ProjectFilePresetTable() {
+      Path = string.Empty;
+      Name = string.Empty;
+      DataColumnSettings = new List<ProjectFileDataColumnSetting>();
+      ImportSettings = new ProjectFileTableImportSettings();
+    }
+
+    [XmlElement(ElementName = "Path")]
+    public string Path;
+    [XmlElement(ElementName = "Name")]
+    public string Name;
+    [XmlElement(ElementName = "DataColumnSettings")]
+    public List<ProjectFileDataColumnSetting> DataColumnSettings;
+    [XmlElement(ElementName = "ImportSettings")]
+    public ProjectFileTableImportSettings ImportSettings;
+
+    #region ICloneable メンバー
+
+    public object Clone() {
+      // Copied the same way as a table entry: the settings are deep-copied and the path cleared.
+      ProjectFilePresetTable result = (ProjectFilePresetTable)this.MemberwiseClone(false);
+      result.Path = string.Empty;
+      if (this.DataColumnSettings != null) {
+        result.DataColumnSettings = new List<ProjectFileDataColumnSetting>();
+        foreach (ProjectFileDataColumnSetting item in this.DataColumnSettings) {
+          result.DataColumnSettings.Add(item == null ? null : (ProjectFileDataColumnSetting)item.Clone());
+        }
+      }
+      if (this.ImportSettings != null) {
+        result.ImportSettings = (ProjectFileTableImportSettings)this.ImportSettings.Clone();
+      }
+      return result;
+    }
+
+    #endregion
+  }
+
+  #endregion
 }

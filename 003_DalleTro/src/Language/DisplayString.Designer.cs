@@ -93,6 +93,18 @@ namespace DalleTro.Language {
             }
         }
         
+        internal static string BinarizationMethodTypesErrorDiffusion {
+            get {
+                return ResourceManager.GetString("BinarizationMethodTypesErrorDiffusion", resourceCulture);
+            }
+        }
+        
+        internal static string BinarizationMethodTypesThreshold {
+            get {
+                return ResourceManager.GetString("BinarizationMethodTypesThreshold", resourceCulture);
+            }
+        }
+        
         internal static string CheckDigitBehaviorTypesCheckInput {
             get {
                 return ResourceManager.GetString("CheckDigitBehaviorTypesCheckInput", resourceCulture);
@@ -465,6 +477,12 @@ namespace DalleTro.Language {
             }
         }
         
+        internal static string DefaultLineName {
+            get {
+                return ResourceManager.GetString("DefaultLineName", resourceCulture);
+            }
+        }
+        
         internal static string DefaultPriceName {
             get {
                 return ResourceManager.GetString("DefaultPriceName", resourceCulture);
@@ -675,6 +693,12 @@ namespace DalleTro.Language {
             }
         }
         
+        internal static string DisplayNameSpecialFieldNameBinaryDataEsc {
+            get {
+                return ResourceManager.GetString("DisplayNameSpecialFieldNameBinaryDataEsc", resourceCulture);
+            }
+        }
+        
         internal static string DisplayNameSpecialFieldNameDateTimeAdditionalValue {
             get {
                 return ResourceManager.GetString("DisplayNameSpecialFieldNameDateTimeAdditionalValue", resourceCulture);
@@ -762,6 +786,18 @@ namespace DalleTro.Language {
         internal static string DisplayNameSpecialFieldNameDateTimePartYearEra {
             get {
                 return ResourceManager.GetString("DisplayNameSpecialFieldNameDateTimePartYearEra", resourceCulture);
+            }
+        }
+        
+        internal static string DisplayNameSpecialFieldNameLayoutName {
+            get {
+                return ResourceManager.GetString("DisplayNameSpecialFieldNameLayoutName", resourceCulture);
+            }
+        }
+        
+        internal static string DisplayNameSpecialFieldNameLayoutNo {
+            get {
+                return ResourceManager.GetString("DisplayNameSpecialFieldNameLayoutNo", resourceCulture);
             }
         }
         

@@ -419,8 +419,8 @@ namespace DalleTro.PrinterInfos {
         // ***********************************************************************
         private static void ConstractBarcodeTypes() {
             // Lazy, one-time initialisation. There is no locking, so two threads could build the
-            // map at the same time; each builds a complete map, so either result gives the same
-            // lookups.
+            // map at the same time; each fills its own map and publishes it only when complete, so
+            // either result gives the same lookups.
             if (mBarcodeTypes != null)
                 return;
 
@@ -429,15 +429,16 @@ namespace DalleTro.PrinterInfos {
             TypeConverter converter = TypeDescriptor.GetConverter(typeof(BarcodeTypes));
             ICollection list = ((converter != null ? converter.GetStandardValues() : null));
             if (list != null) {
-                mBarcodeTypes = new Dictionary<string, BarcodeTypes>();
+                Dictionary<string, BarcodeTypes> barcodeTypes = new Dictionary<string, BarcodeTypes>();
                 foreach (object inValue in list) {
                     if (inValue is BarcodeTypes) {
                         BarcodeTypes value = (BarcodeTypes)inValue;
                         // Add would throw on a duplicate name; enum member names are unique, so
                         // this cannot happen here.
-                        mBarcodeTypes.Add(value.ToString(), value);
+                        barcodeTypes.Add(value.ToString(), value);
                     }
                 }
+                mBarcodeTypes = barcodeTypes;
             }
         }
 
@@ -457,13 +458,14 @@ namespace DalleTro.PrinterInfos {
             TypeConverter converter = TypeDescriptor.GetConverter(typeof(CheckDigitTypes));
             ICollection list = ((converter != null ? converter.GetStandardValues() : null));
             if (list != null) {
-                mCheckDigitTypes = new Dictionary<string, CheckDigitTypes>();
+                Dictionary<string, CheckDigitTypes> checkDigitTypes = new Dictionary<string, CheckDigitTypes>();
                 foreach (object inValue in list) {
                     if (inValue is CheckDigitTypes) {
                         CheckDigitTypes value = (CheckDigitTypes)inValue;
-                        mCheckDigitTypes.Add(value.ToString(), value);
+                        checkDigitTypes.Add(value.ToString(), value);
                     }
                 }
+                mCheckDigitTypes = checkDigitTypes;
             }
         }
     }

@@ -187,6 +187,13 @@ namespace DalleTro.PrinterInfos
 
 			CommandLocate,
 		}
+
+		// 言語テーブル(PrinterInfoLanguage)で名前を引く、入力装置のユーザーテーブル名のID
+		public static class UserTableNames
+		{
+			// コンテナマスタ
+			public const int ContainerMaster = 900;
+		}
 		#endregion
 
 		#region コンストラクタ
@@ -1708,14 +1715,17 @@ namespace DalleTro.PrinterInfos
 			}
 			string xmlPath = Path.Combine(mPath, mInfoFileName);
 			string schemaPath = Path.Combine(mPath, mInfoSchemaFileName);
-			mPrinterInfoDataSet = new DataSet();
+			// The DataSet is published only once it is fully read, so a command build on another
+			// thread never sees a half-loaded set.
+			DataSet dataSet = new DataSet();
 			// InvariantCulture keeps number and date parsing in the command tables independent of
 			// the user's locale.
-			mPrinterInfoDataSet.Locale = System.Globalization.CultureInfo.InvariantCulture;
+			dataSet.Locale = System.Globalization.CultureInfo.InvariantCulture;
 			try
 			{
-				mPrinterInfoDataSet.ReadXmlSchema(schemaPath);
-				mPrinterInfoDataSet.ReadXml(xmlPath);
+				dataSet.ReadXmlSchema(schemaPath);
+				dataSet.ReadXml(xmlPath);
+				mPrinterInfoDataSet = dataSet;
 			}
 			catch
 			{

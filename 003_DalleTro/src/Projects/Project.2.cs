@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DalleTro;
 using DalleTro.Elements;
+using RefreshEventArgs = DalleTro.Elements.RefreshEventArgs;
 using DalleTro.PrinterInfos;
 using DalleTro.Files;
 using DalleTro.PropertyDisplay;

@@ -1,4 +1,5 @@
 using DalleTro.Elements;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 using DalleTro.Files;
 using DalleTro.Language;
 using DalleTro.PrinterInfos;

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Globalization;
 
 using DalleTro.Elements;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 using DalleTro.PrinterInfos;
 
 using DalleTro.Files;
@@ -790,7 +791,7 @@ namespace DalleTro.Projects
                                 {
                                     PathUtils pathUtils = PathUtils.GetInstanceForProject(table.ProjectFinder.Project) ;
 
-                                    if (pathUtils.ToolType == ToolTypes.KP26)
+                                    if (pathUtils.ToolType == ToolTypes.ELabeDesigner)
                                     {
                                         int index = table.No ;
                                         bool isIndexChange = false;

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using DalleTro.Elements;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 using DalleTro.Files;
 using DalleTro.Finder;
 using DalleTro.Language;
@@ -421,7 +422,7 @@ namespace DalleTro.Projects
 		/// <returns>カテゴリー。見つからないとき<see langword="null"/>。</returns>
 		/// <exception cref="ArgumentException"></exception>
 		/// <exception cref="ArgumentNullException"></exception>
-		public ProjectCategory GetCategory(string[] names)
+		public ProjectCategory GetCategory(params string[] names)
 		{
 			IList<ProjectCategory> categories = this.mCategories;
 			ProjectCategory category = null;
@@ -856,7 +857,7 @@ namespace DalleTro.Projects
 			//プロジェクトから探す場合
 			ProjectItemFinder projectItemFinder = new ProjectItemFinder(this);
 			//カテゴリー作成
-			ProjectCategory category = new ProjectCategory(null, projectItemFinder);
+			ProjectCategory category = new ProjectCategory((string)null, projectItemFinder);
 			//プロジェクトに追加
 			this.AddCategory(category, parent);
 			return category;
@@ -871,7 +872,7 @@ namespace DalleTro.Projects
 			//プロジェクトから探す場合
 			ProjectItemFinder projectItemFinder = new ProjectItemFinder(this);
 			//グループ作成
-			ProjectGroup group = new ProjectGroup(null, projectItemFinder);
+			ProjectGroup group = new ProjectGroup((string)null, projectItemFinder);
 			//プロジェクトに追加
 			this.AddGroup(group);
 			return group;

@@ -289,4 +289,137 @@ namespace DalleTro.Projects
     }
 
     #endregion
+
+    /// <summary>
+    /// プロジェクトのアイテム(カテゴリ、グループ、レイアウト、テーブル、グラフィック、外字など)の基本クラス
+    /// </summary>
+    [Serializable]
+    public abstract class ProjectBase : MarshalByRefObject, ICloneable
+    {
+        /// <summary>プロジェクト内のアイテムを見つけるためのオブジェクト</summary>
+        [NonSerialized]
+        protected ProjectItemFinder mProjectFinder;
+        /// <summary>読み取り専用(ファイルを持たないアイテム)</summary>
+        private bool mReadOnly;
+        /// <summary>変更されたかどうか</summary>
+        private bool mIsChanged;
+
+        /// <summary>コンストラクタ</summary>
+        /// <param name="projectFinder">プロジェクト内のアイテムを見つけるためのオブジェクト</param>
+        protected ProjectBase(ProjectItemFinder projectFinder)
+        {
+            mProjectFinder = projectFinder;
+        }
+
+        /// <summary>コピーコンストラクタ</summary>
+        /// <param name="copySource">コピー元のアイテム (ProjectBase)</param>
+        protected ProjectBase(object copySource)
+        {
+            ProjectBase source = (ProjectBase)copySource;
+            mProjectFinder = source.mProjectFinder;
+            mReadOnly = source.mReadOnly;
+        }
+
+        /// <summary>オブジェクトの複製を作成します。</summary>
+        public virtual object Clone()
+        {
+            return MemberwiseClone(false);
+        }
+
+        /// <summary>プロジェクト アイテムを見つける為のインターフェースを管理するインスタンス</summary>
+        [Browsable(false)]
+        public virtual ProjectItemFinder ProjectFinder
+        {
+            get { return mProjectFinder; }
+            set { mProjectFinder = value; }
+        }
+
+        /// <summary>名前</summary>
+        [Browsable(false)]
+        public virtual string Name
+        {
+            get { return FileName; }
+            set { SetFileName(value); }
+        }
+
+        /// <summary>プロジェクトフォルダからの相対パス</summary>
+        [Browsable(false)]
+        public virtual string RelativePath
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>ファイル名</summary>
+        [Browsable(false)]
+        public virtual string FileName
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>読み取り専用かどうか (プロジェクトが読み取り専用のときも true)</summary>
+        [Browsable(false)]
+        public virtual bool ReadOnly
+        {
+            get { return InternalReadOnly || (mProjectFinder != null && mProjectFinder.ReadOnly); }
+            set { InternalReadOnly = value; }
+        }
+
+        /// <summary>アイテム自身の読み取り専用属性</summary>
+        protected virtual bool InternalReadOnly
+        {
+            get { return mReadOnly; }
+            set { mReadOnly = value; }
+        }
+
+        /// <summary>アイテム自身が他のアプリケーションのファイルかどうか</summary>
+        protected virtual bool IsInternalBelongingToOtherApp
+        {
+            get { return false; }
+        }
+
+        /// <summary>他のアプリケーションのプロジェクトまたはファイルかどうか</summary>
+        [Browsable(false)]
+        public bool IsBelongingToOtherApp
+        {
+            get { return (mProjectFinder != null && mProjectFinder.IsBelongingToOtherApp) || IsInternalBelongingToOtherApp; }
+        }
+
+        /// <summary>名前を変更可能かどうか</summary>
+        [Browsable(false)]
+        public virtual bool IsEnabledName
+        {
+            get
+            {
+                return mProjectFinder != null && mProjectFinder.IsStandardProject
+                    && !ReadOnly && !IsBelongingToOtherApp;
+            }
+        }
+
+        /// <summary>変更されたかどうか</summary>
+        [Browsable(false)]
+        public virtual bool IsChanged
+        {
+            get { return mIsChanged; }
+            set { mIsChanged = value; }
+        }
+
+        /// <summary>ファイルからの削除</summary>
+        public virtual void Remove()
+        {
+        }
+
+        /// <summary>ファイル名を設定する</summary>
+        /// <param name="name">ファイル名</param>
+        public virtual void SetFileName(string name)
+        {
+        }
+
+        /// <summary>プリンタを変更する</summary>
+        /// <param name="newDeviceInfo">新しい DeviceInfo</param>
+        /// <returns>変更時の検証結果</returns>
+        public virtual OperationMessageCollection ChangePrinter(DalleTro.PrinterInfos.DeviceInfo newDeviceInfo)
+        {
+            return new OperationMessageCollection();
+        }
+    }
 }

@@ -417,7 +417,7 @@ namespace DalleTro.Projects {
                     // 100 to 80. This step undoes that mapping so the right prefix is stripped:
                     // stored 125 reads as "#0025_", and stored 80 reads as "#0100_".
                     if (IsBelongingToOtherApp &&
-                        PathUtils.GetInstanceForProject(ProjectFinder.Project).ToolType == ToolTypes.LabelMaker) {
+                        PathUtils.GetInstanceForProject(ProjectFinder.Project).ToolType == ToolTypes.ELabeDesigner) {
                         if (tableNo > 100) {
                             tableNo -= 100;
                         } else if (tableNo == 80) {

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using DalleTro;
+using DalleTro.CommandBuilder;
+using DalleTro.Elements;
+using DalleTro.Files;
+using DalleTro.PrinterInfos;
+using DalleTro.Projects;
+using Xunit;
+
+namespace Tests
+{
+	public class CommandBuilderTests
+	{
+		/// <summary>A new project on the shipped device with one group.</summary>
+		private static Project CreateProject()
+		{
+			DeviceInfo.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"), Editions.Standard, false);
+			DeviceInfo device = null;
+			foreach (DeviceInfo info in DeviceInfo.DeviceInfos)
+			{
+				if (device == null && info.Enabled)
+				{
+					device = info;
+				}
+			}
+			LayoutSettings settings = new LayoutSettings(device, null);
+			settings.Initialize();
+			// The basic settings dialog picks a sheet type that the printer supports.
+			settings.SheetType = SheetTypes.GapLabel;
+			return new Project(settings, false, null, new Project.UserConfigurations(), null);
+		}
+
+		private static byte[] ReadArchiveFile(ProjectArchive archive, string relativePath)
+		{
+			Stream stream = archive.OpenFile(relativePath, true);
+			try
+			{
+				MemoryStream copy = new MemoryStream();
+				stream.CopyTo(copy);
+				return copy.ToArray();
+			}
+			finally
+			{
+				archive.CloseFile(relativePath);
+			}
+		}
+
+		private static bool Contains(byte[] data, string text)
+		{
+			string ascii = Encoding.ASCII.GetString(data);
+			return ascii.Contains(text);
+		}
+
+		/// <summary>A layout with a fixed text field and a fixed JAN13 barcode.</summary>
+		private static ProjectLayout CreateLayout(Project project, ProjectGroup group)
+		{
+			ProjectLayout projectLayout = project.CreateLayout(group);
+			Layout layout = projectLayout.LayoutObjectForPreview;
+			LayoutItemText text = layout.CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 1);
+			text.Text = "HELLO42";
+			LayoutItemBarcode barcode = layout.CreateBarcode(new Rectangle(10, 80, 200, 80), RotationTypes.Rotation0, false, false, 1);
+			barcode.Text = "4912345678904";
+			return projectLayout;
+		}
+
+		private static List<string> GetErrors(IList<CommandOutputException> exceptions)
+		{
+			List<string> errors = new List<string>();
+			foreach (CommandOutputException exception in exceptions)
+			{
+				foreach (CommandOutputException inner in exception.InnerCommandOutputExceptions)
+				{
+					errors.Add(inner.ErrorCode + " " + inner.FieldName + ": " + inner.Message);
+				}
+			}
+			return errors;
+		}
+
+		[Fact]
+		public void GroupOutputWritesTheLayoutCommandsWithTheFieldData()
+		{
+			Project project = CreateProject();
+			ProjectGroup group = project.CreateGroup();
+			ProjectLayout projectLayout = CreateLayout(project, group);
+
+			// The group output of the Output command: the collection, then the generator.
+			string commandDirectory = Path.Combine(Project.GetProjectFolderName(project.Name), PathUtils.CommandFolder);
+			CommandOutputCollection collection = CommandOutputCollection.CreateForSpecifiedGroupOutput(project, group, commandDirectory, CommandOutputTypes.SdCard);
+			OutputFileGenerator generator = new OutputFileGenerator(project);
+			IList<CommandOutputException> exceptions = generator.CreateCommand(collection, commandDirectory, false, true, null, 0, LayoutItem.EditMode.Command);
+
+			List<string> errors = GetErrors(exceptions);
+			Assert.True(errors.Count == 0, string.Join(Environment.NewLine, errors));
+
+			CommandOutputLayout outputLayout = Assert.Single(collection.OutputLayouts);
+			Assert.True(outputLayout.IsOutputFileCreated);
+			Assert.Equal(projectLayout.No, CommandOutputLayout.GetLayoutNo(outputLayout.OutputFile));
+			byte[] commands = ReadArchiveFile(project.ProjectArchive, outputLayout.OutputFile);
+			Assert.True(Contains(commands, "HELLO42"));
+			Assert.True(Contains(commands, "4912345678904"));
+			// The printer escape sequences of the definition are in the file too.
+			Assert.Contains((byte)0x1B, commands);
+		}
+
+		[Fact]
+		public void TestPrintCommandsCarryTheFieldDataForEachLabel()
+		{
+			Project project = CreateProject();
+			ProjectLayout projectLayout = CreateLayout(project, project.CreateGroup());
+			Layout layout = projectLayout.LayoutObjectForPreview;
+			LayoutItemSequence sequence = layout.CreateSequence(new Rectangle(10, 180, 200, 40), RotationTypes.Rotation0, false, false, 1);
+			sequence.Length = 3;
+			sequence.Text = "998";
+			layout.ItemPrintQuantity.Text = "3";
+
+			PrinterCommandBuilder builder = new PrinterCommandBuilder(projectLayout, null);
+			Assert.True(builder.BuildTestPrintCommand());
+			MemoryStream stream = new MemoryStream();
+			builder.Save(stream);
+			byte[] commands = stream.ToArray();
+
+			// Without the input device, the barcode data goes to the printer itself; the
+			// sequence counts on from label to label and wraps at its length.
+			Assert.True(Contains(commands, "HELLO42"));
+			Assert.True(Contains(commands, "4912345678904"));
+			string ascii = Encoding.ASCII.GetString(commands);
+			int first = ascii.IndexOf("998");
+			int second = ascii.IndexOf("999", Math.Max(first, 0));
+			int third = ascii.IndexOf("000", Math.Max(second, 0));
+			Assert.True(first >= 0 && second > first && third > second, ascii);
+		}
+
+		[Fact]
+		public void ALayoutThatFailsToBuildIsReportedAndWritesNoFile()
+		{
+			Project project = CreateProject();
+			ProjectGroup group = project.CreateGroup();
+			ProjectLayout projectLayout = CreateLayout(project, group);
+			// A barcode ratio that the printer definition has no command for.
+			LayoutItemBarcode barcode = projectLayout.LayoutObjectForPreview.CreateBarcode(new Rectangle(10, 180, 200, 80), RotationTypes.Rotation0, false, false, 1);
+			barcode.BarcodeType = BarcodeTypes.CODE39;
+			barcode.Text = "ABC";
+
+			string commandDirectory = Path.Combine(Project.GetProjectFolderName(project.Name), PathUtils.CommandFolder);
+			CommandOutputCollection collection = CommandOutputCollection.CreateForSpecifiedGroupOutput(project, group, commandDirectory, CommandOutputTypes.SdCard);
+			IList<CommandOutputException> exceptions = new OutputFileGenerator(project).CreateCommand(collection, commandDirectory, false, true, null, 0, LayoutItem.EditMode.Command);
+
+			CommandOutputException exception = Assert.Single(exceptions);
+			CommandOutputException error = Assert.Single(exception.InnerCommandOutputExceptions);
+			Assert.Equal(projectLayout.ToString(), error.LayoutName);
+			// Body command 50000 + barcode 300 + no command row 2.
+			Assert.Equal("50302", error.ErrorCode);
+			Assert.Equal(barcode.Name, error.FieldName);
+			CommandOutputLayout outputLayout = Assert.Single(collection.OutputLayouts);
+			Assert.False(outputLayout.IsOutputFileCreated);
+			Assert.Throws<FileNotFoundException>(() => project.ProjectArchive.GetFileInfo(outputLayout.OutputFile));
+		}
+	}
+}

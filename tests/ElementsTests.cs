@@ -1,0 +1,354 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using DalleTro;
+using DalleTro.Elements;
+using DalleTro.Files;
+using DalleTro.Finder;
+using DalleTro.PrinterInfos;
+using DalleTro.Projects;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// Layouts and their items: a layout with a text field, a barcode and a line is written by the
+	/// suite (in the project and as a file of its own) and opened again with the same items; the
+	/// barcode is drawn as real bars; names and line patterns are checked.
+	/// </summary>
+	public class ElementsTests
+	{
+		private const string TextData = "HELLO";
+		private const string BarcodeData = "4901234567894";
+
+		private static string NewFolder()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "elements-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(path);
+			return path;
+		}
+
+		/// <summary>
+		/// A copy of the shipped device list whose printer and input device know the JAN-13 barcode
+		/// (the type every new barcode starts with); the shipped files are copied as they are when
+		/// they already list it.
+		/// </summary>
+		private static string PrinterListWithJan13()
+		{
+			string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles");
+			string folder = Path.Combine(Path.GetTempPath(), "printers-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			foreach (string file in Directory.GetFiles(source))
+			{
+				string text = File.ReadAllText(file);
+				if (text.Contains("</BarcodeInfo>") && !text.Contains("<Type>JAN13</Type>"))
+				{
+					text = text.Replace("</BarcodeInfo>", "<Barcode><Name>JAN13</Name><Type>JAN13</Type><HeightMax>600</HeightMax>"
+						+ "<ZoomMin>1</ZoomMin><ZoomMax>12</ZoomMax><CharRange><Min>30</Min><Max>39</Max></CharRange></Barcode></BarcodeInfo>");
+				}
+				if (text.Contains("<ExtendedCommand>") && !text.Contains("<Type>JAN13</Type>"))
+				{
+					text = text.Replace("<ExtendedCommand>", "<ExtendedCommand><Barcode><Type>JAN13</Type><ExtendedCommandNo>1</ExtendedCommandNo></Barcode>");
+				}
+				File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), text);
+			}
+			return Path.Combine(folder, "PrinterList.xml");
+		}
+
+		/// <summary>A new project on the first enabled device, with one group holding one layout.</summary>
+		private static Project NewProject(out ProjectLayout projectLayout)
+		{
+			DeviceInfo.Load(PrinterListWithJan13(), Editions.Standard, false);
+			DeviceInfo device = null;
+			foreach (DeviceInfo info in DeviceInfo.DeviceInfos)
+			{
+				if (device == null && info.Enabled)
+				{
+					device = info;
+				}
+			}
+			Assert.NotNull(device);
+			LayoutSettings settings = new LayoutSettings(device, null);
+			settings.Initialize();
+			Project project = new Project(settings, false, null, new Project.UserConfigurations(), null);
+			ProjectGroup group = project.CreateGroup();
+			projectLayout = project.CreateLayout(group);
+			return project;
+		}
+
+		/// <summary>Puts a text field, a JAN-13 barcode and a horizontal dashed line on the layout.</summary>
+		private static void AddItems(Layout layout, out string textName, out string barcodeName, out string lineName)
+		{
+			LayoutItemText text = layout.CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 0);
+			text.Text = TextData;
+			LayoutItemBarcode barcode = layout.CreateBarcode(new Rectangle(10, 80, 300, 120), RotationTypes.Rotation0, false, false, 0);
+			Assert.Equal(BarcodeTypes.JAN13, barcode.BarcodeType);
+			barcode.Text = BarcodeData;
+			LayoutItemLine line = layout.CreateLine(new Rectangle(10, 240, 300, 0), RotationTypes.Rotation0, false, false, 0);
+			if (line.IsEnabledPattern)
+			{
+				line.PatternHexString = "F0";
+			}
+			textName = text.Name;
+			barcodeName = barcode.Name;
+			lineName = line.Name;
+		}
+
+		private static T Find<T>(Layout layout, string name) where T : LayoutItem
+		{
+			List<T> found = new List<T>();
+			foreach (LayoutItem item in layout.UserItems)
+			{
+				if (item is T && item.Name == name)
+				{
+					found.Add((T)item);
+				}
+			}
+			return Assert.Single(found);
+		}
+
+		/// <summary>The items read back are the ones written: same kinds, names, data and line shape.</summary>
+		private static void AssertItems(Layout opened, Layout written, string textName, string barcodeName, string lineName)
+		{
+			Assert.Equal(3, opened.UserItems.Count);
+			LayoutItemText text = Find<LayoutItemText>(opened, textName);
+			Assert.Equal(TextData, text.Text);
+			LayoutItemBarcode barcode = Find<LayoutItemBarcode>(opened, barcodeName);
+			Assert.Equal(BarcodeTypes.JAN13, barcode.BarcodeType);
+			Assert.Equal(BarcodeData, barcode.Text);
+			LayoutItemLine line = Find<LayoutItemLine>(opened, lineName);
+			LayoutItemLine writtenLine = Find<LayoutItemLine>(written, lineName);
+			Assert.Equal(LineDirectionTypes.Horizontal, line.Direction);
+			Assert.Equal(writtenLine.LineLength, line.LineLength);
+			Assert.Equal(writtenLine.PatternHexString, line.PatternHexString);
+			Assert.Equal(writtenLine.Rectangle, line.Rectangle);
+		}
+
+		[Fact]
+		public void LayoutSavedWithTheProjectOpensWithItsTextBarcodeAndLine()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			Layout layout = projectLayout.GetLayout();
+			string textName, barcodeName, lineName;
+			AddItems(layout, out textName, out barcodeName, out lineName);
+			string path = Path.Combine(NewFolder(), "Labels" + PathUtils.Default.ProjectExtension(false));
+			Assert.Empty(project.SaveAllAs(path, false, null));
+			project.Close();
+
+			// Opening the project opens the layout file through Layout.Open
+			Project opened = Project.Open(path, new Project.UserConfigurations(), null);
+			try
+			{
+				Layout openedLayout = Assert.Single(Assert.Single(opened.Groups).Layouts).GetLayout();
+				Assert.NotSame(layout, openedLayout);
+				AssertItems(openedLayout, layout, textName, barcodeName, lineName);
+			}
+			finally
+			{
+				opened.Close();
+			}
+		}
+
+		[Fact]
+		public void LayoutWrittenToAFileOfItsOwnOpensWithItsTextBarcodeAndLine()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				Layout layout = projectLayout.GetLayout();
+				string textName, barcodeName, lineName;
+				AddItems(layout, out textName, out barcodeName, out lineName);
+				string path = Path.Combine(NewFolder(), "Label" + PathUtils.Default.LayoutExtension(false));
+				File.WriteAllBytes(path, layout.GetFileData());
+
+				Layout opened = Layout.OpenFile(path, projectLayout, new ProjectItemFinder(project), true);
+				try
+				{
+					AssertItems(opened, layout, textName, barcodeName, lineName);
+				}
+				finally
+				{
+					opened.Close();
+				}
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
+		[Fact]
+		public void BarcodeIsDrawnAsBarsOfTheSymbol()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				Layout layout = projectLayout.GetLayout();
+				string textName, barcodeName, lineName;
+				AddItems(layout, out textName, out barcodeName, out lineName);
+				LayoutItemBarcode barcode = Find<LayoutItemBarcode>(layout, barcodeName);
+				Rectangle bounds = barcode.Rectangle;
+				using (Bitmap bitmap = new Bitmap(bounds.Width * 2, bounds.Height))
+				{
+					using (Graphics g = Graphics.FromImage(bitmap))
+					{
+						g.Clear(Color.White);
+						barcode.DrawItem(g, LayoutItem.EditMode.Preview, 0);
+					}
+					// An EAN-13 symbol has 30 bars (3 guard patterns of 2 + 12 digits of 2), each
+					// a run of coloured columns on the white background along the upper rows (the
+					// colour tells print, no-data or outside-the-sheet apart, so any colour counts).
+					int y = bounds.Height / 3;
+					int bars = 0;
+					bool dark = false;
+					for (int x = 0; x < bitmap.Width; x++)
+					{
+						bool isDark = bitmap.GetPixel(x, y).ToArgb() != Color.White.ToArgb();
+						if (isDark && !dark)
+						{
+							bars++;
+						}
+						dark = isDark;
+					}
+					Assert.Equal(30, bars);
+
+					// A reader finds the data again in the drawn symbol (with a quiet zone around it)
+					using (Bitmap scan = new Bitmap(bitmap.Width + 80, bitmap.Height + 80))
+					{
+						using (Graphics g = Graphics.FromImage(scan))
+						{
+							g.Clear(Color.White);
+							g.DrawImage(bitmap, 40, 40, bitmap.Width, bitmap.Height);
+						}
+						ZXing.BarcodeReader reader = new ZXing.BarcodeReader();
+						reader.Options.PossibleFormats = new List<ZXing.BarcodeFormat> { ZXing.BarcodeFormat.EAN_13 };
+						reader.Options.TryHarder = true;
+						ZXing.Result result = reader.Decode(scan);
+						Assert.NotNull(result);
+						Assert.Equal(BarcodeData, result.Text);
+					}
+				}
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
+		[Fact]
+		public void QrSymbolIsDrawnSoThatAReaderFindsItsData()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				Layout layout = projectLayout.GetLayout();
+				string textName, barcodeName, lineName;
+				AddItems(layout, out textName, out barcodeName, out lineName);
+				LayoutItemBarcode barcode = Find<LayoutItemBarcode>(layout, barcodeName);
+				const int scale = 4;
+				using (Bitmap bitmap = new Bitmap(200, 200))
+				{
+					using (Graphics g = Graphics.FromImage(bitmap))
+					{
+						g.Clear(Color.White);
+						// one cell per QR_CellSize dots, enlarged here so that each cell is several pixels
+						g.TranslateTransform(40, 40);
+						g.ScaleTransform(scale, scale);
+						Assert.True(barcode.DrawQR(System.Text.Encoding.ASCII.GetBytes("ELEMENTS 3"), false, g, new Rectangle(0, 0, 30, 30),
+							Color.White, Color.Black, BarcodeDrawType.Draw));
+					}
+					ZXing.BarcodeReader reader = new ZXing.BarcodeReader();
+					reader.Options.PossibleFormats = new List<ZXing.BarcodeFormat> { ZXing.BarcodeFormat.QR_CODE };
+					reader.Options.TryHarder = true;
+					ZXing.Result result = reader.Decode(bitmap);
+					Assert.NotNull(result);
+					Assert.Equal("ELEMENTS 3", result.Text);
+				}
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
+		[Fact]
+		public void ItemCannotTakeTheNameOfAnotherItem()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				Layout layout = projectLayout.GetLayout();
+				string textName, barcodeName, lineName;
+				AddItems(layout, out textName, out barcodeName, out lineName);
+				LayoutItemLine line = Find<LayoutItemLine>(layout, lineName);
+				Assert.ThrowsAny<ArgumentException>(() => PropertyInputCheck.CheckInputName(textName, line, "Name"));
+				Assert.ThrowsAny<ArgumentException>(() => PropertyInputCheck.CheckInputName(string.Empty, line, "Name"));
+				PropertyInputCheck.CheckInputName(lineName, line, "Name");
+				PropertyInputCheck.CheckInputName("Another", line, "Name");
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
+		[Theory]
+		[InlineData(CalculateFunctions.ROUND, "2.345", "2", "2.35")]
+		[InlineData(CalculateFunctions.ROUND, "-2.5", "0", "-3")]
+		[InlineData(CalculateFunctions.ROUNDUP, "1201", "-2", "1300")]
+		[InlineData(CalculateFunctions.ROUNDDOWN, "-7.89", "1", "-7.8")]
+		[InlineData(CalculateFunctions.MOD, "17", "5", "2")]
+		[InlineData(CalculateFunctions.MOD, "-17", "5", "-2")]
+		public void CalculationFunctionsGiveTheirResult(CalculateFunctions function, string value, string second, string expected)
+		{
+			bool isInputFieldItem;
+			Assert.Equal(expected, CalculateFunction.Run(function, new List<string> { value, second }, new List<bool> { false, false }, out isInputFieldItem));
+			Assert.False(isInputFieldItem);
+		}
+
+		[Fact]
+		public void CalculationFunctionsTellPendingInputFromErrors()
+		{
+			bool isInputFieldItem;
+			Assert.Equal("1250", CalculateFunction.Run(CalculateFunctions.ROUND, new List<string> { "1234", "-1", "5" }, new List<bool> { false, false, false }, out isInputFieldItem));
+			Assert.Equal("5", CalculateFunction.Run(CalculateFunctions.LEN, new List<string> { "AB CD" }, new List<bool> { true }, out isInputFieldItem));
+			Assert.True(isInputFieldItem);
+			Assert.Throws<DivideByZeroException>(() => CalculateFunction.Run(CalculateFunctions.MOD, new List<string> { "1", "0" }, new List<bool> { false, false }, out isInputFieldItem));
+			// a divisor still awaiting input is not an error of the expression
+			Assert.Throws<CalculateExceptionForInputField>(() => CalculateFunction.Run(CalculateFunctions.MOD, new List<string> { "1", "0" }, new List<bool> { false, true }, out isInputFieldItem));
+			Assert.Throws<CalculateExceptionForInputField>(() => CalculateFunction.Run(CalculateFunctions.ROUND, new List<string> { "abc", "0" }, new List<bool> { true, false }, out isInputFieldItem));
+			Assert.ThrowsAny<Exception>(() => CalculateFunction.Run(CalculateFunctions.ROUND, new List<string> { "abc", "0" }, new List<bool> { false, false }, out isInputFieldItem));
+			Assert.ThrowsAny<ArgumentException>(() => CalculateFunction.Run(CalculateFunctions.MOD, new List<string> { "1" }, new List<bool> { false }, out isInputFieldItem));
+		}
+
+		[Fact]
+		public void LinePatternIsReadFromHexAndFittedToThePrinter()
+		{
+			Assert.Equal(new byte[] { 0xF0, 0x0F }, LayoutItemLine.ConvertLinePatternHexStringToBytes("F0 0F", null));
+			Assert.Throws<ArgumentException>(() => LayoutItemLine.ConvertLinePatternHexStringToBytes("F", null));
+			Assert.Throws<ArgumentException>(() => LayoutItemLine.ConvertLinePatternHexStringToBytes("XY", null));
+			Assert.Equal(new byte[] { 0xAA }, LayoutItemLine.AdjustLinePattern(new byte[] { 0xAA }, null));
+
+			using (Bitmap bitmap = new Bitmap(16, 1))
+			{
+				using (Graphics g = Graphics.FromImage(bitmap))
+				{
+					g.Clear(Color.White);
+					LayoutItemLine.DrawPattern(g, Brushes.Black, new byte[] { 0xF0 }, Point.Empty, new Rectangle(0, 0, 16, 1),
+						LineDirectionTypes.Horizontal, RotationTypes.Rotation0, null);
+				}
+				// Pattern F0: four dots on, four off, repeated along the line.
+				for (int x = 0; x < 16; x++)
+				{
+					Assert.Equal((x % 8) < 4, bitmap.GetPixel(x, 0).GetBrightness() < 0.5f);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,105 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DalleTro;
+using DalleTro.Elements;
+using DalleTro.PrinterInfos;
+using DalleTro.Projects;
+using SylaRio;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The table windows of SylaRio: the preset-table data entry refuses a value its column rule
+	/// rejects and keeps the cell in edit, and takes a valid one.
+	/// </summary>
+	public class SylaRioDialogTests
+	{
+		/// <summary>
+		/// A preset-table project on a copy of the shipped device list whose input device has a
+		/// preset table (preset numbers 1 to 99).
+		/// </summary>
+		private static Project CreatePresetTableProject()
+		{
+			string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles");
+			string folder = Path.Combine(Path.GetTempPath(), "printers-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			foreach (string file in Directory.GetFiles(source))
+			{
+				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+			}
+			string inputDevice = Path.Combine(folder, "InputDevice1.xml");
+			File.WriteAllText(inputDevice, File.ReadAllText(inputDevice).Replace("<Function>",
+				"<PresetTable Standard=\"true\" Professional=\"true\"><ItemCountMax>20</ItemCountMax><RecordCountMax>99</RecordCountMax>"
+				+ "<PresetNoMax>99</PresetNoMax><ItemNameLengthMax>20</ItemNameLengthMax><DataLengthMax>40</DataLengthMax></PresetTable><Function>"));
+			DeviceInfo.Load(Path.Combine(folder, "PrinterList.xml"), Editions.Standard, false);
+			DeviceInfo device = null;
+			foreach (DeviceInfo info in DeviceInfo.DeviceInfos)
+			{
+				if (device == null && info.Enabled)
+				{
+					device = info;
+				}
+			}
+			LayoutSettings settings = new LayoutSettings(device, null);
+			settings.Initialize();
+			return new Project(settings, true, null, new Project.UserConfigurations(), null);
+		}
+
+		/// <summary>Types a value into the cell and ends the edit as the grid's Enter does.</summary>
+		private static bool Enter(DataGridViewPreset grid, DataGridViewCell cell, string value)
+		{
+			grid.CurrentCell = cell;
+			grid.BeginEdit(true);
+			grid.EditingControl.Text = value;
+			grid.NotifyCurrentCellDirty(true);
+			return grid.EndEditWithValidating();
+		}
+
+		[Fact]
+		public void PresetTableDataEntryRefusesAPresetNumberOutOfRange()
+		{
+			Project project = CreatePresetTableProject();
+			using (PresetTableDataEntryDialog dialog = new PresetTableDataEntryDialog(project.PresetTable, null, null))
+			// The refusal is reported in a message box; this timer answers it as the user would.
+			using (Timer answer = new Timer())
+			{
+				int answered = 0;
+				answer.Interval = 200;
+				answer.Tick += delegate
+				{
+					foreach (Form form in Application.OpenForms)
+					{
+						if (form != dialog && form.Modal)
+						{
+							form.DialogResult = DialogResult.Cancel;
+							answered++;
+							return;
+						}
+					}
+				};
+				answer.Start();
+				dialog.Show();
+				Application.DoEvents();
+
+				DataGridViewPreset grid = (DataGridViewPreset)typeof(PresetTableDataEntryDialog)
+					.GetField("dataGridViewPresetTableData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+				PresetTable presetTable = project.PresetTable.GetPresetTable();
+				string presetNoColumn = presetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo).Name;
+				DataGridViewCell cell = grid[grid.Columns[presetNoColumn].Index, grid.NewRowIndex];
+
+				Assert.False(Enter(grid, cell, "100"));
+				Assert.Equal(1, answered);
+				Assert.True(grid.IsCurrentCellInEditMode);
+
+				Assert.True(Enter(grid, cell, "5"));
+				Assert.Equal(1, answered);
+				Assert.Equal("5", Convert.ToString(grid.CurrentCell.Value));
+				dialog.Hide();
+			}
+		}
+	}
+}

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Reflection;
+using DalleTro;
+using DalleTro.PrinterInfos;
+using SylaRio;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The start of SylaRio.exe: its settings handed to the library, and the licence check that
+	/// runs before the main window (with the stand-in dongle, which always refuses).
+	/// </summary>
+	public class SylaRioStartTests
+	{
+		private static string ShippedPrinterList
+		{
+			get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"); }
+		}
+
+		/// <summary>Program.InitializeLibraryConfiguration (internal class Program).</summary>
+		private static void InitializeLibraryConfiguration(SylaRio.Properties.Settings settings)
+		{
+			Type program = typeof(MdiMainFrame).Assembly.GetType("SylaRio.Program", true);
+			program.GetMethod("InitializeLibraryConfiguration", BindingFlags.Public | BindingFlags.Static).Invoke(null, new object[] { settings });
+		}
+
+		[Fact]
+		public void StartSettingsReachTheLibraryAndFollowUnitChanges()
+		{
+			SylaRio.Properties.Settings settings = SylaRio.Properties.Settings.Default;
+			MeasureTypes unit = settings.UnitOfLength;
+			try
+			{
+				settings.UnitOfLength = MeasureTypes.Mm;
+				InitializeLibraryConfiguration(settings);
+
+				LibraryConfiguration library = LibraryConfiguration.Default;
+				Assert.Equal(SylaRio.Properties.Settings.ConvertToLibraryType(settings.ToolType), library.ToolType);
+				Assert.Equal(SylaRio.Properties.Settings.ConvertToLibraryType(settings.Edition), library.Edition);
+				Assert.Equal(settings.ApplicationTitle, library.ApplicationTitle);
+				Assert.Equal(MeasureTypes.Mm, library.UnitOfLength);
+
+				// A unit chosen later in the View menu is forwarded to the library.
+				settings.UnitOfLength = MeasureTypes.Inch;
+				Assert.Equal(MeasureTypes.Inch, library.UnitOfLength);
+			}
+			finally
+			{
+				settings.UnitOfLength = unit;
+			}
+		}
+
+		[Fact]
+		public void ShippedDevicesNeedNoLicence()
+		{
+			DeviceInfo.Load(ShippedPrinterList, Editions.Standard, false);
+
+			Assert.Equal(License.State.Unnecessary, License.Check(true));
+		}
+
+		[Fact]
+		public void LicensedDeviceWithoutDongleOrKeyFileStopsTheStart()
+		{
+			// The shipped device list with its input device turned into one that needs the licence.
+			string source = Path.GetDirectoryName(ShippedPrinterList);
+			string folder = Path.Combine(Path.GetTempPath(), "printers-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			foreach (string file in Directory.GetFiles(source))
+			{
+				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+			}
+			string list = Path.Combine(folder, "PrinterList.xml");
+			File.WriteAllText(list, File.ReadAllText(list).Replace("<Type>LorveVel</Type>", "<Type>TitanOne</Type>"));
+			try
+			{
+				DeviceInfo.Load(list, Editions.Standard, false);
+
+				Assert.True(double.IsNaN(License.GetProvisionalLicenseErapseDays(DateTime.UtcNow)));
+				Assert.Equal(License.State.Invalid, License.Check(true));
+				// An invalid start writes no key file that a later start could take as a trial.
+				Assert.False(File.Exists(License.KeyFilePath));
+			}
+			finally
+			{
+				DeviceInfo.Load(ShippedPrinterList, Editions.Standard, false);
+				Directory.Delete(folder, true);
+			}
+		}
+	}
+}
