@@ -30,6 +30,15 @@ namespace WeifenLuo.WinFormsUI.Docking
 			}
 			this.Extender.DockPaneStripFactory = new PlainDockPaneStripFactory();
 			this.Extender.DockPaneCaptionFactory = new PlainDockPaneCaptionFactory();
+			this.Extender.AutoHideStripFactory = new PlainAutoHideStripFactory();
+		}
+
+		private class PlainAutoHideStripFactory : DockPanelExtender.IAutoHideStripFactory
+		{
+			public AutoHideStripBase CreateAutoHideStrip(DockPanel panel)
+			{
+				return new PlainAutoHideStrip(panel);
+			}
 		}
 
 		private class PlainDockPaneStripFactory : DockPanelExtender.IDockPaneStripFactory
@@ -132,9 +141,108 @@ namespace WeifenLuo.WinFormsUI.Docking
 			}
 		}
 
+		protected override void OnRefreshChanges()
+		{
+			Invalidate();
+		}
+
 		private static string GetTabText(Tab tab)
 		{
 			return tab.Content.DockHandler.TabText;
+		}
+	}
+
+	/// <summary>
+	/// Tabs of auto-hidden panes along the edges of the dock panel. The dock panel gives this
+	/// control its whole area and clips it with a region, which Mono's X11 driver does not honour,
+	/// so the control keeps itself behind the dock windows.
+	/// </summary>
+	internal class PlainAutoHideStrip : AutoHideStripBase
+	{
+		private static readonly DockState[] States = { DockState.DockTopAutoHide, DockState.DockBottomAutoHide, DockState.DockLeftAutoHide, DockState.DockRightAutoHide };
+
+		public PlainAutoHideStrip(DockPanel panel)
+			: base(panel)
+		{
+			SetStyle(ControlStyles.ResizeRedraw | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+		}
+
+		protected override int MeasureHeight()
+		{
+			return Font.Height + 6;
+		}
+
+		protected override Rectangle GetTabBounds(Tab tab)
+		{
+			foreach (DockState state in States)
+			{
+				Rectangle strip = GetTabStripRectangle(state);
+				bool horizontal = (state == DockState.DockTopAutoHide || state == DockState.DockBottomAutoHide);
+				int offset = 0;
+				foreach (Pane pane in GetPanes(state))
+				{
+					for (int i = 0; i < pane.AutoHideTabs.Count; i++)
+					{
+						Tab current = pane.AutoHideTabs[i];
+						int length = TextRenderer.MeasureText(current.Content.DockHandler.TabText, Font).Width + 12;
+						Rectangle bounds = horizontal
+							? new Rectangle(strip.X + offset, strip.Y, length, strip.Height)
+							: new Rectangle(strip.X, strip.Y + offset, strip.Width, length);
+						if (current == tab)
+						{
+							return bounds;
+						}
+						offset += length;
+					}
+				}
+			}
+			return Rectangle.Empty;
+		}
+
+		protected override IDockContent HitTest(Point point)
+		{
+			foreach (DockState state in States)
+			{
+				foreach (Pane pane in GetPanes(state))
+				{
+					for (int i = 0; i < pane.AutoHideTabs.Count; i++)
+					{
+						if (GetTabBounds(pane.AutoHideTabs[i]).Contains(point))
+						{
+							return pane.AutoHideTabs[i].Content;
+						}
+					}
+				}
+			}
+			return null;
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			e.Graphics.Clear(SystemColors.Control);
+			foreach (DockState state in States)
+			{
+				foreach (Pane pane in GetPanes(state))
+				{
+					for (int i = 0; i < pane.AutoHideTabs.Count; i++)
+					{
+						Tab tab = pane.AutoHideTabs[i];
+						Rectangle bounds = GetTabBounds(tab);
+						e.Graphics.DrawRectangle(SystemPens.ControlDark, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
+						TextRenderer.DrawText(e.Graphics, tab.Content.DockHandler.TabText, Font, bounds, SystemColors.ControlText,
+							TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
+					}
+				}
+			}
+		}
+
+		protected override void OnLayout(LayoutEventArgs levent)
+		{
+			base.OnLayout(levent);
+			if (Parent != null && Parent.Controls.GetChildIndex(this) != Parent.Controls.Count - 1)
+			{
+				SendToBack();
+			}
 		}
 	}
 

@@ -29,37 +29,10 @@ namespace Tests
 			return path;
 		}
 
-		/// <summary>
-		/// A copy of the shipped device list whose printer and input device know the JAN-13 barcode
-		/// (the type every new barcode starts with); the shipped files are copied as they are when
-		/// they already list it.
-		/// </summary>
-		private static string PrinterListWithJan13()
-		{
-			string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles");
-			string folder = Path.Combine(Path.GetTempPath(), "printers-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			foreach (string file in Directory.GetFiles(source))
-			{
-				string text = File.ReadAllText(file);
-				if (text.Contains("</BarcodeInfo>") && !text.Contains("<Type>JAN13</Type>"))
-				{
-					text = text.Replace("</BarcodeInfo>", "<Barcode><Name>JAN13</Name><Type>JAN13</Type><HeightMax>600</HeightMax>"
-						+ "<ZoomMin>1</ZoomMin><ZoomMax>12</ZoomMax><CharRange><Min>30</Min><Max>39</Max></CharRange></Barcode></BarcodeInfo>");
-				}
-				if (text.Contains("<ExtendedCommand>") && !text.Contains("<Type>JAN13</Type>"))
-				{
-					text = text.Replace("<ExtendedCommand>", "<ExtendedCommand><Barcode><Type>JAN13</Type><ExtendedCommandNo>1</ExtendedCommandNo></Barcode>");
-				}
-				File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), text);
-			}
-			return Path.Combine(folder, "PrinterList.xml");
-		}
-
 		/// <summary>A new project on the first enabled device, with one group holding one layout.</summary>
 		private static Project NewProject(out ProjectLayout projectLayout)
 		{
-			DeviceInfo.Load(PrinterListWithJan13(), Editions.Standard, false);
+			DeviceInfo.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"), Editions.Standard, false);
 			DeviceInfo device = null;
 			foreach (DeviceInfo info in DeviceInfo.DeviceInfos)
 			{

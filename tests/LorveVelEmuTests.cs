@@ -10,6 +10,7 @@ using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using LorveVelEmu;
 using Xunit;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace Tests
 {
@@ -35,6 +36,8 @@ namespace Tests
 			Project project = new Project(settings, false, null, new Project.UserConfigurations(), null);
 			ProjectLayout projectLayout = project.CreateLayout(project.CreateGroup());
 			LayoutItemText text = projectLayout.LayoutObjectForPreview.CreateText(new Rectangle(0, 0, 100, 40), RotationTypes.Rotation0, false, false, 1);
+			// Fixed length first: making a variable-length field an input shows a modal notice box.
+			text.VariableLength = false;
 			text.DataType = DataTypes.Input;
 			text.Length = 4;
 			return projectLayout;

@@ -166,6 +166,24 @@ namespace Tests
 		}
 
 		[Fact]
+		public void CopiedGroupPastesWithItsLayoutAndItems()
+		{
+			string itemName;
+			Project project = NewProjectWithLayout(out itemName);
+			ProjectGroupData data = new ProjectGroupData();
+			Assert.Single(data.SetGroups(new ProjectGroup[] { project.Groups[0] }, project.LayoutSettings, project.ProjectArchive));
+
+			// Pasted the way the main window pastes a group without a template: an empty group, then its layouts.
+			ProjectGroup copied = Assert.Single(data.GetGroups(new ProjectItemFinder(project)));
+			ProjectGroup target = new ProjectGroup(copied.Name, null);
+			project.PasteGroup(target);
+			project.PasteLayout(Assert.Single(copied.Layouts), target);
+			Assert.Equal(2, project.Groups.Count);
+			Assert.Contains(Assert.Single(target.Layouts).GetLayout().UserItems, item => item.Name == itemName);
+			project.Close();
+		}
+
+		[Fact]
 		public void LayoutFileOfVersionTwoIsReadThroughTheOldSchema()
 		{
 			LayoutFileOld2 old = new LayoutFileOld2();

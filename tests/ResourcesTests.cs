@@ -6,6 +6,8 @@ using System.Reflection;
 using System.Resources;
 using DalleTro;
 using DalleTro.PrinterInfos;
+using DalleTro.Projects;
+using DalleTro.Sample;
 using Xunit;
 
 namespace Tests
@@ -28,13 +30,33 @@ namespace Tests
 			// Fonts without a family are dropped, so the font proves the family link.
 			PrinterFontInfo font = Assert.Single(printer.Fonts);
 			Assert.Same(Assert.Single(printer.FontFamilies), font.FontFamily);
-			Assert.Equal(BarcodeTypes.CODE39, Assert.Single(printer.Barcodes).Type);
+			Assert.Collection(printer.Barcodes, b => Assert.Equal(BarcodeTypes.JAN13, b.Type), b => Assert.Equal(BarcodeTypes.CODE39, b.Type));
 			Assert.NotNull(printer.BarcodeWizardInfo);
 
 			InputDeviceInfo input = device.InputDeviceInfo;
 			Assert.True(input.FormatInfo.PrintFormatNoMax >= 1 && input.FormatInfo.FieldCountMax >= 1);
 			Assert.True(input.TextItemInfo.IsAvailableDataTypeInput);
 			Assert.NotEmpty(input.LcdInfo.LcdRows);
+		}
+
+		[Fact]
+		public void ShippedSampleOpensOnTheShippedPrinterForImportSample()
+		{
+			DeviceInfo.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"), Editions.Standard, false);
+			DeviceInfo device = DeviceInfo.DeviceInfos.Single(d => d.Enabled);
+			// As SylaRio's start sets it; the sample dialog opens the sample on the project's device.
+			LibraryConfiguration.Default.SampleInfoFileName = @"Samples\SampleInfo.xml";
+			SamplePathInfo pathInfo = SampleInfo.GetPathInfo(device.PrinterInfo.No);
+			Assert.NotNull(pathInfo);
+			Project sample = Project.OpenSample(pathInfo.ProjectFile(null, false), new Project.UserConfigurations(), device);
+			try
+			{
+				Assert.NotEmpty(Assert.Single(sample.Layouts).GetLayout().UserItems);
+			}
+			finally
+			{
+				sample.Close();
+			}
 		}
 
 		[Fact]

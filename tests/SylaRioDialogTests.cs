@@ -9,6 +9,7 @@ using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using SylaRio;
 using Xunit;
+using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace Tests
 {
@@ -89,13 +90,15 @@ namespace Tests
 					.GetField("dataGridViewPresetTableData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
 				PresetTable presetTable = project.PresetTable.GetPresetTable();
 				string presetNoColumn = presetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo).Name;
-				DataGridViewCell cell = grid[grid.Columns[presetNoColumn].Index, grid.NewRowIndex];
+				DataGridViewCell cell = grid.Rows[grid.NewRowIndex].Cells[presetNoColumn];
 
 				Assert.False(Enter(grid, cell, "100"));
 				Assert.Equal(1, answered);
 				Assert.True(grid.IsCurrentCellInEditMode);
 
-				Assert.True(Enter(grid, cell, "5"));
+				// The refusal leaves the same cell current, in edit, for a new value.
+				Assert.Equal(grid.Columns[presetNoColumn].Index, grid.CurrentCell.ColumnIndex);
+				Assert.True(Enter(grid, grid.CurrentCell, "5"));
 				Assert.Equal(1, answered);
 				Assert.Equal("5", Convert.ToString(grid.CurrentCell.Value));
 				dialog.Hide();

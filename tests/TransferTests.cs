@@ -383,6 +383,125 @@ namespace Tests
 
 		#endregion
 
+		#region USB
+
+		/// <summary>
+		/// A stand-in printer on the two FIFOs of a device folder. It reads the frames of the
+		/// shipped CommandUsb table (STX, a letter, the letter's fields, ETX), keeps them, and
+		/// answers as a printer does: the start frame is echoed, the end frame gets 'E', any other
+		/// frame 'O', or the answer the test gives for a data frame.
+		/// </summary>
+		private sealed class UsbPrinter
+		{
+			public readonly List<string> Frames = new List<string>();
+			public byte DataAnswer = (byte)'O';
+			public Exception Error;
+
+			public UsbPrinter(string device)
+			{
+				// Opened for reading and writing, so the ends are there before the transfer opens
+				// its own.
+				FileStream input = new FileStream(Path.Combine(device, "PIPE01"), FileMode.Open, FileAccess.ReadWrite);
+				FileStream output = new FileStream(Path.Combine(device, "PIPE00"), FileMode.Open, FileAccess.ReadWrite);
+				new Thread(() =>
+				{
+					try
+					{
+						using (input)
+						using (output)
+						{
+							for (int stx = input.ReadByte(); stx == 2; stx = input.ReadByte())
+							{
+								char letter = (char)input.ReadByte();
+								StringBuilder frame = new StringBuilder().Append(letter);
+								if (letter == 'D')
+								{
+									frame.Append(Encoding.ASCII.GetString(Read(input, int.Parse(Encoding.ASCII.GetString(Read(input, 8))))));
+									Read(input, 4);
+								}
+								else if (letter == 'H' || letter == 'L')
+								{
+									int count = int.Parse(Encoding.ASCII.GetString(Read(input, 4)));
+									for (int i = 0; i < count; i++)
+									{
+										string field = Encoding.ASCII.GetString(Read(input, letter == 'H' ? 12 : 8));
+										frame.Append(letter == 'H' ? field : Encoding.ASCII.GetString(Read(input, int.Parse(field))));
+									}
+								}
+								Assert.Equal(3, input.ReadByte());
+								lock (Frames)
+								{
+									Frames.Add(frame.ToString());
+								}
+								byte answer = letter == '6' || letter == 'E' ? (byte)letter : letter == 'D' || letter == 'L' ? DataAnswer : (byte)'O';
+								output.Write(new byte[] { 2, answer, 3 }, 0, 3);
+								output.Flush();
+							}
+						}
+					}
+					catch (Exception ex)
+					{
+						Error = ex;
+					}
+				}) { IsBackground = true }.Start();
+			}
+
+			private static byte[] Read(Stream stream, int count)
+			{
+				byte[] buffer = new byte[count];
+				for (int done = 0; done < count;)
+				{
+					int n = stream.Read(buffer, done, count - done);
+					if (n == 0)
+					{
+						throw new EndOfStreamException();
+					}
+					done += n;
+				}
+				return buffer;
+			}
+		}
+
+		private static string NewUsbDevice()
+		{
+			string device = NewFolder();
+			Process.Start("mkfifo", "\"" + Path.Combine(device, "PIPE00") + "\" \"" + Path.Combine(device, "PIPE01") + "\"").WaitForExit();
+			return device;
+		}
+
+		[Fact]
+		public void UsbDownloadSendsTheFramesAndStopsAtARefusal()
+		{
+			string dataFileName;
+			byte[] data;
+			Project project = CreateProjectWithOutput(out dataFileName, out data);
+			InputDeviceInfo inputDevice = project.InputDeviceInfo;
+			string layoutFile = CommandOutputLayout.GetOutputFile(OutputDirectory, inputDevice.CommandDataDirectory, 1, false, false);
+			WriteArchiveFile(project.ProjectArchive, layoutFile, data);
+
+			string device = NewUsbDevice();
+			UsbPrinter printer = new UsbPrinter(device);
+			using (UsbTransfer transfer = new UsbTransfer(OutputDirectory, device, project))
+			{
+				transfer.Run(null, 0);
+			}
+			// Start, the meta file, the layouts (start, header of layout 1, data), end.
+			Assert.Null(printer.Error);
+			Assert.Equal(new[] { "6", "S", "D[CommandInfo]", "S", "H0001" + data.Length.ToString("D8"), "L" + Encoding.ASCII.GetString(data), "E" },
+				printer.Frames.ToArray());
+
+			// A printer that refuses the data stops the download there.
+			device = NewUsbDevice();
+			printer = new UsbPrinter(device) { DataAnswer = (byte)'N' };
+			using (UsbTransfer transfer = new UsbTransfer(OutputDirectory, device, project))
+			{
+				Assert.Throws<IOException>(() => transfer.Run(null, 0));
+			}
+			Assert.Equal(3, printer.Frames.Count);
+		}
+
+		#endregion
+
 		#region MTP
 
 		[Fact]

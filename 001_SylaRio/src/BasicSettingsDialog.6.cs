@@ -831,9 +831,10 @@ namespace SylaRio
         }
 
         /// <summary>
-        /// This method writes the dialog values into mLayoutSettings and the saved fields. For the
-        /// layout default type, it also stores the default project type and default layout in the
-        /// application settings.
+        /// This method writes the dialog values into mLayoutSettings and the saved fields. For a new
+        /// project, it also stores the default project type and default layout chosen on the
+        /// wizard's project type / layout pages (only that dialog type has them) in the
+        /// application settings, which the caller reads to create the project.
         /// </summary>
         private void SaveBasicSettings()
         {
@@ -856,7 +857,7 @@ namespace SylaRio
 
             mExpandedParameterUse = checkBoxExpandedParameterUse.Checked;
 
-            if (mType == SettingTypes.LayoutDefault)
+            if (mType == SettingTypes.ProjectNew)
             {
                 ComboBox tmp;
                 Settings settings = Properties.Settings.Default;

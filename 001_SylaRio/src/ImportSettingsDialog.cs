@@ -18,7 +18,7 @@ namespace SylaRio
     /// 取り込み先の項目とファイルの項目の対応) を編集するダイアログ。
     /// OK で閉じたときに、渡された取り込み設定 (LayoutTextMerge) に書き込みます。
     /// </summary>
-    public class ImportSettingsDialog : Form
+    public partial class ImportSettingsDialog : Form
     {
         /// <summary>
         /// 取り込みの種類
@@ -51,6 +51,11 @@ namespace SylaRio
         private readonly List<LayoutTextMergeItem> mItems = new List<LayoutTextMergeItem>();
         private string mFilePath;
         private Encoding mEncoding = Encoding.Default;
+
+        /// <summary>
+        /// true while the dialog sets its controls itself (not the user), so no undo step is recorded
+        /// </summary>
+        private bool mUndoSuspended;
 
         private Label labelFile;
         private RadioButton radioButtonFixed;
@@ -110,7 +115,14 @@ namespace SylaRio
             this.radioButtonRemove.Checked = (importSetting.ExistingDataHandling == ExistingDataHandlingType.Remove);
             this.radioButtonUpdate.Checked = (importSetting.ExistingDataHandling != ExistingDataHandlingType.Remove);
             this.SetTextMergeType(importSetting.Type);
+            this.InitializeUndo();
         }
+
+        /// <summary>
+        /// Hooks the undo history to the controls (ImportSettingsDialog.Undo.cs); the changes made
+        /// by the constructor are not undo steps.
+        /// </summary>
+        partial void InitializeUndo();
 
         /// <summary>
         /// 取り込むファイルを設定し、その先頭をプレビューに表示します。
@@ -125,8 +137,16 @@ namespace SylaRio
             this.mFilePath = filePath;
             this.mEncoding = encoding ?? Encoding.Default;
             this.labelFile.Text = filePath;
-            this.SetTextMergeType(textMergeType);
-            this.checkBoxUseHeader.Checked = useHeader;
+            this.mUndoSuspended = true;
+            try
+            {
+                this.SetTextMergeType(textMergeType);
+                this.checkBoxUseHeader.Checked = useHeader;
+            }
+            finally
+            {
+                this.mUndoSuspended = false;
+            }
             this.groupBoxExistingData.Enabled = existingDataHandlingEnabled;
             this.UpdatePreview();
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
@@ -458,12 +459,6 @@ namespace SylaRio
                 grid.CellValidating += new DataGridViewCellValidatingEventHandler(this.LayoutDesignInputDefine_CellValidating);
             }
 
-            // Mono では MDI クライアントが前面にないと子ウィンドウが表示されない
-            MdiClient client = this.GetMdiClient();
-            if (client != null)
-            {
-                client.BringToFront();
-            }
             window.Show();
             window.ZoomType = this.mLastZoomType;
         }
@@ -518,6 +513,58 @@ namespace SylaRio
         public void ActivateLayoutDesignWindow(ProjectLayout layout)
         {
             this.ShowLayoutDesign(layout);
+        }
+
+        /// <summary>
+        /// MDI クライアントをドッキング パネルの文書領域に合わせ、最前面に置きます。
+        /// Mono ではドッキング パネルの領域 (Region) による切り抜きが効かず、MDI クライアントの位置も
+        /// 正しく計算されないため、MDI クライアントが前面になければ子ウィンドウが表示されない。
+        /// </summary>
+        private void AttachMdiClientToDocumentArea()
+        {
+            MdiClient client = this.GetMdiClient();
+            if (client == null)
+            {
+                return;
+            }
+            bool adjusting = false;
+            EventHandler adjust = delegate
+            {
+                if (adjusting)
+                {
+                    return;
+                }
+                Rectangle bounds = this.dockPanel.DocumentWindowBounds;
+                bounds.Offset(this.dockPanel.Location);
+                if (client.Bounds != bounds)
+                {
+                    adjusting = true;
+                    try
+                    {
+                        client.Bounds = bounds;
+                    }
+                    finally
+                    {
+                        adjusting = false;
+                    }
+                }
+            };
+            client.LocationChanged += adjust;
+            client.SizeChanged += adjust;
+            this.dockPanel.SizeChanged += adjust;
+            this.dockPanel.Layout += delegate { this.BeginInvokeIfCreated(adjust); };
+            client.BringToFront();
+        }
+
+        /// <summary>
+        /// ハンドルが作成されていれば、処理を後で実行します。
+        /// </summary>
+        private void BeginInvokeIfCreated(EventHandler handler)
+        {
+            if (this.IsHandleCreated)
+            {
+                this.BeginInvoke(handler, this, EventArgs.Empty);
+            }
         }
 
         /// <summary>

@@ -360,16 +360,17 @@ namespace SylaRio
             this.buttonHelp.Click += new EventHandler(this.buttonHelp_Click);
             // 
             // checkBoxChangeOnly / checkBoxCommandOutput / buttonCreateLayout / buttonClose
+            // (fixed width: an auto-sized box anchored right grows to the left, over the grid)
             // 
             this.checkBoxChangeOnly.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.checkBoxChangeOnly.AutoSize = true;
             this.checkBoxChangeOnly.Location = new System.Drawing.Point(822, 420);
+            this.checkBoxChangeOnly.Size = new System.Drawing.Size(150, 24);
             this.checkBoxChangeOnly.Name = "checkBoxChangeOnly";
             this.checkBoxChangeOnly.TabIndex = 11;
             this.checkBoxChangeOnly.Text = "checkBoxChangeOnly";
             this.checkBoxCommandOutput.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.checkBoxCommandOutput.AutoSize = true;
             this.checkBoxCommandOutput.Location = new System.Drawing.Point(822, 446);
+            this.checkBoxCommandOutput.Size = new System.Drawing.Size(150, 24);
             this.checkBoxCommandOutput.Name = "checkBoxCommandOutput";
             this.checkBoxCommandOutput.TabIndex = 12;
             this.checkBoxCommandOutput.Text = "checkBoxCommandOutput";

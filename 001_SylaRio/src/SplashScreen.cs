@@ -39,7 +39,7 @@ namespace SylaRio
 		/// <param name="formType">フォームの型</param>
 		public static void ShowSplash(Type formType)
 		{
-			Form form = (Form)Activator.CreateInstance(formType, true);
+			Form form = (Form)Activator.CreateInstance(formType, new object[] { true });
 			Show(form);
 		}
 

@@ -159,7 +159,6 @@ namespace SylaRio
             this.tabPageRate.Controls.Add(this.labelTaxRateUnit);
             this.tabPageRate.Controls.Add(this.labelTaxRateTitle);
             this.tabPageRate.Controls.Add(this.numericUpDownTaxRate);
-            this.tabPageRate.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageRate.Name = "tabPageRate";
             this.tabPageRate.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageRate.UseVisualStyleBackColor = true;
@@ -209,7 +208,6 @@ namespace SylaRio
             // 
             resources.ApplyResources(this.tabPagePrinter, "tabPagePrinter");
             this.tabPagePrinter.Controls.Add(this.flowLayoutPanelPrinterSetting);
-            this.tabPagePrinter.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPagePrinter.Name = "tabPagePrinter";
             this.tabPagePrinter.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPagePrinter.UseVisualStyleBackColor = true;
@@ -255,7 +253,6 @@ namespace SylaRio
             // 
             resources.ApplyResources(this.tabPageLanguage, "tabPageLanguage");
             this.tabPageLanguage.Controls.Add(this.comboBoxLanguage);
-            this.tabPageLanguage.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageLanguage.Name = "tabPageLanguage";
             this.tabPageLanguage.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageLanguage.UseVisualStyleBackColor = true;
@@ -285,7 +282,6 @@ namespace SylaRio
             this.tabPageOption.Controls.Add(this.checkBoxAllowToReferPrinterNo);
             this.tabPageOption.Controls.Add(this.checkBoxUseWindowsFont);
             this.tabPageOption.Controls.Add(this.checkBoxSelectLayout);
-            this.tabPageOption.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageOption.Name = "tabPageOption";
             this.tabPageOption.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageOption.UseVisualStyleBackColor = true;
@@ -399,7 +395,6 @@ namespace SylaRio
             // 
             resources.ApplyResources(this.tabPageCurrencySymbol, "tabPageCurrencySymbol");
             this.tabPageCurrencySymbol.Controls.Add(this.dataGridViewCurrencySymbol);
-            this.tabPageCurrencySymbol.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageCurrencySymbol.Name = "tabPageCurrencySymbol";
             this.tabPageCurrencySymbol.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageCurrencySymbol.UseVisualStyleBackColor = true;
@@ -470,7 +465,6 @@ namespace SylaRio
             this.tabPageFtpServer.Controls.Add(this.labelFtpServerUserName);
             this.tabPageFtpServer.Controls.Add(this.textBoxFtpServerAddress);
             this.tabPageFtpServer.Controls.Add(this.labelFtpServerAddress);
-            this.tabPageFtpServer.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageFtpServer.Name = "tabPageFtpServer";
             this.tabPageFtpServer.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageFtpServer.UseVisualStyleBackColor = true;
@@ -531,7 +525,6 @@ namespace SylaRio
             this.tabPageSas.Controls.Add(this.labelSasCompanyId);
             this.tabPageSas.Controls.Add(this.textBoxSasAddress);
             this.tabPageSas.Controls.Add(this.labelSasAddress);
-            this.tabPageSas.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageSas.Name = "tabPageSas";
             this.tabPageSas.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageSas.UseVisualStyleBackColor = true;
@@ -612,7 +605,6 @@ namespace SylaRio
             this.tabPageTransferProFile.Controls.Add(this.listViewProFile);
             this.tabPageTransferProFile.Controls.Add(this.buttonMoveDown);
             this.tabPageTransferProFile.Controls.Add(this.buttonMoveUp);
-            this.tabPageTransferProFile.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageTransferProFile.Name = "tabPageTransferProFile";
             this.tabPageTransferProFile.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageTransferProFile.UseVisualStyleBackColor = true;

@@ -22,6 +22,7 @@ namespace SylaRio {
             this.InitializeComponent();
             // DockPanelSuite shows no DockContent until a theme is set.
             this.dockPanel.Theme = new DockPanelPlainTheme();
+            this.AttachMdiClientToDocumentArea();
 
             this.Icon = Properties.Settings.Default.ApplicationIcon;
 

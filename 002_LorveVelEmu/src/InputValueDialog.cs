@@ -1549,7 +1549,7 @@ namespace LorveVelEmu
 			foreach ( object item in layout.GetInput().GetAllInputDisplayItems( false ) )
 			{
 				LayoutInputItem inputItem = item as LayoutInputItem;
-				if ( inputItem != null && inputItem.Item != null )
+				if ( inputItem != null && inputItem.Item != null && inputItem.Item.IsInputItem )
 				{
 					mInputItems.Add( inputItem );
 					isQuantityInput |= ( inputItem.Item == quantity );

@@ -1,3 +1,5 @@
+using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace DalleTro
@@ -90,7 +92,26 @@ namespace DalleTro
 		public object DataSource
 		{
 			get { return dataGridViewMessage.DataSource; }
-			set { dataGridViewMessage.DataSource = value; }
+			set
+			{
+				// 表の列は型に合わせて作る (Image の列を自動生成に任せると、Mono では文字列の列になる)
+				dataGridViewMessage.Columns.Clear();
+				DataTable table = value as DataTable;
+				dataGridViewMessage.AutoGenerateColumns = (table == null);
+				if (table != null)
+				{
+					foreach (DataColumn column in table.Columns)
+					{
+						DataGridViewColumn gridColumn = typeof(Image).IsAssignableFrom(column.DataType)
+							? (DataGridViewColumn)new DataGridViewImageColumn()
+							: new DataGridViewTextBoxColumn();
+						gridColumn.DataPropertyName = column.ColumnName;
+						gridColumn.HeaderText = column.Caption;
+						dataGridViewMessage.Columns.Add(gridColumn);
+					}
+				}
+				dataGridViewMessage.DataSource = value;
+			}
 		}
 
 		/// <summary>

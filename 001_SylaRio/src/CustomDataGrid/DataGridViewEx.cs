@@ -10,6 +10,72 @@ namespace SylaRio
     /// </summary>
     public class DataGridViewEx : DataGridView
     {
+        /// <summary>
+        /// true when the runtime's own EndEdit raises CellValidating/CellValidated while it commits
+        /// (Mono does; .NET validates only when the current cell changes).
+        /// </summary>
+        private static readonly bool EndEditValidates = Type.GetType("Mono.Runtime") != null;
+
+        /// <summary>
+        /// Depth of CellValidated events being raised; a handler that calls EndEdit from there
+        /// must not start a second commit of the same cell.
+        /// </summary>
+        private int mValidatedDepth;
+
+        /// <summary>
+        /// true while EndEditWithValidating commits a value it has already validated, so the
+        /// runtime's commit does not raise CellValidating a second time.
+        /// </summary>
+        private bool mAlreadyValidated;
+
+        /// <summary>
+        /// CellValidating を発生させます。
+        /// </summary>
+        protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
+        {
+            if (this.mAlreadyValidated)
+            {
+                return;
+            }
+            base.OnCellValidating(e);
+        }
+
+        /// <summary>
+        /// CellValidated を発生させます。
+        /// </summary>
+        protected override void OnCellValidated(DataGridViewCellEventArgs e)
+        {
+            this.mValidatedDepth++;
+            try
+            {
+                base.OnCellValidated(e);
+            }
+            finally
+            {
+                this.mValidatedDepth--;
+            }
+        }
+
+        /// <summary>
+        /// 編集を確定して終了します。
+        /// </summary>
+        /// <remarks>
+        /// Called from a CellValidated handler while the cell is still being edited, the runtime is
+        /// already committing this cell: the edited value is stored now (as .NET does before
+        /// CellValidated) instead of validating and committing again, which on Mono never ends.
+        /// </remarks>
+        /// <returns>編集を終了できたときは true</returns>
+        public new bool EndEdit()
+        {
+            if (this.mValidatedDepth > 0 && this.IsCurrentCellInEditMode)
+            {
+                DataGridViewCell cell = this.CurrentCell;
+                cell.Value = cell.ParseFormattedValue(cell.EditedFormattedValue, cell.InheritedStyle, null, null);
+                return true;
+            }
+            return base.EndEdit();
+        }
+
         #region EndEditWithValidating - 入力値を検証してから編集を終了します。
         /// <summary>
         /// 編集中のセルの値を CellValidating で検証し、正しければ編集を確定して終了します。
@@ -30,6 +96,19 @@ namespace SylaRio
             if (validating.Cancel)
             {
                 return false;
+            }
+            if (EndEditValidates)
+            {
+                // Mono's EndEdit raises CellValidating (skipped: done above) and CellValidated itself.
+                this.mAlreadyValidated = true;
+                try
+                {
+                    return this.EndEdit();
+                }
+                finally
+                {
+                    this.mAlreadyValidated = false;
+                }
             }
             if (!this.EndEdit())
             {
