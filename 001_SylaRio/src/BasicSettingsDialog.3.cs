@@ -927,6 +927,26 @@ namespace SylaRio
 				TabPage toughArmSettings = GetTabPage(TabPageTypes.ToughArmSettings);
 				oPages.Remove(toughArmSettings);
 			}
+
+			// When the selected page is removed, Mono's TabControl selects the next one but leaves it
+			// hidden, so the dialog would open on an empty page. Selecting it again shows it; the
+			// page handlers are unhooked meanwhile, as nothing is chosen by the user here.
+			int selectedIndex = tabControlSettings.SelectedIndex;
+			if (selectedIndex >= 0)
+			{
+				tabControlSettings.Selected -= this.tabControlSettings_Selected;
+				tabControlSettings.Deselecting -= this.tabControlSettings_Deselecting;
+				try
+				{
+					tabControlSettings.SelectedIndex = -1;
+					tabControlSettings.SelectedIndex = selectedIndex;
+				}
+				finally
+				{
+					tabControlSettings.Selected += this.tabControlSettings_Selected;
+					tabControlSettings.Deselecting += this.tabControlSettings_Deselecting;
+				}
+			}
 		}
 	}
 }

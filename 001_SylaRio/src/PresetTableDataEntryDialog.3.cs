@@ -793,6 +793,25 @@ namespace SylaRio
 			textBoxEditingControl.MaxLength = presetNoMaxAsString.Length;
 		}
 		
+		/// <summary>
+		/// Whether the column holds a number (preset number, layout number, container master
+		/// registration number). A table without container masters has no such definition.
+		/// </summary>
+		private bool IsNumberColumn(string columnName)
+		{
+			PresetTableDefinitionTypes[] numberTypes = new PresetTableDefinitionTypes[] {
+				PresetTableDefinitionTypes.PresetNo, PresetTableDefinitionTypes.LayoutNo, PresetTableDefinitionTypes.ContainerMaster };
+			foreach (PresetTableDefinitionTypes type in numberTypes)
+			{
+				PresetTableDefinition definition = this.mPresetTable.GetDefinition(type);
+				if (definition != null && columnName == definition.Name)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
 		private void dataGridViewPresetTableData_CellEnter(object sender, DataGridViewCellEventArgs e)
 		{
 			String columnName;
@@ -833,17 +852,9 @@ namespace SylaRio
 						break;
 				}
 				
-				PresetTableDefinition presetNoDefinition =
-					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo);
-				PresetTableDefinition layoutNoDefinition =
-					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo);
-				PresetTableDefinition containMasterRegNoDefinition =
-					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainerMaster);
 				// Number columns turn the IME off. Other columns get back the IME mode saved when
 				// the last text cell was left.
-				if (columnName == presetNoDefinition.Name ||
-				    columnName == layoutNoDefinition.Name ||
-				    columnName == containMasterRegNoDefinition.Name)
+				if (this.IsNumberColumn(columnName))
 				{
 					// IMEをOFFにする。
 					this.dataGridViewPresetTableData.ImeMode = ImeMode.Off;
@@ -898,17 +909,9 @@ namespace SylaRio
 						break;
 				}
 				
-				PresetTableDefinition presetNoDefinition =
-					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo);
-				PresetTableDefinition layoutNoDefinition =
-					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo);
-				PresetTableDefinition containMasterRegNoDefinition =
-					this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.ContainerMaster);
 				// Only the IME mode of text columns is saved, so the forced Off from number
 				// columns is never stored as the user's choice.
-				if (columnName != presetNoDefinition.Name &&
-				    columnName != layoutNoDefinition.Name &&
-				    columnName != containMasterRegNoDefinition.Name)
+				if (!this.IsNumberColumn(columnName))
 				{
 					Control editingControl;
 					editingControl = this.dataGridViewPresetTableData.EditingControl;

@@ -791,6 +791,34 @@ namespace SylaRio
             }
         }
 
+        /// <summary>
+        /// Runs the Load handler, which removes the pages that do not apply, then shows the page
+        /// left selected: when the selected page is removed, Mono's TabControl selects the next one
+        /// but leaves it hidden, and the dialog would open on an empty page.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            // Selecting the page again shows it; the page handlers are unhooked meanwhile, as
+            // nothing is chosen by the user here.
+            int selectedIndex = this.tabControlToolSettings.SelectedIndex;
+            if (selectedIndex >= 0)
+            {
+                this.tabControlToolSettings.Selecting -= this.tabControlToolSettings_Selecting;
+                this.tabControlToolSettings.Selected -= this.tabControlToolSettings_Selected;
+                try
+                {
+                    this.tabControlToolSettings.SelectedIndex = -1;
+                    this.tabControlToolSettings.SelectedIndex = selectedIndex;
+                }
+                finally
+                {
+                    this.tabControlToolSettings.Selecting += this.tabControlToolSettings_Selecting;
+                    this.tabControlToolSettings.Selected += this.tabControlToolSettings_Selected;
+                }
+            }
+        }
+
         protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
         {
             base.ScaleControl(factor, specified);
