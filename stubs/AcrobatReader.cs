@@ -1,4 +1,4 @@
-// Stand-in for AcrobatReaderLibrary (automation of Adobe Acrobat Reader, which no registry serves
+// Stand-in for AcrobatReaderLibrary (automation of a desktop PDF reader, which no registry serves
 // and which does not run here). Only AcrobatReader.Run, which opens the PDF with the desktop's
 // viewer; the viewer is not told the page.
 using System;

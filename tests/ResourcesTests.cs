@@ -46,6 +46,8 @@ namespace Tests
 			DeviceInfo device = DeviceInfo.DeviceInfos.Single(d => d.Enabled);
 			// As SylaRio's start sets it; the sample dialog opens the sample on the project's device.
 			LibraryConfiguration.Default.SampleInfoFileName = @"Samples\SampleInfo.xml";
+			// The sample list is read once, on first use; drop what an earlier test may have read.
+			typeof(SampleInfo).GetField("mSampleInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			SamplePathInfo pathInfo = SampleInfo.GetPathInfo(device.PrinterInfo.No);
 			Assert.NotNull(pathInfo);
 			Project sample = Project.OpenSample(pathInfo.ProjectFile(null, false), new Project.UserConfigurations(), device);

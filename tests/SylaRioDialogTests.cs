@@ -20,23 +20,12 @@ namespace Tests
 	public class SylaRioDialogTests
 	{
 		/// <summary>
-		/// A preset-table project on a copy of the shipped device list whose input device has a
+		/// A preset-table project on the shipped device list, whose input device has a
 		/// preset table (preset numbers 1 to 99).
 		/// </summary>
 		private static Project CreatePresetTableProject()
 		{
-			string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles");
-			string folder = Path.Combine(Path.GetTempPath(), "printers-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			foreach (string file in Directory.GetFiles(source))
-			{
-				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-			}
-			string inputDevice = Path.Combine(folder, "InputDevice1.xml");
-			File.WriteAllText(inputDevice, File.ReadAllText(inputDevice).Replace("<Function>",
-				"<PresetTable Standard=\"true\" Professional=\"true\"><ItemCountMax>20</ItemCountMax><RecordCountMax>99</RecordCountMax>"
-				+ "<PresetNoMax>99</PresetNoMax><ItemNameLengthMax>20</ItemNameLengthMax><DataLengthMax>40</DataLengthMax></PresetTable><Function>"));
-			DeviceInfo.Load(Path.Combine(folder, "PrinterList.xml"), Editions.Standard, false);
+			DeviceInfo.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"), Editions.Standard, false);
 			DeviceInfo device = null;
 			foreach (DeviceInfo info in DeviceInfo.DeviceInfos)
 			{

@@ -84,6 +84,8 @@ namespace Tests
 			}
 			finally
 			{
+				// Device definitions add up over loads: drop the licensed one before the shipped list is read again.
+				((System.Collections.IList)typeof(InputDeviceInfo).GetField("mInputDeviceInfoList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 				DeviceInfo.Load(ShippedPrinterList, Editions.Standard, false);
 				Directory.Delete(folder, true);
 			}

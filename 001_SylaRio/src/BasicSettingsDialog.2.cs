@@ -329,9 +329,9 @@ namespace SylaRio
 		{
 			get
 			{
-				// Without multiple-layout support the search mode is always the default (selectPresetTableField),
+				// Without multiple-layout support the search mode is always OnlyCurrentLayout,
 				// whatever was stored.
-				return (this.IsEnabledSelectMultipleLayout) ? mSearchBarcodeMode : SearchBarcodeModes.selectPresetTableField;
+				return (this.IsEnabledSelectMultipleLayout) ? mSearchBarcodeMode : SearchBarcodeModes.OnlyCurrentLayout;
 			}
 		}
 		public bool IsEnabledSearchByMultipleKeywords

@@ -174,6 +174,11 @@ namespace SylaRio
 
 						switch (inputDeviceInfo.DeviceType)
 						{
+							case InputDeviceInfo.InputDeviceTypes.PrinterKey:
+							case InputDeviceInfo.InputDeviceTypes.DifferentPrinterKey:
+								versionType = Strings.PrintProgramLowerCase;
+								break;
+
 							default:
 								versionType = Strings.FirmwareLowerCase;
 								break;
@@ -313,6 +318,10 @@ namespace SylaRio
 						var sheetTypes = (SheetTypes)value;
 						switch (sheetTypes)
 						{
+							case SheetTypes.Staple: //ベアタグ
+							case SheetTypes.HManola: //変形商品券
+								continue;
+
 							case SheetTypes.ImarkLabel: //Imarkピッチ
 								IsEnabledLabelAndGap = true;
 								continue;
@@ -321,26 +330,26 @@ namespace SylaRio
 								IsEnabledLabelGap = true;
 								continue;
 
-							case SheetTypes.CenterHoleTag: //Tag
-							case SheetTypes.SideHoleTag: //Tag
-							case SheetTypes.RAngleTag: //Tag
-							case SheetTypes.ImarkTag: //Tag
-							case SheetTypes.SingleThreadTag: //Tag
-							case SheetTypes.SingleTag: //Tag
-							case SheetTypes.TagNotSpecified: //Tag
+							case SheetTypes.Tag_Rect: //Tag
+							case SheetTypes.Tag_Round: //Tag
+							case SheetTypes.Tag_Wave1: //Tag
+							case SheetTypes.Tag_Wave2: //Tag
+							case SheetTypes.Tag_Wave3: //Tag
+							case SheetTypes.Tag_Wave4: //Tag
+							case SheetTypes.Tag_Wave5: //Tag
 								IsEnabledNonSeparatorLabel = true;
 								continue;
 
-							case SheetTypes.JournalFeedBySize: //ジャーナル
-							case SheetTypes.JournalNoFeed: // Journal 6x6 
-							case SheetTypes.JournalVariableSize: // ジャーナル(最大15cm) 
-							case SheetTypes.JournalNotSpecified:// ジャーナル(最大15cm) 二連ミシン目
+							case SheetTypes.Journal: //ジャーナル
+							case SheetTypes.Journal6: // Journal 6x6 
+							case SheetTypes.Journal_15: // ジャーナル(最大15cm) 
+							case SheetTypes.Journal_15_2:// ジャーナル(最大15cm) 二連ミシン目
 								IsEnabledJournal = true;
 								continue;
 
-							case SheetTypes.IntermediateImarkDivided2: //Imark
-							case SheetTypes.IntermediateImarkDivided3: //Imarkピッチ
-							case SheetTypes.IntermediateImarkDivided4: // Imark@,B,C,D
+							case SheetTypes.ImarkHole: //Imark
+							case SheetTypes.ImarkPitch3: //Imarkピッチ
+							case SheetTypes.ImarkHalf: // Imark@,B,C,D
 								IsEnabledIntermediateImarkLabel = true;
 								continue;
 						}
@@ -349,13 +358,13 @@ namespace SylaRio
 					{
 						switch ((LabelSubTypes)value)
 						{
-							case LabelSubTypes.BarlabeFixed: //BarLALINE
-							case LabelSubTypes.BarlabeFree: //BarLA
-							case LabelSubTypes.PetitLapin: //BarLA double
+							case LabelSubTypes.BarLabelLine: //BarLALINE
+							case LabelSubTypes.BarLabel: //BarLA
+							case LabelSubTypes.BarLabelDouble: //BarLA double
 								IsEnabledLabelAndGap = true;
 								continue;
 
-							case LabelSubTypes.NotSpecified: //ラベル
+							case LabelSubTypes.Label: //ラベル
 								break;
 						}
 
@@ -689,7 +698,7 @@ namespace SylaRio
 				}
 				else
 				{
-					currencySymbolPre = currencyInfo.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified;
+					currencySymbolPre = currencyInfo.SymbolType == CurrencySymbolTypes.Pre;
 				}
 
 				bool isAvailableZeroPricePrinting;
@@ -929,24 +938,8 @@ namespace SylaRio
 			}
 
 			// When the selected page is removed, Mono's TabControl selects the next one but leaves it
-			// hidden, so the dialog would open on an empty page. Selecting it again shows it; the
-			// page handlers are unhooked meanwhile, as nothing is chosen by the user here.
-			int selectedIndex = tabControlSettings.SelectedIndex;
-			if (selectedIndex >= 0)
-			{
-				tabControlSettings.Selected -= this.tabControlSettings_Selected;
-				tabControlSettings.Deselecting -= this.tabControlSettings_Deselecting;
-				try
-				{
-					tabControlSettings.SelectedIndex = -1;
-					tabControlSettings.SelectedIndex = selectedIndex;
-				}
-				finally
-				{
-					tabControlSettings.Selected += this.tabControlSettings_Selected;
-					tabControlSettings.Deselecting += this.tabControlSettings_Deselecting;
-				}
-			}
+			// hidden, so the dialog would open on an empty page.
+			ToolSettingsDialog.ShowSelectedTabPage(tabControlSettings, null, this.tabControlSettings_Deselecting, this.tabControlSettings_Selected);
 		}
 	}
 }

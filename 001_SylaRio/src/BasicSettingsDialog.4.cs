@@ -219,9 +219,9 @@ namespace SylaRio {
 				checkBoxZeroPricePrinting.Enabled = false;
 			} else {
 				var priceItem = inputDeviceInfo.PriceItemInfo;
-				comboBoxCurrencySymbol.Enabled = priceItem.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified;
-				comboBoxDecimalSeparator.Enabled = priceItem.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified;
-				comboBoxGroupSeparator.Enabled = priceItem.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified;
+				comboBoxCurrencySymbol.Enabled = priceItem.SymbolType == CurrencySymbolTypes.UserDesinated;
+				comboBoxDecimalSeparator.Enabled = priceItem.SymbolType == CurrencySymbolTypes.UserDesinated;
+				comboBoxGroupSeparator.Enabled = priceItem.SymbolType == CurrencySymbolTypes.UserDesinated;
 				checkBoxZeroPricePrinting.Enabled = priceItem.IsAvailableZeroPricePrinting;
 			}
 
@@ -275,6 +275,20 @@ namespace SylaRio {
 				firmwareDownloadStr = Strings.FirmwareLowerCase;
 			} else {
 				switch (inputDeviceInfo.DeviceType) {
+					// Emulation and program devices show "program" wording instead of "firmware".
+					// The wording depends on whether the tool is the designer.
+					case InputDeviceInfo.InputDeviceTypes.Printer_PC_Emulation:
+					case InputDeviceInfo.InputDeviceTypes.eLabeProgram:
+						// eLabeProgram用具
+						if (Properties.Settings.Default.ToolType == ToolTypes.ELabeDesigner) {
+							firmwareStr = Strings.eLabeProgramUpperCase;
+							firmwareDownloadStr = Strings.eLabeProgramLowerCase;
+						} else {
+							// eLabe用ソフト
+							firmwareStr = Strings.PrintProgramUpperCase;
+							firmwareDownloadStr = Strings.PrintProgramLowerCase;
+						}
+						break;
 					default:
 						firmwareStr = Strings.FirmwareUpperCase;
 						firmwareDownloadStr = Strings.FirmwareLowerCase;

@@ -200,17 +200,17 @@ namespace SylaRio
 					// be true for an item.
 					SheetTypes? sheetType = item as SheetTypes?;
 					LabelSubTypes? labelSubType = item as LabelSubTypes?;
-					if (sheetType.Equals(SheetTypes.ImarkLabel))
+					if (sheetType.Equals(SheetTypes.Label))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.GapLabel))
+					else if (sheetType.Equals(SheetTypes.Normal))
 						items2.Add(item);
-					else if (labelSubType.Equals(LabelSubTypes.NotSpecified))
+					else if (labelSubType.Equals(LabelSubTypes.Hanger))
 						items2.Add(item);
-					else if (labelSubType.Equals(LabelSubTypes.BarlabeFixed))
+					else if (labelSubType.Equals(LabelSubTypes.Aseptic))
 						items2.Add(item);
-					else if (labelSubType.Equals(LabelSubTypes.BarlabeFree))
+					else if (labelSubType.Equals(LabelSubTypes.TwoRowPrint))
 						items2.Add(item);
-					else if (labelSubType.Equals(LabelSubTypes.PetitLapin))
+					else if (labelSubType.Equals(LabelSubTypes.TwoLamination))
 						items2.Add(item);
 				}
 
@@ -224,23 +224,23 @@ namespace SylaRio
 					SheetTypes? sheetType = item as SheetTypes?;
 					LabelSubTypes? labelSubType = item as LabelSubTypes?;
 
-					if (sheetType.Equals(SheetTypes.ImarkLabel))
+					if (sheetType.Equals(SheetTypes.Label))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.NotSensorSize)) {
+					else if (sheetType.Equals(SheetTypes.UserSize_Optical_NonSeparator)) {
 						// Non-separator user-size sensors are offered only for the printer numbers
 						// listed here. For any other printer they are left out of the candidates.
 						if( pri.No == 45 || pri.No == 54 || pri.No == 55 || pri.No == 48 || pri.No == 49 || pri.No == 56 || pri.No == 70 || pri.No == 71 || pri.No == 72)
 							items2.Add(item);
 					}
-					else if (sheetType.Equals(SheetTypes.NotSensorPos)) {
+					else if (sheetType.Equals(SheetTypes.UserSize_Static_NonSeparator)) {
 						if( pri.No == 45 || pri.No == 54 || pri.No == 55 || pri.No == 48 || pri.No == 49 || pri.No == 56 || pri.No == 70 || pri.No == 71 || pri.No == 72)
 							items2.Add(item);
 					}
-					else if (labelSubType.Equals(LabelSubTypes.BarlabeFixed))
+					else if (labelSubType.Equals(LabelSubTypes.Aseptic))
 						items2.Add(item);
-					else if (labelSubType.Equals(LabelSubTypes.BarlabeFree))
+					else if (labelSubType.Equals(LabelSubTypes.TwoRowPrint))
 						items2.Add(item);
-					else if (labelSubType.Equals(LabelSubTypes.PetitLapin))
+					else if (labelSubType.Equals(LabelSubTypes.TwoLamination))
 						items2.Add(item);
 
 				}
@@ -257,7 +257,7 @@ namespace SylaRio
 				foreach (var item in items1) {
 					SheetTypes? sheetType = item as SheetTypes?;
 
-					if (sheetType.Equals(SheetTypes.VariableSizeNotSensorSize))
+					if (sheetType.Equals(SheetTypes.VariableSize_NonSeparator_Optical))
 						items2.Add(item);
 				}
 
@@ -272,19 +272,19 @@ namespace SylaRio
 
 				foreach (var item in items1) {
 					SheetTypes? sheetType = item as SheetTypes?;
-					if (sheetType.Equals(SheetTypes.CenterHoleTag))
+					if (sheetType.Equals(SheetTypes.Bank))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.SideHoleTag))
+					else if (sheetType.Equals(SheetTypes.Recirculation))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.RAngleTag))
+					else if (sheetType.Equals(SheetTypes.Admission))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.ImarkTag))
+					else if (sheetType.Equals(SheetTypes.PassbookAnother))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.SingleThreadTag))
+					else if (sheetType.Equals(SheetTypes.PassbookCross))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.SingleTag))
+					else if (sheetType.Equals(SheetTypes.TagAnother))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.TagNotSpecified))
+					else if (sheetType.Equals(SheetTypes.TagCross))
 						items2.Add(item);
 				}
 
@@ -296,13 +296,13 @@ namespace SylaRio
 
 				foreach (var item in items1) {
 					SheetTypes? sheetType = item as SheetTypes?;
-					if (sheetType.Equals(SheetTypes.JournalFeedBySize))
+					if (sheetType.Equals(SheetTypes.Judgment))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.JournalNoFeed))
+					else if (sheetType.Equals(SheetTypes.JudgmentNotch))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.JournalVariableSize))
+					else if (sheetType.Equals(SheetTypes.NormalJournal))
 						items2.Add(item);
-					else if (sheetType.Equals(SheetTypes.JournalNotSpecified))
+					else if (sheetType.Equals(SheetTypes.Route))
 						items2.Add(item);
 				}
 
@@ -314,7 +314,7 @@ namespace SylaRio
 
 				foreach (var item in items1) {
 					SheetTypes? sheetType = item as SheetTypes?;
-					if (sheetType.Equals(SheetTypes.VariableSizeJournalFeedBySize))
+					if (sheetType.Equals(SheetTypes.VariableJournal))
 						items2.Add(item);
 				}
 
@@ -358,7 +358,7 @@ namespace SylaRio
 					// Both branches end up assigning sheetFormat.SheetType, so the assignment
 					// above decides the result.
 					if (sheetFormat.SheetTypeNotSensor) {
-						if (mLayoutSettings.SheetType != SheetTypes.NotSensorSize && mLayoutSettings.SheetType != SheetTypes.NotSensorPos)
+						if (mLayoutSettings.SheetType != SheetTypes.UserSize_Optical_NonSeparator && mLayoutSettings.SheetType != SheetTypes.UserSize_Static_NonSeparator)
 							this.mLayoutSettings.SheetType = sheetFormat.SheetType;
 					} else {
 						this.mLayoutSettings.SheetType = sheetFormat.SheetType;
@@ -393,30 +393,30 @@ namespace SylaRio
 						SheetTypes? sheetType = item as SheetTypes?;
 						LabelSubTypes? labelSubType = item as LabelSubTypes?;
 
-						if (sheetType.Equals(SheetTypes.ImarkLabel)) {
+						if (sheetType.Equals(SheetTypes.Label)) {
 							items2.Add(item);
 						}
-						else if (sheetType.Equals(SheetTypes.GapLabel)) {
+						else if (sheetType.Equals(SheetTypes.Normal)) {
 							// 用紙は候補に追加しない
 						}
-						else if (sheetType.Equals(SheetTypes.NotSensorSize)) {
+						else if (sheetType.Equals(SheetTypes.UserSize_Optical_NonSeparator)) {
 							items2.Add(item);
 						}
-						else if (sheetType.Equals(SheetTypes.NotSensorPos)) {
+						else if (sheetType.Equals(SheetTypes.UserSize_Static_NonSeparator)) {
 							items2.Add(item);
 						}
-						else if (labelSubType.Equals(LabelSubTypes.NotSpecified))
+						else if (labelSubType.Equals(LabelSubTypes.Hanger))
 						{
 							if (!isJournalWithoutDetachSensor)
 								items2.Add(item);
 						}
-						else if (labelSubType.Equals(LabelSubTypes.BarlabeFixed)) {
+						else if (labelSubType.Equals(LabelSubTypes.Aseptic)) {
 							items2.Add(item);
 						}
-						else if (labelSubType.Equals(LabelSubTypes.BarlabeFree)) {
+						else if (labelSubType.Equals(LabelSubTypes.TwoRowPrint)) {
 							items2.Add(item);
 						}
-						else if (labelSubType.Equals(LabelSubTypes.PetitLapin)) {
+						else if (labelSubType.Equals(LabelSubTypes.TwoLamination)) {
 							items2.Add(item);
 						}
 					}
@@ -587,8 +587,8 @@ namespace SylaRio
 			}
 
 			// 可変長ジャーナルか？
-			this.numericUpDownHeight.Enabled = (!((this.mLayoutSettings.SheetType == SheetTypes.VariableSizeJournalFeedBySize) && this.mLayoutSettings.IsJournalPaper))
-				&& (!((this.mLayoutSettings.SheetType == SheetTypes.VariableSizeNotSensorSize) && this.mLayoutSettings.NonSeparatorLabel));
+			this.numericUpDownHeight.Enabled = (!((this.mLayoutSettings.SheetType == SheetTypes.VariableJournal) && this.mLayoutSettings.IsJournalPaper))
+				&& (!((this.mLayoutSettings.SheetType == SheetTypes.VariableSize_NonSeparator_Optical) && this.mLayoutSettings.NonSeparatorLabel));
 		}
 
 		/// <summary>
@@ -680,8 +680,8 @@ namespace SylaRio
 						// one of the two non-separator user-size types. The check further down,
 						// however, still requires an exact SheetType match for every sheet.
 						match = match && (sheetType == sheet.SheetType
-							|| sheetType == SheetTypes.NotSensorSize
-							|| sheetType == SheetTypes.NotSensorPos);
+							|| sheetType == SheetTypes.UserSize_Optical_NonSeparator
+							|| sheetType == SheetTypes.UserSize_Static_NonSeparator);
 					}
 					else
 					{
@@ -736,22 +736,22 @@ namespace SylaRio
 				this.mLayoutSettings.SheetTypeId = string.Empty;
 
 				switch (this.mLayoutSettings.SheetType) {
-					case SheetTypes.GapLabel:
+					case SheetTypes.Normal:
 						formatKey = Language.Strings.SheetFormatFreeSizeLabel;
 						break;
-					case SheetTypes.CenterHoleTag:
-					case SheetTypes.SideHoleTag:
-					case SheetTypes.RAngleTag:
-					case SheetTypes.ImarkTag:
-					case SheetTypes.SingleThreadTag:
-					case SheetTypes.SingleTag:
-					case SheetTypes.TagNotSpecified:
+					case SheetTypes.Bank:
+					case SheetTypes.Recirculation:
+					case SheetTypes.Admission:
+					case SheetTypes.PassbookAnother:
+					case SheetTypes.PassbookCross:
+					case SheetTypes.TagAnother:
+					case SheetTypes.TagCross:
 						formatKey = Language.Strings.SheetFormatFreeSizeTag;
 						break;
-					case SheetTypes.JournalVariableSize:
-					case SheetTypes.JournalFeedBySize:
-					case SheetTypes.JournalNoFeed:
-					case SheetTypes.JournalNotSpecified:
+					case SheetTypes.NormalJournal:
+					case SheetTypes.Judgment:
+					case SheetTypes.JudgmentNotch:
+					case SheetTypes.Route:
 						// When a sheet name is already selected, formatKey stays empty and the
 						// current selection is kept. The free-size entry is chosen only when
 						// nothing is selected.
@@ -760,7 +760,7 @@ namespace SylaRio
 						else
 							formatKey = Language.Strings.SheetFormatFreeSizeJournal;
 						break;
-					case SheetTypes.VariableSizeJournalFeedBySize:
+					case SheetTypes.VariableJournal:
 						if (this.comboBoxSheetType.SelectedItem != null)
 							formatKey = string.Empty;
 						else
@@ -771,14 +771,14 @@ namespace SylaRio
 					case SheetTypes.IntermediateImarkDivided4:
 						formatKey = Language.Strings.SheetFormatFreeSizeIntermediateImark;
 						break;
-					case SheetTypes.NotSensorSize:
-					case SheetTypes.NotSensorPos:
+					case SheetTypes.UserSize_Optical_NonSeparator:
+					case SheetTypes.UserSize_Static_NonSeparator:
 						if (this.comboBoxSheetType.SelectedItem != null)
 							formatKey = string.Empty;
 						else
 							formatKey = Language.Strings.SheetFormatFreeSizeNonSeparatorLabel;
 						break;
-					case SheetTypes.VariableSizeNotSensorSize:
+					case SheetTypes.VariableSize_NonSeparator_Optical:
 						if (this.comboBoxSheetType.SelectedItem != null)
 							formatKey = string.Empty;
 						else

@@ -342,9 +342,9 @@ namespace SylaRio
 
             ComboBox.ObjectCollection items = comboBoxClearTimingSelectedLayout.Items;
             items.Clear();
-            items.Add(ClearTimingSequenceTypes.None);
-            items.Add(ClearTimingSequenceTypes.BootCompleted);
-            items.Add(ClearTimingSequenceTypes.DateChanged);
+            items.Add(ClearTimingSequenceTypes.SelectingInInput);
+            items.Add(ClearTimingSequenceTypes.StatusChange);
+            items.Add(ClearTimingSequenceTypes.OnlyBeforeStatus);
             comboBoxClearTimingSelectedLayout.SelectedItem = ClearTimingSelectedLayout;
         }
 

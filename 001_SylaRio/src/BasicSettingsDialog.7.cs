@@ -368,7 +368,7 @@ namespace SylaRio
             // below; this only records which source is used.
             if (this.checkBoxIsReferenceCommonSettingsTaxRate.Checked)
             {
-                settings.UsedRateType = UsedRateTypes.Variable;
+                settings.UsedRateType = UsedRateTypes.CommonSettings;
             }
             else
             {
@@ -428,8 +428,37 @@ namespace SylaRio
             /* カッター設定の初期化が有効な場合だけ、切り取り動作を初期化設定する */
             if (this.mCutterDefaultSet)
             {
-                // Every sheet type gets a cut after each label.
-                DalleTro.Files.CutterActions cutterAction = CutterActions.EachCut;
+                // FullCut is the fallback, so any sheet type not listed, including ones added
+                // later, gets a full cut.
+                DalleTro.Files.CutterActions cutterAction = CutterActions.FullCut;
+                switch (this.mLayoutSettings.SheetType)
+                {
+                    case DalleTro.PrinterInfos.SheetTypes.SheetUn:
+                    case DalleTro.PrinterInfos.SheetTypes.SheetEc:
+                        cutterAction = CutterActions.FullCut;
+                        break;
+                    case DalleTro.PrinterInfos.SheetTypes.SheetNh:
+                    case DalleTro.PrinterInfos.SheetTypes.SheetBs:
+                    case DalleTro.PrinterInfos.SheetTypes.SheetMb64:
+                    case DalleTro.PrinterInfos.SheetTypes.Printable:
+                    case DalleTro.PrinterInfos.SheetTypes.Postcard:
+                        cutterAction = CutterActions.HalfCut;
+                        break;
+                    case DalleTro.PrinterInfos.SheetTypes.Label:
+                    case DalleTro.PrinterInfos.SheetTypes.TransferSheet:
+                    case DalleTro.PrinterInfos.SheetTypes.Envelope:
+                    case DalleTro.PrinterInfos.SheetTypes.Photo:
+                    case DalleTro.PrinterInfos.SheetTypes.Receipt:
+                    case DalleTro.PrinterInfos.SheetTypes.Provisional:
+                    case DalleTro.PrinterInfos.SheetTypes.IntermediateImarkDivided2:
+                    case DalleTro.PrinterInfos.SheetTypes.IntermediateImarkDivided3:
+                    case DalleTro.PrinterInfos.SheetTypes.IntermediateImarkDivided4:
+                    default:
+                        cutterAction = CutterActions.FullCut;
+                        break;
+                }
+                // The cutter action is chosen from SheetType after SensorType has been assigned
+                // above, so the assignment must stay before the switch.
                 this.mLayoutSettings.CutterAction = cutterAction;
 
                 /* 強制排出時の切り取り動作が有効な場合だけ、強制排出時の切り取り動作も初期化設定する */
@@ -527,8 +556,8 @@ namespace SylaRio
 
             /* ジャーナル紙および区切りなしラベルの場合は用紙の高さを操作できないようにする */
             var isHeightAutoSizingType =
-                (this.mLayoutSettings.SheetType == SheetTypes.JournalVariableSize && this.mLayoutSettings.IsJournalPaper) ||
-                (this.mLayoutSettings.SheetType == SheetTypes.ImarkLabel && this.mLayoutSettings.NonSeparatorLabel);
+                (this.mLayoutSettings.SheetType == SheetTypes.Receipt && this.mLayoutSettings.IsJournalPaper) ||
+                (this.mLayoutSettings.SheetType == SheetTypes.Label2 && this.mLayoutSettings.NonSeparatorLabel);
             // Journal receipts and labels without separators size their height automatically, so
             // the height stays locked for them as well.
             this.numericUpDownHeight.Enabled = this.numericUpDownHeight.Enabled && (!isHeightAutoSizingType);

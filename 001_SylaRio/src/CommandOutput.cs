@@ -235,7 +235,7 @@ namespace SylaRio
 
             // Handheld-printer projects with date and time enabled ask for confirmation first. The
             // GUID lets MessageBoxCheck remember a "do not show again" choice.
-            if (inputDeviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.LorveVel &&
+            if (inputDeviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.HandyPrinter &&
                 project.IsDateTimeEnabled)
             {
                 DialogResult dialogResult = DalleTro.MessageBoxCheck.Show(
@@ -422,7 +422,7 @@ namespace SylaRio
                 return null;
             }
 
-            if (inputDeviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.LorveVel &&
+            if (inputDeviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.HandyPrinter &&
                 project.IsDateTimeEnabled)
             {
                 DialogResult dialogResult = DalleTro.MessageBoxCheck.Show(
@@ -764,7 +764,7 @@ namespace SylaRio
                 return null;
             }
 
-            if (inputDeviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.LorveVel &&
+            if (inputDeviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.HandyPrinter &&
                 project.IsDateTimeEnabled)
             {
                 DialogResult dialogResult = DalleTro.MessageBoxCheck.Show(
@@ -1551,7 +1551,33 @@ namespace SylaRio
 
             ftpTransferSettings.SetSasFileName(project);
 
-            // The edited settings are saved to the application settings.
+            // For this tool type the confirmation dialog is used and the settings are not written
+            // back. In the other branch the edited settings are saved to the application settings.
+            if (LibraryConfiguration.Default.ToolType == ToolTypes.LorveVelSqlite)
+            {
+                using (FtpTransferConfirmationDialog dialog = new FtpTransferConfirmationDialog())
+                {
+                    dialog.SetValues(ftpTransferSettings);
+                    dialog.ProFileName = ftpProfileName;
+                    dialog.IsProFile = (ftpDataFile != null);
+                    dialog.CheckFtpServerSettings();
+                    dialog.Text = Language.Strings.FtpServerConnectionConfirmation;
+
+                    DialogResult dialogResult = dialog.ShowDialog();
+                    if (dialogResult != DialogResult.OK)
+                    {
+                        return null;
+                    }
+
+                    ftpTransferSettings.FtpFileName = dialog.FileName;
+                    ftpTransferSettings.CommandOutputFtpServerAddress = dialog.Address;
+                    ftpTransferSettings.CommandOutputFtpServerUserName = dialog.UserName;
+                    ftpTransferSettings.CryptoCommandOutputFtpServerPassword = dialog.Password;
+                    ftpTransferSettings.CommandOutputFtpServerEnableSsl = dialog.EnableSsl;
+                    ftpTransferSettings.FtpTransferMode = dialog.FtpTransferMode;
+                }
+            }
+            else
             {
                 using (FtpUploadSettingsDialog dialog = new FtpUploadSettingsDialog())
                 {
@@ -3717,7 +3743,7 @@ namespace SylaRio
             }
 
             if (inputDeviceInfo != null &&
-                inputDeviceInfo.PriceItemInfo.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified)
+                inputDeviceInfo.PriceItemInfo.SymbolType == CurrencySymbolTypes.TelriviaChange)
             {
                 string outputCurrencySymbolDirectory = CommandOutputCurrencySymbol.GetCurrencySymbolOutputDirectory(
                 outputDirectory, commandDataDirectory);

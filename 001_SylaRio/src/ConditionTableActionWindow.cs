@@ -626,7 +626,7 @@ namespace SylaRio
             if ((converter != null) && (context != null))
             {
                 // Item
-                colActionTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionTypes.PrintingStatus, typeof(string)));
+                colActionTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionTypes.Item, typeof(string)));
             }
         }
 
@@ -651,7 +651,7 @@ namespace SylaRio
             if ((converter != null) && (context != null))
             {
                 // Reference
-                colTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionFixOrReferenceTypes.Fixed, typeof(string)));
+                colTypes.Add(converter.ConvertTo(context, CultureInfo.CurrentUICulture, ConditionTableActionFixOrReferenceTypes.Reference, typeof(string)));
             }
         }
 

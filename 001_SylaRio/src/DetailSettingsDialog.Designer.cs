@@ -775,6 +775,16 @@ namespace SylaRio
 					cutterAction = CutterActions.EachCut;
 					mLayoutSettings.CutterAction = cutterAction;
 				}
+				if (cutterAction == CutterActions.SetHalfCut && !mLayoutSettings.IsSetPrint)
+				{
+					cutterAction = CutterActions.EachCut;
+					mLayoutSettings.CutterAction = cutterAction;
+				}
+				if (cutterAction == CutterActions.HalfCut && mLayoutSettings.IsSetPrint)
+				{
+					cutterAction = CutterActions.EachCut;
+					mLayoutSettings.CutterAction = cutterAction;
+				}
 			}
 			ComboBoxListHelper.CreateItemComboBoxProperty(comboBoxCutterAction, mLayoutSettings, "CutterAction", this.Site, mLayoutSettings.CutterAction, true);
 			comboBoxCutterAction.Enabled = mLayoutSettings.IsEnabledCutterAction;

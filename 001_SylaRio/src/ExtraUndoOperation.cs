@@ -46,7 +46,7 @@ namespace SylaRio
             mMethod = LayoutTextMerge.ImportMethodTypes.Array;
             mUseHeader = false;
             mAutomaticNumbering = false;
-            mExistingDataHandling = ExistingDataHandlingType.Remove;
+            mExistingDataHandling = ExistingDataHandlingType.ConversionExistingData;
             mData = null;
         }
         /// <summary>
@@ -56,11 +56,11 @@ namespace SylaRio
         public ExtraUndoOperation(LayoutTextMerge.ImportMethodTypes method)
         {
             mType = OperationType.MethodChange;
-            mTextMergeType = TextMergeType.Fixed;
+            mTextMergeType = TextMergeType.Database;
             mMethod = method;
             mUseHeader = false;
             mAutomaticNumbering = false;
-            mExistingDataHandling = ExistingDataHandlingType.Remove;
+            mExistingDataHandling = ExistingDataHandlingType.ConversionExistingData;
             mData = null;
         }
         /// <summary>
@@ -72,7 +72,7 @@ namespace SylaRio
             // Only UseHeaderChange and AutomaticNumberingChange are expected here; any other type
             // leaves both flags at their default false.
             mType = type;
-            mTextMergeType = TextMergeType.Fixed;
+            mTextMergeType = TextMergeType.Database;
             mMethod = LayoutTextMerge.ImportMethodTypes.Array;
             switch (type)
             {
@@ -85,7 +85,7 @@ namespace SylaRio
                     mAutomaticNumbering = value;
                     break;
             }
-            mExistingDataHandling = ExistingDataHandlingType.Remove;
+            mExistingDataHandling = ExistingDataHandlingType.ConversionExistingData;
             mData = null;
         }
         /// <summary>
@@ -95,7 +95,7 @@ namespace SylaRio
         public ExtraUndoOperation(ExistingDataHandlingType existingDataHandling)
         {
             mType = OperationType.ExistingDataHandlingChange;
-            mTextMergeType = TextMergeType.Fixed;
+            mTextMergeType = TextMergeType.Database;
             mMethod = LayoutTextMerge.ImportMethodTypes.Array;
             mUseHeader = false;
             mAutomaticNumbering = false;
@@ -109,11 +109,11 @@ namespace SylaRio
         public ExtraUndoOperation(DataTable data)
         {
             mType = OperationType.DataChange;
-            mTextMergeType = TextMergeType.Fixed;
+            mTextMergeType = TextMergeType.Database;
             mMethod = LayoutTextMerge.ImportMethodTypes.Array;
             mUseHeader = false;
             mAutomaticNumbering = false;
-            mExistingDataHandling = ExistingDataHandlingType.Remove;
+            mExistingDataHandling = ExistingDataHandlingType.ConversionExistingData;
             if (data == null)
             {
                 mData = null;

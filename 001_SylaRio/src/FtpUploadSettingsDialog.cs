@@ -347,16 +347,17 @@ namespace SylaRio
                 this.textBoxFolderPath.SelectionStart = this.textBoxFolderPath.Text.Length;
 
                 // ツールによっては表示しない
-                this.labelFtpFileName.Visible = false;
-                // This tool shows the local disk choice, folder path, Browse button and delete
-                // option, and no FTP file name.
-                this.textBoxFtpFileName.Visible = false;
-                this.radioButtonLocalDisk.Visible = true;
-                this.labelFolderPath.Visible = true;
-                this.textBoxFolderPath.Visible = true;
-                this.buttonBrowse.Visible = true;
-                this.checkBoxDeleteFiles.Visible = true;
-                this.checkBoxDeleteFiles.Enabled = true;
+                this.labelFtpFileName.Visible = DalleTro.LibraryConfiguration.Default.ToolType == DalleTro.ToolTypes.Syvoza;
+                // For the Syvoza tool type, only the file name is shown. The local disk radio
+                // button, folder path, Browse button and delete option are hidden, and the delete
+                // option is also disabled.
+                this.textBoxFtpFileName.Visible = DalleTro.LibraryConfiguration.Default.ToolType == DalleTro.ToolTypes.Syvoza;
+                this.radioButtonLocalDisk.Visible = DalleTro.LibraryConfiguration.Default.ToolType != DalleTro.ToolTypes.Syvoza;
+                this.labelFolderPath.Visible = DalleTro.LibraryConfiguration.Default.ToolType != DalleTro.ToolTypes.Syvoza;
+                this.textBoxFolderPath.Visible = DalleTro.LibraryConfiguration.Default.ToolType != DalleTro.ToolTypes.Syvoza;
+                this.buttonBrowse.Visible = DalleTro.LibraryConfiguration.Default.ToolType != DalleTro.ToolTypes.Syvoza;
+                this.checkBoxDeleteFiles.Visible = DalleTro.LibraryConfiguration.Default.ToolType != DalleTro.ToolTypes.Syvoza;
+                this.checkBoxDeleteFiles.Enabled = DalleTro.LibraryConfiguration.Default.ToolType != DalleTro.ToolTypes.Syvoza;
             }
             catch (Exception error)
             {

@@ -41,6 +41,7 @@ namespace SylaRio
             ProFile,
         }
 
+        private readonly UsageTypes mUsage;
         private Label labelDescription;
         private RadioButton radioButtonRemove;
         private RadioButton radioButtonUpdate;
@@ -54,20 +55,58 @@ namespace SylaRio
         public ImportExistingDataHandlingDialog(UsageTypes usage)
         {
             this.InitializeComponent();
+            this.mUsage = usage;
             this.Name = "ImportExistingDataHandlingDialog" + usage;
             this.Text = this.Name;
         }
 
         /// <summary>
-        /// 既存のデータの扱い
+        /// 既存のデータの扱い (画面ごとに、その呼び出し元が調べる値)
         /// </summary>
         public ExistingDataHandlingType ExistingDataHandling
         {
-            get { return this.radioButtonRemove.Checked ? ExistingDataHandlingType.Remove : ExistingDataHandlingType.Update; }
+            get { return this.radioButtonRemove.Checked ? GetRemoveValue(this.mUsage) : GetUpdateValue(this.mUsage); }
             set
             {
-                this.radioButtonRemove.Checked = (value == ExistingDataHandlingType.Remove);
-                this.radioButtonUpdate.Checked = (value != ExistingDataHandlingType.Remove);
+                // Any value other than the screen's update value chooses the replacing button.
+                this.radioButtonUpdate.Checked = (value == GetUpdateValue(this.mUsage));
+                this.radioButtonRemove.Checked = !this.radioButtonUpdate.Checked;
+            }
+        }
+
+        /// <summary>
+        /// 既存のデータを削除して置き換えるときの値: プリセット データは Update、プリセット
+        /// テーブルは Replace、転送プロファイルは None、ほかは Remove
+        /// </summary>
+        internal static ExistingDataHandlingType GetRemoveValue(UsageTypes usage)
+        {
+            switch (usage)
+            {
+                case UsageTypes.PresetData:
+                    return ExistingDataHandlingType.Update;
+                case UsageTypes.PresetTable:
+                    return ExistingDataHandlingType.Replace;
+                case UsageTypes.ProFile:
+                    return ExistingDataHandlingType.None;
+                default:
+                    return ExistingDataHandlingType.Remove;
+            }
+        }
+
+        /// <summary>
+        /// 既存のデータを残して更新・追加するときの値: プリセット データは Higher、プリセット
+        /// テーブルは Add、ほかは Update
+        /// </summary>
+        internal static ExistingDataHandlingType GetUpdateValue(UsageTypes usage)
+        {
+            switch (usage)
+            {
+                case UsageTypes.PresetData:
+                    return ExistingDataHandlingType.Higher;
+                case UsageTypes.PresetTable:
+                    return ExistingDataHandlingType.Add;
+                default:
+                    return ExistingDataHandlingType.Update;
             }
         }
 

@@ -70,18 +70,34 @@ namespace SylaRio
         }
 
         /// <summary>
-        /// 既存データの扱い
+        /// 既存データの扱い (取り込みの種類ごとに、その呼び出し元が調べる値)
         /// </summary>
         public ExistingDataHandlingType ExistingDataHandling
         {
-            get { return this.radioButtonRemove.Checked ? ExistingDataHandlingType.Remove : ExistingDataHandlingType.Update; }
+            get
+            {
+                return this.radioButtonRemove.Checked
+                    ? ImportExistingDataHandlingDialog.GetRemoveValue(this.Usage) : ImportExistingDataHandlingDialog.GetUpdateValue(this.Usage);
+            }
             set
             {
                 this.ApplyWithoutUndo(delegate
                 {
-                    this.radioButtonRemove.Checked = (value == ExistingDataHandlingType.Remove);
-                    this.radioButtonUpdate.Checked = (value != ExistingDataHandlingType.Remove);
+                    this.radioButtonUpdate.Checked = (value == ImportExistingDataHandlingDialog.GetUpdateValue(this.Usage));
+                    this.radioButtonRemove.Checked = !this.radioButtonUpdate.Checked;
                 });
+            }
+        }
+
+        /// <summary>
+        /// 既存データの扱いの値を決める画面
+        /// </summary>
+        private ImportExistingDataHandlingDialog.UsageTypes Usage
+        {
+            get
+            {
+                return (this.mSettingType == SettingType.PresetDataImport)
+                    ? ImportExistingDataHandlingDialog.UsageTypes.PresetData : ImportExistingDataHandlingDialog.UsageTypes.PresetTable;
             }
         }
 
@@ -177,7 +193,8 @@ namespace SylaRio
                 if (!this.mUndoSuspended)
                 {
                     this.mUndoList.AddExistingDataHandlingUndoOperation(
-                        this.radioButtonRemove.Checked ? ExistingDataHandlingType.Update : ExistingDataHandlingType.Remove, true);
+                        this.radioButtonRemove.Checked
+                            ? ImportExistingDataHandlingDialog.GetUpdateValue(this.Usage) : ImportExistingDataHandlingDialog.GetRemoveValue(this.Usage), true);
                 }
             };
             this.dataGridViewItems.CellBeginEdit += delegate { this.mDataBeforeEdit = this.DataTable; };

@@ -112,8 +112,8 @@ namespace SylaRio
             this.checkBoxAutomaticNumbering.Checked = importSetting.AutomaticNumbering;
             // 自動採番はプリセット データ (レイアウト番号) だけ
             this.checkBoxAutomaticNumbering.Visible = (settingType == SettingType.PresetDataImport);
-            this.radioButtonRemove.Checked = (importSetting.ExistingDataHandling == ExistingDataHandlingType.Remove);
-            this.radioButtonUpdate.Checked = (importSetting.ExistingDataHandling != ExistingDataHandlingType.Remove);
+            this.radioButtonUpdate.Checked = (importSetting.ExistingDataHandling == ImportExistingDataHandlingDialog.GetUpdateValue(this.Usage));
+            this.radioButtonRemove.Checked = !this.radioButtonUpdate.Checked;
             this.SetTextMergeType(importSetting.Type);
             this.InitializeUndo();
         }
@@ -264,7 +264,7 @@ namespace SylaRio
             this.mImportSetting.Type = this.SelectedTextMergeType;
             this.mImportSetting.UseHeader = this.checkBoxUseHeader.Checked;
             this.mImportSetting.AutomaticNumbering = this.checkBoxAutomaticNumbering.Visible && this.checkBoxAutomaticNumbering.Checked;
-            this.mImportSetting.ExistingDataHandling = this.radioButtonRemove.Checked ? ExistingDataHandlingType.Remove : ExistingDataHandlingType.Update;
+            this.mImportSetting.ExistingDataHandling = this.ExistingDataHandling;
             for (int i = 0; i < this.mItems.Count; i++)
             {
                 this.mItems[i].ItemName = Convert.ToString(this.dataGridViewItems.Rows[i].Cells[1].Value, CultureInfo.InvariantCulture);

@@ -40,8 +40,8 @@ namespace SylaRio
 						bool fillingBit_Precedent = false;
 						switch (field.Filling)
 						{
-						case DalleTro.PrinterInfos.FillingTypes.AlignRightWithSpace:
-						case DalleTro.PrinterInfos.FillingTypes.AlignRightWithZero:
+						case DalleTro.PrinterInfos.FillingTypes.IndiscriminateMaximumBit:
+						case DalleTro.PrinterInfos.FillingTypes.UnnecessaryBitExceptZeroOrBlank:
 							fillingBit_Precedent = true;
 							break;
 						default:
@@ -56,8 +56,8 @@ namespace SylaRio
 						bool fillingBit_After = false;
 						switch (field.Filling)
 						{
-						case DalleTro.PrinterInfos.FillingTypes.AlignRightWithSpace:
-						case DalleTro.PrinterInfos.FillingTypes.AlignRightWithZero:
+						case DalleTro.PrinterInfos.FillingTypes.IndiscriminateMaximumBit:
+						case DalleTro.PrinterInfos.FillingTypes.UnnecessaryBitExceptZeroOrBlank:
 							fillingBit_After = true;
 							break;
 						default:
@@ -234,7 +234,7 @@ namespace SylaRio
 							// Only a LetterOCR printer font with proportional spacing, being
 							// switched on, triggers the prompt. A scalable font is exempt, as
 							// checked below.
-							if (autoLineFeed && itemText.FontType == DalleTro.PrinterInfos.FontTypes.PrinterFont && itemText.PrinterFontProportional == true)
+							if (autoLineFeed && itemText.FontType == DalleTro.PrinterInfos.FontTypes.LetterOCR && itemText.PrinterFontProportional == true)
 							{
 								isShowMessage = true;
 							}

@@ -171,7 +171,7 @@ namespace SylaRio
 						if (baseItem != null)
 						{
 							// The relative value is the gap from the bottom of the base object to
-							// this item's top, in pitch. For example, with the base at Y 100 dots
+							// this item's top, in mm. For example, with the base at Y 100 dots
 							// and 40 dots high, an item at Y 160 gets a 20-dot gap.
 							item.RelativeValue = item.ConvertMeasureTypeFromDot(item.YDot - baseItem.YDot - baseItem.HeightDot, MeasureTypes.Mm);
 						}

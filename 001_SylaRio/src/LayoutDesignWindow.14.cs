@@ -410,7 +410,7 @@ namespace SylaRio
                                         {
                                             LayoutItemLine lineItem = item as LayoutItemLine;
                                             LayoutItem linkedItemLength = lineItem.LayoutFinder.GetLayoutItem(lineItem.UnderlyingObjectLength);
-                                            // A length link is only kept for unrotated slash
+                                            // A length link is only kept for unrotated vertical
                                             // lines. Other lines are moved with their length as it
                                             // is.
                                             if (linkedItemLength != null &&

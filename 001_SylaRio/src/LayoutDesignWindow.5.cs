@@ -286,6 +286,13 @@ namespace SylaRio
                             UpdatePrinterName();
                             break;
 
+                        // Date and boolean fields can never be a count, so the field name is
+                        // always shown.
+                        case DalleTro.Files.DataTypes.DateTime:
+                        case DalleTro.Files.DataTypes.Boolean:
+                            UpdatePrinterName_Plus(setLayoutTemp.ReferenceFieldName);
+                            break;
+
                         // Any other data type is treated as a plain quantity.
                         default:
                             UpdatePrinterName();

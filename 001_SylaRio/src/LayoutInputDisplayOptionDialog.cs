@@ -78,7 +78,7 @@ namespace SylaRio
         private MediaDisplayFormats GetComboBoxMediaDisplayFormat(ComboBox comboBox)
         {
             // Returned when nothing is selected.
-            MediaDisplayFormats mediaDisplayFormat = MediaDisplayFormats.Data;
+            MediaDisplayFormats mediaDisplayFormat = MediaDisplayFormats.Unknown;
 
             int selectedIndex = comboBox.SelectedIndex;
             if (0 <= selectedIndex && selectedIndex < comboBox.Items.Count)
@@ -183,7 +183,7 @@ namespace SylaRio
             }
             else
             {
-                mediaDisplayFormat = MediaDisplayFormats.Data;
+                mediaDisplayFormat = MediaDisplayFormats.Unknown;
             }
 
             return mediaDisplayFormat;

@@ -211,17 +211,18 @@ namespace SylaRio
 						// same External limit.
 						tableType = table.TableType;
 
-						if (tableType == TableTypes.Entry)
+						if (tableType == TableTypes.Embedded)
 						{
-							tableType = TableTypes.Entry;
+							tableType = TableTypes.External;
 						}
 
 						switch (tableType)
 						{
-							case TableTypes.Entry:
+							case TableTypes.External:
+							case TableTypes.Embedded:
 								interactiveTables.Add(table);
 								break;
-							case TableTypes.User:
+							case TableTypes.Text:
 								textTables.Add(table);
 								break;
 							default:
@@ -235,17 +236,17 @@ namespace SylaRio
 				// is not checked. Any exception thrown here comes before anything is pasted.
 				if (0 < interactiveTables.Count)
 				{
-					project.CheckAddingTableCount(TableTypes.Entry, interactiveTables.Count);
+					project.CheckAddingTableCount(TableTypes.External, interactiveTables.Count);
 				}
 
 				if (0 < textTables.Count)
 				{
-					project.CheckAddingTableCount(TableTypes.User, textTables.Count);
+					project.CheckAddingTableCount(TableTypes.Text, textTables.Count);
 				}
 
 				if (0 < resourceTables.Count)
 				{
-					project.CheckAddingTableCount(TableTypes.Graphic, resourceTables.Count);
+					project.CheckAddingTableCount(TableTypes.Resource, resourceTables.Count);
 				}
 			}
 			else
@@ -258,9 +259,9 @@ namespace SylaRio
 					{
 						tableType = table.TableType;
 
-						if (tableType == TableTypes.Entry)
+						if (tableType == TableTypes.Embedded)
 						{
-							tableType = TableTypes.Entry;
+							tableType = TableTypes.External;
 						}
 
 						break;
@@ -274,9 +275,9 @@ namespace SylaRio
 					{
 						TableTypes tableType2 = table.TableType;
 
-						if (tableType2 == TableTypes.Entry)
+						if (tableType2 == TableTypes.Embedded)
 						{
-							tableType2 = TableTypes.Entry;
+							tableType2 = TableTypes.External;
 						}
 
 						// Outside eLabeDesigner, one paste may only contain tables of a single

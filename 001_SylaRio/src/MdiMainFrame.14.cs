@@ -256,7 +256,7 @@ namespace SylaRio
 
 						// Changing the printer or input device type saves the whole project at
 						// once, overwriting its files.
-						var saveResult = SavingProjectHelper.SaveAll(activeProject, Project.SaveProjectType.ChangePrinter, this);
+						var saveResult = SavingProjectHelper.SaveAll(activeProject, Project.SaveProjectType.Overwrite, this);
 						if (saveResult < 0)
 						{
 							// A negative save result rolls back the layout settings and master
@@ -368,10 +368,10 @@ namespace SylaRio
 				var isTableExpansion99Previous = (previousInputDeviceInfo == null) ? false : previousInputDeviceInfo.ExtendedCommandInfo.IsTableExpansion99;
 				if (isTableExpansion99Previous)
 				{
-					// Keeps the previous table expansion flag only when
-					// this application runs as the designer tool type checked
+					// Keeps the previous table expansion flag only when the path utilities name a
+					// known tool type and this application runs as the designer tool type checked
 					// here; otherwise it is treated as off.
-					isTableExpansion99Previous &= Properties.Settings.Default.ToolType == Properties.ToolTypes.ELabeDesigner;
+					isTableExpansion99Previous &= pathUtils.ToolType != ToolTypes.Unknown && Properties.Settings.Default.ToolType == Properties.ToolTypes.ELabeDesigner;
 				}
 				var isAvailableScalableFontPrevious = (previousInputDeviceInfo == null) ? false : previousInputDeviceInfo.ExtendedCommandInfo.IsAvailableScalableFont;
 				var isAvailableOutLineFontPrevious = (previousInputDeviceInfo == null) ? false : previousInputDeviceInfo.ExtendedCommandInfo.IsAvailableOutLineFont;

@@ -209,6 +209,14 @@ namespace SylaRio
 
         #region プロジェクトの作成・開く・閉じる
         /// <summary>
+        /// [新規作成]-[プロジェクト] コマンドを実行します。作成したプロジェクトは ActiveProject になります。
+        /// </summary>
+        internal void AddNewProject()
+        {
+            this.AddNewProject_Click(this, EventArgs.Empty);
+        }
+
+        /// <summary>
         /// 新しく作成したプロジェクトをアクティブにします。
         /// </summary>
         public void CreateProject(Project project)
@@ -554,6 +562,25 @@ namespace SylaRio
             this.dockPanel.SizeChanged += adjust;
             this.dockPanel.Layout += delegate { this.BeginInvokeIfCreated(adjust); };
             client.BringToFront();
+        }
+
+        /// <summary>
+        /// ウィンドウ内のコントロールがフォーカスを得たとき、そのウィンドウの Enter と同じ処理を行います。
+        /// Mono では最上位でないフォーム (ドッキング ウィンドウ、MDI 子ウィンドウ) の Enter が発生しない。
+        /// </summary>
+        private void AttachEnterOnFocus(Form window, Control control, EventHandler enter)
+        {
+            foreach (Control child in control.Controls)
+            {
+                child.GotFocus += delegate(object sender, EventArgs e)
+                {
+                    if (this.mActiveForm != window)
+                    {
+                        enter(window, e);
+                    }
+                };
+                this.AttachEnterOnFocus(window, child, enter);
+            }
         }
 
         /// <summary>

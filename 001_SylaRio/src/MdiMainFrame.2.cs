@@ -502,7 +502,7 @@ namespace SylaRio
 
                                         if (!e.Cancel)
                                         {
-                                            int saveResult = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Save, this);
+                                            int saveResult = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.SaveAllReport, this);
 
                                             // Any non-zero result from the save means it did not
                                             // finish, so the app stays open.

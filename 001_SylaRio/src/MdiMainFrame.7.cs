@@ -301,7 +301,7 @@ namespace SylaRio
 				Project project = ActiveProject;
 				// The return value is ignored here; an interrupted save is not reported to the
 				// user.
-				SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Save, this); //プログレスバー付き
+				SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Normal, this); //プログレスバー付き
 				UpdateActiveObjectForProperty(project);
 			}
 			catch (UnauthorizedAccessException ex)
@@ -350,7 +350,7 @@ namespace SylaRio
 				if (project.IsBelongingToOtherApp)
 				{
 					// 別アプリで作成していた場合は、拡張子を変更して保存
-					saveType = Project.SaveProjectType.SaveAs;
+					saveType = Project.SaveProjectType.SaveAsAndChangeExtension;
 				}
 				SavingProjectHelper.SaveAll(project, saveType, this); //プログレスバー付き
 				UpdateActiveObjectForProperty(project);
@@ -408,7 +408,7 @@ namespace SylaRio
 					{
 						// A nonzero result means the save did not complete, and the import stops
 						// with the project still unsaved.
-						int execution = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Save, this); //プログレスバー付き
+						int execution = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Normal, this); //プログレスバー付き
 						if (execution != 0)
 						{
 							return;
@@ -509,7 +509,7 @@ namespace SylaRio
 					Cursor.Current = Cursors.WaitCursor;
 					try
 					{
-						int execution = SavingProjectHelper.SaveAll(ActiveProject, Project.SaveProjectType.Save, this); //プログレスバー付き
+						int execution = SavingProjectHelper.SaveAll(ActiveProject, Project.SaveProjectType.Normal, this); //プログレスバー付き
 						// A nonzero result ends the command before the file dialog is shown.
 						if (execution != 0)
 						{   // 中断

@@ -240,7 +240,7 @@ namespace SylaRio
                     Cursor.Current = Cursors.WaitCursor;
                     try
                     {
-                        int saveResult = SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.Save, this);
+                        int saveResult = SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.Archive, this);
                         if (saveResult != 0)
                         {
                             return null;
@@ -292,7 +292,7 @@ namespace SylaRio
                     Cursor.Current = Cursors.WaitCursor;
                     try
                     {
-                        int saveResult = SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.Save, this);
+                        int saveResult = SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.Archive, this);
                         if (saveResult != 0)
                         {
                             return null;

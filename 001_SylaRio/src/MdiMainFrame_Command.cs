@@ -53,7 +53,7 @@ namespace SylaRio
 					{
 						Cursor.Current = Cursors.WaitCursor;
 
-						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.Save, this);
+						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.None, this);
 
 						if (errorCode != 0)
 							return;
@@ -575,7 +575,7 @@ namespace SylaRio
 					{
 						Cursor.Current = Cursors.WaitCursor;
 
-						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.Save, this);
+						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.None, this);
 
 						if (errorCode != 0)
 							return;
@@ -670,7 +670,7 @@ namespace SylaRio
 					{
 						Cursor.Current = Cursors.WaitCursor;
 
-						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.Save, this);
+						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.None, this);
 
 						if (errorCode != 0)
 							return;
@@ -741,7 +741,7 @@ namespace SylaRio
 					{
 						Cursor.Current = Cursors.WaitCursor;
 
-						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.Save, this);
+						int errorCode = SylaRio.SavingProjectHelper.SaveAll(this.ActiveProject, DalleTro.Projects.Project.SaveProjectType.None, this);
 
 						if (errorCode != 0)
 							return;

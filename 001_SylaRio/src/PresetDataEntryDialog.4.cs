@@ -85,7 +85,7 @@ namespace SylaRio
 
                 // レイアウトの作成
                 if (checkBoxCommandOutput.Checked &&
-                    deviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.LorveVel &&
+                    deviceInfo.DeviceType == InputDeviceInfo.InputDeviceTypes.BuiltInSD &&
                     mProject.IsDateTimeEnabled)
                 {
                     // SD カード直接出力
@@ -221,7 +221,7 @@ namespace SylaRio
 
                     IProgress progress = Owner as IProgress;
                     int saveResult = SavingProjectHelper.SaveAll(
-                        project, Project.SaveProjectType.Save, progress);
+                        project, Project.SaveProjectType.OnlyToTemporarySaveFolder, progress);
                     // SaveAll returns 0 on success and a negative value when cancelled. Any other
                     // value counts as an error. In every non-zero case, creation stops before
                     // anything is changed.
@@ -344,6 +344,13 @@ namespace SylaRio
                         if (!((LayoutItemSequence)item).IsAditionalFunctionSequenceNumber)
                         {
                             break;
+                        }
+
+                        // 単独入力の場合は素通し
+                        if (((LayoutItemSequence)item).SequenceInputLengthCheck == SequenceInputLengthCheckTypes.Frexible &&
+                            ((LayoutItemSequence)item).DataType == DataTypes.Precision)
+                        {
+                            continue;
                         }
 
                         // 入力値

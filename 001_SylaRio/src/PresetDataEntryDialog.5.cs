@@ -664,8 +664,10 @@ namespace SylaRio
 			LayoutTextMerge setting = mProjectPreset.GetImportSetting();
 
 			DelimiterTypes delimiterType;
-			// A .csv extension selects comma delimiting; everything else is read as tab-delimited.
-			if (string.Compare(Path.GetExtension(filePath), ".csv", StringComparison.OrdinalIgnoreCase) == 0)
+			// A .csv extension or content read as CSV selects comma delimiting; everything else is
+			// read as tab-delimited.
+			if (string.Compare(Path.GetExtension(filePath), ".csv", StringComparison.OrdinalIgnoreCase) == 0
+				|| PathUtils.Default.GetReadableFileType(filePath) == PathUtils.FileTypes.Csv)
 			{
 				delimiterType = DelimiterTypes.Comma;
 			}
@@ -674,9 +676,21 @@ namespace SylaRio
 				delimiterType = DelimiterTypes.Tab;
 			}
 
-			// The file is read with a header line in the default encoding.
-			bool hasHeader = true;
-			System.Text.Encoding encoding = System.Text.Encoding.Default;
+			bool hasHeader;
+			System.Text.Encoding encoding;
+			// The header and encoding choice depends only on the detected content type, not on the
+			// extension, so a .csv file whose content is not detected as CSV is read with a header
+			// in the default encoding.
+			if (PathUtils.Default.GetReadableFileType(filePath) == PathUtils.FileTypes.Csv)
+			{
+				hasHeader = false;
+				encoding = System.Text.Encoding.Unicode;
+			}
+			else
+			{
+				hasHeader = true;
+				encoding = System.Text.Encoding.Default;
+			}
 
 			DataTable input;
 			try
@@ -796,7 +810,7 @@ namespace SylaRio
 			// Only the Higher handling merges into a copy of the existing table; the copy is
 			// adopted only when rows were actually merged, otherwise the current data stays. Every
 			// other mode replaces the table with the imported one.
-			if (hasData && setting.ExistingDataHandling == ExistingDataHandlingType.Update)
+			if (hasData && setting.ExistingDataHandling == ExistingDataHandlingType.Higher)
 			{
 				DataTable existingTable = PresetDataTable.Copy();
 				inputRows = UpdateImportedData(input, existingTable);

@@ -925,14 +925,14 @@ namespace SylaRio
             DelimiterTypes delimitersType;
             string extension = Path.GetExtension(filePath);
             // The comparison is exact and case-sensitive, so ".TXT", other extensions or no
-            // extension all give Comma.
+            // extension all give Tab.
             if (extension == ".txt")
             {
-                delimitersType = DelimiterTypes.Tab;
+                delimitersType = DelimiterTypes.Space;
             }
             else
             {
-                delimitersType = DelimiterTypes.Comma;
+                delimitersType = DelimiterTypes.Tab;
             }
             return delimitersType;
         }

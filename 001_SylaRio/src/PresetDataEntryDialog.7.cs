@@ -934,7 +934,7 @@ namespace SylaRio
                     }
 
                     IProgress progress = this.Owner as IProgress;
-                    int ret = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Save, progress);
+                    int ret = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Normal, progress);
                     // SaveAll reports success with zero.
                     result = (ret == 0);
                 }

@@ -359,7 +359,7 @@ namespace SylaRio
                                 MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
                         if (dr2 == DialogResult.OK)
                         {
-                            int result = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Save, progress);
+                            int result = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Normal, progress);
                             // Any nonzero result from SaveAll counts as failure.
                             if (result != 0)
                             {

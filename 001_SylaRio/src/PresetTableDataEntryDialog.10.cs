@@ -255,7 +255,7 @@ namespace SylaRio
                                 // A field is checked only when the layout references it. In
                                 // numeric barcode search mode, number-attributed fields are also
                                 // checked even when no layout references them.
-                                if (fields.Count > 0 || (mProject.SearchBarcodeModeValue == SearchBarcodeModes.selectPresetTableField && definition.GrantAttribute == GrantAttributeTypes.BarocdeSearchKey))
+                                if (fields.Count > 0 || (mProject.SearchBarcodeModeValue == SearchBarcodeModes.Numeric && definition.GrantAttribute == GrantAttributeTypes.Number))
                                 {
                                     foreach (LayoutItemField field in fields)
                                     {

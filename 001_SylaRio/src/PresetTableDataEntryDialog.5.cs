@@ -649,7 +649,7 @@ namespace SylaRio
                                 importSetting.ExistingDataHandling = importExistingDataHandlingDialog.ExistingDataHandling;
                             }
 
-                            if (importSetting.ExistingDataHandling == ExistingDataHandlingType.Remove)
+                            if (importSetting.ExistingDataHandling == ExistingDataHandlingType.Replace)
                             {
                                 DialogResult resultReplaceRow = MessageBox.Show(MessageString.PresetTableDataImportOverride, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
                                 if (resultReplaceRow != DialogResult.Yes)
@@ -696,7 +696,7 @@ namespace SylaRio
                         {
                             // The replace warning defaults to No, so pressing Enter keeps existing
                             // data.
-                            if (hasData && importSetting.ExistingDataHandling == ExistingDataHandlingType.Remove)
+                            if (hasData && importSetting.ExistingDataHandling == ExistingDataHandlingType.Replace)
                             {
                                 DialogResult resultReplaceRow = MessageBox.Show(MessageString.PresetTableDataImportOverride, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
                                 if (resultReplaceRow != DialogResult.Yes)
@@ -708,14 +708,14 @@ namespace SylaRio
                             int newPresetNo;
                             switch (importSetting.ExistingDataHandling)
                             {
-                                case ExistingDataHandlingType.Remove:
+                                case ExistingDataHandlingType.Replace:
                                     // Replacing starts numbering at 1; adding continues after the
                                     // highest existing No, or at 1 when the table has none (Max
                                     // returns DBNull). With Nos 1 to 7 present, new rows start at
                                     // 8.
                                     newPresetNo = 1;
                                     break;
-                                case ExistingDataHandlingType.Update:
+                                case ExistingDataHandlingType.Add:
                                 default:
                                     PresetTableDefinition noDefinition = this.mPresetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo);
                                     // The column name is bracketed so names with spaces or symbols
@@ -742,7 +742,7 @@ namespace SylaRio
                 this.ConvertContainMasterRegNoToName(dataTable);
 
                 IList<DataRow> importDataRowList;
-                if (hasData && importSetting.ExistingDataHandling == ExistingDataHandlingType.Update)
+                if (hasData && importSetting.ExistingDataHandling == ExistingDataHandlingType.Add)
                 {
                     // 存在するPresetNoと存在しないPresetNoの差分取得
                     DataTable resultData = this.PresetTableDataTable.Copy();

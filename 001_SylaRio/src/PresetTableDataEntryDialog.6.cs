@@ -583,7 +583,7 @@ namespace SylaRio
                                 // A reference text column stays visible if the selected layout
                                 // uses it. It also stays visible when barcode search is not needed
                                 // and the definition has the unique-value attribute.
-                                visible = ((fields.Count > 0) || ((mProject.SearchBarcodeModeValue == SearchBarcodeModes.selectPresetTableField) && (definition.GrantAttribute == GrantAttributeTypes.BarocdeSearchKey)));
+                                visible = ((fields.Count > 0) || ((mProject.SearchBarcodeModeValue == SearchBarcodeModes.NoNeed) && (definition.GrantAttribute == GrantAttributeTypes.UniqueValue)));
                             }
                             else
                             {
@@ -729,7 +729,7 @@ namespace SylaRio
             }
 
             // 納品更新日
-            PresetTableDefinition updateDeliveryDateDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.DeliveryStartDate);
+            PresetTableDefinition updateDeliveryDateDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.UpdateDeliveryDate);
             int updateDeliveryDateDefinitionIndex;
             if (columns == null || updateDeliveryDateDefinition == null)
             {
@@ -745,7 +745,7 @@ namespace SylaRio
             }
 
             // 印刷予定日
-            PresetTableDefinition printDeliveryDateDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.DeliveryEndDate);
+            PresetTableDefinition printDeliveryDateDefinition = mPresetTable.GetDefinition(PresetTableDefinitionTypes.PrintDeliveryDate);
             int printDeliveryDateDefinitionIndex;
             if (columns == null || printDeliveryDateDefinition == null)
             {
@@ -810,7 +810,7 @@ namespace SylaRio
                             {
                                 Layout layout = selectedLayout.GetLayout();
                                 IList<LayoutItemField> fields = PresetTable.GetPresetTableReferenceField(layout, definition);
-                                visible = ((fields.Count > 0) || ((mProject.SearchBarcodeModeValue == SearchBarcodeModes.selectPresetTableField) && (definition.GrantAttribute == GrantAttributeTypes.BarocdeSearchKey)));
+                                visible = ((fields.Count > 0) || ((mProject.SearchBarcodeModeValue == SearchBarcodeModes.NoNeed) && (definition.GrantAttribute == GrantAttributeTypes.UniqueValue)));
                             }
                             else
                             {

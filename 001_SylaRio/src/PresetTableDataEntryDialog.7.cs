@@ -664,9 +664,23 @@ namespace SylaRio
                         }
 
                         // ラベル(プレビュー用文字列)
-                        if (definition.DefinitionType == PresetTableDefinitionTypes.DataSet)
+                        if (definition.DefinitionType == PresetTableDefinitionTypes.Label)
                         {
                             // 印刷結果プレビューのために品名データ警告色表示
+                            dataGridViewPresetTableData.InvalidateRow(rowNo);
+                        }
+
+                        // Vアイコン
+                        if (definition.DefinitionType == PresetTableDefinitionTypes.VIcon)
+                        {
+                            // 印刷結果プレビューのためにVアイコンデータ警告色表示
+                            dataGridViewPresetTableData.InvalidateRow(rowNo);
+                        }
+
+                        // オリジナルイメージファイル
+                        if (definition.DefinitionType == PresetTableDefinitionTypes.OriginalImage)
+                        {
+                            // 印刷結果プレビューのためにオリジナルイメージファイルデータ警告色表示
                             dataGridViewPresetTableData.InvalidateRow(rowNo);
                         }
                         break;
@@ -732,9 +746,23 @@ namespace SylaRio
                         }
 
                         // ラベル(プレビュー用文字列)
-                        if (definition.DefinitionType == PresetTableDefinitionTypes.DataSet)
+                        if (definition.DefinitionType == PresetTableDefinitionTypes.Label)
                         {
                             // 印刷結果プレビューのために品名データ警告色表示
+                            dataGridViewPresetTableData.InvalidateRow(rowNo);
+                        }
+
+                        // Vアイコン
+                        if (definition.DefinitionType == PresetTableDefinitionTypes.VIcon)
+                        {
+                            // 印刷結果プレビューのためにVアイコンデータ警告色表示
+                            dataGridViewPresetTableData.InvalidateRow(rowNo);
+                        }
+
+                        // オリジナルイメージファイル
+                        if (definition.DefinitionType == PresetTableDefinitionTypes.OriginalImage)
+                        {
+                            // 印刷結果プレビューのためにオリジナルイメージファイルデータ警告色表示
                             dataGridViewPresetTableData.InvalidateRow(rowNo);
                         }
                         break;

@@ -124,7 +124,7 @@ namespace SylaRio
                         project.setProjectCategoryForPreset();
                         // プロジェクトを保存する表記に統一
                         var progressor = this.Owner as IProgress;
-                        var saveResult = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Save, progressor);
+                        var saveResult = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.All, progressor);
                         // Any nonzero result from SaveAll counts as failure.
                         ok = saveResult == 0;
                     }

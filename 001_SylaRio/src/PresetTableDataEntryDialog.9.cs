@@ -603,7 +603,7 @@ namespace SylaRio
 					IProgress progress = this.Owner as IProgress;
 					int code = SavingProjectHelper.SaveAll(
 						project,
-						Project.SaveProjectType.Save,
+						Project.SaveProjectType.All,
 						progress
 						);
 					// A negative code means the save was cancelled, and a positive code means it

@@ -63,8 +63,8 @@ namespace SylaRio
             // start position.
             numericUpDownColumnIndex.Value = mPresetTableDetailSettingsBarcodeSearchKey.ColumnIndex;
             comboBoxSeparateString.Items.Clear();
-            comboBoxSeparateString.Items.Add(DalleTro.Files.SeparateStringTypes.Comma);
-            // The list holds only the Comma entry, so any other stored value leaves nothing
+            comboBoxSeparateString.Items.Add(DalleTro.Files.SeparateStringTypes.Unspecified);
+            // The list holds only the Unspecified entry, so any other stored value leaves nothing
             // selected.
             comboBoxSeparateString.SelectedItem = mPresetTableDetailSettingsBarcodeSearchKey.SeparateString;
             numericUpDownStartIndex.Value = mPresetTableDetailSettingsBarcodeSearchKey.StartIndex;

@@ -2,11 +2,9 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DalleTro;
-using DalleTro.Elements;
 using DalleTro.Projects;
 using SylaRio.Language;
 using SylaRio.Properties;
-using LayoutSettings = DalleTro.Elements.LayoutSettings;
 
 namespace SylaRio
 {
@@ -31,9 +29,9 @@ namespace SylaRio
 		private Button buttonCancel;
 
 		/// <summary>
-		/// 進捗表示 (プロジェクトの作成と読み込みで使う)
+		/// メイン フレーム (新しいプロジェクトの作成と、読み込みの進捗表示に使う)
 		/// </summary>
-		private IProgress mProgress;
+		private MdiMainFrame mMainFrame;
 
 		/// <summary>
 		/// 選ばれたプロジェクトの種類
@@ -48,11 +46,11 @@ namespace SylaRio
 		/// <summary>
 		/// プロジェクト選択ダイアログのコンストラクタ
 		/// </summary>
-		/// <param name="mainFrame">メイン フレーム (ボタンの文字列と進捗表示に使う)</param>
+		/// <param name="mainFrame">メイン フレーム (ボタンの文字列、新しいプロジェクトの作成と進捗表示に使う)</param>
 		public ProjectSelectionDialog(MdiMainFrame mainFrame)
 		{
 			InitializeComponent();
-			this.mProgress = mainFrame;
+			this.mMainFrame = mainFrame;
 			this.Text = Settings.Default.ApplicationTitle;
 			this.buttonNewProject.Text = mainFrame.NewProjectCommandText;
 			this.buttonOpenProject.Text = mainFrame.OpenProjectCommandText;
@@ -61,41 +59,13 @@ namespace SylaRio
 		#region 新規作成 / 開く
 		private void buttonNewProject_Click(object sender, EventArgs e)
 		{
-			try
+			// メイン フレームの [新規作成]-[プロジェクト] で作成する (取り消されたときはこのダイアログに戻る)
+			this.mMainFrame.AddNewProject();
+			if (this.mMainFrame.ActiveProject != null)
 			{
-				LayoutSettings layoutSettings = new LayoutSettings(null, null);
-				layoutSettings.Initialize();
-
-				using (BasicSettingsDialog dialog = new BasicSettingsDialog(layoutSettings))
-				{
-					if (dialog.ShowDialog(this) != DialogResult.OK)
-					{
-						return;
-					}
-
-					Cursor.Current = Cursors.WaitCursor;
-					Settings settings = Settings.Default;
-					bool createPresetTable;
-					if (settings.ToolType == Properties.ToolTypes.ELabeDesigner)
-					{
-						createPresetTable = dialog.IsAvailablePresetTable && settings.DefaultProjectType == DefaultProjectTypes.NoProject && settings.IsShowPresetTableWhenCreateProjectByELabeDesignner;
-					}
-					else
-					{
-						createPresetTable = dialog.IsAvailablePresetTable && settings.DefaultProjectType == DefaultProjectTypes.PresetTable;
-					}
-					this.CurrentProject = new Project(layoutSettings, createPresetTable, dialog.SettingContainMaster, settings.GetProjectUserConfiguration(), this.mProgress);
-					this.CurrentProjectType = ProjectType.NewProject;
-					this.DialogResult = DialogResult.OK;
-				}
-			}
-			catch (Exception ex)
-			{
-				MessageBox.Show(this, ex.Message, Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-			}
-			finally
-			{
-				Cursor.Current = Cursors.Default;
+				this.CurrentProject = this.mMainFrame.ActiveProject;
+				this.CurrentProjectType = ProjectType.NewProject;
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 
@@ -119,7 +89,7 @@ namespace SylaRio
 					Cursor.Current = Cursors.WaitCursor;
 					Settings settings = Settings.Default;
 					settings.LastProjectDirectory = System.IO.Path.GetDirectoryName(dialog.FileName);
-					this.CurrentProject = Project.Open(dialog.FileName, settings.GetProjectUserConfiguration(), this.mProgress);
+					this.CurrentProject = Project.Open(dialog.FileName, settings.GetProjectUserConfiguration(), this.mMainFrame);
 					this.CurrentProjectType = ProjectType.OpenProject;
 					this.DialogResult = DialogResult.OK;
 				}

@@ -868,6 +868,22 @@ namespace SylaRio
                 dateTimeField.AddIntervalForGui = (DateTimeAddIntervalTypes)comboboxSelectedItem;
                 if (dateTimeField.AddIntervalForGui != oldAddType)
                 {
+                    // An add interval other than Unused cannot be combined with the unique range
+                    // processing from the starting date/time to the current one. That setting is
+                    // switched to Unused after a warning. The change is reported once, covering
+                    // both properties.
+                    if (
+                        dateTimeField.AddIntervalForGui != DateTimeAddIntervalTypes.NotAdd
+                        && dateTimeField.AddValueInputRangeUniqueProcessTypes
+                            == DateTimeAddValueInputRangeUniqueProcessTypes.FromBeginningDateTimeToCurrentDateTime)
+                    {
+                        MessageBox.Show(
+                            MessageString.WarningEnalbleAddValueInputRangeUniqueProcessTypes,
+                            Settings.Default.ApplicationTitle,
+                            MessageBoxButtons.OK,
+                            MessageBoxIcon.Warning);
+                        dateTimeField.AddValueInputRangeUniqueProcessTypes = DateTimeAddValueInputRangeUniqueProcessTypes.None;
+                    }
                     this.OnPropertyValueChanged();
                 }
             }

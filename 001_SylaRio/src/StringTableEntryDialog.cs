@@ -1625,7 +1625,7 @@ namespace SylaRio
                 // from a file.
                 if (isPresetTableProject &&
                     isEditableOnConsole &&
-                    this.mProjectTable.TableType == TableTypes.Entry)
+                    this.mProjectTable.TableType == TableTypes.Preset)
                     {
                         using (ImportSourceDialog dlg = new ImportSourceDialog())
                         {
@@ -1704,6 +1704,23 @@ namespace SylaRio
                     filter += string.Format(CultureInfo.InvariantCulture, Strings.FilterTableFile, pathUtils.StringTableExtension(this.mProjectTable.ProjectFinder.IsPresetTableProject));
                     // 初期ファイル名生成
                     string initialFileName = string.Empty;
+                    // On this tool type, a default file name is proposed. Table 90 gets a fixed
+                    // name, and tables 1 to 199 are numbered with at least two digits, so table 7
+                    // gives "Table_#07". Any other number leaves the name empty.
+                    if (LibraryConfiguration.Default.ToolType == ToolTypes.KEYENCE_TK123)
+                    {
+                        int projectNo = this.mProjectTable.No;
+                        const int shopTableNo = 90;
+                        const int tableMaxNo = 199;
+                        if (projectNo == shopTableNo)
+                        {
+                            initialFileName = "ShopTable_#90";
+                        }
+                        else if (projectNo > 0 && projectNo <= tableMaxNo)
+                        {
+                            initialFileName = string.Format(CultureInfo.InvariantCulture, "Table_#{0:D2}", projectNo);
+                        }
+                    }
 
                     // ダイアログの設定・使用
                     dialog.FileName = initialFileName;
@@ -3013,7 +3030,7 @@ namespace SylaRio
             }
 
             InputDeviceInfo inputDeviceInfo = this.mProjectTable.InputDeviceInfo;
-            IDictionary<int, string> outputTableFiles = CommandOutputTable.GetOutputFiles(string.Empty, inputDeviceInfo.CommandDataDirectory, this.mProjectTable.No, inputDeviceInfo, OutputFormatTypes.FixedLength);
+            IDictionary<int, string> outputTableFiles = CommandOutputTable.GetOutputFiles(string.Empty, inputDeviceInfo.CommandDataDirectory, this.mProjectTable.No, inputDeviceInfo, OutputFormatTypes.Stream);
             // Only tables that map to exactly one output file can be imported from a memory card.
             if (outputTableFiles.Count != 1)
             {
@@ -3312,7 +3329,7 @@ namespace SylaRio
                     // Progress is reported only when the owner supports it. Otherwise the owner
                     // may be null.
                     IProgress progress = this.Owner as IProgress;
-                    int errorNumber = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Save, progress);
+                    int errorNumber = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.ProjectFile, progress);
                     // Saving succeeds only when SaveAll reports no errors.
                     success = errorNumber == 0;
                 }

@@ -384,7 +384,9 @@ namespace SylaRio
 
                 // 表示する列情報
                 int[] nColumns = table.GetTableNoOfColumn(projectTable.No);
-                // The last column listed for the table is not shown.
+                // For every paste method other than IndexPhonogramRomajiSymbol, the last column
+                // listed for the table is not shown.
+                if(pasteMethod != PasteMethods.IndexPhonogramRomajiSymbol)
                 {
                     // 最後の列を除外
                     int[] dest = new int[nColumns.Length - 1];
@@ -1913,7 +1915,7 @@ namespace SylaRio
                 // a preset table project that is editable on the console. Otherwise a file is
                 // read.
                 if (isPresetTableProject && isEditableOnConsole
-                    && this.mProjectTable.TableType == TableTypes.Entry)
+                    && this.mProjectTable.TableType == TableTypes.PresetEditable)
                 {
                     using (ImportSourceDialog dialog = new ImportSourceDialog())
                     {
@@ -1985,6 +1987,17 @@ namespace SylaRio
                     ss += "|";
                     ss += String.Format(CultureInfo.InvariantCulture, Language.Strings.FilterTableFile, pathUtils.StringTableExtension(mProjectTable.ProjectFinder.IsPresetTableProject));
                     string fileNameDefault = String.Empty;
+                    // A default file name is set only for this tool type and table number.
+                    // Otherwise the name field starts empty.
+                    if (LibraryConfiguration.Default.ToolType == ToolTypes.EfoSigner)
+                    {
+                        // テーブルNo.94の場合は、ファイル名を初期表示。
+                        int tableNo = this.mProjectTable.No;
+                        if (tableNo == 94)
+                        {
+                            fileNameDefault = "ContainerMasterTable_#94";
+                        }
+                    }
                     dialog.FileName = fileNameDefault;
                     dialog.Filter = ss;
                     dialog.Title = Language.Strings.TitleExportTable;
@@ -2857,7 +2870,7 @@ namespace SylaRio
 
             // インポート可能なファイルパス一覧を取得
             InputDeviceInfo inputDeviceInfo = this.mProjectTable.InputDeviceInfo;
-            IDictionary<int, string> outputFiles = DalleTro.CommandBuilder.CommandOutputTable.GetOutputFiles(String.Empty, inputDeviceInfo.CommandDataDirectory, this.mProjectTable.No, inputDeviceInfo, OutputFormatTypes.FixedLength);
+            IDictionary<int, string> outputFiles = DalleTro.CommandBuilder.CommandOutputTable.GetOutputFiles(String.Empty, inputDeviceInfo.CommandDataDirectory, this.mProjectTable.No, inputDeviceInfo, OutputFormatTypes.SDCard);
 
             // Exactly one output file is required, and its path is what the selection dialog
             // receives.

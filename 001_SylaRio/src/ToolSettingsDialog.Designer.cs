@@ -143,6 +143,8 @@ namespace SylaRio
             this.tabControlToolSettings.Controls.Add(this.tabPageFtpServer);
             this.tabControlToolSettings.Controls.Add(this.tabPageSas);
             this.tabControlToolSettings.Controls.Add(this.tabPageTransferProFile);
+            // The pages set ImageKey, which throws under Mono while the tab control has no ImageList.
+            this.tabControlToolSettings.ImageList = new System.Windows.Forms.ImageList(this.components);
             this.tabControlToolSettings.Multiline = true;
             this.tabControlToolSettings.Name = "tabControlToolSettings";
             this.tabControlToolSettings.SelectedIndex = 0;
@@ -159,6 +161,7 @@ namespace SylaRio
             this.tabPageRate.Controls.Add(this.labelTaxRateUnit);
             this.tabPageRate.Controls.Add(this.labelTaxRateTitle);
             this.tabPageRate.Controls.Add(this.numericUpDownTaxRate);
+            this.tabPageRate.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageRate.Name = "tabPageRate";
             this.tabPageRate.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageRate.UseVisualStyleBackColor = true;
@@ -208,6 +211,7 @@ namespace SylaRio
             // 
             resources.ApplyResources(this.tabPagePrinter, "tabPagePrinter");
             this.tabPagePrinter.Controls.Add(this.flowLayoutPanelPrinterSetting);
+            this.tabPagePrinter.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPagePrinter.Name = "tabPagePrinter";
             this.tabPagePrinter.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPagePrinter.UseVisualStyleBackColor = true;
@@ -253,6 +257,7 @@ namespace SylaRio
             // 
             resources.ApplyResources(this.tabPageLanguage, "tabPageLanguage");
             this.tabPageLanguage.Controls.Add(this.comboBoxLanguage);
+            this.tabPageLanguage.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageLanguage.Name = "tabPageLanguage";
             this.tabPageLanguage.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageLanguage.UseVisualStyleBackColor = true;
@@ -282,6 +287,7 @@ namespace SylaRio
             this.tabPageOption.Controls.Add(this.checkBoxAllowToReferPrinterNo);
             this.tabPageOption.Controls.Add(this.checkBoxUseWindowsFont);
             this.tabPageOption.Controls.Add(this.checkBoxSelectLayout);
+            this.tabPageOption.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageOption.Name = "tabPageOption";
             this.tabPageOption.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageOption.UseVisualStyleBackColor = true;
@@ -395,6 +401,7 @@ namespace SylaRio
             // 
             resources.ApplyResources(this.tabPageCurrencySymbol, "tabPageCurrencySymbol");
             this.tabPageCurrencySymbol.Controls.Add(this.dataGridViewCurrencySymbol);
+            this.tabPageCurrencySymbol.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageCurrencySymbol.Name = "tabPageCurrencySymbol";
             this.tabPageCurrencySymbol.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageCurrencySymbol.UseVisualStyleBackColor = true;
@@ -465,6 +472,7 @@ namespace SylaRio
             this.tabPageFtpServer.Controls.Add(this.labelFtpServerUserName);
             this.tabPageFtpServer.Controls.Add(this.textBoxFtpServerAddress);
             this.tabPageFtpServer.Controls.Add(this.labelFtpServerAddress);
+            this.tabPageFtpServer.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageFtpServer.Name = "tabPageFtpServer";
             this.tabPageFtpServer.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageFtpServer.UseVisualStyleBackColor = true;
@@ -525,6 +533,7 @@ namespace SylaRio
             this.tabPageSas.Controls.Add(this.labelSasCompanyId);
             this.tabPageSas.Controls.Add(this.textBoxSasAddress);
             this.tabPageSas.Controls.Add(this.labelSasAddress);
+            this.tabPageSas.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageSas.Name = "tabPageSas";
             this.tabPageSas.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageSas.UseVisualStyleBackColor = true;
@@ -605,6 +614,7 @@ namespace SylaRio
             this.tabPageTransferProFile.Controls.Add(this.listViewProFile);
             this.tabPageTransferProFile.Controls.Add(this.buttonMoveDown);
             this.tabPageTransferProFile.Controls.Add(this.buttonMoveUp);
+            this.tabPageTransferProFile.ImageKey = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageTransferProFile.Name = "tabPageTransferProFile";
             this.tabPageTransferProFile.ToolTipText = global::SylaRio.Language.Strings.EmptyString;
             this.tabPageTransferProFile.UseVisualStyleBackColor = true;

@@ -799,22 +799,33 @@ namespace SylaRio
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            // Selecting the page again shows it; the page handlers are unhooked meanwhile, as
-            // nothing is chosen by the user here.
-            int selectedIndex = this.tabControlToolSettings.SelectedIndex;
+            ShowSelectedTabPage(this.tabControlToolSettings, this.tabControlToolSettings_Selecting, null, this.tabControlToolSettings_Selected);
+        }
+
+        /// <summary>
+        /// Selects the selected page of the tab control again, which shows it after Mono left it
+        /// hidden. The given page handlers (null for those the dialog does not use) are unhooked
+        /// meanwhile, as nothing is chosen by the user here.
+        /// </summary>
+        internal static void ShowSelectedTabPage(TabControl tabControl, TabControlCancelEventHandler selecting,
+            TabControlCancelEventHandler deselecting, TabControlEventHandler selected)
+        {
+            int selectedIndex = tabControl.SelectedIndex;
             if (selectedIndex >= 0)
             {
-                this.tabControlToolSettings.Selecting -= this.tabControlToolSettings_Selecting;
-                this.tabControlToolSettings.Selected -= this.tabControlToolSettings_Selected;
+                tabControl.Selecting -= selecting;
+                tabControl.Deselecting -= deselecting;
+                tabControl.Selected -= selected;
                 try
                 {
-                    this.tabControlToolSettings.SelectedIndex = -1;
-                    this.tabControlToolSettings.SelectedIndex = selectedIndex;
+                    tabControl.SelectedIndex = -1;
+                    tabControl.SelectedIndex = selectedIndex;
                 }
                 finally
                 {
-                    this.tabControlToolSettings.Selecting += this.tabControlToolSettings_Selecting;
-                    this.tabControlToolSettings.Selected += this.tabControlToolSettings_Selected;
+                    tabControl.Selecting += selecting;
+                    tabControl.Deselecting += deselecting;
+                    tabControl.Selected += selected;
                 }
             }
         }
@@ -2188,8 +2199,8 @@ namespace SylaRio
 
 
                 // The handling dialog is shown only when profiles already exist. With an empty
-                // list the default of Remove is kept, and Import then takes the ImportRemove path.
-                ExistingDataHandlingType existingDataHandling = ExistingDataHandlingType.Remove;
+                // list the default of None is kept, and Import then takes the ImportRemove path.
+                ExistingDataHandlingType existingDataHandling = ExistingDataHandlingType.None;
 
                 if (this.mTransferProFile.IsDataFilesExist())
                 {
@@ -2225,7 +2236,7 @@ namespace SylaRio
                 }
 
                 // 取り込みにより、最大数を超える場合はエラーを表示する
-                if (existingDataHandling == ExistingDataHandlingType.Remove)
+                if (existingDataHandling == ExistingDataHandlingType.None)
                 {
                     if (ImportTransferProfile.DataFiles().Length > this.TransferProFileCountMax())
                     {
@@ -2297,7 +2308,7 @@ namespace SylaRio
         /// <param name="existingDataHandling">取り込みの場合の独自情報の取り込み設定使用しない　or　独自情報を取り込む</param>
         private void Import(TransferProFile ImportTransferProfile, ExistingDataHandlingType existingDataHandling)
         {
-            if (existingDataHandling == ExistingDataHandlingType.Remove)
+            if (existingDataHandling == ExistingDataHandlingType.None)
             {
                 this.ImportRemove(ImportTransferProfile);
             }

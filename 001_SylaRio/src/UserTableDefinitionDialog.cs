@@ -288,7 +288,7 @@ namespace SylaRio {
                     IProgress pro = Owner as IProgress;
 
                     int saveResult = SavingProjectHelper.SaveAll(project,
-                            Project.SaveProjectType.Save, pro);
+                            Project.SaveProjectType.ProjectAndTableCompressOption, pro);
 
                     result = (saveResult == 0);
                 } else {

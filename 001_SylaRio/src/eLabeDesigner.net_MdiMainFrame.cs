@@ -199,6 +199,7 @@ namespace SylaRio {
             this.mProjectWindow.CurrentProject = this.mProject;
             this.mProjectWindow.VisibleChanged += new EventHandler(this.DockContent_VisibleChanged);
             this.mProjectWindow.Enter += new EventHandler(this.DockContent_Enter);
+            this.AttachEnterOnFocus(this.mProjectWindow, this.mProjectWindow, this.DockContent_Enter);
             this.mProjectWindow.SelectedObjectsChanged += new EventHandler(this.ProjectWindow_SelectedObjectsChanged);
 
             this.mProjectWindow.CreatePresetLayoutRequest += new EventHandler(this.ProjectWindow_CreatePresetLayoutRequest);
@@ -249,11 +250,13 @@ namespace SylaRio {
             this.mPropertyWindow.CurrentObject = null;
             this.mPropertyWindow.VisibleChanged += new EventHandler(this.DockContent_VisibleChanged);
             this.mPropertyWindow.Enter += new EventHandler(this.DockContent_Enter);
+            this.AttachEnterOnFocus(this.mPropertyWindow, this.mPropertyWindow, this.DockContent_Enter);
             this.mPropertyWindow.propertyGrid.PropertyValueChanged += new PropertyValueChangedEventHandler(this.PropertyWindow_PropertyValueChanged);
 
             this.mPropertyDataWindow = new PropertyDataWindow();
             this.mPropertyDataWindow.VisibleChanged += new EventHandler(this.DockContent_VisibleChanged);
             this.mPropertyDataWindow.Enter += new EventHandler(this.DockContent_Enter);
+            this.AttachEnterOnFocus(this.mPropertyDataWindow, this.mPropertyDataWindow, this.DockContent_Enter);
             this.mPropertyDataWindow.OpenProjectSettingsRequest += new EventHandler(this.PropertyDataWindow_OpenProjectSettingRequest);
             this.mPropertyDataWindow.OpenLayoutDefaultSettingsRequest += new EventHandler(this.PropertyDataWindow_OpenLayoutDefaultSettingsRequest);
             this.mPropertyDataWindow.OpenLayoutSettingsRequest += new EventHandler<OpenLayoutSettingsEventArgs>(this.PropertyDataWindow_OpenLayoutSettingRequest);

@@ -206,6 +206,15 @@ namespace SylaRio
                                 tsff = true;
                             }
                         }
+                        // 縮小
+                        else if (ff.Name == "Filling")
+                        {
+                            // Shrink filling is not carried into a price; it is replaced by Delet.
+                            if (fileFieldFrom is LayoutFileItemText && fileFieldTo is LayoutFileItemPrice && (FillingTypes)tsff == FillingTypes.Shrink)
+                            {
+                                tsff = FillingTypes.Delet;
+                            }
+                        }
                         // データタイプ
                         else if (ff.Name == "DataType")
                         {

@@ -367,12 +367,7 @@ namespace LorveVelEmu
 		/// <param name="layout">レイアウト</param>
 		protected void AddSelectableLayout( ProjectLayout layout )
 		{
-			ProjectLayout clone = layout.Clone() as ProjectLayout;
-			mSelectableLayouts.Add( clone );
-			if ( mProjectLayout == null )
-			{
-				mProjectLayout = clone;
-			}
+			mSelectableLayouts.Add( layout.Clone() as ProjectLayout );
 		}
 		#endregion
 
@@ -1528,21 +1523,12 @@ namespace LorveVelEmu
 		/// </summary>
 		private void OnSelectedLayout()
 		{
-			int index = comboBoxLayout.SelectedIndex;
-			if ( mSelectableLayouts != null && index >= 0 && index < mSelectableLayouts.Count )
-			{
-				mSelectedLayoutIndex = index;
-				mProjectLayout = mSelectableLayouts[index];
-			}
-
-			mInputItems.Clear();
-			mNoneInputQuantity = null;
-			if ( mProjectLayout == null )
-			{
-				return;
-			}
+			mSelectedLayoutIndex = comboBoxLayout.SelectedIndex;
+			mProjectLayout = mSelectableLayouts[mSelectedLayoutIndex];
 
 			// 入力項目 (印字枚数が入力項目でない時は、None入力の印字枚数として最後に表示)
+			mInputItems.Clear();
+			mNoneInputQuantity = null;
 			Layout layout = mProjectLayout.LayoutObjectForPreview;
 			LayoutItemPrintQuantity quantity = layout.ItemPrintQuantity;
 			bool isQuantityInput = false;
@@ -1559,8 +1545,6 @@ namespace LorveVelEmu
 			{
 				mNoneInputQuantity = quantity;
 			}
-
-			UpdatePreviewTestPrintButton();
 		}
 
 		/// <summary>
@@ -1658,7 +1642,7 @@ namespace LorveVelEmu
 						LayoutItemField field = layoutItem as LayoutItemField;
 						if ( field != null )
 						{
-							if ( field.DataType == DataTypes.Input && field.TextUseage == TextUseageTypes.Fixed )
+							if ( field.DataType == DataTypes.Text && field.TextUseage == TextUseageTypes.Input )
 							{
 								// A text field used as input also shows its fixed text after the
 								// display name, formatted by Strings.TextUseageFixed.

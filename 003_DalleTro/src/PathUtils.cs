@@ -38,6 +38,8 @@ namespace DalleTro
             ExChar,
 
             FormatArchive,
+
+            Csv,
         }
         #endregion
 

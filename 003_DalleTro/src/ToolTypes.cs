@@ -14,5 +14,11 @@ namespace DalleTro
         BarlabeTempoTool = 2,
         SmaPriDesigner = 3,
         ELabeDesigner = 4,
+        Lite7sPrinter = 5,
+        Unknown = 6,
+        LorveVelSqlite = 7,
+        Syvoza = 8,
+        KEYENCE_TK123 = 9,
+        EfoSigner = 10,
     }
 }

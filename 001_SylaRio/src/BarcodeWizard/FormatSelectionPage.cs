@@ -313,8 +313,29 @@ namespace SylaRio.BarcodeWizard {
             }
         }
 
-        private static bool IsCompositeBarcode(DalleTro.PrinterInfos.BarcodeTypes type) {
-            return type == DalleTro.PrinterInfos.BarcodeTypes.RSS_128_CCAB || type == DalleTro.PrinterInfos.BarcodeTypes.RSS_128_CCC;
+        /// <summary>
+        /// バーコードの種類が属する分類 (NormalBarcode / TwoDimentionBarcode / CompositeBarcode) を返します。
+        /// 合成シンボルは描画側と同じく RSS の EAN/UPC と RSS 128 です。
+        /// </summary>
+        private static DalleTro.PrinterInfos.BarcodeTypes GetBarcodeCategory(DalleTro.PrinterInfos.BarcodeTypes type) {
+            switch (type) {
+                case DalleTro.PrinterInfos.BarcodeTypes.PDF417:
+                case DalleTro.PrinterInfos.BarcodeTypes.DataMatrix:
+                case DalleTro.PrinterInfos.BarcodeTypes.QR1:
+                case DalleTro.PrinterInfos.BarcodeTypes.QR2:
+                case DalleTro.PrinterInfos.BarcodeTypes.MicroQR:
+                case DalleTro.PrinterInfos.BarcodeTypes.MAXI:
+                    return DalleTro.PrinterInfos.BarcodeTypes.TwoDimentionBarcode;
+                case DalleTro.PrinterInfos.BarcodeTypes.RSS_UPCA:
+                case DalleTro.PrinterInfos.BarcodeTypes.RSS_UPCE:
+                case DalleTro.PrinterInfos.BarcodeTypes.RSS_EAN13:
+                case DalleTro.PrinterInfos.BarcodeTypes.RSS_EAN8:
+                case DalleTro.PrinterInfos.BarcodeTypes.RSS_128_CCAB:
+                case DalleTro.PrinterInfos.BarcodeTypes.RSS_128_CCC:
+                    return DalleTro.PrinterInfos.BarcodeTypes.CompositeBarcode;
+                default:
+                    return DalleTro.PrinterInfos.BarcodeTypes.NormalBarcode;
+            }
         }
 
         private void LoadPrinterInfo(ListBox.ObjectCollection listObject) {
@@ -329,17 +350,22 @@ namespace SylaRio.BarcodeWizard {
             if (userSettingFormatInformation != null) {
                 entries.AddRange(userSettingFormatInformation.FormatList);
             }
+            var barcodeType = GetBarcodeCategory(mBarcode.BarcodeType);
             foreach (var entry in entries) {
-                var type = entry.BarcodeType;
-                // Linear and two-dimensional formats are interchangeable between those barcode
-                // types, while composite formats match only composite barcodes.
-                if (!IsCompositeBarcode(type)) {
-                    if (!IsCompositeBarcode(mBarcode.BarcodeType)) {
+                var type = GetBarcodeCategory(entry.BarcodeType);
+                // Normal and two-dimensional formats are interchangeable between those two barcode
+                // types, while composite formats match only composite barcodes. Other types are
+                // never listed.
+                if (type == DalleTro.PrinterInfos.BarcodeTypes.NormalBarcode || type == DalleTro.PrinterInfos.BarcodeTypes.TwoDimentionBarcode) {
+                    if (barcodeType == DalleTro.PrinterInfos.BarcodeTypes.NormalBarcode ||
+                        barcodeType == DalleTro.PrinterInfos.BarcodeTypes.TwoDimentionBarcode) {
                         listObject.Add(entry);
                     }
                 }
-                else if (IsCompositeBarcode(mBarcode.BarcodeType)) {
-                    listObject.Add(entry);
+                else if (type == DalleTro.PrinterInfos.BarcodeTypes.CompositeBarcode) {
+                    if (barcodeType == DalleTro.PrinterInfos.BarcodeTypes.CompositeBarcode) {
+                        listObject.Add(entry);
+                    }
                 }
             }
         }

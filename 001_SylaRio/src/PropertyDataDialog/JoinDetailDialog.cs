@@ -551,7 +551,7 @@ namespace SylaRio.PropertyDataDialog
                                 // For user definitions zero filling is forced only when the source
                                 // is a sequence with the Input edit type. Other edit types keep
                                 // the stored filling.
-                                if (joinField is LayoutItemSequence && editType == EditTypes.VariableSize)
+                                if (joinField is LayoutItemSequence && editType == EditTypes.Input)
                                 {
                                     row.Cells[dataGridViewComboBoxColumnFilling.Index].Value = fillingConvert.ConvertToString(FillingTypes.AlignRightWithZero);
                                     field.SetJoinFilling(index, FillingTypes.AlignRightWithZero);
@@ -1069,7 +1069,7 @@ namespace SylaRio.PropertyDataDialog
                                 {
                                     EditTypes  editType = itemData.GetJoinFieldCopyEditType(e.RowIndex);
                                     // 編集不可能行以外にセット
-                                    if(!(editType.Equals(EditTypes.Calculation) ))
+                                    if(!(editType.Equals(EditTypes.NonEdit) ))
                                     {
                                         itemData.SetJoinFilling(e.RowIndex, (FillingTypes)editValue);
                                     }

@@ -183,6 +183,10 @@ namespace SylaRio.PropertyDataDialog {
             this.comboBoxFieldName.SelectedItem = fieldName;
 
             foreach (EditTypes editType in Enum.GetValues(typeof(EditTypes))) {
+                // NonEdit and Input are not offered as choices, as in the property grid.
+                if (editType == EditTypes.NonEdit || editType == EditTypes.Input) {
+                    continue;
+                }
                 this.comboBoxEditType.Items.Add(editType);
             }
             this.comboBoxEditType.SelectedItem = mField.JoinFieldCopyEditType[mIndex];

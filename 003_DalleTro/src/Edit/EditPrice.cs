@@ -496,7 +496,8 @@ namespace DalleTro.Edit
 
             // コマンドエディットの価格(金額/消費税/非外字)は運用を空白で埋める
             if ((mode == DalleTro.Elements.LayoutItem.EditMode.Command)
-                && (price.FieldType == DalleTro.Elements.FieldTypes.Price))
+                && (price.FieldType == DalleTro.Elements.FieldTypes.Price)
+                && (destinationFontType != DalleTro.PrinterInfos.FontTypes.ExternalFont))
             {
                 Text = EditField.EditFilling(string.Empty, DalleTro.PrinterInfos.FillingTypes.AlignLeftWithSpace, price.FieldLength, encoding);
                 Result = EditResultType.Input;

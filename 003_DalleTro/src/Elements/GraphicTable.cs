@@ -1832,10 +1832,10 @@ namespace DalleTro.Elements
 			GraphicTableUndoTransaction undoTransaction = undoManager.StartTransaction();
 			try
 			{
-				// Remove first removes every current record in the same transaction. Because of
+				// Overwrite first removes every current record in the same transaction. Because of
 				// this, currentRecords below is empty and every import is appended starting at
 				// record number 1.
-				if (existingDataHandling == ExistingDataHandlingType.Remove)
+				if (existingDataHandling == ExistingDataHandlingType.Overwrite)
 				{
 					// mRecords.Values is passed directly. The command receives the live collection
 					// of the dictionary it removes from.

@@ -2576,7 +2576,8 @@ namespace DalleTro.Elements
             Command,
             TestPrint,
             DumpPrint,
-            CalculateTest
+            CalculateTest,
+            Dump
         }
 
         /// <summary>

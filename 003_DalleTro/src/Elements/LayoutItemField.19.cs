@@ -26,6 +26,8 @@ namespace DalleTro.Elements
             NotAllowed,
             /// <summary>Circular.</summary>
             CircularReference,
+            /// <summary>Required item alone.</summary>
+            RequiredItemAlone,
         }
 
         #region
@@ -261,7 +263,7 @@ namespace DalleTro.Elements
         /// <returns>true if the development is allowed otherwise, false.</returns>
         public bool GetIsEnabledJoinAllNotFill()
         {
-            // Returns true only when the first join is enabled and every enabled join uses NotFill.
+            // Returns true only when the first join is enabled and every enabled join uses Fill.
             // Disabled joins after the first are ignored. An empty join array returns true.
             LayoutFileItemJoin[] joins = this.Join;
             int count = joins.Length;
@@ -272,7 +274,7 @@ namespace DalleTro.Elements
                 {
                     return false;
                 }
-                if (join.Enabled && join.Filling != FillingTypes.NotFill)
+                if (join.Enabled && join.Filling != FillingTypes.Fill)
                 {
                     return false;
                 }

@@ -381,7 +381,7 @@ namespace DalleTro.Elements
                 // An empty text with no data would give a frame that is too short, so the result
                 // is raised to HeightDotMin. Text with content is left as computed, even if it
                 // falls below the minimum.
-                if (!ov.DataSet && ov.DataType == DataTypes.Text && String.IsNullOrEmpty(ov.Text)
+                if (!ov.DataSet && ov.DataType == DataTypes.None && String.IsNullOrEmpty(ov.Text)
                      && underlyingObjectHeightDotMax < HeightDotMin)
                 {
                     underlyingObjectHeightDotMax = HeightDotMin;
@@ -424,7 +424,7 @@ namespace DalleTro.Elements
 
                     // With no data bound, the reference text's own height counts if it is taller
                     // than the measured lines.
-                    if (!underlyingObjectHeight.DataSet && underlyingObjectHeight.DataType == DataTypes.Text)
+                    if (!underlyingObjectHeight.DataSet && underlyingObjectHeight.DataType == DataTypes.None)
                     {
                         int underlyingObjectHeightDot = underlyingObjectHeight.HeightDot;
                         if (underlyingObjectHeightDot > height)
@@ -444,7 +444,7 @@ namespace DalleTro.Elements
                 {
                     height = cloneObj.HeightDot;
 
-                    if (!cloneObj.DataSet && cloneObj.DataType == DataTypes.Text && String.IsNullOrEmpty(cloneObj.Text))
+                    if (!cloneObj.DataSet && cloneObj.DataType == DataTypes.None && String.IsNullOrEmpty(cloneObj.Text))
                     {
                         underlyingObjectHeightDotMax = (underlyingObjectHeight.YDot + height) - YDot + relativeValueHeightDot;
                         if (underlyingObjectHeightDotMax < HeightDotMin)

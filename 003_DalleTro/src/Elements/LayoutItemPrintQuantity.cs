@@ -95,10 +95,10 @@ namespace DalleTro.Elements
                         else if (referenceField is LayoutItemTableInput)
                         {
                             LayoutItemTableInput item = referenceField as LayoutItemTableInput;
-                            // A table input counts only when its parent is a text item; otherwise it
-                            // is not allowed.
+                            // A table input counts only when its parent is a text item. Otherwise
+                            // the result is RequiredItemAlone, not NotAllowed.
                             allowed = (item.Parent is LayoutItemText) ? ReferenceFieldAllowedTypes.Allowed : 
-                                                                        ReferenceFieldAllowedTypes.NotAllowed;
+                                                                        ReferenceFieldAllowedTypes.RequiredItemAlone;
                         }
                         else
 						{

@@ -31,5 +31,15 @@ namespace DalleTro.Elements
         DeliveryEndDate,
         /// <summary>納入先</summary>
         DeliveryDestination,
+        /// <summary>ラベル(プレビュー用文字列)</summary>
+        Label,
+        /// <summary>Vアイコン</summary>
+        VIcon,
+        /// <summary>オリジナルイメージファイル</summary>
+        OriginalImage,
+        /// <summary>納品更新日</summary>
+        UpdateDeliveryDate,
+        /// <summary>印刷予定日</summary>
+        PrintDeliveryDate,
     }
 }

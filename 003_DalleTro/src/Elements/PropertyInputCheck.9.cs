@@ -659,7 +659,8 @@ namespace DalleTro.Elements
                                     break;
                                 }
 
-                            // Any mode not listed gets no length check at all.
+                            // CardID mode and any mode not listed get no length check at all.
+                            case MAXI_ModeTypes.CardID:
                             default:
                                 {
                                     break;

@@ -1712,7 +1712,7 @@ namespace DalleTro.Elements
             {
                 //他のアプリケーションのテーブル番号を変換する
                 PathUtils pathUtils = PathUtils.GetInstanceForProject(ProjectFinder.Project);
-                if (ProjectFinder.IsBelongingToOtherApp && pathUtils.ToolType == ToolTypes.ELabeDesigner)
+                if (ProjectFinder.IsBelongingToOtherApp && pathUtils.ToolType == ToolTypes.Lite7sPrinter)
                 {
                     tableNo = StringTable.ConvertTableNumber(mLoadedTableNo, oldDeviceInfo.InputDeviceInfo.ExtendedCommandInfo.IsTableExpansion99);
                 }
@@ -3292,7 +3292,7 @@ namespace DalleTro.Elements
                         // Table numbers stored by other tools of these types are mapped into this
                         // tool's numbering. When the project has no device info, the expansion
                         // flag is taken from whether the project is a standard project.
-                        if (pathUtils.ToolType == ToolTypes.ELabeDesigner)
+                        if (pathUtils.ToolType == ToolTypes.Lite7sPrinter || pathUtils.ToolType == ToolTypes.ELabeDesigner)
                         {
                             if (projectFinder.InputDeviceInfo == null)
                             {

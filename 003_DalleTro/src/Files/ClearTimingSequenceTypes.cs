@@ -20,5 +20,11 @@ namespace DalleTro.Files
         BootCompleted = 1,
         /// <summary>日付切替時</summary>
         DateChanged = 2,
+        /// <summary>入力中の選択時</summary>
+        SelectingInInput = 3,
+        /// <summary>ステータス変更時</summary>
+        StatusChange = 4,
+        /// <summary>ステータス前のみ</summary>
+        OnlyBeforeStatus = 5,
     }
 }

@@ -15,8 +15,12 @@ namespace DalleTro.Files
     public enum ConditionTableActionFixOrReferenceTypes
     {
         /// <summary>
-        /// Fixed is the only member, so it is value 0 and also the default.
+        /// Fixed is value 0 and also the default.
         /// </summary>
-        Fixed
+        Fixed,
+        /// <summary>
+        /// 参照
+        /// </summary>
+        Reference
     }
 }

@@ -15,6 +15,8 @@ namespace DalleTro.Files
     public enum ConditionTableActionTypes
     {
         /// <summary>印字継続</summary>
-        PrintingStatus
+        PrintingStatus,
+        /// <summary>項目</summary>
+        Item
     }
 }

@@ -21,6 +21,8 @@ namespace DalleTro.Files {
 
                 case DelimiterTypes.Tab: return "\t";
 
+                case DelimiterTypes.Space: return " ";
+
                 // Any unlisted DelimiterTypes value falls through to Nothing and yields an empty
                 // string.
                 default:

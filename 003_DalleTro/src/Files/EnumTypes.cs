@@ -125,6 +125,10 @@ namespace DalleTro.Files
 		/// "," <カンマ>
 		/// </summary>
 		Comma,
+		/// <summary>
+		/// 指定しない
+		/// </summary>
+		Unspecified,
 	}
 
 	/// <summary>
@@ -143,6 +147,10 @@ namespace DalleTro.Files
 		/// レイアウト
 		/// </summary>
 		Layout,
+		/// <summary>
+		/// 共通設定
+		/// </summary>
+		CommonSettings,
 	}
 
 	/// <summary>
@@ -207,6 +215,11 @@ namespace DalleTro.Files
 		/// 零入力なし
 		/// </summary>
 		NoZeroInput = InputLengthCheckTypes.NoZeroInput,
+		/// <summary>
+		/// 可変長 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Frexible = 4,
 	}
 
 	/// <summary>
@@ -264,6 +277,11 @@ namespace DalleTro.Files
 		/// 一部に表示イメージ<MDF0001.png>
 		/// </summary>
 		PreviewFull,
+		/// <summary>
+		/// 不明 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Unknown,
 	}
 
 	/// <summary>
@@ -331,6 +349,11 @@ namespace DalleTro.Files
 		/// リーダー <MAXI_ModeDeliveryReader.png>
 		/// </summary>
 		Reader = 6,
+		/// <summary>
+		/// カードID（プロパティの選択肢には出しません）
+		/// </summary>
+		[Browsable(false)]
+		CardID = 7,
 	}
 
 	/// <summary>
@@ -423,6 +446,11 @@ namespace DalleTro.Files
 		/// 入力値を3で割って返す
 		/// </summary>
 		OneThirdRoundUp,
+		/// <summary>
+		/// 開始日時から現在日時まで (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		FromBeginningDateTimeToCurrentDateTime,
 	}
 
 	/// <summary>
@@ -442,7 +470,15 @@ namespace DalleTro.Files
 		/// <summary>
 		/// バーコード検索 キー
 		/// </summary>
-		BarocdeSearchKey
+		BarocdeSearchKey,
+		/// <summary>
+		/// 一意の値
+		/// </summary>
+		UniqueValue,
+		/// <summary>
+		/// 数値
+		/// </summary>
+		Number,
 	}
 	/// <summary>
 	/// バーコード属性精度優先を表す値
@@ -477,6 +513,30 @@ namespace DalleTro.Files
 		/// 更新
 		/// </summary>
 		Update,
+		/// <summary>
+		/// 置き換え
+		/// </summary>
+		Replace,
+		/// <summary>
+		/// 追加
+		/// </summary>
+		Add,
+		/// <summary>
+		/// 指定なし
+		/// </summary>
+		None,
+		/// <summary>
+		/// 上書き
+		/// </summary>
+		Overwrite,
+		/// <summary>
+		/// 取り込むデータを優先して更新
+		/// </summary>
+		Higher,
+		/// <summary>
+		/// 既存データを変換
+		/// </summary>
+		ConversionExistingData,
 	}
 	/// <summary>
 	/// [レイアウト補助データ]
@@ -519,6 +579,18 @@ namespace DalleTro.Files
 		/// カッター使用しない <NotTherefore.png>
 		/// </summary>
 		NotUsed,
+		/// <summary>
+		/// フルカット
+		/// </summary>
+		FullCut,
+		/// <summary>
+		/// ハーフカット
+		/// </summary>
+		HalfCut,
+		/// <summary>
+		/// セット毎ハーフカット
+		/// </summary>
+		SetHalfCut,
 	}
 	/// <summary>
 	/// [レイアウト補助データ]
@@ -545,6 +617,10 @@ namespace DalleTro.Files
 		/// シリンダージェット <StickInMethodCylinderJet.png>
 		/// </summary>
 		CylinderJet,
+		/// <summary>
+		/// 索引・読み・ローマ字・記号の順
+		/// </summary>
+		IndexPhonogramRomajiSymbol,
 	}
 	/// <summary>
 	/// [レイアウト補助データ]
@@ -776,6 +852,31 @@ namespace DalleTro.Files
 		/// データなし (このバージョンのファイルには保存されない)
 		/// </summary>
 		None		= -1,
+		/// <summary>
+		/// 精度 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Precision	= 8,
+		/// <summary>
+		/// 数値 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Decimal		= 9,
+		/// <summary>
+		/// 連番の数字 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Number		= 10,
+		/// <summary>
+		/// 日付時刻 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		DateTime	= 11,
+		/// <summary>
+		/// 真偽値 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Boolean		= 12,
 	}
 	/// <summary>
 	/// データ比較を表す値
@@ -807,6 +908,11 @@ namespace DalleTro.Files
 		/// </summary>
 		Default = 0, 
 		Fixed = 1, 
+		/// <summary>
+		/// 入力 (プロパティの選択肢には表示しない)
+		/// </summary>
+		[Browsable(false)]
+		Input = 2,
 	}
 
 	/// <summary>
@@ -936,6 +1042,16 @@ namespace DalleTro.Files
 		/// CSVの指定列を固定長に変換
 		/// </summary>
 		CSVToFixedLength = 6,
+		/// <summary>
+		/// 編集不可 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		NonEdit = 7,
+		/// <summary>
+		/// 入力 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Input = 8,
 	}
 	/// <summary>
 	/// PriceCalculationType の概要の説明です。
@@ -1077,6 +1193,10 @@ namespace DalleTro.Files
 		/// なし
 		/// </summary>
 		Nothing,
+		/// <summary>
+		/// スペース
+		/// </summary>
+		Space,
 	}
 
 	/// <summary>
@@ -1147,6 +1267,9 @@ namespace DalleTro.Files
 		/// </summary>
 		selectPresetTableField = 0,
 		compatibilityModeByFItoolPRO = 1,
+		NoNeed = 2,
+		Numeric = 3,
+		OnlyCurrentLayout = 4,
 	}
 
 	/// <summary>
@@ -1206,5 +1329,9 @@ namespace DalleTro.Files
 		/// カンマ区切り
 		/// </summary>
 		CommaSeparated,
+		/// <summary>
+		/// データベース
+		/// </summary>
+		Database,
 	}
 }

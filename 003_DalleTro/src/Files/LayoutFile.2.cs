@@ -955,7 +955,7 @@ namespace DalleTro.Files
                                 sequenceItem.AddAndSubSequenceValue = 1;
                                 break;
                         }
-                        if (sequenceItem.DataType == DataTypes.Text)
+                        if (sequenceItem.DataType == DataTypes.Number)
                         {
                             // Example: a numeric sequence whose text is "0001" gets a length of 4.
                             sequenceItem.Length = sequenceItem.Text.Length;

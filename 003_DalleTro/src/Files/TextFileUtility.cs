@@ -223,6 +223,7 @@ namespace DalleTro.Files
                 {
                     case DelimiterTypes.Comma:
                     case DelimiterTypes.Tab:
+                    case DelimiterTypes.Space:
                         parser.TextFieldType = FieldType.Delimited;
                         string delimiter = DelimiterTypeConverter.ConvertToString(delimiterType, useAlternativeDelimiter);
                         parser.SetDelimiters(delimiter);

@@ -388,7 +388,7 @@ namespace DalleTro.PrinterCommands
 											// checked here; fields filled from data are only known
 											// at print time and are passed on unchecked.
 											if (!UpperLimitField.DataSet 
-												&& UpperLimitField.DataType == DataTypes.Text)
+												&& UpperLimitField.DataType == DataTypes.Decimal)
 											{
 
 												if (string.IsNullOrEmpty(UpperLimitField.Text))
@@ -437,7 +437,7 @@ namespace DalleTro.PrinterCommands
 															}
 															else if (LowerLimitField != null
 																	 && !LowerLimitField.DataSet
-																	 && LowerLimitField.DataType == DataTypes.Text
+																	 && LowerLimitField.DataType == DataTypes.Decimal
 																	 && !string.IsNullOrEmpty(LowerLimitField.Text))
 															{
 																// errorFieldName is set before this parse so that a
@@ -604,7 +604,7 @@ namespace DalleTro.PrinterCommands
 										if (LowerLimitField != null)
 										{
 											if (!LowerLimitField.DataSet 
-												&& LowerLimitField.DataType == DataTypes.Text)
+												&& LowerLimitField.DataType == DataTypes.Decimal)
 											{
 												if (string.IsNullOrEmpty(LowerLimitField.Text))
 												{
@@ -647,7 +647,7 @@ namespace DalleTro.PrinterCommands
 															//矛盾チェック：上限値（参照）
 															else if (UpperLimitField != null
 																	&& !UpperLimitField.DataSet 
-																	&& UpperLimitField.DataType == DataTypes.Text
+																	&& UpperLimitField.DataType == DataTypes.Decimal
 																	&& !string.IsNullOrEmpty(UpperLimitField.Text))
 															{
 																errorFieldName = UpperLimitField.Name;

@@ -2129,7 +2129,13 @@ namespace DalleTro.PrinterInfos
             BarlabeTempo,
             SmaPri,
             FX3,
-            TitanOne
+            TitanOne,
+            PrinterKey,
+            DifferentPrinterKey,
+            Printer_PC_Emulation,
+            eLabeProgram,
+            HandyPrinter,
+            BuiltInSD
         }
 
     }

@@ -278,6 +278,21 @@ namespace DalleTro.PrinterInfos
 		/// Websid
 		/// </summary>
 		Websid,
+		/// <summary>
+		/// 分類: 一次元バーコード (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		NormalBarcode,
+		/// <summary>
+		/// 分類: 二次元バーコード (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		TwoDimentionBarcode,
+		/// <summary>
+		/// 分類: 合成シンボル (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		CompositeBarcode,
 	}
 
 	/// <summary>
@@ -363,6 +378,18 @@ namespace DalleTro.PrinterInfos
 		/// 任意指定
 		/// </summary>
 		ArbitrarilySpecified,
+		/// <summary>
+		/// 前置
+		/// </summary>
+		Pre,
+		/// <summary>
+		/// ユーザー指定
+		/// </summary>
+		UserDesinated,
+		/// <summary>
+		/// Telrivia 変更
+		/// </summary>
+		TelriviaChange,
 	}
 
 	/// <summary>
@@ -416,6 +443,16 @@ namespace DalleTro.PrinterInfos
 		AlignLeftWithSpace = 1,     // 左詰めスペース埋め
 		AlignRightWithSpace = 2,   // 右詰めスペース埋め
 		AlignRightWithZero = 3,    // 右詰めゼロ埋め
+		[Browsable(false)]
+		Fill = 4,                  // 埋める（プロパティの選択肢には出しません）
+		[Browsable(false)]
+		Shrink = 5,                // 縮小（プロパティの選択肢には出しません）
+		[Browsable(false)]
+		Delet = 6,                 // 削除（プロパティの選択肢には出しません）
+		[Browsable(false)]
+		IndiscriminateMaximumBit = 7,        // （プロパティの選択肢には出しません）
+		[Browsable(false)]
+		UnnecessaryBitExceptZeroOrBlank = 8, // （プロパティの選択肢には出しません）
 	}
 
 	/// <summary>
@@ -435,6 +472,16 @@ namespace DalleTro.PrinterInfos
 		/// 印字用(PrinterFont):内蔵フォンを使う
 		/// </summary>
 		PrinterFont =  1,
+		/// <summary>
+		/// 外字(ExternalFont)。プロパティの選択肢には出しません。
+		/// </summary>
+		[Browsable(false)]
+		ExternalFont = 2,
+		/// <summary>
+		/// 標準OCR(LetterOCR)。プロパティの選択肢には出しません。
+		/// </summary>
+		[Browsable(false)]
+		LetterOCR = 3,
 	}
 
 	/// <summary>
@@ -495,6 +542,38 @@ namespace DalleTro.PrinterInfos
 		/// センサなし 送りなし
 		/// </summary>
 		NotSensorPos,
+		/// <summary>
+		/// BarLALINE
+		/// </summary>
+		BarLabelLine,
+		/// <summary>
+		/// BarLA
+		/// </summary>
+		BarLabel,
+		/// <summary>
+		/// BarLA double
+		/// </summary>
+		BarLabelDouble,
+		/// <summary>
+		/// ラベル
+		/// </summary>
+		Label,
+		/// <summary>
+		/// ハンガー
+		/// </summary>
+		Hanger,
+		/// <summary>
+		/// 無菌
+		/// </summary>
+		Aseptic,
+		/// <summary>
+		/// 2列印字
+		/// </summary>
+		TwoRowPrint,
+		/// <summary>
+		/// 二重ラミネート
+		/// </summary>
+		TwoLamination,
 	}
 
 	/// <summary>
@@ -516,6 +595,14 @@ namespace DalleTro.PrinterInfos
 		/// XML
 		/// </summary>
 		Xml,
+		/// <summary>
+		/// ストリーム
+		/// </summary>
+		Stream,
+		/// <summary>
+		/// SDカード
+		/// </summary>
+		SDCard,
 	}
 
 	/// <summary>
@@ -675,7 +762,191 @@ namespace DalleTro.PrinterInfos
 		/// <summary>
 		/// セット単位で入力するラベル
 		/// </summary>
-		EtkD
+		EtkD,
+		/// <summary>
+		/// UN用紙
+		/// </summary>
+		SheetUn,
+		/// <summary>
+		/// EC用紙
+		/// </summary>
+		SheetEc,
+		/// <summary>
+		/// NH用紙
+		/// </summary>
+		SheetNh,
+		/// <summary>
+		/// BS用紙
+		/// </summary>
+		SheetBs,
+		/// <summary>
+		/// MB64用紙
+		/// </summary>
+		SheetMb64,
+		/// <summary>
+		/// 印刷可能用紙
+		/// </summary>
+		Printable,
+		/// <summary>
+		/// はがき
+		/// </summary>
+		Postcard,
+		/// <summary>
+		/// ラベル
+		/// </summary>
+		Label,
+		/// <summary>
+		/// 転写シート
+		/// </summary>
+		TransferSheet,
+		/// <summary>
+		/// 封筒
+		/// </summary>
+		Envelope,
+		/// <summary>
+		/// 写真用紙
+		/// </summary>
+		Photo,
+		/// <summary>
+		/// レシート
+		/// </summary>
+		Receipt,
+		/// <summary>
+		/// 仮用紙
+		/// </summary>
+		Provisional,
+		/// <summary>
+		/// ベアタグ
+		/// </summary>
+		Staple,
+		/// <summary>
+		/// 変形商品券
+		/// </summary>
+		HManola,
+		/// <summary>
+		/// タグ(角)
+		/// </summary>
+		Tag_Rect,
+		/// <summary>
+		/// タグ(丸)
+		/// </summary>
+		Tag_Round,
+		/// <summary>
+		/// タグ(波形1)
+		/// </summary>
+		Tag_Wave1,
+		/// <summary>
+		/// タグ(波形2)
+		/// </summary>
+		Tag_Wave2,
+		/// <summary>
+		/// タグ(波形3)
+		/// </summary>
+		Tag_Wave3,
+		/// <summary>
+		/// タグ(波形4)
+		/// </summary>
+		Tag_Wave4,
+		/// <summary>
+		/// タグ(波形5)
+		/// </summary>
+		Tag_Wave5,
+		/// <summary>
+		/// ジャーナル
+		/// </summary>
+		Journal,
+		/// <summary>
+		/// ジャーナル 6x6
+		/// </summary>
+		Journal6,
+		/// <summary>
+		/// ジャーナル(最大15cm)
+		/// </summary>
+		Journal_15,
+		/// <summary>
+		/// ジャーナル(最大15cm) 二連ミシン目
+		/// </summary>
+		Journal_15_2,
+		/// <summary>
+		/// Imark(穴)
+		/// </summary>
+		ImarkHole,
+		/// <summary>
+		/// Imarkピッチ(3)
+		/// </summary>
+		ImarkPitch3,
+		/// <summary>
+		/// Imark(ハーフ)
+		/// </summary>
+		ImarkHalf,
+		/// <summary>
+		/// 一般紙
+		/// </summary>
+		Normal,
+		/// <summary>
+		/// ユーザーサイズ 光学式 行間切りなし
+		/// </summary>
+		UserSize_Optical_NonSeparator,
+		/// <summary>
+		/// ユーザーサイズ 静電式 行間切りなし
+		/// </summary>
+		UserSize_Static_NonSeparator,
+		/// <summary>
+		/// 可変サイズ 行間切りなし 光学式
+		/// </summary>
+		VariableSize_NonSeparator_Optical,
+		/// <summary>
+		/// 銀行
+		/// </summary>
+		Bank,
+		/// <summary>
+		/// 還流
+		/// </summary>
+		Recirculation,
+		/// <summary>
+		/// 入場券
+		/// </summary>
+		Admission,
+		/// <summary>
+		/// 通帳(その他)
+		/// </summary>
+		PassbookAnother,
+		/// <summary>
+		/// 通帳(クロス)
+		/// </summary>
+		PassbookCross,
+		/// <summary>
+		/// タグ(その他)
+		/// </summary>
+		TagAnother,
+		/// <summary>
+		/// タグ(クロス)
+		/// </summary>
+		TagCross,
+		/// <summary>
+		/// 判定
+		/// </summary>
+		Judgment,
+		/// <summary>
+		/// 判定(ノッチ)
+		/// </summary>
+		JudgmentNotch,
+		/// <summary>
+		/// 一般ジャーナル
+		/// </summary>
+		NormalJournal,
+		/// <summary>
+		/// ルート
+		/// </summary>
+		Route,
+		/// <summary>
+		/// 可変ジャーナル
+		/// </summary>
+		VariableJournal,
+		/// <summary>
+		/// ラベル2
+		/// </summary>
+		Label2,
 	}
 
 	/// <summary>

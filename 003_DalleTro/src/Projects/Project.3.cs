@@ -291,7 +291,9 @@ namespace DalleTro.Projects
 
             // Save and ChangePrinter are bit flags, so both can be set at once and each is tested
             // on its own.
-            bool saveAs = (save & SaveProjectType.SaveAs) == SaveProjectType.SaveAs;
+            // SaveAsAndChangeExtension is a Save As too; the dialog's filter gives the new extension.
+            bool saveAs = (save & SaveProjectType.SaveAs) == SaveProjectType.SaveAs
+                || (save & SaveProjectType.SaveAsAndChangeExtension) == SaveProjectType.SaveAsAndChangeExtension;
             bool changePrinter = (save & SaveProjectType.ChangePrinter) == SaveProjectType.ChangePrinter;
 
             // The dialog is shown when there is no path yet, when Save As is asked for, or when

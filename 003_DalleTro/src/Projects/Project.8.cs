@@ -29,6 +29,28 @@ namespace DalleTro.Projects
 			SaveAs = 0x1,
 			/// <summary>プリンタ変更</summary>
 			ChangePrinter = 0x2,
+			/// <summary>指定なし（上書保存）</summary>
+			None = 0x4,
+			/// <summary>通常の上書保存</summary>
+			Normal = 0x8,
+			/// <summary>上書きして保存</summary>
+			Overwrite = 0x10,
+			/// <summary>アーカイブとして保存</summary>
+			Archive = 0x20,
+			/// <summary>終了時にすべて保存（結果を表示）</summary>
+			SaveAllReport = 0x40,
+			/// <summary>拡張子を変更して名前を付けて保存</summary>
+			SaveAsAndChangeExtension = 0x80,
+			/// <summary>プロジェクトとテーブルをすべて保存</summary>
+			All = 0x100,
+			/// <summary>プロジェクトファイルを保存</summary>
+			ProjectFile = 0x200,
+			/// <summary>テンポラリフォルダへの保存</summary>
+			OnlyToTemporarySaveFolder = 0x400,
+			/// <summary>プロジェクトとテーブルを圧縮オプションに従って保存</summary>
+			ProjectAndTableCompressOption = 0x800,
+			/// <summary>上書きして保存（Overwrite と同じ）</summary>
+			OverWrite = Overwrite,
 		}
 
 		#region 構造体

@@ -9,5 +9,11 @@ namespace DalleTro.Projects
         User,
         System,
         Graphic,
+        External,
+        Embedded,
+        Text,
+        Resource,
+        Preset,
+        PresetEditable,
     }
 }
