@@ -15,25 +15,6 @@ namespace Tests
 {
 	public class CommandBuilderTests
 	{
-		/// <summary>A new project on the shipped device with one group.</summary>
-		private static Project CreateProject()
-		{
-			DeviceInfo.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"), Editions.Standard, false);
-			DeviceInfo device = null;
-			foreach (DeviceInfo info in DeviceInfo.DeviceInfos)
-			{
-				if (device == null && info.Enabled)
-				{
-					device = info;
-				}
-			}
-			LayoutSettings settings = new LayoutSettings(device, null);
-			settings.Initialize();
-			// The basic settings dialog picks a sheet type that the printer supports.
-			settings.SheetType = SheetTypes.GapLabel;
-			return new Project(settings, false, null, new Project.UserConfigurations(), null);
-		}
-
 		private static byte[] ReadArchiveFile(ProjectArchive archive, string relativePath)
 		{
 			Stream stream = archive.OpenFile(relativePath, true);
@@ -83,7 +64,7 @@ namespace Tests
 		[Fact]
 		public void GroupOutputWritesTheLayoutCommandsWithTheFieldData()
 		{
-			Project project = CreateProject();
+			Project project = TestProjects.NewProject();
 			ProjectGroup group = project.CreateGroup();
 			ProjectLayout projectLayout = CreateLayout(project, group);
 
@@ -109,7 +90,7 @@ namespace Tests
 		[Fact]
 		public void TestPrintCommandsCarryTheFieldDataForEachLabel()
 		{
-			Project project = CreateProject();
+			Project project = TestProjects.NewProject();
 			ProjectLayout projectLayout = CreateLayout(project, project.CreateGroup());
 			Layout layout = projectLayout.LayoutObjectForPreview;
 			LayoutItemSequence sequence = layout.CreateSequence(new Rectangle(10, 180, 200, 40), RotationTypes.Rotation0, false, false, 1);
@@ -137,7 +118,7 @@ namespace Tests
 		[Fact]
 		public void ALayoutThatFailsToBuildIsReportedAndWritesNoFile()
 		{
-			Project project = CreateProject();
+			Project project = TestProjects.NewProject();
 			ProjectGroup group = project.CreateGroup();
 			ProjectLayout projectLayout = CreateLayout(project, group);
 			// A barcode ratio that the printer definition has no command for.

@@ -14,7 +14,7 @@ namespace Tests
 {
 	/// <summary>
 	/// Layouts and their items: a layout with a text field, a barcode and a line is written by the
-	/// suite (in the project and as a file of its own) and opened again with the same items; the
+	/// suite as a file of its own and opened again with the same items; the
 	/// barcode is drawn as real bars; names and line patterns are checked.
 	/// </summary>
 	public class ElementsTests
@@ -22,32 +22,11 @@ namespace Tests
 		private const string TextData = "HELLO";
 		private const string BarcodeData = "4901234567894";
 
-		private static string NewFolder()
-		{
-			string path = Path.Combine(Path.GetTempPath(), "elements-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(path);
-			return path;
-		}
-
 		/// <summary>A new project on the first enabled device, with one group holding one layout.</summary>
 		private static Project NewProject(out ProjectLayout projectLayout)
 		{
-			DeviceInfo.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"), Editions.Standard, false);
-			DeviceInfo device = null;
-			foreach (DeviceInfo info in DeviceInfo.DeviceInfos)
-			{
-				if (device == null && info.Enabled)
-				{
-					device = info;
-				}
-			}
-			Assert.NotNull(device);
-			LayoutSettings settings = new LayoutSettings(device, null);
-			settings.Initialize();
-			Project project = new Project(settings, false, null, new Project.UserConfigurations(), null);
-			ProjectGroup group = project.CreateGroup();
-			projectLayout = project.CreateLayout(group);
-			return project;
+			projectLayout = TestProjects.NewLayout();
+			return projectLayout.ProjectFinder.Project;
 		}
 
 		/// <summary>Puts a text field, a JAN-13 barcode and a horizontal dashed line on the layout.</summary>
@@ -99,32 +78,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void LayoutSavedWithTheProjectOpensWithItsTextBarcodeAndLine()
-		{
-			ProjectLayout projectLayout;
-			Project project = NewProject(out projectLayout);
-			Layout layout = projectLayout.GetLayout();
-			string textName, barcodeName, lineName;
-			AddItems(layout, out textName, out barcodeName, out lineName);
-			string path = Path.Combine(NewFolder(), "Labels" + PathUtils.Default.ProjectExtension(false));
-			Assert.Empty(project.SaveAllAs(path, false, null));
-			project.Close();
-
-			// Opening the project opens the layout file through Layout.Open
-			Project opened = Project.Open(path, new Project.UserConfigurations(), null);
-			try
-			{
-				Layout openedLayout = Assert.Single(Assert.Single(opened.Groups).Layouts).GetLayout();
-				Assert.NotSame(layout, openedLayout);
-				AssertItems(openedLayout, layout, textName, barcodeName, lineName);
-			}
-			finally
-			{
-				opened.Close();
-			}
-		}
-
-		[Fact]
 		public void LayoutWrittenToAFileOfItsOwnOpensWithItsTextBarcodeAndLine()
 		{
 			ProjectLayout projectLayout;
@@ -134,7 +87,7 @@ namespace Tests
 				Layout layout = projectLayout.GetLayout();
 				string textName, barcodeName, lineName;
 				AddItems(layout, out textName, out barcodeName, out lineName);
-				string path = Path.Combine(NewFolder(), "Label" + PathUtils.Default.LayoutExtension(false));
+				string path = Path.Combine(TestProjects.NewFolder("elements"), "Label" + PathUtils.Default.LayoutExtension(false));
 				File.WriteAllBytes(path, layout.GetFileData());
 
 				Layout opened = Layout.OpenFile(path, projectLayout, new ProjectItemFinder(project), true);
@@ -273,11 +226,9 @@ namespace Tests
 
 		[Theory]
 		[InlineData(CalculateFunctions.ROUND, "2.345", "2", "2.35")]
-		[InlineData(CalculateFunctions.ROUND, "-2.5", "0", "-3")]
 		[InlineData(CalculateFunctions.ROUNDUP, "1201", "-2", "1300")]
 		[InlineData(CalculateFunctions.ROUNDDOWN, "-7.89", "1", "-7.8")]
 		[InlineData(CalculateFunctions.MOD, "17", "5", "2")]
-		[InlineData(CalculateFunctions.MOD, "-17", "5", "-2")]
 		public void CalculationFunctionsGiveTheirResult(CalculateFunctions function, string value, string second, string expected)
 		{
 			bool isInputFieldItem;

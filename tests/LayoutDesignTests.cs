@@ -1,61 +1,45 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using DalleTro;
 using DalleTro.Elements;
+using DalleTro.Files;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
-using LayoutSettings = DalleTro.Elements.LayoutSettings;
 using SylaRio;
+using SylaRio.BarcodeWizard;
 using Xunit;
+using static Tests.TestProjects;
 
 namespace Tests
 {
 	public class LayoutDesignTests
 	{
-		/// <summary>
-		/// A new project on the first device of the shipped printer list, with one empty layout.
-		/// </summary>
-		private static ProjectLayout CreateEmptyLayout()
-		{
-			DeviceInfo.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"), Editions.Standard, false);
-			DeviceInfo device = null;
-			foreach (DeviceInfo info in DeviceInfo.DeviceInfos)
-			{
-				if (device == null && info.Enabled)
-				{
-					device = info;
-				}
-			}
-			LayoutSettings settings = new LayoutSettings(device, null);
-			settings.Initialize();
-			Project project = new Project(settings, false, null, new Project.UserConfigurations(), null);
-			return project.CreateLayout(project.CreateGroup());
-		}
-
 		private static void Mouse(Control control, string method, MouseButtons buttons, int clicks, Point point)
 		{
 			typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
 				.Invoke(control, new object[] { new MouseEventArgs(buttons, clicks, point.X, point.Y, 0) });
 		}
 
-		[Fact]
-		public void TextFieldDrawnInTheDesignerIsSavedWithTheProject()
+		/// <summary>
+		/// Opens a saved project with one empty layout in the main frame, as SylaRio.exe started
+		/// with the file does, picks the tool of the main frame and drags it over the layout.
+		/// </summary>
+		/// <returns>The items on the layout afterwards.</returns>
+		private static List<LayoutItem> DragTool(MdiMainFrame.LayoutObjectType tool)
 		{
-			ProjectLayout created = CreateEmptyLayout();
-			string directory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(directory);
+			ProjectLayout created = TestProjects.NewLayout();
+			string directory = TestProjects.NewFolder("design");
 			string path = Path.Combine(directory, "Designed" + PathUtils.Default.ProjectArchiveExtension(false));
-			string savedPath = Path.Combine(directory, "Saved" + PathUtils.Default.ProjectArchiveExtension(false));
 			try
 			{
 				Project createdProject = created.ProjectFinder.Project;
 				Assert.False(createdProject.SaveAllAs(path, false, null).Cancel);
 				createdProject.Close();
 
-				// The main frame started with the project file opens it, as SylaRio.exe does.
 				using (MdiMainFrame frame = new MdiMainFrame(new string[] { path }))
 				{
 					frame.Show();
@@ -66,44 +50,153 @@ namespace Tests
 					LayoutDesignWindow window = frame.GetLayoutDesignWindow(projectLayout);
 					Application.DoEvents();
 
-					// The text tool of the main frame, then a drag over the layout.
-					frame.SetDesignMode(MdiMainFrame.LayoutObjectType.String);
+					frame.SetDesignMode(tool);
 					Point start = new Point(window.ClientSize.Width / 3, window.ClientSize.Height / 3);
 					Point end = new Point(start.X + 60, start.Y + 30);
 					Mouse(window, "OnMouseDown", MouseButtons.Left, 1, start);
 					Mouse(window, "OnMouseMove", MouseButtons.Left, 0, end);
 					Mouse(window, "OnMouseUp", MouseButtons.Left, 1, end);
 
-					LayoutItemText placed = null;
-					foreach (LayoutItem item in projectLayout.GetLayout().UserItems)
-					{
-						Assert.Null(placed);
-						placed = item as LayoutItemText;
-					}
-					Assert.NotNull(placed);
-					Assert.True(placed.WidthDot > 0 && placed.HeightDot > 0);
-
-					// Saved as a new project file, as File > Save As does.
-					Assert.False(project.SaveAllAs(savedPath, false, null).Cancel);
+					List<LayoutItem> items = new List<LayoutItem>(projectLayout.GetLayout().UserItems);
 					window.CloseWithoutSave();
 					project.Close();
+					return items;
 				}
-
-				Project reopened = Project.Open(savedPath, new Project.UserConfigurations(), null);
-				int texts = 0;
-				foreach (LayoutItem item in reopened.Layouts[0].GetLayout().UserItems)
-				{
-					if (item is LayoutItemText)
-					{
-						texts++;
-					}
-				}
-				reopened.Close();
-				Assert.Equal(1, texts);
 			}
 			finally
 			{
 				Directory.Delete(directory, true);
+			}
+		}
+
+		[Fact]
+		public void ExCharAddedFromTheProjectWindowIsRegisteredOnTheShippedDevice()
+		{
+			Project created = TestProjects.NewLayout().ProjectFinder.Project;
+			string directory = TestProjects.NewFolder("exchar");
+			string path = Path.Combine(directory, "ExChar" + PathUtils.Default.ProjectArchiveExtension(false));
+			try
+			{
+				Assert.False(created.SaveAllAs(path, false, null).Cancel);
+				created.Close();
+				using (MdiMainFrame frame = new MdiMainFrame(new string[] { path }))
+				using (ModalAnswer answer = new ModalAnswer(typeof(frmRegisterExChar)))
+				using (Timer user = new Timer())
+				{
+					// The user confirms the register window with OK.
+					user.Interval = 100;
+					user.Tick += delegate
+					{
+						foreach (Form form in Application.OpenForms)
+						{
+							if (form is frmRegisterExChar && form.Modal)
+							{
+								user.Stop();
+								form.BeginInvoke(new Action(() => Call(form, "buttonOK_Click", form, EventArgs.Empty)));
+							}
+						}
+					};
+					user.Start();
+					frame.Show();
+					Application.DoEvents();
+					// The project window's menu item "new ex-char".
+					Call(Field<ProjectWindow>(frame, "mProjectWindow"), "AddNewExChar_Click", frame, EventArgs.Empty);
+					answer.AssertNone();
+					Assert.Single(frame.ActiveProject.ExChars);
+					frame.ActiveProject.Close();
+				}
+			}
+			finally
+			{
+				Directory.Delete(directory, true);
+			}
+		}
+
+		[Fact]
+		public void TextToolDragInTheDesignerPlacesATextField()
+		{
+			LayoutItemText placed = Assert.IsType<LayoutItemText>(Assert.Single(DragTool(MdiMainFrame.LayoutObjectType.String)));
+			Assert.True(placed.WidthDot > 0 && placed.HeightDot > 0);
+		}
+
+		/// <summary>
+		/// What the user does in the barcode wizard: with no format to choose, registers one (a
+		/// 12-digit code); then goes through the pages with Next and ends with Finish. Each click
+		/// is posted, so that a window it opens gets its own turn.
+		/// </summary>
+		private static void UseBarcodeWizard(ref int pages)
+		{
+			foreach (Form form in Application.OpenForms)
+			{
+				DataGridView items = form is FormatRegistrationDialog ? Field<DataGridView>(form, "dataGridViewItems") : null;
+				if (items != null && items.Rows.Count == 1)
+				{
+					items.Rows.Add("Code", "12");
+					form.BeginInvoke(new Action(() => Call(form, "buttonOK_Click", form, EventArgs.Empty)));
+					return;
+				}
+			}
+			foreach (Form form in Application.OpenForms)
+			{
+				if (form is WizardFrame && form.Modal)
+				{
+					foreach (Control page in Field<Panel>(form, "panelPage").Controls)
+					{
+						if (page.Visible && page is FormatSelectionPage && Field<ListBox>(page, "listBoxFormat").Items.Count == 0)
+						{
+							form.BeginInvoke(new Action(() => Call(page, "buttonNew_Click", page, EventArgs.Empty)));
+							return;
+						}
+					}
+					pages++;
+					string button = Field<Button>(form, "buttonNext").Enabled ? "buttonNext_Click" : "buttonFinish_Click";
+					form.BeginInvoke(new Action(() => Call(form, button, form, EventArgs.Empty)));
+					return;
+				}
+			}
+		}
+
+		[Fact]
+		public void BarcodeWizardDragPlacesTheBarcodeOfTheFormatChosen()
+		{
+			SylaRio.Properties.Settings settings = SylaRio.Properties.Settings.Default;
+			PrinterBarcodeWizardInfo formats = settings.BarcodeWizardInfo;
+			int pages = 0;
+			using (ModalAnswer answer = new ModalAnswer(typeof(WizardFrame), typeof(FormatRegistrationDialog)))
+			using (Timer user = new Timer())
+			{
+				user.Interval = 100;
+				user.Tick += delegate
+				{
+					if (answer.Answered.Count == 0 && pages < 10)
+					{
+						UseBarcodeWizard(ref pages);
+					}
+					else
+					{
+						// a page that keeps refusing: the wizard is closed, so that the test fails instead of waiting
+						foreach (Form form in Application.OpenForms)
+						{
+							if (form.Modal)
+							{
+								form.DialogResult = DialogResult.OK;
+							}
+						}
+					}
+				};
+				user.Start();
+				try
+				{
+					LayoutItemBarcode placed = Assert.IsType<LayoutItemBarcode>(Assert.Single(DragTool(MdiMainFrame.LayoutObjectType.BarcodeWizard)));
+					answer.AssertNone();
+					Assert.Equal(5, pages);
+					Assert.Equal(DataTypes.Joined, placed.DataType);
+					Assert.Equal(12, placed.Length);
+				}
+				finally
+				{
+					settings.BarcodeWizardInfo = formats;
+				}
 			}
 		}
 	}

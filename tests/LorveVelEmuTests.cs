@@ -2,15 +2,15 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using DalleTro;
 using DalleTro.Elements;
 using DalleTro.Files;
-using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using LorveVelEmu;
 using Xunit;
-using LayoutSettings = DalleTro.Elements.LayoutSettings;
+using static Tests.TestProjects;
 
 namespace Tests
 {
@@ -22,19 +22,7 @@ namespace Tests
 		/// </summary>
 		private static ProjectLayout CreateLayoutWithTextInput()
 		{
-			DeviceInfo.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"), Editions.Standard, false);
-			DeviceInfo device = null;
-			foreach (DeviceInfo info in DeviceInfo.DeviceInfos)
-			{
-				if (device == null && info.Enabled)
-				{
-					device = info;
-				}
-			}
-			LayoutSettings settings = new LayoutSettings(device, null);
-			settings.Initialize();
-			Project project = new Project(settings, false, null, new Project.UserConfigurations(), null);
-			ProjectLayout projectLayout = project.CreateLayout(project.CreateGroup());
+			ProjectLayout projectLayout = TestProjects.NewLayout();
 			LayoutItemText text = projectLayout.LayoutObjectForPreview.CreateText(new Rectangle(0, 0, 100, 40), RotationTypes.Rotation0, false, false, 1);
 			// Fixed length first: making a variable-length field an input shows a modal notice box.
 			text.VariableLength = false;
@@ -43,9 +31,21 @@ namespace Tests
 			return projectLayout;
 		}
 
-		private static object Call(object target, string name, params object[] args)
+		/// <summary>Starts editing the input value of the text field in the dialog's grid.</summary>
+		private static IDataGridViewEditingControl EditInput(InputValueDialog dialog, out DataGridView grid)
 		{
-			return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+			grid = Field<DataGridView>(dialog, "dataGridViewInput");
+			int row = -1;
+			for (int i = 0; i < grid.Rows.Count && row < 0; i++)
+			{
+				if (grid.Rows[i].Tag is LayoutItemText)
+				{
+					row = i;
+				}
+			}
+			grid.CurrentCell = grid[2, row];
+			Assert.True(grid.BeginEdit(true));
+			return (IDataGridViewEditingControl)grid.EditingControl;
 		}
 
 		[Fact]
@@ -54,19 +54,9 @@ namespace Tests
 			using (InputValueDialog dialog = new InputValueDialog(new[] { CreateLayoutWithTextInput() }, 0))
 			{
 				dialog.Show();
-				DataGridView grid = (DataGridView)typeof(InputValueDialog).GetField("dataGridViewInput", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
-				int row = -1;
-				for (int i = 0; i < grid.Rows.Count && row < 0; i++)
-				{
-					if (grid.Rows[i].Tag is LayoutItemText)
-					{
-						row = i;
-					}
-				}
-				LayoutItemText text = (LayoutItemText)grid.Rows[row].Tag;
-				grid.CurrentCell = grid[2, row];
-				Assert.True(grid.BeginEdit(true));
-				IDataGridViewEditingControl editor = (IDataGridViewEditingControl)grid.EditingControl;
+				DataGridView grid;
+				IDataGridViewEditingControl editor = EditInput(dialog, out grid);
+				LayoutItemText text = (LayoutItemText)grid.CurrentRow.Tag;
 
 				// Tab out of the cell checks the typed text against the field first.
 				editor.EditingControlFormattedValue = "12345";
@@ -80,6 +70,30 @@ namespace Tests
 				Assert.Equal("1234", text.InputValue);
 				dialog.Close();
 			}
+		}
+
+		[Fact]
+		public void TestPrintSendsTheLabelWithItsInputToTheChosenPrinter()
+		{
+			string folder;
+			string printer = TestProjects.NewPrinter("Telrivia Test", out folder);
+			using (ModalAnswer answer = new ModalAnswer())
+			using (InputValueDialog dialog = new InputValueDialog(new[] { CreateLayoutWithTextInput() }, 0))
+			{
+				dialog.Show();
+				Application.DoEvents();
+				// The printers of the spooler whose driver is the vendor's are offered, the first chosen.
+				Assert.Equal(printer, Field<ComboBox>(dialog, "comboBoxPrinters").Text);
+				DataGridView grid;
+				EditInput(dialog, out grid).EditingControlFormattedValue = "AB12";
+				Call(dialog, "EditingControl_PreviewKeyDown", grid.EditingControl, new PreviewKeyDownEventArgs(Keys.Tab));
+
+				Call(dialog, "buttonTestPrint_Click", dialog, EventArgs.Empty);
+				answer.AssertNone();
+				dialog.Close();
+			}
+			string job = Assert.Single(Directory.GetFiles(folder, "*.prn"));
+			Assert.Contains("AB12", File.ReadAllText(job, Encoding.ASCII));
 		}
 	}
 }

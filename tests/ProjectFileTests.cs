@@ -8,7 +8,6 @@ using DalleTro.ClipboardData;
 using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Finder;
-using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using Xunit;
 
@@ -21,28 +20,10 @@ namespace Tests
 	/// </summary>
 	public class ProjectFileTests
 	{
-		private static string NewFolder()
-		{
-			string path = Path.Combine(Path.GetTempPath(), "project-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(path);
-			return path;
-		}
-
 		/// <summary>A new project on the shipped device holding one group with one layout and a text item.</summary>
 		private static Project NewProjectWithLayout(out string itemName)
 		{
-			DeviceInfo.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"), Editions.Standard, false);
-			DeviceInfo device = null;
-			foreach (DeviceInfo info in DeviceInfo.DeviceInfos)
-			{
-				if (device == null && info.Enabled)
-				{
-					device = info;
-				}
-			}
-			LayoutSettings settings = new LayoutSettings(device, null);
-			settings.Initialize();
-			Project project = new Project(settings, false, null, new Project.UserConfigurations(), null);
+			Project project = TestProjects.NewProject();
 			ProjectGroup group = project.CreateGroup();
 			ProjectLayout layout = project.CreateLayout(group);
 			LayoutItemText text = layout.GetLayout().CreateText(new Rectangle(10, 10, 120, 40), RotationTypes.Rotation0, false, false, 0);
@@ -54,7 +35,7 @@ namespace Tests
 		{
 			PathUtils paths = PathUtils.Default;
 			string extension = archive ? paths.ProjectArchiveExtension(false) : paths.ProjectExtension(false);
-			string path = Path.Combine(NewFolder(), "Labels" + extension);
+			string path = Path.Combine(TestProjects.NewFolder("project"), "Labels" + extension);
 			OperationMessageCollection messages = project.SaveAllAs(path, false, null);
 			Assert.Empty(messages);
 			return path;
@@ -123,7 +104,7 @@ namespace Tests
 		{
 			string itemName;
 			Project project = NewProjectWithLayout(out itemName);
-			string bitmapPath = Path.Combine(NewFolder(), "#0003_Logo.bmp");
+			string bitmapPath = Path.Combine(TestProjects.NewFolder("project"), "#0003_Logo.bmp");
 			using (Bitmap bitmap = new Bitmap(24, 16))
 			{
 				bitmap.Save(bitmapPath, System.Drawing.Imaging.ImageFormat.Bmp);

@@ -1,44 +1,28 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
-using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using DalleTro;
 using DalleTro.Elements;
-using DalleTro.PrinterInfos;
+using DalleTro.Files;
 using DalleTro.Projects;
 using SylaRio;
 using Xunit;
-using LayoutSettings = DalleTro.Elements.LayoutSettings;
+using static Tests.TestProjects;
 
 namespace Tests
 {
 	/// <summary>
-	/// The table windows of SylaRio: the preset-table data entry refuses a value its column rule
-	/// rejects and keeps the cell in edit, and takes a valid one.
+	/// The table windows of SylaRio and dump printing: the preset-table data entry refuses a value
+	/// its column rule rejects and keeps the cell in edit; string and condition tables edited in
+	/// their windows are kept; preset data exported to a comma file is imported again; dump printing
+	/// sends each layout to the printer.
 	/// </summary>
 	public class SylaRioDialogTests
 	{
-		/// <summary>
-		/// A preset-table project on the shipped device list, whose input device has a
-		/// preset table (preset numbers 1 to 99).
-		/// </summary>
-		private static Project CreatePresetTableProject()
-		{
-			DeviceInfo.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"), Editions.Standard, false);
-			DeviceInfo device = null;
-			foreach (DeviceInfo info in DeviceInfo.DeviceInfos)
-			{
-				if (device == null && info.Enabled)
-				{
-					device = info;
-				}
-			}
-			LayoutSettings settings = new LayoutSettings(device, null);
-			settings.Initialize();
-			return new Project(settings, true, null, new Project.UserConfigurations(), null);
-		}
-
 		/// <summary>Types a value into the cell and ends the edit as the grid's Enter does.</summary>
 		private static bool Enter(DataGridViewPreset grid, DataGridViewCell cell, string value)
 		{
@@ -52,45 +36,227 @@ namespace Tests
 		[Fact]
 		public void PresetTableDataEntryRefusesAPresetNumberOutOfRange()
 		{
-			Project project = CreatePresetTableProject();
+			// A preset-table project: the shipped input device has a preset table (preset numbers 1 to 99).
+			Project project = TestProjects.NewProject(null, true);
 			using (PresetTableDataEntryDialog dialog = new PresetTableDataEntryDialog(project.PresetTable, null, null))
-			// The refusal is reported in a message box; this timer answers it as the user would.
-			using (Timer answer = new Timer())
+			// The refusal is reported in a message box, answered as the user would.
+			using (ModalAnswer answer = new ModalAnswer())
 			{
-				int answered = 0;
-				answer.Interval = 200;
-				answer.Tick += delegate
-				{
-					foreach (Form form in Application.OpenForms)
-					{
-						if (form != dialog && form.Modal)
-						{
-							form.DialogResult = DialogResult.Cancel;
-							answered++;
-							return;
-						}
-					}
-				};
-				answer.Start();
 				dialog.Show();
 				Application.DoEvents();
 
-				DataGridViewPreset grid = (DataGridViewPreset)typeof(PresetTableDataEntryDialog)
-					.GetField("dataGridViewPresetTableData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+				DataGridViewPreset grid = Field<DataGridViewPreset>(dialog, "dataGridViewPresetTableData");
 				PresetTable presetTable = project.PresetTable.GetPresetTable();
 				string presetNoColumn = presetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo).Name;
 				DataGridViewCell cell = grid.Rows[grid.NewRowIndex].Cells[presetNoColumn];
 
 				Assert.False(Enter(grid, cell, "100"));
-				Assert.Equal(1, answered);
+				Assert.Single(answer.Answered);
 				Assert.True(grid.IsCurrentCellInEditMode);
 
 				// The refusal leaves the same cell current, in edit, for a new value.
 				Assert.Equal(grid.Columns[presetNoColumn].Index, grid.CurrentCell.ColumnIndex);
 				Assert.True(Enter(grid, grid.CurrentCell, "5"));
-				Assert.Equal(1, answered);
+				Assert.Single(answer.Answered);
 				Assert.Equal("5", Convert.ToString(grid.CurrentCell.Value));
 				dialog.Hide();
+			}
+		}
+
+		[Fact]
+		public void PresetTableCsvImportChecksTheLayoutShownByName()
+		{
+			Project project = TestProjects.NewProject(null, true);
+			ProjectPresetLayout layout = project.CreatePresetLayout();
+			PresetTable presetTable = project.PresetTable.GetPresetTable();
+			DataTable file = new DataTable();
+			foreach (PresetTableDefinitionTypes type in new[] { PresetTableDefinitionTypes.PresetNo, PresetTableDefinitionTypes.PresetName, PresetTableDefinitionTypes.LayoutNo })
+			{
+				file.Columns.Add(presetTable.GetDefinition(type).DisplayName);
+			}
+			file.Rows.Add("1", "A", layout.No.ToString());
+			string csv = Path.Combine(TestProjects.NewFolder("presettable"), "Table.csv");
+			TextFileUtility.WriteDataTable(csv, file, DelimiterTypes.Comma, false, Encoding.Default, true);
+			using (PresetTableDataEntryDialog dialog = new PresetTableDataEntryDialog(project.PresetTable, null, null))
+			using (ModalAnswer answer = new ModalAnswer())
+			{
+				dialog.Show();
+				Application.DoEvents();
+				Call(dialog, "LoadImportFile", csv);
+				// The grid shows the layout by its name, and the data check finds the layout.
+				answer.AssertNone();
+				DataGridViewPreset grid = Field<DataGridViewPreset>(dialog, "dataGridViewPresetTableData");
+				Assert.Equal(layout.ToString(), Convert.ToString(grid.Rows[0].Cells[presetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo).Name].Value));
+				dialog.Hide();
+			}
+		}
+
+		/// <summary>Types a value into a cell (a combo box cell takes the item) and ends the edit.</summary>
+		private static void Type(DataGridView grid, int column, int row, object value)
+		{
+			grid.CurrentCell = grid[column, row];
+			Assert.True(grid.IsCurrentCellInEditMode || grid.BeginEdit(true));
+			ComboBox combo = grid.EditingControl as ComboBox;
+			if (combo != null)
+			{
+				combo.SelectedItem = value;
+			}
+			else
+			{
+				grid.EditingControl.Text = (string)value;
+			}
+			grid.NotifyCurrentCellDirty(true);
+			Assert.True(grid.EndEdit());
+		}
+
+		[Fact]
+		public void StringTableEditedInItsWindowIsSavedWithTheProject()
+		{
+			Project project = TestProjects.NewProject();
+			string path = Path.Combine(TestProjects.NewFolder("table"), "Tables" + PathUtils.Default.ProjectExtension(false));
+			Assert.Empty(project.SaveAllAs(path, false, null));
+			// Project > New string table: a table not yet in the project, edited in its window.
+			ProjectTable table = project.CreateStringTable(false);
+			// Closing the window asks whether to save the changes; the user answers Yes.
+			using (ModalAnswer answer = new ModalAnswer(DialogResult.Yes))
+			using (StringTableEntryDialog dialog = new StringTableEntryDialog(table))
+			{
+				dialog.Show();
+				Application.DoEvents();
+				DataGridView grid = Field<DataGridView>(dialog, "dataGridViewTable");
+				Type(grid, 0, 0, "7");
+				Type(grid, 1, 0, "ABC");
+				dialog.Close();
+				Assert.Single(answer.Answered);
+			}
+			project.Close();
+
+			Project opened = Project.Open(path, new Project.UserConfigurations(), null);
+			try
+			{
+				StringTable saved = (StringTable)Assert.Single(opened.Tables).GetTable();
+				StringTableRecord record = saved.GetRecord(1);
+				Assert.Equal(7, record.RegistrationNo);
+				Assert.Equal("ABC", record.Data[0]);
+			}
+			finally
+			{
+				opened.Close();
+			}
+		}
+
+		[Fact]
+		public void ConditionTableEditedInItsWindowIsSetOnTheLayout()
+		{
+			ProjectLayout projectLayout = TestProjects.NewLayout();
+			Layout layout = projectLayout.GetLayout();
+			LayoutItemText text = layout.CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 0);
+			text.Text = "HELLO";
+			// As the main frame opens it: a copy of the layout's table, set back on the layout when closed.
+			LayoutConditionTable conditionTable = (LayoutConditionTable)layout.GetConditionTable().Clone();
+			using (ModalAnswer answer = new ModalAnswer())
+			using (ConditionTableDialog dialog = new ConditionTableDialog(conditionTable))
+			{
+				dialog.Save = delegate (LayoutConditionTable edited)
+				{
+					layout.SetConditionTable(edited);
+					return true;
+				};
+				dialog.Show();
+				Application.DoEvents();
+				Type(Field<DataGridView>(dialog, "dataGridViewConditionTable"), 0, 0, text.Name);
+				dialog.Close();
+				answer.AssertNone();
+			}
+			LayoutConditionTableItem item = layout.GetConditionTable().GetRecord(1);
+			Assert.Equal(text.Name, item.FieldName);
+		}
+
+		[Fact]
+		public void DumpPrintingSendsEachLayoutToTheChosenPrinter()
+		{
+			string folder;
+			string printer = TestProjects.NewPrinter("Telrivia Dump", out folder);
+			Project project = TestProjects.NewProject();
+			ProjectGroup group = project.CreateGroup();
+			foreach (string data in new[] { "FIRST1", "SECOND2" })
+			{
+				LayoutItemText text = project.CreateLayout(group).LayoutObjectForPreview.CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 1);
+				text.Text = data;
+			}
+			// Data > Dump with the project window hidden: every layout, none selected.
+			using (ModalAnswer answer = new ModalAnswer(typeof(DumpPrintingDialog)))
+			using (DumpDialog dialog = new DumpDialog(project, new List<ProjectLayout>(project.Layouts), new List<ProjectLayout>()))
+			{
+				dialog.Show();
+				Application.DoEvents();
+				Assert.Equal(printer, Field<ComboBox>(dialog, "comboBoxPrinters").Text);
+				Call(dialog, "buttonPrint_Click", dialog, EventArgs.Empty);
+				answer.AssertNone();
+				dialog.Close();
+			}
+			project.Close();
+			string[] jobs = Directory.GetFiles(folder, "*.prn");
+			Array.Sort(jobs);
+			Assert.Equal(2, jobs.Length);
+			Assert.Contains("FIRST1", File.ReadAllText(jobs[0], Encoding.ASCII));
+			Assert.Contains("SECOND2", File.ReadAllText(jobs[1], Encoding.ASCII));
+		}
+
+		private static DataTable PresetData(PresetDataEntryDialog dialog)
+		{
+			return (DataTable)typeof(PresetDataEntryDialog).GetProperty("PresetDataTable", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialog);
+		}
+
+		[Fact]
+		public void PresetDataExportedAsCsvIsImportedAgain()
+		{
+			Project project = TestProjects.NewProject();
+			ProjectTemplate template = project.CreateTemplate();
+			LayoutItemText text = template.GetLayout().CreateText(new Rectangle(0, 0, 100, 40), RotationTypes.Rotation0, false, false, 1);
+			// A field of four characters that takes its data from the preset data.
+			text.VariableLength = false;
+			text.Length = 4;
+			text.DataSet = true;
+			project.SaveLayout(template, true);
+			string csv = Path.Combine(TestProjects.NewFolder("preset"), "Presets.csv");
+			using (ModalAnswer answer = new ModalAnswer())
+			{
+				using (PresetDataEntryDialog dialog = new PresetDataEntryDialog(project, template, null))
+				{
+					dialog.Show();
+					Application.DoEvents();
+					DataTable data = PresetData(dialog);
+					DataRow row = data.NewRow();
+					// the first column holds the layout number
+					row[0] = 1;
+					foreach (DataColumn column in data.Columns)
+					{
+						if (column.Caption == text.Name)
+						{
+							row[column] = "AB12";
+						}
+					}
+					data.Rows.Add(row);
+					// What Export writes for the file chosen (a comma file): a copy with numbers for names.
+					DataTable exported = data.Copy();
+					Call(dialog, "ConvertContainMasterNameToRegNumber", exported);
+					DelimiterTypes delimiter = (DelimiterTypes)typeof(PresetDataEntryDialog).GetMethod("GetDelimitersType", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { csv });
+					TextFileUtility.WriteDataTable(csv, exported, delimiter, true, Encoding.Default, true);
+					dialog.Hide();
+				}
+				// Import with the file chosen, into a data entry without data.
+				using (PresetDataEntryDialog dialog = new PresetDataEntryDialog(project, template, null))
+				{
+					dialog.Show();
+					Application.DoEvents();
+					Call(dialog, "LoadImportFile", csv);
+					// A file that the import does not read as written would ask for the import settings.
+					answer.AssertNone();
+					DataRow imported = Assert.Single(PresetData(dialog).Select());
+					Assert.Contains("AB12", imported.ItemArray);
+					dialog.Hide();
+				}
 			}
 		}
 	}

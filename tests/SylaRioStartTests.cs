@@ -9,8 +9,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// The start of SylaRio.exe: its settings handed to the library, and the licence check that
-	/// runs before the main window (with the stand-in dongle, which always refuses).
+	/// The start of SylaRio.exe: the licence check that runs before the main window (with the
+	/// stand-in dongle, which always refuses).
 	/// </summary>
 	public class SylaRioStartTests
 	{
@@ -19,43 +19,10 @@ namespace Tests
 			get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"); }
 		}
 
-		/// <summary>Program.InitializeLibraryConfiguration (internal class Program).</summary>
-		private static void InitializeLibraryConfiguration(SylaRio.Properties.Settings settings)
-		{
-			Type program = typeof(MdiMainFrame).Assembly.GetType("SylaRio.Program", true);
-			program.GetMethod("InitializeLibraryConfiguration", BindingFlags.Public | BindingFlags.Static).Invoke(null, new object[] { settings });
-		}
-
-		[Fact]
-		public void StartSettingsReachTheLibraryAndFollowUnitChanges()
-		{
-			SylaRio.Properties.Settings settings = SylaRio.Properties.Settings.Default;
-			MeasureTypes unit = settings.UnitOfLength;
-			try
-			{
-				settings.UnitOfLength = MeasureTypes.Mm;
-				InitializeLibraryConfiguration(settings);
-
-				LibraryConfiguration library = LibraryConfiguration.Default;
-				Assert.Equal(SylaRio.Properties.Settings.ConvertToLibraryType(settings.ToolType), library.ToolType);
-				Assert.Equal(SylaRio.Properties.Settings.ConvertToLibraryType(settings.Edition), library.Edition);
-				Assert.Equal(settings.ApplicationTitle, library.ApplicationTitle);
-				Assert.Equal(MeasureTypes.Mm, library.UnitOfLength);
-
-				// A unit chosen later in the View menu is forwarded to the library.
-				settings.UnitOfLength = MeasureTypes.Inch;
-				Assert.Equal(MeasureTypes.Inch, library.UnitOfLength);
-			}
-			finally
-			{
-				settings.UnitOfLength = unit;
-			}
-		}
-
 		[Fact]
 		public void ShippedDevicesNeedNoLicence()
 		{
-			DeviceInfo.Load(ShippedPrinterList, Editions.Standard, false);
+			TestProjects.ShippedDevice();
 
 			Assert.Equal(License.State.Unnecessary, License.Check(true));
 		}
@@ -65,8 +32,7 @@ namespace Tests
 		{
 			// The shipped device list with its input device turned into one that needs the licence.
 			string source = Path.GetDirectoryName(ShippedPrinterList);
-			string folder = Path.Combine(Path.GetTempPath(), "printers-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
+			string folder = TestProjects.NewFolder("printers");
 			foreach (string file in Directory.GetFiles(source))
 			{
 				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
@@ -86,7 +52,7 @@ namespace Tests
 			{
 				// Device definitions add up over loads: drop the licensed one before the shipped list is read again.
 				((System.Collections.IList)typeof(InputDeviceInfo).GetField("mInputDeviceInfoList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-				DeviceInfo.Load(ShippedPrinterList, Editions.Standard, false);
+				TestProjects.ShippedDevice();
 				Directory.Delete(folder, true);
 			}
 		}

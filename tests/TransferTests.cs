@@ -30,13 +30,6 @@ namespace Tests
 		/// <summary>The project-relative folder the command output is written to.</summary>
 		private const string OutputDirectory = "Output";
 
-		private static string NewFolder()
-		{
-			string path = Path.Combine(Path.GetTempPath(), "transfer-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(path);
-			return path;
-		}
-
 		private static int FreePort()
 		{
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
@@ -52,18 +45,7 @@ namespace Tests
 		/// </summary>
 		private static Project CreateProjectWithOutput(out string dataFileName, out byte[] data)
 		{
-			DeviceInfo.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterFiles", "PrinterList.xml"), Editions.Standard, false);
-			DeviceInfo device = null;
-			foreach (DeviceInfo info in DeviceInfo.DeviceInfos)
-			{
-				if (device == null && info.Enabled)
-				{
-					device = info;
-				}
-			}
-			DalleTro.Elements.LayoutSettings settings = new DalleTro.Elements.LayoutSettings(device, null);
-			settings.Initialize();
-			Project project = new Project(settings, false, null, new Project.UserConfigurations(), null);
+			Project project = TestProjects.NewProject();
 
 			InputDeviceInfo inputDevice = project.InputDeviceInfo;
 			dataFileName = Path.Combine(inputDevice.CommandDataDirectory, "FMT_01.BIN");
@@ -85,7 +67,7 @@ namespace Tests
 		[Fact]
 		public void FileFinderListsTheFilesOfAFolderOnce()
 		{
-			string folder = NewFolder();
+			string folder = TestProjects.NewFolder("transfer");
 			string file = Path.Combine(folder, "a.bin");
 			File.WriteAllBytes(file, new byte[5]);
 			Directory.CreateDirectory(Path.Combine(folder, "sub"));
@@ -110,7 +92,7 @@ namespace Tests
 			string dataFileName;
 			byte[] data;
 			Project project = CreateProjectWithOutput(out dataFileName, out data);
-			string drive = NewFolder();
+			string drive = TestProjects.NewFolder("transfer");
 			string dataFolder = Path.Combine(drive, project.InputDeviceInfo.CommandDataDirectory);
 			Directory.CreateDirectory(dataFolder);
 			File.WriteAllBytes(Path.Combine(dataFolder, "OLD.BIN"), new byte[3]);
@@ -139,7 +121,7 @@ namespace Tests
 			string dataFileName;
 			byte[] data;
 			Project project = CreateProjectWithOutput(out dataFileName, out data);
-			string archivePath = Path.Combine(NewFolder(), "label.zip");
+			string archivePath = Path.Combine(TestProjects.NewFolder("transfer"), "label.zip");
 
 			new ArchiveTransfer(OutputDirectory, archivePath, project, false).Run(null, 0);
 
@@ -172,7 +154,7 @@ namespace Tests
 			string dataFileName;
 			byte[] data;
 			Project project = CreateProjectWithOutput(out dataFileName, out data);
-			string root = NewFolder();
+			string root = TestProjects.NewFolder("transfer");
 			int port = FreePort();
 			ProcessStartInfo start = new ProcessStartInfo("/usr/bin/python3",
 				"-m pyftpdlib -i 127.0.0.1 -p " + port + " -w -u label -P secret -d \"" + root + "\"")
@@ -313,7 +295,7 @@ namespace Tests
 		[Fact]
 		public void SasUploadChainsItsSessionsAndSendsTheFile()
 		{
-			string file = Path.Combine(NewFolder(), "label.zip");
+			string file = Path.Combine(TestProjects.NewFolder("transfer"), "label.zip");
 			byte[] content = Encoding.ASCII.GetBytes("archive bytes");
 			File.WriteAllBytes(file, content);
 			RestPeer peer = null;
@@ -360,7 +342,7 @@ namespace Tests
 		[Fact]
 		public void SasRefusalAndContractMismatchStopTheUpload()
 		{
-			string file = Path.Combine(NewFolder(), "label.zip");
+			string file = Path.Combine(TestProjects.NewFolder("transfer"), "label.zip");
 			File.WriteAllBytes(file, new byte[1]);
 			string notifications = null;
 			using (RestPeer peer = new RestPeer(path => notifications == null
@@ -464,7 +446,7 @@ namespace Tests
 
 		private static string NewUsbDevice()
 		{
-			string device = NewFolder();
+			string device = TestProjects.NewFolder("transfer");
 			Process.Start("mkfifo", "\"" + Path.Combine(device, "PIPE00") + "\" \"" + Path.Combine(device, "PIPE01") + "\"").WaitForExit();
 			return device;
 		}
@@ -507,11 +489,11 @@ namespace Tests
 		[Fact]
 		public void MtpUploadCreatesTheFoldersAndReplacesTheFile()
 		{
-			string root = NewFolder();
+			string root = TestProjects.NewFolder("transfer");
 			Directory.CreateDirectory(Path.Combine(root, "Printer", "Storage"));
 			Environment.SetEnvironmentVariable("WPD_DEVICE_ROOT", root);
-			string first = Path.Combine(NewFolder(), "label.zip");
-			string second = Path.Combine(NewFolder(), "label.zip");
+			string first = Path.Combine(TestProjects.NewFolder("transfer"), "label.zip");
+			string second = Path.Combine(TestProjects.NewFolder("transfer"), "label.zip");
 			File.WriteAllText(first, "first");
 			File.WriteAllText(second, "second");
 

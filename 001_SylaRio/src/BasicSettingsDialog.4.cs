@@ -219,9 +219,9 @@ namespace SylaRio {
 				checkBoxZeroPricePrinting.Enabled = false;
 			} else {
 				var priceItem = inputDeviceInfo.PriceItemInfo;
-				comboBoxCurrencySymbol.Enabled = priceItem.SymbolType == CurrencySymbolTypes.UserDesinated;
-				comboBoxDecimalSeparator.Enabled = priceItem.SymbolType == CurrencySymbolTypes.UserDesinated;
-				comboBoxGroupSeparator.Enabled = priceItem.SymbolType == CurrencySymbolTypes.UserDesinated;
+				comboBoxCurrencySymbol.Enabled = priceItem.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified;
+				comboBoxDecimalSeparator.Enabled = priceItem.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified;
+				comboBoxGroupSeparator.Enabled = priceItem.SymbolType == CurrencySymbolTypes.ArbitrarilySpecified;
 				checkBoxZeroPricePrinting.Enabled = priceItem.IsAvailableZeroPricePrinting;
 			}
 

@@ -368,7 +368,7 @@ namespace SylaRio
             // below; this only records which source is used.
             if (this.checkBoxIsReferenceCommonSettingsTaxRate.Checked)
             {
-                settings.UsedRateType = UsedRateTypes.CommonSettings;
+                settings.UsedRateType = UsedRateTypes.Variable;
             }
             else
             {

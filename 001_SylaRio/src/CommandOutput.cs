@@ -3743,7 +3743,7 @@ namespace SylaRio
             }
 
             if (inputDeviceInfo != null &&
-                inputDeviceInfo.PriceItemInfo.SymbolType == CurrencySymbolTypes.TelriviaChange)
+                inputDeviceInfo.PriceItemInfo.SymbolType == CurrencySymbolTypes.Optional)
             {
                 string outputCurrencySymbolDirectory = CommandOutputCurrencySymbol.GetCurrencySymbolOutputDirectory(
                 outputDirectory, commandDataDirectory);

@@ -556,7 +556,7 @@ namespace SylaRio
                     IProgress progress = this.ParentForm as IProgress;
                     int r = SavingProjectHelper.SaveAll(
                         project,
-                        Project.SaveProjectType.Save,
+                        Project.SaveProjectType.OverWrite,
                         progress);
                     // SaveAll returning 0 counts as success. Any other value makes Save return
                     // false.

@@ -274,7 +274,7 @@ namespace SylaRio
             switch (layoutFromItem.DataType)
             {
                 case DataTypes.Text:
-                case DataTypes.Input:
+                case DataTypes.Numeric:
                     break;
                 default:
                     return;

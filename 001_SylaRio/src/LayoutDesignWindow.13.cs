@@ -172,7 +172,8 @@ namespace SylaRio
 						{
 							// The relative value is the gap from the bottom of the base object to
 							// this item's top, in mm. For example, with the base at Y 100 dots
-							// and 40 dots high, an item at Y 160 gets a 20-dot gap.
+							// and 40 dots high, an item at Y 160 gets a 20-dot gap, stored in mm as
+							// the item reads it back.
 							item.RelativeValue = item.ConvertMeasureTypeFromDot(item.YDot - baseItem.YDot - baseItem.HeightDot, MeasureTypes.Mm);
 						}
 						selectedLocatedItems.Add(item);

@@ -410,12 +410,12 @@ namespace SylaRio
                                         {
                                             LayoutItemLine lineItem = item as LayoutItemLine;
                                             LayoutItem linkedItemLength = lineItem.LayoutFinder.GetLayoutItem(lineItem.UnderlyingObjectLength);
-                                            // A length link is only kept for unrotated vertical
+                                            // A length link is only kept for unrotated slash
                                             // lines. Other lines are moved with their length as it
                                             // is.
                                             if (linkedItemLength != null &&
                                                 lineItem.Rotation == RotationTypes.Rotation0 &&
-                                                lineItem.Direction == LineDirectionTypes.Vertical &&
+                                                lineItem.Direction == LineDirectionTypes.Slash &&
                                                 selectedItems.Contains(linkedItemLength) && (linkedItemLength.IsEnabledHeight || moving.Height == target.Height))
                                             {
                                                 changedSizes.Add(lineItem, lineItem.RelativeValueLength);
@@ -756,7 +756,7 @@ namespace SylaRio
                             LayoutItem linkedItemLength = lineItem.LayoutFinder.GetLayoutItem(lineItem.UnderlyingObjectLength);
                             if (linkedItemLength != null &&
                                 lineItem.Rotation == RotationTypes.Rotation0 &&
-                                lineItem.Direction == LineDirectionTypes.Vertical &&
+                                lineItem.Direction == LineDirectionTypes.Slash &&
                                 selectedItems.Contains(linkedItemLength))
                             {
                                 changedSizes.Add(lineItem, lineItem.RelativeValueLength);

@@ -844,9 +844,9 @@ namespace SylaRio
                     else
                     {
                         DalleTro.Files.DataTypes dataType = item.DataType;
-                        // Type change needs exactly one field item that holds String or TimeStamp
+                        // Type change needs exactly one field item that holds Text or TimeStamp
                         // data and is a text, price or date-time item.
-                        if (dataType == DalleTro.Files.DataTypes.Text || dataType == DalleTro.Files.DataTypes.Input)
+                        if (dataType == DalleTro.Files.DataTypes.Text || dataType == DalleTro.Files.DataTypes.TimeStamp)
                         {
                             if (item is DalleTro.Elements.LayoutItemText)
                             {

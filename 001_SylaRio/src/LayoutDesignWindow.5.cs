@@ -260,7 +260,7 @@ namespace SylaRio
                 {
                     switch (setLayoutTemp.ReferenceField.DataType)
                     {
-                        case DalleTro.Files.DataTypes.Text:
+                        case DalleTro.Files.DataTypes.Integer:
                             //値が空の場合は整数値
                             if (!int.TryParse(setLayoutTemp.ReferenceField.InputValue.ToString(), out count))
                             {
@@ -270,7 +270,7 @@ namespace SylaRio
                             UpdatePrinterName();
                             break;
 
-                        case DalleTro.Files.DataTypes.Input:
+                        case DalleTro.Files.DataTypes.Numeric:
                             //値が空の場合はnull値
                             if ((!int.TryParse(setLayoutTemp.ReferenceField.InputValue.ToString(), out count)) || setLayoutTemp.ReferenceField.InputCharCheckType != DalleTro.Files.InputCharCheckTypes.Numeric)
                             {

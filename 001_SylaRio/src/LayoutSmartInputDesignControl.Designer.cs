@@ -1211,20 +1211,27 @@ namespace SylaRio
             dataGridViewComboBoxColumnDisplayMode.Items.Add(string.Empty);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(textItem);
 
-            string receiptItem = GetDisplayModeString(DisplayModeTypes.NumberInput);
+            string receiptItem = GetDisplayModeString(DisplayModeTypes.Receipt);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(receiptItem);
 
-            string journalItem = GetDisplayModeString(DisplayModeTypes.List);
+            string journalItem = GetDisplayModeString(DisplayModeTypes.Journal);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(journalItem);
 
-            string barcodeItem = GetDisplayModeString(DisplayModeTypes.NameDisplay);
+            string barcodeItem = GetDisplayModeString(DisplayModeTypes.Barcode);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(barcodeItem);
 
             string graphicItem = GetDisplayModeString(DisplayModeTypes.Thumbnail);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(graphicItem);
 
-            string negativeTextItem = GetDisplayModeString(DisplayModeTypes.Data);
+            string negativeTextItem = GetDisplayModeString(DisplayModeTypes.NegativeText);
             dataGridViewComboBoxColumnDisplayMode.Items.Add(negativeTextItem);
+
+            // The modes that the input device offers are listed too: a cell whose value is not in
+            // this list is cleared by dataGridViewInput_DataError.
+            dataGridViewComboBoxColumnDisplayMode.Items.Add(GetDisplayModeString(DisplayModeTypes.NumberInput));
+            dataGridViewComboBoxColumnDisplayMode.Items.Add(GetDisplayModeString(DisplayModeTypes.List));
+            dataGridViewComboBoxColumnDisplayMode.Items.Add(GetDisplayModeString(DisplayModeTypes.NameDisplay));
+            dataGridViewComboBoxColumnDisplayMode.Items.Add(GetDisplayModeString(DisplayModeTypes.Data));
 
             InputDeviceInfo? inputDeviceInfo = mLayout.Settings.InputDeviceInfo;
             bool mediaDisplaySupport = false;
@@ -1237,26 +1244,34 @@ namespace SylaRio
 
             if (mediaDisplaySupport)
             {
-                string mediaTextItem = GetDisplayModeString(DisplayModeTypes.MediaImage);
+                string mediaTextItem = GetDisplayModeString(DisplayModeTypes.MediaText);
                 dataGridViewComboBoxColumnDisplayMode.Items.Add(mediaTextItem);
 
-                string qrcodeItem = GetDisplayModeString(DisplayModeTypes.MediaMovie);
+                string qrcodeItem = GetDisplayModeString(DisplayModeTypes.QRCode);
                 dataGridViewComboBoxColumnDisplayMode.Items.Add(qrcodeItem);
 
-                string negativeMediaTextItem = GetDisplayModeString(DisplayModeTypes.MediaWeb);
+                string negativeMediaTextItem = GetDisplayModeString(DisplayModeTypes.NegativeMediaText);
                 dataGridViewComboBoxColumnDisplayMode.Items.Add(negativeMediaTextItem);
+
+                dataGridViewComboBoxColumnDisplayMode.Items.Add(GetDisplayModeString(DisplayModeTypes.MediaImage));
+                dataGridViewComboBoxColumnDisplayMode.Items.Add(GetDisplayModeString(DisplayModeTypes.MediaMovie));
+                dataGridViewComboBoxColumnDisplayMode.Items.Add(GetDisplayModeString(DisplayModeTypes.MediaWeb));
             }
 
             if (enableDateTimeFieldDisplayOption)
             {
-                string dateArrayTextItem = GetDisplayModeString(DisplayModeTypes.AddValues);
+                string dateArrayTextItem = GetDisplayModeString(DisplayModeTypes.DateArray);
                 dataGridViewComboBoxColumnDisplayMode.Items.Add(dateArrayTextItem);
 
-                string dateJapaneseArrayTextItem = GetDisplayModeString(DisplayModeTypes.DoramSelected);
+                string dateJapaneseArrayTextItem = GetDisplayModeString(DisplayModeTypes.DateJapaneseArray);
                 dataGridViewComboBoxColumnDisplayMode.Items.Add(dateJapaneseArrayTextItem);
 
-                string timeArrayTextItem = GetDisplayModeString(DisplayModeTypes.Calendar);
+                string timeArrayTextItem = GetDisplayModeString(DisplayModeTypes.TimeArray);
                 dataGridViewComboBoxColumnDisplayMode.Items.Add(timeArrayTextItem);
+
+                dataGridViewComboBoxColumnDisplayMode.Items.Add(GetDisplayModeString(DisplayModeTypes.AddValues));
+                dataGridViewComboBoxColumnDisplayMode.Items.Add(GetDisplayModeString(DisplayModeTypes.DoramSelected));
+                dataGridViewComboBoxColumnDisplayMode.Items.Add(GetDisplayModeString(DisplayModeTypes.Calendar));
             }
         }
 

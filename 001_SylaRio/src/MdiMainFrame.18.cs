@@ -221,7 +221,11 @@ namespace SylaRio
         /// </summary>
         public void CreateProject(Project project)
         {
-            this.ActiveProject = project;
+            // 起動時のプロジェクト選択ダイアログで [新規作成] したプロジェクトは既にアクティブ (同じプロジェクトを再設定するとプロジェクト ウィンドウが空になる)
+            if (this.ActiveProject != project)
+            {
+                this.ActiveProject = project;
+            }
             this.SetActiveObjectForProperty(project);
             this.UpdateAllMenus();
         }

@@ -925,14 +925,14 @@ namespace SylaRio
             DelimiterTypes delimitersType;
             string extension = Path.GetExtension(filePath);
             // The comparison is exact and case-sensitive, so ".TXT", other extensions or no
-            // extension all give Tab.
+            // extension all give Comma, as the import reads a ".csv" file.
             if (extension == ".txt")
             {
-                delimitersType = DelimiterTypes.Space;
+                delimitersType = DelimiterTypes.Tab;
             }
             else
             {
-                delimitersType = DelimiterTypes.Tab;
+                delimitersType = DelimiterTypes.Comma;
             }
             return delimitersType;
         }

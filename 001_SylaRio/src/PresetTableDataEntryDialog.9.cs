@@ -810,8 +810,8 @@ namespace SylaRio
 				// A field can be edited only if the row's layout refers to it. A master code field
 				// is an exception when barcode search is off.
 				enabled = fields.Count > 0 ||
-				          (mProject.SearchBarcodeModeValue == SearchBarcodeModes.selectPresetTableField &&
-				           definition.GrantAttribute == GrantAttributeTypes.BarocdeSearchKey);
+				          (mProject.SearchBarcodeModeValue == SearchBarcodeModes.NoNeed &&
+				           definition.GrantAttribute == GrantAttributeTypes.MasterCode);
 			}
 
 			return enabled;
@@ -867,8 +867,8 @@ namespace SylaRio
 				}
 				
 				// 検索バーコードなしでマスターコードの場合
-				if (mProject.SearchBarcodeModeValue == SearchBarcodeModes.selectPresetTableField &&
-					definition.GrantAttribute == GrantAttributeTypes.BarocdeSearchKey)
+				if (mProject.SearchBarcodeModeValue == SearchBarcodeModes.NoNeed &&
+					definition.GrantAttribute == GrantAttributeTypes.MasterCode)
 				{
 					enabled = true;
 				}

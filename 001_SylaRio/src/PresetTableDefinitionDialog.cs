@@ -1499,7 +1499,7 @@ namespace SylaRio
                     IProgress progress = Owner as IProgress;
                     // SaveAll returns 0 on success. Any other value counts as a failed save and
                     // keeps the dialog open.
-                    int saveResult = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Save, progress);
+                    int saveResult = SavingProjectHelper.SaveAll(project, Project.SaveProjectType.Normal, progress);
                     saved = saveResult == 0;
                 }
                 else

@@ -261,7 +261,7 @@ namespace LorveVelEmu
 
                 PrinterCommandBuilder builder = new PrinterCommandBuilder(mProjectLayout, null);
 
-                bool valid = false;
+                bool valid = true;
                 LayoutSettings settings = (LayoutSettings)layout.Settings.Clone();
                 // True only for the first label built, whether head or body, so the builder can
                 // tell the start of the job.

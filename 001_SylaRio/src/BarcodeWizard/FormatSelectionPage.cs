@@ -315,17 +315,10 @@ namespace SylaRio.BarcodeWizard {
 
         /// <summary>
         /// バーコードの種類が属する分類 (NormalBarcode / TwoDimentionBarcode / CompositeBarcode) を返します。
-        /// 合成シンボルは描画側と同じく RSS の EAN/UPC と RSS 128 です。
+        /// 合成シンボルは RSS の EAN/UPC と RSS 128、二次元は LayoutItemBarcode.Is2DimensionSymbol の種類です。
         /// </summary>
         private static DalleTro.PrinterInfos.BarcodeTypes GetBarcodeCategory(DalleTro.PrinterInfos.BarcodeTypes type) {
             switch (type) {
-                case DalleTro.PrinterInfos.BarcodeTypes.PDF417:
-                case DalleTro.PrinterInfos.BarcodeTypes.DataMatrix:
-                case DalleTro.PrinterInfos.BarcodeTypes.QR1:
-                case DalleTro.PrinterInfos.BarcodeTypes.QR2:
-                case DalleTro.PrinterInfos.BarcodeTypes.MicroQR:
-                case DalleTro.PrinterInfos.BarcodeTypes.MAXI:
-                    return DalleTro.PrinterInfos.BarcodeTypes.TwoDimentionBarcode;
                 case DalleTro.PrinterInfos.BarcodeTypes.RSS_UPCA:
                 case DalleTro.PrinterInfos.BarcodeTypes.RSS_UPCE:
                 case DalleTro.PrinterInfos.BarcodeTypes.RSS_EAN13:
@@ -334,7 +327,7 @@ namespace SylaRio.BarcodeWizard {
                 case DalleTro.PrinterInfos.BarcodeTypes.RSS_128_CCC:
                     return DalleTro.PrinterInfos.BarcodeTypes.CompositeBarcode;
                 default:
-                    return DalleTro.PrinterInfos.BarcodeTypes.NormalBarcode;
+                    return DalleTro.Elements.LayoutItemBarcode.Is2DimensionSymbol(type) ? DalleTro.PrinterInfos.BarcodeTypes.TwoDimentionBarcode : DalleTro.PrinterInfos.BarcodeTypes.NormalBarcode;
             }
         }
 

@@ -13,25 +13,15 @@ namespace SylaRio.ProjectViews
 	/// </summary>
 	public class GraphicListView : ProjectListView
 	{
-		private ImageList mImageList;
-
 		#region GraphicListView - コンストラクタ
 		/// <summary>
 		/// イラストリスト ビューのコンストラクタ
 		/// </summary>
 		public GraphicListView() : base()
 		{
-			this.mImageList = new ImageList();
-			this.mImageList.ColorDepth = ColorDepth.Depth24Bit;
-			this.mImageList.TransparentColor = System.Drawing.Color.Magenta;
-			this.mImageList.Images.Add(SylaRio.Properties.Resources.Graphic16);
-			this.SmallImageList = this.mImageList;
-			this.View = System.Windows.Forms.View.Details;
-			this.FullRowSelect = true;
-			this.HideSelection = false;
+			this.InitializeDetailsView(SylaRio.Properties.Resources.Graphic16);
 			this.AddColumn(Strings.TableImportErrorNo, 60);
 			this.AddColumn(ObjectStrings.Graphic, 200);
-			this.DoubleBuffered = true;
 		}
 		#endregion
 

@@ -13,25 +13,15 @@ namespace SylaRio.ProjectViews
 	/// </summary>
 	public class PresetDataListView : ProjectListView
 	{
-		private ImageList mImageList;
-
 		#region PresetDataListView - コンストラクタ
 		/// <summary>
 		/// プリセットデータリスト ビューのコンストラクタ
 		/// </summary>
 		public PresetDataListView() : base()
 		{
-			this.mImageList = new ImageList();
-			this.mImageList.ColorDepth = ColorDepth.Depth24Bit;
-			this.mImageList.TransparentColor = System.Drawing.Color.Magenta;
-			this.mImageList.Images.Add(SylaRio.Properties.Resources.Preset16);
-			this.SmallImageList = this.mImageList;
-			this.View = System.Windows.Forms.View.Details;
-			this.FullRowSelect = true;
-			this.HideSelection = false;
+			this.InitializeDetailsView(SylaRio.Properties.Resources.Preset16);
 			this.AddColumn(Strings.PresetTableDataErrorPresetName, 200);
 			this.AddColumn(ObjectStrings.Template, 160);
-			this.DoubleBuffered = true;
 		}
 		#endregion
 

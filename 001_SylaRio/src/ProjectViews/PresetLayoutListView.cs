@@ -13,25 +13,15 @@ namespace SylaRio.ProjectViews
 	/// </summary>
 	public class PresetLayoutListView : ProjectListView
 	{
-		private ImageList mImageList;
-
 		#region PresetLayoutListView - コンストラクタ
 		/// <summary>
 		/// プリセットレイアウトリスト ビューのコンストラクタ
 		/// </summary>
 		public PresetLayoutListView() : base()
 		{
-			this.mImageList = new ImageList();
-			this.mImageList.ColorDepth = ColorDepth.Depth24Bit;
-			this.mImageList.TransparentColor = System.Drawing.Color.Magenta;
-			this.mImageList.Images.Add(SylaRio.Properties.Resources.Template16);
-			this.SmallImageList = this.mImageList;
-			this.View = System.Windows.Forms.View.Details;
-			this.FullRowSelect = true;
-			this.HideSelection = false;
+			this.InitializeDetailsView(SylaRio.Properties.Resources.Template16);
 			this.AddColumn(Strings.BatchConversionLayoutNo, 60);
 			this.AddColumn(ObjectStrings.PresetLayout, 200);
-			this.DoubleBuffered = true;
 		}
 		#endregion
 
@@ -74,23 +64,23 @@ namespace SylaRio.ProjectViews
 		/// </summary>
 		protected override void OnColumnClick(ColumnClickEventArgs e)
 		{
-			PresetLayoutCompareTypes compareType;
+			LayoutCompareTypes compareType;
 			if (e.Column == 0)
 			{
-				compareType = PresetLayoutCompareTypes.No;
+				compareType = LayoutCompareTypes.No;
 			}
 			else if (e.Column == 1)
 			{
-				compareType = PresetLayoutCompareTypes.Name;
+				compareType = LayoutCompareTypes.Name;
 			}
 			else
 			{
-				compareType = PresetLayoutCompareTypes.None;
+				compareType = LayoutCompareTypes.None;
 			}
-			ListViewPresetLayoutComparer comparer = this.ListViewItemSorter as ListViewPresetLayoutComparer;
+			ListViewLayoutComparer comparer = this.ListViewItemSorter as ListViewLayoutComparer;
 			bool sameColumn = (comparer != null) && (comparer.CompareType == compareType);
 			SortOrder sortOrder = GetNextSortOrder(sameColumn, sameColumn ? comparer.SortOrder : SortOrder.None);
-			this.ListViewItemSorter = new ListViewPresetLayoutComparer(compareType, sortOrder);
+			this.ListViewItemSorter = new ListViewLayoutComparer(compareType, sortOrder);
 			base.OnColumnClick(e);
 		}
 		#endregion
@@ -111,7 +101,7 @@ namespace SylaRio.ProjectViews
 			{
 				ProjectPresetLayout layout = (ProjectPresetLayout)obj;
 				return new string[] { layout.No.ToString(CultureInfo.InvariantCulture), layout.Name };
-			}, 0, new ListViewPresetLayoutComparer(PresetLayoutCompareTypes.No, SortOrder.Ascending));
+			}, 0, new ListViewLayoutComparer(LayoutCompareTypes.No, SortOrder.Ascending));
 		}
 		#endregion
 	}

@@ -284,6 +284,22 @@ namespace SylaRio.ProjectViews
 		}
 
 		/// <summary>
+		/// 項目の種類のアイコンを付けた詳細表示 (行全体を選択) にします。
+		/// </summary>
+		protected void InitializeDetailsView(System.Drawing.Image icon)
+		{
+			ImageList imageList = new ImageList();
+			imageList.ColorDepth = ColorDepth.Depth24Bit;
+			imageList.TransparentColor = System.Drawing.Color.Magenta;
+			imageList.Images.Add(icon);
+			this.SmallImageList = imageList;
+			this.View = System.Windows.Forms.View.Details;
+			this.FullRowSelect = true;
+			this.HideSelection = false;
+			this.DoubleBuffered = true;
+		}
+
+		/// <summary>
 		/// 列見出しを追加します。
 		/// </summary>
 		protected ColumnHeader AddColumn(string text, int width)

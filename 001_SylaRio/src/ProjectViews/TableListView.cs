@@ -13,25 +13,15 @@ namespace SylaRio.ProjectViews
 	/// </summary>
 	public class TableListView : ProjectListView
 	{
-		private ImageList mImageList;
-
 		#region TableListView - コンストラクタ
 		/// <summary>
 		/// テーブルリスト ビューのコンストラクタ
 		/// </summary>
 		public TableListView() : base()
 		{
-			this.mImageList = new ImageList();
-			this.mImageList.ColorDepth = ColorDepth.Depth24Bit;
-			this.mImageList.TransparentColor = System.Drawing.Color.Magenta;
-			this.mImageList.Images.Add(SylaRio.Properties.Resources.Table16);
-			this.SmallImageList = this.mImageList;
-			this.View = System.Windows.Forms.View.Details;
-			this.FullRowSelect = true;
-			this.HideSelection = false;
+			this.InitializeDetailsView(SylaRio.Properties.Resources.Table16);
 			this.AddColumn(Strings.TableImportErrorNo, 60);
 			this.AddColumn(ObjectStrings.Table, 200);
-			this.DoubleBuffered = true;
 		}
 		#endregion
 

@@ -13,24 +13,14 @@ namespace SylaRio.ProjectViews
 	/// </summary>
 	public class TemplateListView : ProjectListView
 	{
-		private ImageList mImageList;
-
 		#region TemplateListView - コンストラクタ
 		/// <summary>
 		/// テンプレートリスト ビューのコンストラクタ
 		/// </summary>
 		public TemplateListView() : base()
 		{
-			this.mImageList = new ImageList();
-			this.mImageList.ColorDepth = ColorDepth.Depth24Bit;
-			this.mImageList.TransparentColor = System.Drawing.Color.Magenta;
-			this.mImageList.Images.Add(SylaRio.Properties.Resources.Template16);
-			this.SmallImageList = this.mImageList;
-			this.View = System.Windows.Forms.View.Details;
-			this.FullRowSelect = true;
-			this.HideSelection = false;
+			this.InitializeDetailsView(SylaRio.Properties.Resources.Template16);
 			this.AddColumn(ObjectStrings.Template, 260);
-			this.DoubleBuffered = true;
 		}
 		#endregion
 

@@ -531,9 +531,8 @@ namespace DalleTro.CommandBuilder
 
 		private static int GetProgressValue(IProgress progress)
 		{
-			int value = 0;
-			InvokeProgress(progress, delegate { value = progress.Value; });
-			return value;
+			// 読むだけなので表示のスレッドを待たない
+			return progress.Value;
 		}
 
 		private static void InvokeProgress(IProgress progress, MethodInvoker action)
@@ -541,7 +540,8 @@ namespace DalleTro.CommandBuilder
 			Control control = progress.Control;
 			if (control != null && control.InvokeRequired)
 			{
-				control.Invoke(action);
+				// 待たずに頼む: 表示のスレッドは作成スレッドの終了を Join で待っていることがある
+				control.BeginInvoke(action);
 			}
 			else
 			{

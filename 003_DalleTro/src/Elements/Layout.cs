@@ -440,7 +440,7 @@ namespace DalleTro.Elements
 
 			LayoutSheet sheet = new LayoutSheet(g, settings, this.Origin, this.Zoom / 100.0f);
 			//印刷数チェック
-			this.mItemPrintQuantity.DrawError(preview ? LayoutItem.EditMode.Preview : LayoutItem.EditMode.Dump, 1);
+			this.mItemPrintQuantity.DrawError(preview ? LayoutItem.EditMode.Preview : LayoutItem.EditMode.DumpPreview, 1);
 			// A print quantity error draws the sheet border red and 5 pixels wide.
 			if (this.mItemPrintQuantity.LastDrawingMessage != null)
 			{
@@ -2342,7 +2342,7 @@ namespace DalleTro.Elements
 							}
 
 							//アイテムに配置された文字列ではなく、付加的に配置されたものを描画
-							if (mode == LayoutItem.EditMode.Dump)
+							if (mode == LayoutItem.EditMode.DumpPreview)
 							{
 								//タグビットマップの描画
 								if (result.TagBitmaps.Count > 0)
@@ -6537,7 +6537,7 @@ namespace DalleTro.Elements
 						// In Dump mode the Printable flag decides. In other modes a field must be
 						// printable for that mode, and text with a minimum line count of zero
 						// never raises the height.
-						if (mode == LayoutItem.EditMode.Dump)
+						if (mode == LayoutItem.EditMode.DumpPreview)
 						{
 							if (item.Printable)
 							{

@@ -2576,8 +2576,7 @@ namespace DalleTro.Elements
             Command,
             TestPrint,
             DumpPrint,
-            CalculateTest,
-            Dump
+            CalculateTest
         }
 
         /// <summary>

@@ -642,6 +642,7 @@ namespace DalleTro.Elements
         /// 参照元項目を取得します。
         /// </summary>
         [Browsable(false)]
+        [PropertiesComparerIgnoreProperty("ReferenceItem")]
         public LayoutItemField ReferenceField
         {
             get
@@ -1127,6 +1128,8 @@ namespace DalleTro.Elements
         [LocalizedCategory("DisplayNameTextCategoryLineFeed")]
         [LocalizedDisplayName("DisplayNameRectangleAdjust")]
         [DefaultValue(0)]
+        [LocalizedDescription("DisplayDescriptionRectangleAdjust"), PropertyOrder(63)]
+        [ExternalParameterCondition(EditMode.Design)]
         virtual public decimal RectangleAdjust
         {
             get
@@ -1318,6 +1321,8 @@ namespace DalleTro.Elements
         [LocalizedDisplayName("DisplayNameTextEditingForLorveVelCompatibility")]
         [TypeConverter(typeof(BoolTypeConverter))]
         [DefaultValue(false)]
+        [LocalizedCategory("DisplayCategoryTextEditingForLorveVelCompatibility"), LocalizedDescription("DisplayDescriptionTextEditingForLorveVelCompatibility"), PropertyOrder(64)]
+        [ExternalParameterCondition(EditMode.Design)]
         virtual public bool TextEditingForLorveVelCompatibility
         {
             get

@@ -230,6 +230,8 @@ namespace DalleTro.Elements
 		/// </summary>
 		[LocalizedDisplayName("DisplayNameFieldLength")]
 		[LocalizedCategory("DisplayNameFieldCategoryLength")]
+		[LocalizedDescription("DisplayDescriptionLength"), DefaultValue(0), PropertyOrder(39)]
+		[ExternalParameterCondition(EditMode.Design)]
 		public virtual int Length
 		{
 			get
@@ -624,6 +626,8 @@ namespace DalleTro.Elements
 		/// </summary>
 		[LocalizedDisplayName("DisplayNameFieldFontType")]
 		[LocalizedCategory("DisplayNameFieldCategoryFont")]
+		[LocalizedDescription("DisplayDescriptionFontType"), DefaultValue(FontTypes.PrinterFont), PropertyOrder(40)]
+		[ExternalParameterCondition(EditMode.Design)]
 
 		public virtual FontTypes FontType
 		{
@@ -677,6 +681,16 @@ namespace DalleTro.Elements
 		[LocalizedDisplayName("DisplayNameFieldFont")]
 		[LocalizedCategory("DisplayNameFieldCategoryFont")]
 		[Editor(typeof(PrinterFontEditor), typeof(UITypeEditor))]
+		[LocalizedDescription("DisplayDescriptionPrinterFont"), PropertyOrder(44)]
+		[PropertiesComparerIgnoreProperty("PrinterFontNo")]
+		[PropertiesComparerIgnoreProperty("PrinterFontOutlineHeight")]
+		[PropertiesComparerIgnoreProperty("PrinterFontOutlineWidth")]
+		[PropertiesComparerIgnoreProperty("PrinterFontBold")]
+		[PropertiesComparerIgnoreProperty("PrinterFontSmoothing")]
+		[PropertiesComparerIgnoreProperty("PrinterFontProportional")]
+		[PropertiesComparerIgnoreProperty("PrinterFontOutlineShape")]
+		[PropertiesComparerIgnoreProperty("PrinterFontWidth")]
+		[PropertiesComparerIgnoreProperty("PrinterFontHeight")]
 		public virtual PrinterFont PrinterFont
 		{
 			get
@@ -812,6 +826,12 @@ namespace DalleTro.Elements
 		/// Windowsフォント
 		/// </summary>
 		[Browsable(false)]
+		[LocalizedCategory("DisplayCategoryWindowsFont"), LocalizedDisplayName("DisplayNameWindowsFont"), LocalizedDescription("DisplayDescriptionWindowsFont"), PropertyOrder(45)]
+		[PropertiesComparerIgnoreProperty("FontHeightPt")]
+		[PropertiesComparerIgnoreProperty("FontWidth")]
+		[PropertiesComparerIgnoreProperty("Underline")]
+		[PropertiesComparerIgnoreProperty("FontCharset")]
+		[PropertiesComparerIgnoreProperty("FontVertical")]
 		public virtual Font WindowsFont
 		{
 			get

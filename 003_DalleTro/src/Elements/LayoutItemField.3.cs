@@ -357,6 +357,8 @@ namespace DalleTro.Elements
 		/// </summary>
 		[Browsable(false)]
 		[TypeConverter(typeof(FontHeightPtConverter))]
+		[LocalizedCategory("DisplayCategoryBasicSetting"), LocalizedDisplayName("DisplayNameFontHeight"), LocalizedDescription("DisplayDescriptionFontHeight"), DefaultValue(3), PropertyOrder(46)]
+		[ExternalParameterCondition(EditMode.Design)]
 		public virtual decimal FontHeightPt
 		{
 			get {
@@ -543,6 +545,8 @@ namespace DalleTro.Elements
 		[LocalizedCategory("DisplayNameFieldCategoryFont")]
 		[LocalizedDisplayName("DisplayNameFieldFontWidth")]
 		[DefaultValue(0f)]
+		[LocalizedDescription("DisplayDescriptionFontWidth"), PropertyOrder(47)]
+		[ExternalParameterCondition(EditMode.Design)]
 		public virtual float FontWidth
 		{
 			get

@@ -793,6 +793,8 @@ namespace DalleTro.Elements
         }
 
         [Browsable(false)]
+        [LocalizedCategory("DisplayCategoryPrinterFont"), LocalizedDisplayName("DisplayNamePrinterFontOutlineType"), LocalizedDescription("DisplayDescriptionPrinterFontOutlineType"), DefaultValue(FontOutlineShapeTypes.Standard), PropertyOrder(48)]
+        [ExternalParameterCondition(EditMode.Design)]
         public virtual FontOutlineShapeTypes PrinterFontOutlineShape
         {
             get
@@ -881,6 +883,7 @@ namespace DalleTro.Elements
         /// 太字
         /// </summary>
         [Browsable(false)]
+        [LocalizedCategory("DisplayCategoryWindowsFont"), LocalizedDisplayName("DisplayNameFontBold"), LocalizedDescription("DisplayDescriptionFontBold"), DefaultValue(false), PropertyOrder(49)]
         public bool Bold
         {
             get
@@ -931,6 +934,7 @@ namespace DalleTro.Elements
         /// 斜体
         /// </summary>
         [Browsable(false)]
+        [LocalizedCategory("DisplayCategoryWindowsFont"), LocalizedDisplayName("DisplayNameFontItalic"), LocalizedDescription("DisplayDescriptionFontItalic"), DefaultValue(false), PropertyOrder(50)]
         public bool Italic
         {
             get
@@ -1054,6 +1058,7 @@ namespace DalleTro.Elements
         /// 下線(フォントに下線が付与されているか)
         /// </summary>
         [Browsable(false)]
+        [LocalizedCategory("DisplayCategoryWindowsFont"), LocalizedDisplayName("DisplayNameFontUnderline"), LocalizedDescription("DisplayDescriptionFontUnderline"), DefaultValue(false), PropertyOrder(51)]
         public bool Underline
         {
             get

@@ -142,6 +142,8 @@ namespace DalleTro.Elements
 		/// </summary>
 		[LocalizedCategory("DisplayNameFieldCategoryFont")]
 		[LocalizedDisplayName("DisplayNameFieldFontCharset")]
+		[LocalizedDescription("DisplayDescriptionFontCharset"), DefaultValue(FontCharSetTypes.Default), PropertyOrder(52)]
+		[ExternalParameterCondition(EditMode.Design)]
 		public virtual Files.FontCharSetTypes FontCharset
 		{
 			get
@@ -203,6 +205,7 @@ namespace DalleTro.Elements
 		[LocalizedDisplayName("DisplayNameFieldFontVertical")]
 		[LocalizedCategory("DisplayNameFieldCategoryStyle")]
 		[TypeConverter(typeof(BoolTypeConverter))]
+		[LocalizedDescription("DisplayDescriptionFontVertical"), PropertyOrder(53)]
 		public virtual bool FontVertical
 		{
 			get
@@ -296,6 +299,7 @@ namespace DalleTro.Elements
 		[LocalizedCategory("DisplayNameFieldCategoryStyle")]
 		[DefaultValue(false)]
 		[TypeConverter(typeof(BoolTypeConverter))]
+		[LocalizedDescription("DisplayDescriptionAutoAdjust"), PropertyOrder(54)]
 		public virtual bool AutoAdjust
 		{
 			get
@@ -642,6 +646,8 @@ namespace DalleTro.Elements
 		/// </summary>
 		[LocalizedDisplayName("DisplayNameFieldHorizontalAlignment")]
 		[LocalizedCategory("DisplayNameFieldCategoryStyle")]
+		[LocalizedDescription("DisplayDescriptionHorizontalAlignment"), DefaultValue(HorizontalAlignmentTypes.Left), PropertyOrder(55)]
+		[ExternalParameterCondition(EditMode.Design)]
 		public virtual HorizontalAlignmentTypes HorizontalAlignment
 		{
 			get
@@ -953,6 +959,8 @@ namespace DalleTro.Elements
 		/// </summary>
 		[LocalizedDisplayName("DisplayNameFieldFilling")]
 		[LocalizedCategory("DisplayNameFieldCategoryStyle")]
+		[LocalizedDescription("DisplayDescriptionFiling"), DefaultValue(FillingTypes.NotFill), PropertyOrder(56)]
+		[ExternalParameterCondition(EditMode.Design)]
 		public virtual FillingTypes Filling
 		{
 			get

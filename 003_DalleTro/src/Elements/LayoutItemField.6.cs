@@ -347,6 +347,8 @@ namespace DalleTro.Elements
         [System.ComponentModel.TypeConverter(typeof(BoolTypeConverter))]
         [System.ComponentModel.DefaultValue(false)]
         [LocalizedDisplayName("DisplayNameFieldDateSet")]
+        [BrowsableWithMode(EditMode.Design), LocalizedDescription("DisplayDescriptionDataSet"), PropertyOrder(57)]
+        [PropertiesComparerIgnore()]
         public override bool DataSet
         {
             get
@@ -847,6 +849,8 @@ namespace DalleTro.Elements
         /// </summary>
         [LocalizedDisplayName("DisplayNameFieldDataType")]
         [System.ComponentModel.Category("Data")]
+        [LocalizedDescription("DisplayDescriptionDataType"), System.ComponentModel.DefaultValue(DataTypes.Text), PropertyOrder(58)]
+        [ExternalParameterCondition(EditMode.Design)]
         public virtual DataTypes DataType
         {
             get
@@ -1255,6 +1259,9 @@ namespace DalleTro.Elements
         /// </summary>
         [LocalizedDisplayName("DisplayNameFieldText")]
         [System.ComponentModel.Category("Data")]
+        [LocalizedDescription("DisplayDescriptionText"), System.ComponentModel.DefaultValue(""), PropertyOrder(59)]
+        [System.ComponentModel.Editor(typeof(FieldMultilineTextEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [ExternalParameterCondition(EditMode.Design)]
         public virtual string Text
         {
             get

@@ -129,6 +129,8 @@ namespace DalleTro.Elements
 
         [LocalizedDisplayName("DisplayNameFieldTextUseage")]
         [Category("Data")]
+        [LocalizedDescription("DisplayDescriptionTextUseage"), DefaultValue(TextUseageTypes.Default), PropertyOrder(60)]
+        [ExternalParameterCondition(EditMode.Design)]
         public virtual TextUseageTypes TextUseage
         {
             get
@@ -210,6 +212,11 @@ namespace DalleTro.Elements
         [Category("Data")]
         [LocalizedDisplayName("DisplayNameFieldBinaryData")]
         [Browsable(false)]
+        [LocalizedDescription("DisplayDescriptionBinaryData"), DefaultValue(null), PropertyOrder(61)]
+        [Editor(typeof(FieldBinaryEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [TypeConverter(typeof(ExpandableObjectConverter))]
+        [PropertiesComparerIgnore]
+        [ExternalParameterCondition(EditMode.Design)]
         public virtual byte[] BinaryData
         {
             // A null array in the file item is replaced with an empty one and stored back, so
@@ -906,6 +913,7 @@ namespace DalleTro.Elements
         }
 
         [Browsable(false)]
+        [LocalizedCategory("DisplayCategoryFieldJoin"), LocalizedDisplayName("DisplayNameJoinLong"), LocalizedDescription("DisplayDescriptionJoinLong"), PropertyOrder(62)]
         public virtual LayoutFileItemJoin[] Join
         {
             get

@@ -108,6 +108,7 @@ namespace DalleTro.Elements
 		/// </summary>
 		[DefaultValue("")]
 		[LocalizedDisplayName("DisplayNameName")]
+		[PropertiesComparerIgnore]
 		public override string Name
 		{
 			get

@@ -127,28 +127,40 @@ namespace DalleTro.Elements
             {
                 if (LineLength != value)
                 {
-                    LayoutUndoTransaction transaction = StartTransaction();
-                    try
-                    {
-                        MeasureTypes unitOfLength = LibraryConfiguration.Default.UnitOfLength;
-                        int dotValue = ConvertMeasureTypeToDot(value, unitOfLength);
-                        if (value > 0)
-                        {
-                            // 指定値が0より大きいときは、切り捨てて誤って0にしないようにする
-                            dotValue = Math.Max(dotValue, 1);
-                        }
-
-                        PropertyDescriptor thisProperty = TypeDescriptorUtility.GetProperty(this, "LineLength");
-                        PropertyInputCheck.CheckInputLineLength(dotValue, this, unitOfLength, thisProperty);
-
-                        SetFieldValue(transaction, mLayoutFileItem, (Direction == LineDirectionTypes.Horizontal) ? "Width" : "Height", dotValue);
-                        SetSize();
-                    }
-                    finally
-                    {
-                        CommitTransaction(transaction);
-                    }
+                    SetLineSize(value, "LineLength", (Direction == LineDirectionTypes.Horizontal) ? "Width" : "Height", PropertyInputCheck.CheckInputLineLength);
                 }
+            }
+        }
+
+        /// <summary>
+        /// 線の長さまたは太さを、入力チェックをしてから元に戻せるように設定します
+        /// </summary>
+        /// <param name="value">設定する値(単位はライブラリ設定の長さの単位)</param>
+        /// <param name="propertyName">入力チェックで表示するプロパティ名</param>
+        /// <param name="fieldName">ドット値を設定するファイル要素のフィールド名</param>
+        /// <param name="check">入力チェック</param>
+        private void SetLineSize(decimal value, string propertyName, string fieldName, Action<int, LayoutItemLine, MeasureTypes, PropertyDescriptor> check)
+        {
+            LayoutUndoTransaction transaction = StartTransaction();
+            try
+            {
+                MeasureTypes unitOfLength = LibraryConfiguration.Default.UnitOfLength;
+                int dotValue = ConvertMeasureTypeToDot(value, unitOfLength);
+                if (value > 0)
+                {
+                    // 指定値が0より大きいときは、切り捨てて誤って0にしないようにする
+                    dotValue = Math.Max(dotValue, 1);
+                }
+
+                PropertyDescriptor thisProperty = TypeDescriptorUtility.GetProperty(this, propertyName);
+                check(dotValue, this, unitOfLength, thisProperty);
+
+                SetFieldValue(transaction, mLayoutFileItem, fieldName, dotValue);
+                SetSize();
+            }
+            finally
+            {
+                CommitTransaction(transaction);
             }
         }
 
@@ -225,26 +237,7 @@ namespace DalleTro.Elements
             {
                 if (LineWidth != value)
                 {
-                    LayoutUndoTransaction transaction = StartTransaction();
-                    try
-                    {
-                        MeasureTypes unitOfLength = LibraryConfiguration.Default.UnitOfLength;
-                        int dotValue = ConvertMeasureTypeToDot(value, unitOfLength);
-                        if (value > 0)
-                        {
-                            dotValue = Math.Max(dotValue, 1);
-                        }
-
-                        PropertyDescriptor thisProperty = TypeDescriptorUtility.GetProperty(this, "LineWidth");
-                        PropertyInputCheck.CheckInputLineWidth(dotValue, this, unitOfLength, thisProperty);
-
-                        SetFieldValue(transaction, mLayoutFileItem, (Direction == LineDirectionTypes.Horizontal) ? "Height" : "Width", dotValue);
-                        SetSize();
-                    }
-                    finally
-                    {
-                        CommitTransaction(transaction);
-                    }
+                    SetLineSize(value, "LineWidth", (Direction == LineDirectionTypes.Horizontal) ? "Height" : "Width", PropertyInputCheck.CheckInputLineWidth);
                 }
             }
         }

@@ -634,7 +634,7 @@ namespace DalleTro.Elements
         /// </summary>
         public ProjectPresetLayout GetProjectPresetLayout(DataRow dataRow)
         {
-            string text = GetString(dataRow, PresetTableDefinitionTypes.LayoutNo);
+            string text = ToLayoutNoString(GetString(dataRow, PresetTableDefinitionTypes.LayoutNo));
             if (UseMultipleLayout)
             {
                 text = text.Split('|')[0];
@@ -653,7 +653,7 @@ namespace DalleTro.Elements
         public List<ProjectPresetLayout> GetProjectPresetLayoutList(DataRow dataRow)
         {
             List<ProjectPresetLayout> result = new List<ProjectPresetLayout>();
-            string text = GetString(dataRow, PresetTableDefinitionTypes.LayoutNo);
+            string text = ToLayoutNoString(GetString(dataRow, PresetTableDefinitionTypes.LayoutNo));
             string[] parts = text.Split('|');
             string list = (parts.Length == 2) ? parts[1] : parts[0];
             if (list == "*")
@@ -675,6 +675,22 @@ namespace DalleTro.Elements
                 }
             }
             return result;
+        }
+
+        /// <summary>
+        /// データ入力画面が表示するレイアウトの名前(「[番号] 名前」、複数の場合は既定のレイアウト)を番号に戻します。
+        /// </summary>
+        private string ToLayoutNoString(string text)
+        {
+            string[] parts = text.Split('|');
+            foreach (ProjectPresetLayout layout in (mProjectFinder == null) ? new List<ProjectPresetLayout>() : mProjectFinder.PresetLayouts)
+            {
+                if (layout != null && parts[0] == layout.ToString())
+                {
+                    parts[0] = layout.No.ToString(CultureInfo.InvariantCulture);
+                }
+            }
+            return string.Join("|", parts);
         }
 
         private ProjectPresetLayout FindPresetLayout(int layoutNo)
@@ -932,6 +948,10 @@ namespace DalleTro.Elements
                 if (mCheckDataReplaceValues.TryGetValue(definition.Name, out replace) && value == replace.Key)
                 {
                     value = replace.Value;
+                }
+                if (definition.DefinitionType == PresetTableDefinitionTypes.LayoutNo)
+                {
+                    value = ToLayoutNoString(value);
                 }
                 try
                 {

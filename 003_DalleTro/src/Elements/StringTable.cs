@@ -2500,7 +2500,7 @@ namespace DalleTro.Elements
             {
                 // Replace clears the table first, so every imported record then counts as new and
                 // is appended.
-                if (existingDataHandling == ExistingDataHandlingType.Remove)
+                if (existingDataHandling == ExistingDataHandlingType.Replace)
                 {
                     // すべてのレコードを削除する
                     StringTableRemoveRecordsCommand removeAllCommand = new StringTableRemoveRecordsCommand(mRecords, mRecords.Values);

@@ -77,6 +77,66 @@ namespace DalleTro.Files
 		/// </summary>
 		Calendar,
 
+		/// <summary>
+		/// レシート (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Receipt,
+
+		/// <summary>
+		/// ジャーナル (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Journal,
+
+		/// <summary>
+		/// バーコード (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Barcode,
+
+		/// <summary>
+		/// 反転文字 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		NegativeText,
+
+		/// <summary>
+		/// メディア文字 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		MediaText,
+
+		/// <summary>
+		/// QRコード (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		QRCode,
+
+		/// <summary>
+		/// メディア反転文字 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		NegativeMediaText,
+
+		/// <summary>
+		/// 日付の並び (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		DateArray,
+
+		/// <summary>
+		/// 和暦日付の並び (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		DateJapaneseArray,
+
+		/// <summary>
+		/// 時刻の並び (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		TimeArray,
+
 	};
 
 	/// <summary>
@@ -147,10 +207,6 @@ namespace DalleTro.Files
 		/// レイアウト
 		/// </summary>
 		Layout,
-		/// <summary>
-		/// 共通設定
-		/// </summary>
-		CommonSettings,
 	}
 
 	/// <summary>
@@ -479,6 +535,10 @@ namespace DalleTro.Files
 		/// 数値
 		/// </summary>
 		Number,
+		/// <summary>
+		/// マスターコード
+		/// </summary>
+		MasterCode,
 	}
 	/// <summary>
 	/// バーコード属性精度優先を表す値
@@ -747,6 +807,11 @@ namespace DalleTro.Files
 		/// </summary>
 		Horizontal = 0, 
 		Vertical = 1, 
+		/// <summary>
+		/// 斜線 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Slash = 2,
 	}
 	/// <summary>
 	/// トークンの種類を表す値
@@ -877,6 +942,21 @@ namespace DalleTro.Files
 		/// </summary>
 		[Browsable(false)]
 		Boolean		= 12,
+		/// <summary>
+		/// 整数 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Integer		= 13,
+		/// <summary>
+		/// 数字 (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		Numeric		= 14,
+		/// <summary>
+		/// タイムスタンプ (プロパティの選択肢には出しません)
+		/// </summary>
+		[Browsable(false)]
+		TimeStamp	= 15,
 	}
 	/// <summary>
 	/// データ比較を表す値

@@ -41,28 +41,24 @@ namespace DalleTro.Files {
       // A copy keeps every setting but is not tied to this entry's file, so its path is cleared.
       result.Path = string.Empty;
 
-      result.DataColumnSettings = CloneDataColumnSettings(this.DataColumnSettings);
+      // A null list stays null in the copy. Otherwise each item is cloned into a new list, and
+      // null items are kept in the same positions.
+      if (this.DataColumnSettings != null) {
+        result.DataColumnSettings = new List<ProjectFileDataColumnSetting>();
+        foreach (ProjectFileDataColumnSetting item in this.DataColumnSettings) {
+          if (item == null) {
+            result.DataColumnSettings.Add(null);
+          } else {
+            result.DataColumnSettings.Add((ProjectFileDataColumnSetting)item.Clone());
+          }
+        }
+      }
       // A null ImportSettings stays null in the copy.
       if (this.ImportSettings != null) {
         result.ImportSettings = (ProjectFileTableImportSettings)this.ImportSettings.Clone();
       }
 
       return result;
-    }
-
-    /// <summary>
-    /// Deep-copies the column settings of a table or preset table entry. A null list stays null.
-    /// Otherwise each item is cloned into a new list, and null items keep their positions.
-    /// </summary>
-    internal static List<ProjectFileDataColumnSetting> CloneDataColumnSettings(List<ProjectFileDataColumnSetting> columns) {
-      if (columns == null) {
-        return null;
-      }
-      List<ProjectFileDataColumnSetting> copy = new List<ProjectFileDataColumnSetting>();
-      foreach (ProjectFileDataColumnSetting item in columns) {
-        copy.Add(item == null ? null : (ProjectFileDataColumnSetting)item.Clone());
-      }
-      return copy;
     }
 
     #endregion
@@ -134,10 +130,12 @@ namespace DalleTro.Files {
       // Copied the same way as a table entry: the settings are deep-copied and the path cleared.
       ProjectFilePresetTable result = (ProjectFilePresetTable)this.MemberwiseClone(false);
       result.Path = string.Empty;
-      result.DataColumnSettings = ProjectFileTable.CloneDataColumnSettings(this.DataColumnSettings);
-      if (this.ImportSettings != null) {
-        result.ImportSettings = (ProjectFileTableImportSettings)this.ImportSettings.Clone();
-      }
+      ProjectFileTable table = new ProjectFileTable();
+      table.DataColumnSettings = this.DataColumnSettings;
+      table.ImportSettings = this.ImportSettings;
+      table = (ProjectFileTable)table.Clone();
+      result.DataColumnSettings = table.DataColumnSettings;
+      result.ImportSettings = table.ImportSettings;
       return result;
     }
 

@@ -1906,20 +1906,17 @@ namespace DalleTro.PrinterInfos
             // ---------
             // データセットの取得
             // ---------
-            // The DataSet is published only once it is fully read, so a command build on another
-            // thread never sees a half-loaded set.
-            DataSet _dataSet = new DataSet();
+            mInputDeviceInfoDataSet = new DataSet();
             // The invariant culture keeps parsing and comparisons of numbers and dates independent
             // of the user's regional settings.
-            _dataSet.Locale = CultureInfo.InvariantCulture;
+            mInputDeviceInfoDataSet.Locale = CultureInfo.InvariantCulture;
 
             try
             {
                 // The schema must be loaded before the data so that table and column types come
                 // from the schema rather than being inferred.
-                _dataSet.ReadXmlSchema(_schemaFilePath);
-                _dataSet.ReadXml(_filePath);
-                mInputDeviceInfoDataSet = _dataSet;
+                mInputDeviceInfoDataSet.ReadXmlSchema(_schemaFilePath);
+                mInputDeviceInfoDataSet.ReadXml(_filePath);
             }
             catch
             {

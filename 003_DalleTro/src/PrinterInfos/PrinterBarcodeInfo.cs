@@ -419,8 +419,8 @@ namespace DalleTro.PrinterInfos {
         // ***********************************************************************
         private static void ConstractBarcodeTypes() {
             // Lazy, one-time initialisation. There is no locking, so two threads could build the
-            // map at the same time; each fills its own map and publishes it only when complete, so
-            // either result gives the same lookups.
+            // map at the same time; each builds a complete map, so either result gives the same
+            // lookups.
             if (mBarcodeTypes != null)
                 return;
 
@@ -429,16 +429,15 @@ namespace DalleTro.PrinterInfos {
             TypeConverter converter = TypeDescriptor.GetConverter(typeof(BarcodeTypes));
             ICollection list = ((converter != null ? converter.GetStandardValues() : null));
             if (list != null) {
-                Dictionary<string, BarcodeTypes> barcodeTypes = new Dictionary<string, BarcodeTypes>();
+                mBarcodeTypes = new Dictionary<string, BarcodeTypes>();
                 foreach (object inValue in list) {
                     if (inValue is BarcodeTypes) {
                         BarcodeTypes value = (BarcodeTypes)inValue;
                         // Add would throw on a duplicate name; enum member names are unique, so
                         // this cannot happen here.
-                        barcodeTypes.Add(value.ToString(), value);
+                        mBarcodeTypes.Add(value.ToString(), value);
                     }
                 }
-                mBarcodeTypes = barcodeTypes;
             }
         }
 
@@ -458,14 +457,13 @@ namespace DalleTro.PrinterInfos {
             TypeConverter converter = TypeDescriptor.GetConverter(typeof(CheckDigitTypes));
             ICollection list = ((converter != null ? converter.GetStandardValues() : null));
             if (list != null) {
-                Dictionary<string, CheckDigitTypes> checkDigitTypes = new Dictionary<string, CheckDigitTypes>();
+                mCheckDigitTypes = new Dictionary<string, CheckDigitTypes>();
                 foreach (object inValue in list) {
                     if (inValue is CheckDigitTypes) {
                         CheckDigitTypes value = (CheckDigitTypes)inValue;
-                        checkDigitTypes.Add(value.ToString(), value);
+                        mCheckDigitTypes.Add(value.ToString(), value);
                     }
                 }
-                mCheckDigitTypes = checkDigitTypes;
             }
         }
     }

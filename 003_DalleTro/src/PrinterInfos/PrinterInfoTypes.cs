@@ -382,14 +382,6 @@ namespace DalleTro.PrinterInfos
 		/// 前置
 		/// </summary>
 		Pre,
-		/// <summary>
-		/// ユーザー指定
-		/// </summary>
-		UserDesinated,
-		/// <summary>
-		/// Telrivia 変更
-		/// </summary>
-		TelriviaChange,
 	}
 
 	/// <summary>

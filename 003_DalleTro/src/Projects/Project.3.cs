@@ -292,6 +292,8 @@ namespace DalleTro.Projects
             // Save and ChangePrinter are bit flags, so both can be set at once and each is tested
             // on its own.
             // SaveAsAndChangeExtension is a Save As too; the dialog's filter gives the new extension.
+            // Every other kind (None, Normal, Overwrite, Archive, All, ...) saves in place, and asks
+            // for a path only when the project has none yet.
             bool saveAs = (save & SaveProjectType.SaveAs) == SaveProjectType.SaveAs
                 || (save & SaveProjectType.SaveAsAndChangeExtension) == SaveProjectType.SaveAsAndChangeExtension;
             bool changePrinter = (save & SaveProjectType.ChangePrinter) == SaveProjectType.ChangePrinter;

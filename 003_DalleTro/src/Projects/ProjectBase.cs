@@ -421,5 +421,44 @@ namespace DalleTro.Projects
         {
             return new OperationMessageCollection();
         }
+
+        /// <summary>番号付きのファイル名("#0001_名前"など)から番号の部分を除いた名前を返します。</summary>
+        /// <param name="fileNameFormat">ファイル名の書式({0}が番号、{1}が名前)</param>
+        /// <param name="no">番号</param>
+        protected string GetNameWithoutNo(string fileNameFormat, int no)
+        {
+            string fileName = FileName;
+            if (fileName == null)
+            {
+                return null;
+            }
+            string prefix = string.Format(System.Globalization.CultureInfo.InvariantCulture, fileNameFormat, no, string.Empty);
+            return fileName.StartsWith(prefix, StringComparison.Ordinal) ? fileName.Substring(prefix.Length) : fileName;
+        }
+
+        /// <summary>番号が既にあれば、重複エラーを投げます。</summary>
+        protected static void CheckDuplicateNo(bool exists, PropertyDescriptor propDesc)
+        {
+            if (exists)
+            {
+                string parameterName = PropertyInputCheck.GetParameterName(propDesc);
+                throw new ArgumentException(string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                    ErrorMessage.DuplicateError, parameterName));
+            }
+        }
+
+        /// <summary>ファイル名を変更して、プロジェクトを保存します。変更が取り消されたときは何もしません。</summary>
+        /// <param name="changeFileName">ファイル名を変更する処理</param>
+        protected void ChangeFileNameAndSave(Action changeFileName)
+        {
+            try
+            {
+                changeFileName();
+                this.ProjectFinder.Project.SaveProjectAndArchive();
+            }
+            catch (CancelChangingFileNameException)
+            {
+            }
+        }
     }
 }

@@ -224,14 +224,7 @@ namespace DalleTro.Projects {
         /// <summary>名前</summary>
         [Browsable(true)]
         public override string Name {
-            get {
-                string fileName = FileName;
-                if (fileName == null) {
-                    return null;
-                }
-                string prefix = string.Format(CultureInfo.InvariantCulture, ExCharFileNameFormat, No, string.Empty);
-                return fileName.StartsWith(prefix, StringComparison.Ordinal) ? fileName.Substring(prefix.Length) : fileName;
-            }
+            get { return GetNameWithoutNo(ExCharFileNameFormat, No); }
             set {
                 if (Name == value) {
                     return;
@@ -239,12 +232,7 @@ namespace DalleTro.Projects {
                 ProjectItemFinder projectFinder = this.ProjectFinder;
                 PropertyDescriptor propDesc = TypeDescriptorUtility.GetProperty(this, "Name", false);
                 PropertyInputCheck.CheckInputExCharName(value, projectFinder.PrinterInfo, projectFinder.InputDeviceInfo, propDesc);
-                try {
-                    ChangeFileName(0, value, true);
-                    projectFinder.Project.SaveProjectAndArchive();
-                } catch (CancelChangingFileNameException) {
-                    return;
-                }
+                ChangeFileNameAndSave(() => ChangeFileName(0, value, true));
             }
         }
 
@@ -258,18 +246,8 @@ namespace DalleTro.Projects {
                 ProjectItemFinder projectFinder = this.ProjectFinder;
                 PropertyDescriptor propDesc = TypeDescriptorUtility.GetProperty(this, "No", false);
                 PropertyInputCheck.CheckInputExCharNo(value, projectFinder.PrinterInfo, propDesc);
-                if (projectFinder.Project.IsExistExCharNo(value)) {
-                    string parameterName = PropertyInputCheck.GetParameterName(propDesc);
-                    string message = string.Format(CultureInfo.InvariantCulture,
-                        Language.ErrorMessage.DuplicateError, parameterName);
-                    throw new ArgumentException(message);
-                }
-                try {
-                    ChangeFileName(value, null, true);
-                    projectFinder.Project.SaveProjectAndArchive();
-                } catch (CancelChangingFileNameException) {
-                    return;
-                }
+                CheckDuplicateNo(projectFinder.Project.IsExistExCharNo(value), propDesc);
+                ChangeFileNameAndSave(() => ChangeFileName(value, null, true));
             }
         }
 

@@ -269,14 +269,7 @@ namespace DalleTro.Projects {
         /// <summary>名前</summary>
         [Browsable(true)]
         public override string Name {
-            get {
-                string fileName = FileName;
-                if (fileName == null) {
-                    return null;
-                }
-                string prefix = string.Format(CultureInfo.InvariantCulture, GraphicFileNameFormat, No, string.Empty);
-                return fileName.StartsWith(prefix, StringComparison.Ordinal) ? fileName.Substring(prefix.Length) : fileName;
-            }
+            get { return GetNameWithoutNo(GraphicFileNameFormat, No); }
             set {
                 if (Name == value) {
                     return;
@@ -284,12 +277,7 @@ namespace DalleTro.Projects {
                 ProjectItemFinder projectFinder = this.ProjectFinder;
                 PropertyDescriptor propDesc = TypeDescriptorUtility.GetProperty(this, "Name", false);
                 PropertyInputCheck.CheckInputGraphicName(value, projectFinder.PrinterInfo, projectFinder.InputDeviceInfo, propDesc);
-                try {
-                    ChangeFileName(0, value, true);
-                    projectFinder.Project.SaveProjectAndArchive();
-                } catch (CancelChangingFileNameException) {
-                    return;
-                }
+                ChangeFileNameAndSave(() => ChangeFileName(0, value, true));
             }
         }
 
@@ -303,18 +291,8 @@ namespace DalleTro.Projects {
                 ProjectItemFinder projectFinder = this.ProjectFinder;
                 PropertyDescriptor propDesc = TypeDescriptorUtility.GetProperty(this, "No", false);
                 PropertyInputCheck.CheckInputGraphicNo(value, projectFinder.InputDeviceInfo, propDesc);
-                if (projectFinder.Project.IsExistGraphicNo(value)) {
-                    string parameterName = PropertyInputCheck.GetParameterName(propDesc);
-                    string message = string.Format(CultureInfo.InvariantCulture,
-                        Language.ErrorMessage.DuplicateError, parameterName);
-                    throw new ArgumentException(message);
-                }
-                try {
-                    ChangeFileName(value, null, true);
-                    projectFinder.Project.SaveProjectAndArchive();
-                } catch (CancelChangingFileNameException) {
-                    return;
-                }
+                CheckDuplicateNo(projectFinder.Project.IsExistGraphicNo(value), propDesc);
+                ChangeFileNameAndSave(() => ChangeFileName(value, null, true));
             }
         }
 
