@@ -26,7 +26,8 @@ namespace Tests
 
 		/// <summary>
 		/// Opens a saved project with one empty layout in the main frame, as SylaRio.exe started
-		/// with the file does, picks the tool of the main frame and drags it over the layout.
+		/// with the file does, picks the tool of the main frame, drags it over the layout and saves
+		/// the project.
 		/// </summary>
 		/// <returns>The items on the layout afterwards.</returns>
 		private static List<LayoutItem> DragTool(MdiMainFrame.LayoutObjectType tool)
@@ -58,6 +59,8 @@ namespace Tests
 					Mouse(window, "OnMouseUp", MouseButtons.Left, 1, end);
 
 					List<LayoutItem> items = new List<LayoutItem>(projectLayout.GetLayout().UserItems);
+					// Saved as a new project file, as File > Save As does.
+					Assert.False(project.SaveAllAs(Path.Combine(directory, "Saved" + PathUtils.Default.ProjectArchiveExtension(false)), false, null).Cancel);
 					window.CloseWithoutSave();
 					project.Close();
 					return items;

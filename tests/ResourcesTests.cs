@@ -12,6 +12,16 @@ namespace Tests
 	public class ResourcesTests
 	{
 		[Fact]
+		public void ShippedPrinterListGivesAnEnabledDeviceWithFontsAndBarcodes()
+		{
+			PrinterInfo printer = TestProjects.ShippedDevice().PrinterInfo;
+			// Fonts without a family are dropped, so the font proves the family link.
+			PrinterFontInfo font = Assert.Single(printer.Fonts);
+			Assert.Same(Assert.Single(printer.FontFamilies), font.FontFamily);
+			Assert.Collection(printer.Barcodes, b => Assert.Equal(BarcodeTypes.JAN13, b.Type), b => Assert.Equal(BarcodeTypes.CODE39, b.Type));
+		}
+
+		[Fact]
 		public void ShippedSampleOpensOnTheShippedPrinterForImportSample()
 		{
 			DeviceInfo device = TestProjects.ShippedDevice();
