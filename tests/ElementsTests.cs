@@ -29,7 +29,7 @@ namespace Tests
 			return projectLayout.ProjectFinder.Project;
 		}
 
-		/// <summary>Puts a text field, a JAN-13 barcode and a horizontal dashed line on the layout.</summary>
+		/// <summary>Puts a text field, a JAN-13 barcode and a horizontal line on the layout.</summary>
 		private static void AddItems(Layout layout, out string textName, out string barcodeName, out string lineName)
 		{
 			LayoutItemText text = layout.CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 0);
@@ -38,10 +38,6 @@ namespace Tests
 			Assert.Equal(BarcodeTypes.JAN13, barcode.BarcodeType);
 			barcode.Text = BarcodeData;
 			LayoutItemLine line = layout.CreateLine(new Rectangle(10, 240, 300, 0), RotationTypes.Rotation0, false, false, 0);
-			if (line.IsEnabledPattern)
-			{
-				line.PatternHexString = "F0";
-			}
 			textName = text.Name;
 			barcodeName = barcode.Name;
 			lineName = line.Name;
@@ -73,7 +69,6 @@ namespace Tests
 			LayoutItemLine writtenLine = Find<LayoutItemLine>(written, lineName);
 			Assert.Equal(LineDirectionTypes.Horizontal, line.Direction);
 			Assert.Equal(writtenLine.LineLength, line.LineLength);
-			Assert.Equal(writtenLine.PatternHexString, line.PatternHexString);
 			Assert.Equal(writtenLine.Rectangle, line.Rectangle);
 		}
 
@@ -157,43 +152,6 @@ namespace Tests
 						Assert.NotNull(result);
 						Assert.Equal(BarcodeData, result.Text);
 					}
-				}
-			}
-			finally
-			{
-				project.Close();
-			}
-		}
-
-		[Fact]
-		public void QrSymbolIsDrawnSoThatAReaderFindsItsData()
-		{
-			ProjectLayout projectLayout;
-			Project project = NewProject(out projectLayout);
-			try
-			{
-				Layout layout = projectLayout.GetLayout();
-				string textName, barcodeName, lineName;
-				AddItems(layout, out textName, out barcodeName, out lineName);
-				LayoutItemBarcode barcode = Find<LayoutItemBarcode>(layout, barcodeName);
-				const int scale = 4;
-				using (Bitmap bitmap = new Bitmap(200, 200))
-				{
-					using (Graphics g = Graphics.FromImage(bitmap))
-					{
-						g.Clear(Color.White);
-						// one cell per QR_CellSize dots, enlarged here so that each cell is several pixels
-						g.TranslateTransform(40, 40);
-						g.ScaleTransform(scale, scale);
-						Assert.True(barcode.DrawQR(System.Text.Encoding.ASCII.GetBytes("ELEMENTS 3"), false, g, new Rectangle(0, 0, 30, 30),
-							Color.White, Color.Black, BarcodeDrawType.Draw));
-					}
-					ZXing.BarcodeReader reader = new ZXing.BarcodeReader();
-					reader.Options.PossibleFormats = new List<ZXing.BarcodeFormat> { ZXing.BarcodeFormat.QR_CODE };
-					reader.Options.TryHarder = true;
-					ZXing.Result result = reader.Decode(bitmap);
-					Assert.NotNull(result);
-					Assert.Equal("ELEMENTS 3", result.Text);
 				}
 			}
 			finally

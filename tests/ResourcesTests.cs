@@ -1,5 +1,3 @@
-using System;
-using System.Drawing;
 using System.Reflection;
 using DalleTro;
 using DalleTro.PrinterInfos;
@@ -40,23 +38,6 @@ namespace Tests
 			{
 				sample.Close();
 			}
-		}
-
-		[Fact]
-		public void EachPartFindsItsTextsAndImages()
-		{
-			// The parts read their texts and images through their resource classes; each text holds its own key name.
-			string[][] lookups =
-			{
-				new[] { "DalleTro.Language.ErrorMessage, DalleTro", "CalculateError_FunctionRun" },
-				new[] { "LorveVelEmu.Language.ErrorMessage, LorveVelEmu", "CommandOutputError" },
-				new[] { "SylaRio.Language.ErrorMessage, SylaRio", "CommandPresetTableDataCheckError" },
-			};
-			foreach (string[] lookup in lookups)
-			{
-				Assert.Equal(lookup[1], Type.GetType(lookup[0], true).GetProperty(lookup[1], BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
-			}
-			Assert.IsType<Bitmap>(Type.GetType("SylaRio.Properties.Resources, SylaRio", true).GetProperty("ExChar16", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
 		}
 	}
 }

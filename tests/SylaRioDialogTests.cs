@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using DalleTro;
@@ -203,9 +204,34 @@ namespace Tests
 			Assert.Contains("SECOND2", File.ReadAllText(jobs[1], Encoding.ASCII));
 		}
 
+		/// <summary>
+		/// Types the path into the file dialog that a job opens and presses its Save button, as a user
+		/// does (Mono's file dialog is a form of its own, which ModalAnswer leaves alone).
+		/// </summary>
+		private static Timer AnswerFileDialog(string path)
+		{
+			Timer timer = new Timer { Interval = 200 };
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					FileDialog owner = form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form) as FileDialog;
+					if (owner != null && form.Visible)
+					{
+						timer.Stop();
+						((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner)).Text = path;
+						((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner)).PerformClick();
+						return;
+					}
+				}
+			};
+			timer.Start();
+			return timer;
+		}
+
 		private static DataTable PresetData(PresetDataEntryDialog dialog)
 		{
-			return (DataTable)typeof(PresetDataEntryDialog).GetProperty("PresetDataTable", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialog);
+			return (DataTable)typeof(PresetDataEntryDialog).GetProperty("PresetDataTable", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
 		}
 
 		[Fact]
@@ -220,7 +246,8 @@ namespace Tests
 			text.DataSet = true;
 			project.SaveLayout(template, true);
 			string csv = Path.Combine(TestProjects.NewFolder("preset"), "Presets.csv");
-			using (ModalAnswer answer = new ModalAnswer())
+			// Mono's file dialog form is answered with the file below.
+			using (ModalAnswer answer = new ModalAnswer(typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic)))
 			{
 				using (PresetDataEntryDialog dialog = new PresetDataEntryDialog(project, template, null))
 				{
@@ -238,11 +265,13 @@ namespace Tests
 						}
 					}
 					data.Rows.Add(row);
-					// What Export writes for the file chosen (a comma file): a copy with numbers for names.
-					DataTable exported = data.Copy();
-					Call(dialog, "ConvertContainMasterNameToRegNumber", exported);
-					DelimiterTypes delimiter = (DelimiterTypes)typeof(PresetDataEntryDialog).GetMethod("GetDelimitersType", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { csv });
-					TextFileUtility.WriteDataTable(csv, exported, delimiter, true, Encoding.Default, true);
+					// Export, with the comma file typed into the save dialog; one message tells its end.
+					using (Timer fileDialog = AnswerFileDialog(csv))
+					{
+						Call(dialog, "buttonExport_Click", dialog, EventArgs.Empty);
+					}
+					Assert.Single(answer.Answered);
+					answer.Answered.Clear();
 					dialog.Hide();
 				}
 				// Import with the file chosen, into a data entry without data.

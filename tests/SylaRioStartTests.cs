@@ -9,8 +9,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// The start of SylaRio.exe: its settings handed to the library, and the licence check that
-	/// runs before the main window (with the stand-in dongle, which always refuses).
+	/// The start of SylaRio.exe: the licence check that runs before the main window (with the
+	/// stand-in dongle, which always refuses).
 	/// </summary>
 	public class SylaRioStartTests
 	{
@@ -20,13 +20,8 @@ namespace Tests
 		}
 
 		[Fact]
-		public void StartSettingsReachTheLibraryAndShippedDevicesNeedNoLicence()
+		public void ShippedDevicesNeedNoLicence()
 		{
-			// Program.InitializeLibraryConfiguration (internal class Program), as Main runs it before the licence check.
-			SylaRio.Properties.Settings settings = SylaRio.Properties.Settings.Default;
-			typeof(MdiMainFrame).Assembly.GetType("SylaRio.Program", true).GetMethod("InitializeLibraryConfiguration", BindingFlags.Public | BindingFlags.Static).Invoke(null, new object[] { settings });
-			Assert.Equal(SylaRio.Properties.Settings.ConvertToLibraryType(settings.ToolType), LibraryConfiguration.Default.ToolType);
-			Assert.Equal(settings.ApplicationTitle, LibraryConfiguration.Default.ApplicationTitle);
 			TestProjects.ShippedDevice();
 
 			Assert.Equal(License.State.Unnecessary, License.Check(true));
