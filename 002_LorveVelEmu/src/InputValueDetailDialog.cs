@@ -8,15 +8,30 @@ using LorveVelEmu.Properties;
 namespace LorveVelEmu
 {
     /// <summary>
-    /// Edits the device number written into the layouts for preview and test print. OK closes the
-    /// dialog only for a number from 0 to the input device's PrinterNoMax (any number of 0 or
-    /// more when the device gives no maximum).
+    /// 詳細設定ダイアログ
+    /// プレビューと試験印刷でレイアウトに設定する号機番号を編集します。OKで閉じるのは、0から入力端末の
+    /// PrinterNoMaxまでの番号のときだけです（入力端末に最大値がないときは0以上の番号）。
     /// </summary>
     public partial class InputValueDetailDialog : Form
     {
-        int mPrinterNo;
-        int mPrinterNoMax;
+        #region メンバ変数
+        /// <summary>
+        /// 号機番号
+        /// </summary>
+        private int mPrinterNo;
 
+        /// <summary>
+        /// 号機番号の最大値（0以下のときは上限なし）
+        /// </summary>
+        private int mPrinterNoMax;
+        #endregion
+
+        #region コンストラクタ
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="printerNo">号機番号</param>
+        /// <param name="deviceInfo">入力端末情報</param>
         public InputValueDetailDialog(int printerNo, InputDeviceInfo deviceInfo)
         {
             InitializeComponent();
@@ -27,16 +42,23 @@ namespace LorveVelEmu
             mPrinterNoMax = (deviceInfo == null) ? 0 : deviceInfo.ExtendedCommandInfo.PrinterNoMax;
             textBoxPrinterNo.Text = printerNo.ToString(CultureInfo.InvariantCulture);
         }
+        #endregion
 
+        #region プロパティ
         /// <summary>
-        /// The device number, changed only when the dialog closed with OK.
+        /// 号機番号（OKで閉じたときだけ変更される）
         /// </summary>
         public int PrinterNo
         {
             get { return mPrinterNo; }
         }
+        #endregion
 
-        void buttonOK_Click(object sender, EventArgs e)
+        #region OKボタンイベント
+        /// <summary>
+        /// OKボタンクリック時
+        /// </summary>
+        private void buttonOK_Click(object sender, EventArgs e)
         {
             int printerNo;
             bool valid = int.TryParse(textBoxPrinterNo.Text, NumberStyles.None, CultureInfo.InvariantCulture, out printerNo)
@@ -52,5 +74,6 @@ namespace LorveVelEmu
             mPrinterNo = printerNo;
             DialogResult = DialogResult.OK;
         }
+        #endregion
     }
 }

@@ -7,11 +7,17 @@ using LorveVelEmu.Properties;
 namespace LorveVelEmu
 {
     /// <summary>
-    /// Lists the layouts of a project and lets the user pick one. OK is enabled only while a
-    /// layout is selected; a double click on a layout also chooses it.
+    /// レイアウト選択ダイアログ
+    /// プロジェクトのレイアウトを一覧表示し、1つを選択させます。OKボタンはレイアウトが選択されている間だけ
+    /// 有効です。レイアウトのダブルクリックでも選択できます。
     /// </summary>
     public partial class LayoutSelectionDialog : Form
     {
+        #region コンストラクタ
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="layouts">選択できるレイアウト</param>
         public LayoutSelectionDialog(IList<ProjectLayout> layouts)
         {
             InitializeComponent();
@@ -27,26 +33,37 @@ namespace LorveVelEmu
             }
             buttonOK.Enabled = listBoxLayouts.SelectedIndex >= 0;
         }
+        #endregion
 
+        #region プロパティ
         /// <summary>
-        /// The chosen layout, or null when none is selected.
+        /// 選択されたレイアウト（選択されていないときはnull）
         /// </summary>
         public ProjectLayout SelectedLayout
         {
             get { return listBoxLayouts.SelectedItem as ProjectLayout; }
         }
+        #endregion
 
-        void listBoxLayouts_SelectedIndexChanged(object sender, EventArgs e)
+        #region リストボックスイベント
+        /// <summary>
+        /// 選択変更時
+        /// </summary>
+        private void listBoxLayouts_SelectedIndexChanged(object sender, EventArgs e)
         {
             buttonOK.Enabled = listBoxLayouts.SelectedIndex >= 0;
         }
 
-        void listBoxLayouts_DoubleClick(object sender, EventArgs e)
+        /// <summary>
+        /// ダブルクリック時
+        /// </summary>
+        private void listBoxLayouts_DoubleClick(object sender, EventArgs e)
         {
             if (listBoxLayouts.SelectedIndex >= 0)
             {
                 DialogResult = DialogResult.OK;
             }
         }
+        #endregion
     }
 }

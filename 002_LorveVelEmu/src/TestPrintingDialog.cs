@@ -11,16 +11,35 @@ using LorveVelEmu.Properties;
 namespace LorveVelEmu
 {
     /// <summary>
-    /// Runs a TestPrinting on a worker thread and shows its progress. The Cancel button asks it to
-    /// stop after the current label. The dialog closes with OK when the run completed, otherwise
-    /// with Cancel.
+    /// 試験印刷の進捗ダイアログ
+    /// 試験印刷を別スレッドで実行し、その進捗を表示します。キャンセルボタンで印刷中のラベルの後に停止を要求します。
+    /// 印刷が完了したときはOK、それ以外はキャンセルで閉じます。
     /// </summary>
     public partial class TestPrintingDialog : Form
     {
-        TestPrinting mTestPrinting;
-        Thread mThread;
-        int mTotalCount;
+        #region メンバ変数
+        /// <summary>
+        /// 試験印刷
+        /// </summary>
+        private TestPrinting mTestPrinting;
 
+        /// <summary>
+        /// 試験印刷を実行するスレッド
+        /// </summary>
+        private Thread mThread;
+
+        /// <summary>
+        /// 印刷する総枚数
+        /// </summary>
+        private int mTotalCount;
+        #endregion
+
+        #region コンストラクタ
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="projectLayout">印刷するレイアウト</param>
+        /// <param name="printerName">プリンタ名</param>
         public TestPrintingDialog(ProjectLayout projectLayout, string printerName)
         {
             InitializeComponent();
@@ -31,16 +50,23 @@ namespace LorveVelEmu
             mTotalCount = mTestPrinting.TotalCount;
             progressBarPages.Maximum = Math.Max(mTotalCount, 1);
         }
+        #endregion
 
+        #region プロパティ
         /// <summary>
-        /// The command output errors of the run.
+        /// 試験印刷で発生したコマンド出力エラー
         /// </summary>
         public List<CommandOutputException> CommandOutputExceptions
         {
             get { return mTestPrinting.CommandOutputExceptions; }
         }
+        #endregion
 
-        void TestPrintingDialog_Shown(object sender, EventArgs e)
+        #region フォームイベント
+        /// <summary>
+        /// 表示時（試験印刷を開始する）
+        /// </summary>
+        private void TestPrintingDialog_Shown(object sender, EventArgs e)
         {
             mThread = new Thread(mTestPrinting.Run);
             mThread.IsBackground = true;
@@ -48,7 +74,25 @@ namespace LorveVelEmu
             timerStatus.Start();
         }
 
-        void timerStatus_Tick(object sender, EventArgs e)
+        /// <summary>
+        /// 閉じられる時
+        /// </summary>
+        private void TestPrintingDialog_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // The dialog stays open until the worker has stopped.
+            if (mThread != null && mThread.IsAlive)
+            {
+                mTestPrinting.SetCancel();
+                e.Cancel = true;
+            }
+        }
+        #endregion
+
+        #region タイマーイベント
+        /// <summary>
+        /// 進捗の更新時
+        /// </summary>
+        private void timerStatus_Tick(object sender, EventArgs e)
         {
             TestPrinting.Statuses status = mTestPrinting.Status;
             int completed = mTestPrinting.CompletedCount;
@@ -75,21 +119,17 @@ namespace LorveVelEmu
                 DialogResult = (mTestPrinting.Status == TestPrinting.Statuses.Completed) ? DialogResult.OK : DialogResult.Cancel;
             }
         }
+        #endregion
 
-        void buttonCancel_Click(object sender, EventArgs e)
+        #region キャンセルボタンイベント
+        /// <summary>
+        /// キャンセルボタンクリック時
+        /// </summary>
+        private void buttonCancel_Click(object sender, EventArgs e)
         {
             mTestPrinting.SetCancel();
             buttonCancel.Enabled = false;
         }
-
-        void TestPrintingDialog_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            // The dialog stays open until the worker has stopped.
-            if (mThread != null && mThread.IsAlive)
-            {
-                mTestPrinting.SetCancel();
-                e.Cancel = true;
-            }
-        }
+        #endregion
     }
 }

@@ -12,13 +12,24 @@ namespace GridTextCombo
     /// </summary>
     public class DataGridViewTextComboImageEditingControl : UserControl, IDataGridViewEditingControl
     {
+        #region Field
+
         /// <summary>
         /// Kind of editor shown
         /// </summary>
-        enum EditorTypes
+        private enum EditorTypes
         {
+            /// <summary>
+            /// Text box
+            /// </summary>
             Text,
+            /// <summary>
+            /// List of the standard values
+            /// </summary>
             Combo,
+            /// <summary>
+            /// Image with the "..." button
+            /// </summary>
             Image,
         }
 
@@ -27,16 +38,53 @@ namespace GridTextCombo
         /// </summary>
         public Button button;
 
-        TextBox mTextBox;
-        ComboBox mComboBox;
-        PictureBox mPictureBox;
-        EditorTypes mEditorType;
+        /// <summary>
+        /// Editor of a text value
+        /// </summary>
+        private TextBox mTextBox;
 
-        DataGridView mDataGridView;
-        int mRowIndex;
-        bool mValueChanged;
-        bool mUpdating;
+        /// <summary>
+        /// Editor of a value with standard values
+        /// </summary>
+        private ComboBox mComboBox;
 
+        /// <summary>
+        /// Display of an image value
+        /// </summary>
+        private PictureBox mPictureBox;
+
+        /// <summary>
+        /// Kind of editor shown
+        /// </summary>
+        private EditorTypes mEditorType;
+
+        /// <summary>
+        /// Grid that hosts this control
+        /// </summary>
+        private DataGridView mDataGridView;
+
+        /// <summary>
+        /// Row index of the edited cell
+        /// </summary>
+        private int mRowIndex;
+
+        /// <summary>
+        /// Whether the value was changed by the user
+        /// </summary>
+        private bool mValueChanged;
+
+        /// <summary>
+        /// Set while a value from the cell is being shown
+        /// </summary>
+        private bool mUpdating;
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
         public DataGridViewTextComboImageEditingControl()
         {
             button = new Button();
@@ -71,9 +119,15 @@ namespace GridTextCombo
             }
         }
 
+        #endregion
+
+        #region Method
+
         /// <summary>
         /// Chooses the editor for the value type and sets the value to edit.
         /// </summary>
+        /// <param name="initialFormattedValue">Initial formatted value</param>
+        /// <param name="valueType">Type of the edited value</param>
         public void Initialize(object initialFormattedValue, Type valueType)
         {
             TypeConverter converter = TypeDescriptor.GetConverter(valueType);
@@ -107,6 +161,7 @@ namespace GridTextCombo
         /// <summary>
         /// Shows a value stored in the cell, without marking the cell as changed.
         /// </summary>
+        /// <param name="formattedValue">Formatted value of the cell</param>
         public void UpdateValue(object formattedValue)
         {
             mUpdating = true;
@@ -132,6 +187,10 @@ namespace GridTextCombo
             mValueChanged = false;
         }
 
+        #endregion
+
+        #region Property
+
         /// <summary>
         /// The text being edited (null for an image)
         /// </summary>
@@ -153,7 +212,16 @@ namespace GridTextCombo
             set { base.Text = value; }
         }
 
-        void Editor_ValueChanged(object sender, EventArgs e)
+        #endregion
+
+        #region Event
+
+        /// <summary>
+        /// Value changed in the text box or the list
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Editor_ValueChanged(object sender, EventArgs e)
         {
             // An image is set through the cell value, so only text and list edits make the cell
             // dirty.
@@ -164,16 +232,30 @@ namespace GridTextCombo
             }
         }
 
-        void Editor_KeyDown(object sender, KeyEventArgs e)
+        /// <summary>
+        /// Key pressed in an editor
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Editor_KeyDown(object sender, KeyEventArgs e)
         {
             OnKeyDown(e);
         }
 
-        void Editor_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+        /// <summary>
+        /// Key previewed in an editor
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Editor_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
             OnPreviewKeyDown(e);
         }
 
+        /// <summary>
+        /// Passes the focus on to the editor shown
+        /// </summary>
+        /// <param name="e"></param>
         protected override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus(e);
@@ -184,6 +266,7 @@ namespace GridTextCombo
         /// A character that the grid forwards to this control, when typing starts the edit, goes
         /// into the text box.
         /// </summary>
+        /// <param name="e"></param>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
@@ -195,41 +278,66 @@ namespace GridTextCombo
             }
         }
 
+        #endregion
+
         #region IDataGridViewEditingControl
+
+        /// <summary>
+        /// Grid that hosts this control
+        /// </summary>
         public DataGridView EditingControlDataGridView
         {
             get { return mDataGridView; }
             set { mDataGridView = value; }
         }
 
+        /// <summary>
+        /// Formatted value being edited (the image for an image value, else the text)
+        /// </summary>
         public object EditingControlFormattedValue
         {
             get { return (mEditorType == EditorTypes.Image) ? (object)mPictureBox.Image : Text; }
             set { UpdateValue(value); }
         }
 
+        /// <summary>
+        /// Row index of the edited cell
+        /// </summary>
         public int EditingControlRowIndex
         {
             get { return mRowIndex; }
             set { mRowIndex = value; }
         }
 
+        /// <summary>
+        /// Whether the value was changed by the user
+        /// </summary>
         public bool EditingControlValueChanged
         {
             get { return mValueChanged; }
             set { mValueChanged = value; }
         }
 
+        /// <summary>
+        /// Cursor of the editing panel
+        /// </summary>
         public Cursor EditingPanelCursor
         {
             get { return Cursors.Default; }
         }
 
+        /// <summary>
+        /// Whether the control is placed again when the value changes
+        /// </summary>
         public bool RepositionEditingControlOnValueChange
         {
             get { return false; }
         }
 
+        /// <summary>
+        /// Takes the font and colours of the cell style
+        /// </summary>
+        /// <param name="dataGridViewCellStyle">Cell style</param>
         public void ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle)
         {
             Font = dataGridViewCellStyle.Font;
@@ -239,6 +347,12 @@ namespace GridTextCombo
             mPictureBox.BackColor = BackColor;
         }
 
+        /// <summary>
+        /// Whether a key goes to the editor rather than to the grid
+        /// </summary>
+        /// <param name="keyData">Key pressed</param>
+        /// <param name="dataGridViewWantsInputKey">Whether the grid wants the key</param>
+        /// <returns>True when the editor takes the key</returns>
         public bool EditingControlWantsInputKey(Keys keyData, bool dataGridViewWantsInputKey)
         {
             switch (keyData & Keys.KeyCode)
@@ -258,11 +372,20 @@ namespace GridTextCombo
             }
         }
 
+        /// <summary>
+        /// Acquire the formatted value being edited
+        /// </summary>
+        /// <param name="context">Error context</param>
+        /// <returns>Formatted value</returns>
         public object GetEditingControlFormattedValue(DataGridViewDataErrorContexts context)
         {
             return EditingControlFormattedValue;
         }
 
+        /// <summary>
+        /// Prepares the text box for editing
+        /// </summary>
+        /// <param name="selectAll">Whether the whole text is selected</param>
         public void PrepareEditingControlForEdit(bool selectAll)
         {
             if (mEditorType == EditorTypes.Text)
@@ -277,6 +400,7 @@ namespace GridTextCombo
                 }
             }
         }
+
         #endregion
     }
 }

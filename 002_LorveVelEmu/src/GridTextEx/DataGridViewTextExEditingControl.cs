@@ -13,15 +13,51 @@ namespace LorveVelEmu.GridTextEx
     /// </summary>
     public class DataGridViewTextExEditingControl : UserControl, IDataGridViewEditingControl
     {
+        #region Field
+
+        /// <summary>
+        /// Text box that holds the edited text
+        /// </summary>
         private TextBox mTextBox;
+
+        /// <summary>
+        /// Drop-down button that opens the calculator
+        /// </summary>
         private Button mButtonDropDown;
+
+        /// <summary>
+        /// Calculator popup (made on first use)
+        /// </summary>
         private ToolStripDropDown mPopup;
+
+        /// <summary>
+        /// Expression box of the calculator
+        /// </summary>
         private TextBox mTextBoxExpression;
 
+        /// <summary>
+        /// Grid that hosts this control
+        /// </summary>
         private DataGridView mDataGridView;
+
+        /// <summary>
+        /// Row index of the edited cell
+        /// </summary>
         private int mRowIndex;
+
+        /// <summary>
+        /// Whether the value was changed by the user
+        /// </summary>
         private bool mValueChanged;
+
+        /// <summary>
+        /// Set while the value of the cell is being set
+        /// </summary>
         private bool mInitializing;
+
+        #endregion
+
+        #region Event
 
         /// <summary>
         /// Raised before the calculator popup closes; Cancel keeps it open.
@@ -33,6 +69,13 @@ namespace LorveVelEmu.GridTextEx
         /// </summary>
         public event PopupClosedEventHandler PopupClosed;
 
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
         public DataGridViewTextExEditingControl()
         {
             mTextBox = new TextBox();
@@ -52,6 +95,10 @@ namespace LorveVelEmu.GridTextEx
             ActiveControl = mTextBox;
         }
 
+        #endregion
+
+        #region Property
+
         /// <summary>
         /// The text box that holds the edited text.
         /// </summary>
@@ -60,9 +107,15 @@ namespace LorveVelEmu.GridTextEx
             get { return mTextBox; }
         }
 
+        #endregion
+
+        #region Method
+
         /// <summary>
         /// Sets the text to edit and shows or hides the calculator drop-down button.
         /// </summary>
+        /// <param name="initialFormattedValue">Initial formatted value</param>
+        /// <param name="isAddCalculatorDropdown">Whether the calculator drop-down button is shown</param>
         public void Initialize(object initialFormattedValue, bool isAddCalculatorDropdown)
         {
             mInitializing = true;
@@ -83,8 +136,16 @@ namespace LorveVelEmu.GridTextEx
             }
         }
 
+        #endregion
+
         #region Calculator
-        void ButtonDropDown_Click(object sender, EventArgs e)
+
+        /// <summary>
+        /// Drop-down button click: opens the calculator with the edited text
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void ButtonDropDown_Click(object sender, EventArgs e)
         {
             if (mPopup == null)
             {
@@ -108,7 +169,12 @@ namespace LorveVelEmu.GridTextEx
             mTextBoxExpression.SelectAll();
         }
 
-        void TextBoxExpression_KeyDown(object sender, KeyEventArgs e)
+        /// <summary>
+        /// Key pressed in the calculator: Enter computes, Escape closes
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void TextBoxExpression_KeyDown(object sender, KeyEventArgs e)
         {
             switch (e.KeyCode)
             {
@@ -139,21 +205,37 @@ namespace LorveVelEmu.GridTextEx
             }
         }
 
-        void Popup_Closing(object sender, ToolStripDropDownClosingEventArgs e)
+        /// <summary>
+        /// Calculator closing: raises PopupClosing
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Popup_Closing(object sender, ToolStripDropDownClosingEventArgs e)
         {
             PopupCancelEventArgs args = new PopupCancelEventArgs(e.CloseReason);
             PopupClosing?.Invoke(this, args);
             e.Cancel = args.Cancel;
         }
 
-        void Popup_Closed(object sender, ToolStripDropDownClosedEventArgs e)
+        /// <summary>
+        /// Calculator closed: raises PopupClosed and gives the focus back to the text box
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Popup_Closed(object sender, ToolStripDropDownClosedEventArgs e)
         {
             PopupClosed?.Invoke(this, new PopupClosedEventArgs(e.CloseReason));
             mTextBox.Focus();
         }
+
         #endregion
 
-        #region Keys and focus
+        #region Keys, focus and text
+
+        /// <summary>
+        /// Passes the focus on to the text box
+        /// </summary>
+        /// <param name="e"></param>
         protected override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus(e);
@@ -164,6 +246,7 @@ namespace LorveVelEmu.GridTextEx
         /// A character that the grid forwards to this control, when typing starts the edit, goes
         /// into the text box.
         /// </summary>
+        /// <param name="e"></param>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
@@ -174,9 +257,13 @@ namespace LorveVelEmu.GridTextEx
                 e.Handled = true;
             }
         }
-        #endregion
 
-        void TextBox_TextChanged(object sender, EventArgs e)
+        /// <summary>
+        /// Text changed in the text box: marks the cell as changed
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void TextBox_TextChanged(object sender, EventArgs e)
         {
             if (!mValueChanged && !mInitializing)
             {
@@ -185,41 +272,66 @@ namespace LorveVelEmu.GridTextEx
             }
         }
 
+        #endregion
+
         #region IDataGridViewEditingControl
+
+        /// <summary>
+        /// Grid that hosts this control
+        /// </summary>
         public DataGridView EditingControlDataGridView
         {
             get { return mDataGridView; }
             set { mDataGridView = value; }
         }
 
+        /// <summary>
+        /// Text being edited
+        /// </summary>
         public object EditingControlFormattedValue
         {
             get { return mTextBox.Text; }
             set { mTextBox.Text = value as string ?? string.Empty; }
         }
 
+        /// <summary>
+        /// Row index of the edited cell
+        /// </summary>
         public int EditingControlRowIndex
         {
             get { return mRowIndex; }
             set { mRowIndex = value; }
         }
 
+        /// <summary>
+        /// Whether the value was changed by the user
+        /// </summary>
         public bool EditingControlValueChanged
         {
             get { return mValueChanged; }
             set { mValueChanged = value; }
         }
 
+        /// <summary>
+        /// Cursor of the editing panel
+        /// </summary>
         public Cursor EditingPanelCursor
         {
             get { return Cursors.IBeam; }
         }
 
+        /// <summary>
+        /// Whether the control is placed again when the value changes
+        /// </summary>
         public bool RepositionEditingControlOnValueChange
         {
             get { return false; }
         }
 
+        /// <summary>
+        /// Takes the font, colours and wrap mode of the cell style
+        /// </summary>
+        /// <param name="dataGridViewCellStyle">Cell style</param>
         public void ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle)
         {
             Font = dataGridViewCellStyle.Font;
@@ -232,6 +344,12 @@ namespace LorveVelEmu.GridTextEx
             mTextBox.WordWrap = wrap;
         }
 
+        /// <summary>
+        /// Whether a key goes to the text box rather than to the grid
+        /// </summary>
+        /// <param name="keyData">Key pressed</param>
+        /// <param name="dataGridViewWantsInputKey">Whether the grid wants the key</param>
+        /// <returns>True when the text box takes the key</returns>
         public bool EditingControlWantsInputKey(Keys keyData, bool dataGridViewWantsInputKey)
         {
             switch (keyData & Keys.KeyCode)
@@ -253,11 +371,20 @@ namespace LorveVelEmu.GridTextEx
             }
         }
 
+        /// <summary>
+        /// Acquire the formatted value being edited
+        /// </summary>
+        /// <param name="context">Error context</param>
+        /// <returns>Formatted value</returns>
         public object GetEditingControlFormattedValue(DataGridViewDataErrorContexts context)
         {
             return EditingControlFormattedValue;
         }
 
+        /// <summary>
+        /// Prepares the text box for editing
+        /// </summary>
+        /// <param name="selectAll">Whether the whole text is selected</param>
         public void PrepareEditingControlForEdit(bool selectAll)
         {
             if (selectAll)
@@ -269,6 +396,7 @@ namespace LorveVelEmu.GridTextEx
                 mTextBox.SelectionStart = mTextBox.Text.Length;
             }
         }
+
         #endregion
     }
 }

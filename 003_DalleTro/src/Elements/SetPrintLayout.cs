@@ -5,33 +5,62 @@ using System.Collections.Generic;
 namespace DalleTro.Elements
 {
 	/// <summary>
-	/// Shows one layout with set printing and head or tail labels. In the preview a page is the
-	/// head label alone, the tail label alone, or the set print sheets 1 to SetPrintCount stacked
-	/// top to bottom; the dump preview stacks the head label, the set print sheets and the tail
-	/// label on one page. Each sheet lies as far down as Layout.DrawItem moves its items.
+	/// セット印字と先頭・末尾ラベルのあるレイアウトをプレビューするクラスです。
+	/// プレビューでは、先頭ラベルのみ、末尾ラベルのみ、またはセット印字の1枚目からSetPrintCount枚目までを
+	/// 上から順に並べたものが1ページになります。ダンププレビューでは、先頭ラベル、セット印字の各シート、
+	/// 末尾ラベルを1ページに並べます。各シートは Layout.DrawItem が項目をずらす位置に置かれます。
 	/// </summary>
 	public class SetPrintLayout : ILayoutPreview
 	{
+		#region フィールド
+
 		/// <summary>
-		/// One sheet of the stack: which items it holds and how far down (in dots) it lies.
+		/// 並べるシート1枚分の情報（描画する項目と、上端からの位置（ドット））
 		/// </summary>
 		private struct Sheet
 		{
+			/// <summary>先頭ラベルか</summary>
 			public bool IsHeadLabel;
+			/// <summary>末尾ラベルか</summary>
 			public bool IsTailLabel;
+			/// <summary>セット印字数</summary>
 			public int SetPrintCount;
+			/// <summary>上端からの位置（ドット）</summary>
 			public int OffsetDot;
 		}
 
+		/// <summary>
+		/// 表示するレイアウト
+		/// </summary>
 		private Layout mLayout;
+
+		/// <summary>
+		/// 描画対象項目モード
+		/// </summary>
 		private LayoutItem.EditMode mEditMode;
 
+		#endregion
+
+		#region コンストラクタ
+
+		/// <summary>
+		/// コンストラクタ
+		/// </summary>
+		/// <param name="layout">表示するレイアウト</param>
+		/// <param name="editMode">描画対象項目モード</param>
 		public SetPrintLayout(Layout layout, LayoutItem.EditMode editMode)
 		{
 			mLayout = layout;
 			mEditMode = editMode;
 		}
 
+		#endregion
+
+		#region プロパティ
+
+		/// <summary>
+		/// シートの色
+		/// </summary>
 		public Color SheetColor
 		{
 			get
@@ -41,7 +70,7 @@ namespace DalleTro.Elements
 		}
 
 		/// <summary>
-		/// The layout's own settings; the stack height is only in the sizes and rectangles below.
+		/// レイアウト設定（レイアウト自身の設定。並べたシートの高さはサイズと矩形の取得にのみ反映されます。）
 		/// </summary>
 		public LayoutSettings Settings
 		{
@@ -51,6 +80,9 @@ namespace DalleTro.Elements
 			}
 		}
 
+		/// <summary>
+		/// レイアウト印字に関するパラメーター
+		/// </summary>
 		public LayoutItemPrintQuantity ItemPrintQuantity
 		{
 			get
@@ -59,6 +91,9 @@ namespace DalleTro.Elements
 			}
 		}
 
+		/// <summary>
+		/// 表示倍率
+		/// </summary>
 		public float Zoom
 		{
 			get
@@ -71,6 +106,9 @@ namespace DalleTro.Elements
 			}
 		}
 
+		/// <summary>
+		/// 原点座標
+		/// </summary>
 		public PointF Origin
 		{
 			get
@@ -83,6 +121,9 @@ namespace DalleTro.Elements
 			}
 		}
 
+		/// <summary>
+		/// ユーザ項目の一覧
+		/// </summary>
 		public IList<LayoutItem> UserItems
 		{
 			get
@@ -91,6 +132,9 @@ namespace DalleTro.Elements
 			}
 		}
 
+		/// <summary>
+		/// ユーザ相対項目の一覧
+		/// </summary>
 		public IList<LayoutItem> UserRelativeItems
 		{
 			get
@@ -99,6 +143,9 @@ namespace DalleTro.Elements
 			}
 		}
 
+		/// <summary>
+		/// 背景色
+		/// </summary>
 		public Color BaseColor
 		{
 			get
@@ -107,10 +154,17 @@ namespace DalleTro.Elements
 			}
 		}
 
+		#endregion
+
+		#region メソッド
+
 		/// <summary>
-		/// The sheets shown for the head or tail label page or a normal page, top to bottom. The
-		/// set print count that the preview passes is not used: a normal page holds the whole set.
+		/// 先頭ラベル、末尾ラベル、または通常のページに並べるシートを上から順に取得します。
+		/// 通常のページはセット全体を表示するので、プレビューが渡すセット印字数は使用しません。
 		/// </summary>
+		/// <param name="isHeadLabel">先頭ラベルのページか</param>
+		/// <param name="isTailLabel">末尾ラベルのページか</param>
+		/// <returns>並べるシートの一覧</returns>
 		private List<Sheet> GetSheets(bool isHeadLabel, bool isTailLabel)
 		{
 			var settings = mLayout.Settings;
@@ -144,6 +198,15 @@ namespace DalleTro.Elements
 			return sheets;
 		}
 
+		/// <summary>
+		/// 並べたシート全体のピクセルサイズを取得します。
+		/// </summary>
+		/// <param name="g">グラフィックオブジェクト</param>
+		/// <param name="zoom">表示倍率</param>
+		/// <param name="isHeadLabel">先頭ラベルのページか</param>
+		/// <param name="isTailLabel">末尾ラベルのページか</param>
+		/// <param name="setPrintCount">セット印字数（使用しません）</param>
+		/// <returns>シートのピクセルサイズ</returns>
 		public SizeF GetSheetSizePixel(Graphics g, float zoom, bool isHeadLabel, bool isTailLabel, int setPrintCount)
 		{
 			// The last sheet of the stack, moved down by its offset, gives the height.
@@ -157,6 +220,15 @@ namespace DalleTro.Elements
 			return size;
 		}
 
+		/// <summary>
+		/// 並べたシート全体の台紙を含むピクセルサイズを取得します。
+		/// </summary>
+		/// <param name="g">グラフィックオブジェクト</param>
+		/// <param name="zoom">表示倍率</param>
+		/// <param name="isHeadLabel">先頭ラベルのページか</param>
+		/// <param name="isTailLabel">末尾ラベルのページか</param>
+		/// <param name="setPrintCount">セット印字数（使用しません）</param>
+		/// <returns>台紙を含むピクセルサイズ</returns>
 		public SizeF GetSheetAndMountSizePixel(Graphics g, float zoom, bool isHeadLabel, bool isTailLabel, int setPrintCount)
 		{
 			var sheets = GetSheets(isHeadLabel, isTailLabel);
@@ -169,6 +241,14 @@ namespace DalleTro.Elements
 			return size;
 		}
 
+		/// <summary>
+		/// 並べたシート全体でオブジェクトの最大の範囲をドットで取得します。
+		/// </summary>
+		/// <param name="headLabel">先頭ラベルのページか</param>
+		/// <param name="tailLabel">末尾ラベルのページか</param>
+		/// <param name="setPrintCount">セット印字数（使用しません）</param>
+		/// <param name="editMode">範囲に含める項目のモード</param>
+		/// <returns>最大の範囲（ドット）</returns>
 		public Rectangle GetMaxRectangle(bool headLabel, bool tailLabel, int setPrintCount, LayoutItem.EditMode editMode)
 		{
 			var rect = Rectangle.Empty;
@@ -181,11 +261,28 @@ namespace DalleTro.Elements
 			return rect;
 		}
 
+		/// <summary>
+		/// レイアウトの背景色で台紙を描画します。
+		/// </summary>
+		/// <param name="g">グラフィックオブジェクト</param>
+		/// <param name="preview">プレビュー描画時はtrue</param>
+		/// <param name="setPrintCount">セット印字数（使用しません）</param>
+		/// <param name="isHeadLabel">先頭ラベルを描画するか</param>
+		/// <param name="isTailLabel">末尾ラベルを描画するか</param>
 		public void DrawMount(Graphics g, bool preview, int setPrintCount, bool isHeadLabel, bool isTailLabel)
 		{
 			DrawMount(g, BaseColor, preview, setPrintCount, isHeadLabel, isTailLabel);
 		}
 
+		/// <summary>
+		/// 並べたシートごとに台紙とシートを描画します。
+		/// </summary>
+		/// <param name="g">グラフィックオブジェクト</param>
+		/// <param name="baseColor">台紙の色</param>
+		/// <param name="preview">プレビュー描画時はtrue</param>
+		/// <param name="setPrintCount">セット印字数（使用しません）</param>
+		/// <param name="isHeadLabel">先頭ラベルを描画するか</param>
+		/// <param name="isTailLabel">末尾ラベルを描画するか</param>
 		public void DrawMount(Graphics g, Color baseColor, bool preview, int setPrintCount, bool isHeadLabel, bool isTailLabel)
 		{
 			g.Clear(baseColor);
@@ -230,11 +327,28 @@ namespace DalleTro.Elements
 			}
 		}
 
+		/// <summary>
+		/// 1ページ目としてラベルを描画します。
+		/// </summary>
+		/// <param name="bitmap">出力先ビットマップ</param>
+		/// <param name="mode">描画対象項目モード</param>
+		/// <param name="setPrintCount">セット印字数（使用しません）</param>
+		/// <param name="isHeadLabel">先頭ラベルを描画するか</param>
+		/// <param name="isTailLabel">末尾ラベルを描画するか</param>
 		public void DrawItem(Bitmap bitmap, LayoutItem.EditMode mode, int setPrintCount, bool isHeadLabel, bool isTailLabel)
 		{
 			DrawItem(bitmap, mode, 1, setPrintCount, isHeadLabel, isTailLabel);
 		}
 
+		/// <summary>
+		/// 並べたシートごとにラベルの項目を描画します。
+		/// </summary>
+		/// <param name="bitmap">出力先ビットマップ</param>
+		/// <param name="mode">描画対象項目モード</param>
+		/// <param name="page">図形を描画する絶対ページ番号</param>
+		/// <param name="setPrintCount">セット印字数（使用しません）</param>
+		/// <param name="isHeadLabel">先頭ラベルを描画するか</param>
+		/// <param name="isTailLabel">末尾ラベルを描画するか</param>
 		public void DrawItem(Bitmap bitmap, LayoutItem.EditMode mode, int page, int setPrintCount, bool isHeadLabel, bool isTailLabel)
 		{
 			// The layout moves the items of each sheet down by that sheet's offset itself; only the
@@ -247,11 +361,17 @@ namespace DalleTro.Elements
 			}
 		}
 
+		/// <summary>
+		/// 可変印刷時の長さを、先頭・末尾ラベルとセット印字の各シートに反映します。
+		/// </summary>
+		/// <param name="mode">対象項目</param>
 		public void VarilableSheetHeightChange(LayoutItem.EditMode mode)
 		{
 			// The layout recomputes the heights of the head and tail labels and of every set
 			// print sheet.
 			mLayout.VarilableSheetHeightChange(mode);
 		}
+
+		#endregion
 	}
 }

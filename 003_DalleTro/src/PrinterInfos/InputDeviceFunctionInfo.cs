@@ -62,31 +62,57 @@ namespace DalleTro.PrinterInfos
         }
         #endregion
         #region // プロパティ
-        /// <summary>IsAvailablePreview</summary>
+        /// <summary>
+        /// プレビューが使用可能か
+        /// </summary>
         public bool IsAvailablePreview { get { return (this.mIsAvailablePreview); } }
-        /// <summary>TestPrintSheetCountMax</summary>
+        /// <summary>
+        /// 試験印刷の最大枚数（0のときは試験印刷できない）
+        /// </summary>
         public int TestPrintSheetCountMax { get { return (this.mTestPrintSheetCountMax); } }
-        /// <summary>IsAvailableSDCardOutput</summary>
+        /// <summary>
+        /// SDカードへの出力が使用可能か
+        /// </summary>
         public bool IsAvailableSDCardOutput { get { return (this.mIsAvailableSDCardOutput); } }
-        /// <summary>IsAvailableArchiveOutput</summary>
+        /// <summary>
+        /// アーカイブファイルへの出力が使用可能か
+        /// </summary>
         public bool IsAvailableArchiveOutput { get { return (this.mIsAvailableArchiveOutput); } }
-        /// <summary>UsbId</summary>
+        /// <summary>
+        /// USB接続の機器を識別するID（デバイスパスに含まれる文字列）
+        /// </summary>
         public string UsbId { get { return (this.mUsbId); } }
-        /// <summary>UsbReceiveWaitTime</summary>
+        /// <summary>
+        /// USB受信前の待ち時間（ミリ秒、0以下は待たない）
+        /// </summary>
         public int UsbReceiveWaitTime { get { return (this.mUsbReceiveWaitTime); } }
-        /// <summary>IsAvailableTemplate</summary>
+        /// <summary>
+        /// テンプレートが使用可能か
+        /// </summary>
         public bool IsAvailableTemplate { get { return (this.mIsAvailableTemplate); } }
-        /// <summary>GraphicEntryMax</summary>
+        /// <summary>
+        /// グラフィックの最大登録数
+        /// </summary>
         public int GraphicEntryMax { get { return (this.mGraphicEntryMax); } }
-        /// <summary>IsAvailableBarcodeSearch</summary>
+        /// <summary>
+        /// バーコード検索が使用可能か
+        /// </summary>
         public bool IsAvailableBarcodeSearch { get { return (this.mIsAvailableBarcodeSearch); } }
-        /// <summary>SearchBarcodeLengthMax</summary>
+        /// <summary>
+        /// 検索用バーコードの最大バイト数
+        /// </summary>
         public int SearchBarcodeLengthMax { get { return (this.mSearchBarcodeLengthMax); } }
-        /// <summary>IsAvailableNameSearch</summary>
+        /// <summary>
+        /// 名称検索が使用可能か
+        /// </summary>
         public bool IsAvailableNameSearch { get { return (this.mIsAvailableNameSearch); } }
-        /// <summary>SearchNameLengthMax</summary>
+        /// <summary>
+        /// 検索用名称の最大バイト数
+        /// </summary>
         public int SearchNameLengthMax { get { return (this.mSearchNameLengthMax); } }
-        /// <summary>IsAvailableLineFeedInput</summary>
+        /// <summary>
+        /// 改行の入力が使用可能か
+        /// </summary>
         public bool IsAvailableLineFeedInput { get { return (this.mIsAvailableLineFeedInput); } }
         #endregion
         #region // XML読み込み
