@@ -17,8 +17,8 @@ namespace Tests
 {
 	/// <summary>
 	/// The table windows of SylaRio and dump printing: the preset-table data entry refuses a value
-	/// its column rule rejects and keeps the cell in edit; string and condition tables edited in
-	/// their windows are kept; preset data exported to a comma file is imported again; dump printing
+	/// its column rule rejects and keeps the cell in edit; string, graphic and condition tables
+	/// edited in their windows are kept; preset data exported to a comma file is imported again; dump printing
 	/// sends each layout to the printer.
 	/// </summary>
 	public class SylaRioDialogTests
@@ -138,6 +138,50 @@ namespace Tests
 				StringTableRecord record = saved.GetRecord(1);
 				Assert.Equal(7, record.RegistrationNo);
 				Assert.Equal("ABC", record.Data[0]);
+			}
+			finally
+			{
+				opened.Close();
+			}
+		}
+
+		[Fact]
+		public void GraphicTableEditedInItsWindowKeepsTheUndoneGraphicWhenSaved()
+		{
+			Project project = TestProjects.NewProject();
+			string folder = TestProjects.NewFolder("graphictable");
+			string path = Path.Combine(folder, "Graphics" + PathUtils.Default.ProjectExtension(false));
+			Assert.Empty(project.SaveAllAs(path, false, null));
+			string[] pictures = { Path.Combine(folder, "a.bmp"), Path.Combine(folder, "b.bmp") };
+			for (int i = 0; i < pictures.Length; i++)
+			{
+				using (Bitmap bitmap = new Bitmap(40 + 24 * i, 24))
+				{
+					bitmap.Save(pictures[i], System.Drawing.Imaging.ImageFormat.Bmp);
+				}
+			}
+			// File > Add new > Graphic table: a record's graphic from a file, replaced, the replacement undone.
+			ProjectTable table = project.CreateGraphicTable(false);
+			using (ModalAnswer answer = new ModalAnswer(DialogResult.Yes))
+			using (GraphicTableEntryDialog dialog = new GraphicTableEntryDialog(table))
+			{
+				dialog.Show();
+				Application.DoEvents();
+				Type(Field<DataGridView>(dialog, "dataGridViewTable"), 0, 0, "7");
+				Call(dialog, "SetGraphic", 0, pictures[0]);
+				Call(dialog, "SetGraphic", 0, pictures[1]);
+				Call(dialog, "Undo");
+				dialog.Close();
+				Assert.Single(answer.Answered);
+			}
+			project.Close();
+
+			Project opened = Project.Open(path, new Project.UserConfigurations(), null);
+			try
+			{
+				GraphicTableRecord record = ((GraphicTable)Assert.Single(opened.Tables).GetTable()).GetRecord(1);
+				Assert.Equal(7, record.RegistrationNo);
+				Assert.Equal(new Size(40, 24), record.Graphic.Size);
 			}
 			finally
 			{

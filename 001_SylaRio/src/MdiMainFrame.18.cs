@@ -722,14 +722,15 @@ namespace SylaRio
         /// </summary>
         public void ShowTable(ProjectTable table)
         {
+            Project project = this.ActiveProject;
             if (table.GetTable() is GraphicTable)
             {
-                // グラフィック テーブルの編集画面はない
-                throw new NotSupportedException();
+                using (GraphicTableEntryDialog dialog = new GraphicTableEntryDialog(table))
+                {
+                    dialog.ShowDialog(this);
+                }
             }
-
-            Project project = this.ActiveProject;
-            if (project != null && project.UseContainerMasterTable && table.No == ContainerMasterTableNo)
+            else if (project != null && project.UseContainerMasterTable && table.No == ContainerMasterTableNo)
             {
                 using (StringTableEntryForContainerDialog dialog = new StringTableEntryForContainerDialog(table))
                 {
