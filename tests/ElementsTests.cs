@@ -224,6 +224,29 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void NumericInputRefusesANonDigitWithTheProgramsMessage()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				Layout layout = projectLayout.GetLayout();
+				string textName, barcodeName, lineName;
+				AddItems(layout, out textName, out barcodeName, out lineName);
+				LayoutItemBarcode barcode = Find<LayoutItemBarcode>(layout, barcodeName);
+				barcode.DataType = DataTypes.Input;
+				// A JAN13 input takes digits: a letter at the right length is refused as the input grid shows it.
+				ArgumentException error = Assert.ThrowsAny<ArgumentException>(() => barcode.SetInputValueWithCheck("49012345678A", false));
+				Assert.StartsWith("InputNumericError", error.Message);
+				barcode.SetInputValueWithCheck("490123456789", false);
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
 		[Theory]
 		[InlineData(CalculateFunctions.ROUND, "2.345", "2", "2.35")]
 		[InlineData(CalculateFunctions.ROUNDUP, "1201", "-2", "1300")]

@@ -587,7 +587,7 @@ namespace DalleTro.Elements
 				{
 					case InputCharCheckTypes.Numeric:
 						//数字
-						if(numbers.IndexOf(c) < 0 && int.Parse(inputValue) >= 0)
+						if(numbers.IndexOf(c) < 0)
 						{
 							string name = parameterName.TrimStart(' ');
 							string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputNumericError, name);
