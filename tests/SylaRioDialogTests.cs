@@ -146,6 +146,35 @@ namespace Tests
 		}
 
 		[Fact]
+		public void StringTableSearchFindsAValueAndReplaceAllReplacesEach()
+		{
+			Project project = TestProjects.NewProject();
+			using (ModalAnswer answer = new ModalAnswer(DialogResult.No))
+			using (StringTableEntryDialog dialog = new StringTableEntryDialog(project.CreateStringTable(false)))
+			{
+				dialog.Show();
+				Application.DoEvents();
+				DataGridView grid = Field<DataGridView>(dialog, "dataGridViewTable");
+				Type(grid, 1, 0, "apple pie");
+				Type(grid, 1, 1, "Banana");
+				Type(grid, 1, 2, "APPLE juice");
+				grid.CurrentCell = grid[1, 0];
+				// The search button opens the search window over the table.
+				Call(dialog, "buttonSearch_Click", dialog, EventArgs.Empty);
+				SearchWindow search = Field<SearchWindow>(dialog, "mSearchWindow");
+				Field<TextBox>(search, "textBoxSearch").Text = "apple";
+				Call(search, "buttonSearchNext_Click", search, EventArgs.Empty);
+				Assert.Equal("APPLE juice", grid.CurrentCell.Value);
+				Field<TextBox>(search, "textBoxReplace").Text = "pear";
+				Call(search, "buttonReplaceAll_Click", search, EventArgs.Empty);
+				Assert.Equal(new object[] { "pear pie", "Banana", "pear juice" }, new[] { grid[1, 0].Value, grid[1, 1].Value, grid[1, 2].Value });
+				search.Close();
+				dialog.Close();
+			}
+			project.Close();
+		}
+
+		[Fact]
 		public void ConditionTableEditedInItsWindowIsSetOnTheLayout()
 		{
 			ProjectLayout projectLayout = TestProjects.NewLayout();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Text;
@@ -122,11 +123,13 @@ namespace SylaRio
         public static DataGridViewCell GetNextCell(DataGridViewCell cell)
         {
             DataGridView dataGridView = cell.DataGridView;
-            DataGridViewColumn column = dataGridView.Columns.GetNextColumn(cell.OwningColumn, DataGridViewElementStates.Visible, DataGridViewElementStates.None);
+            List<DataGridViewColumn> columns = GetVisibleColumns(dataGridView);
+            int next = columns.IndexOf(cell.OwningColumn) + 1;
+            DataGridViewColumn column = next < columns.Count ? columns[next] : null;
             int rowIndex = cell.RowIndex;
             if (column == null || !IsSearchableRow(dataGridView, rowIndex))
             {
-                column = dataGridView.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                column = columns.Count > 0 ? columns[0] : null;
                 rowIndex = GetNextRowIndex(dataGridView, rowIndex);
                 if (rowIndex < 0)
                 {
@@ -200,13 +203,30 @@ namespace SylaRio
         /// </summary>
         private static DataGridViewCell GetFirstCell(DataGridView dataGridView)
         {
-            DataGridViewColumn column = dataGridView.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+            List<DataGridViewColumn> columns = GetVisibleColumns(dataGridView);
             int rowIndex = GetNextRowIndex(dataGridView, -1);
-            if (column == null || rowIndex < 0)
+            if (columns.Count == 0 || rowIndex < 0)
             {
                 return null;
             }
-            return dataGridView[column.Index, rowIndex];
+            return dataGridView[columns[0].Index, rowIndex];
+        }
+
+        /// <summary>
+        /// 表示されている列を表示順 (DisplayIndex 順) に取得します。
+        /// </summary>
+        private static List<DataGridViewColumn> GetVisibleColumns(DataGridView dataGridView)
+        {
+            List<DataGridViewColumn> columns = new List<DataGridViewColumn>();
+            foreach (DataGridViewColumn column in dataGridView.Columns)
+            {
+                if (column.Visible)
+                {
+                    columns.Add(column);
+                }
+            }
+            columns.Sort((x, y) => x.DisplayIndex.CompareTo(y.DisplayIndex));
+            return columns;
         }
 
         /// <summary>
