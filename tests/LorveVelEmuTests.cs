@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DalleTro;
 using DalleTro.Elements;
 using DalleTro.Files;
+using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using LorveVelEmu;
 using Xunit;
@@ -70,6 +71,30 @@ namespace Tests
 				Assert.Equal("1234", text.InputValue);
 				dialog.Close();
 			}
+		}
+
+		[Fact]
+		public void SetUnitDialogTestPrintsALayoutOnTheDevicesEtkDSheet()
+		{
+			string folder;
+			TestProjects.NewPrinter("Telrivia Set", out folder);
+			ProjectLayout layout = CreateLayoutWithTextInput();
+			// Preview/test print opens the set-unit dialog for a layout on the EtkD sheet, which the shipped device offers.
+			layout.LayoutObjectForPreview.Settings.SheetType = SheetTypes.EtkD;
+			using (ModalAnswer answer = new ModalAnswer())
+			using (MultiLayoutInputValueDialog dialog = new MultiLayoutInputValueDialog(null))
+			{
+				dialog.AddLayout(layout);
+				dialog.Show();
+				Application.DoEvents();
+				DataGridView grid;
+				EditInput(dialog, out grid).EditingControlFormattedValue = "SET1";
+				Call(dialog, "EditingControl_PreviewKeyDown", grid.EditingControl, new PreviewKeyDownEventArgs(Keys.Tab));
+				Call(dialog, "buttonTestPrint_Click", dialog, EventArgs.Empty);
+				answer.AssertNone();
+				dialog.Close();
+			}
+			Assert.Contains("SET1", File.ReadAllText(Assert.Single(Directory.GetFiles(folder, "*.prn")), Encoding.ASCII));
 		}
 
 		[Fact]

@@ -56,16 +56,26 @@ namespace Tests
 			return project.CreateLayout(project.CreateGroup());
 		}
 
-		/// <summary>Calls a private method of a window, as its event wiring does.</summary>
+		/// <summary>Calls a private method of a window (or of the window it derives from), as its event wiring does.</summary>
 		public static object Call(object target, string name, params object[] args)
 		{
-			return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic, null, Type.GetTypeArray(args), null).Invoke(target, args);
+			Type type = target.GetType();
+			while (type.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic, null, Type.GetTypeArray(args), null) == null)
+			{
+				type = type.BaseType;
+			}
+			return type.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic, null, Type.GetTypeArray(args), null).Invoke(target, args);
 		}
 
-		/// <summary>A private field (a control) of a window.</summary>
+		/// <summary>A private field (a control) of a window (or of the window it derives from).</summary>
 		public static T Field<T>(object target, string name)
 		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+			Type type = target.GetType();
+			while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+			{
+				type = type.BaseType;
+			}
+			return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
 		public static string NewFolder(string prefix)

@@ -368,6 +368,11 @@ namespace LorveVelEmu
 		protected void AddSelectableLayout( ProjectLayout layout )
 		{
 			mSelectableLayouts.Add( layout.Clone() as ProjectLayout );
+			// 最初に追加したレイアウトを選択されたレイアウトにする
+			if ( mProjectLayout == null )
+			{
+				mProjectLayout = mSelectableLayouts[mSelectedLayoutIndex];
+			}
 		}
 		#endregion
 

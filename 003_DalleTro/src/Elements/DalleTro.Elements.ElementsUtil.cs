@@ -341,6 +341,10 @@ namespace DalleTro.Elements
                     {
                         result.Add(SheetTypes.VariableSizeNotSensorSize);
                     }
+                    if (sheetInfo.IsAvailableEtkD)
+                    {
+                        result.Add(SheetTypes.EtkD);
+                    }
                 }
                 // NotSpecified is added after all sheet types, so it always sits at the end of the
                 // printer-derived choices.

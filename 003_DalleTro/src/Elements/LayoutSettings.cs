@@ -4217,6 +4217,9 @@ namespace DalleTro.Elements {
                     case SheetTypes.VariableSizeNotSensorSize:
                         available = sheetInfo.IsAvailableVariableSizeNotSensorSize;
                         break;
+                    case SheetTypes.EtkD:
+                        available = sheetInfo.IsAvailableEtkD;
+                        break;
                     default:            // センサ指定
                         available = false;
                         break;

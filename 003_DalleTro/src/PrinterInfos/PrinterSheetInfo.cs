@@ -114,6 +114,8 @@ namespace DalleTro.PrinterInfos
         private const string TAG_VariableSizeNotSensorSizeLabelSensorCommand = "VariableSizeNotSensorSizeLabelSensorCommand";
         /// <summary>タグ → セパレータラベルレスラベル可否</summary>
         private const string TAG_IsAvailableNonSeparatorLabel = "IsAvailableNonSeparatorLabel";
+        /// <summary>タグ → セット単位で入力するラベル可否</summary>
+        private const string TAG_IsAvailableEtkD = "IsAvailableEtkD";
 
         /// <summary>タグ 規定用紙のラベル種別</summary>
         private const string TAG_TypeDefault = "TypeDefault";
@@ -235,6 +237,8 @@ namespace DalleTro.PrinterInfos
         private string mVariableSizeNotSensorSizeLabelSensorCommand;
         /// <summary>セパレータラベルレスラベル可否</summary>
         private bool mIsAvailableNonSeparatorLabel;
+        /// <summary>セット単位で入力するラベル可否</summary>
+        private bool mIsAvailableEtkD;
 
         /// <summary>規定用紙一覧</summary>
         private List<PrinterRegularSheetInfo> mRegularSheets;
@@ -594,6 +598,11 @@ namespace DalleTro.PrinterInfos
         /// サイズ検出なし可変長ラベルセンサーコマンド
         /// </summary>
         public string VariableSizeNotSensorSizeLabelSensorCommand { get { return mVariableSizeNotSensorSizeLabelSensorCommand; } }
+
+        /// <summary>
+        /// セット単位で入力するラベル可否
+        /// </summary>
+        public bool IsAvailableEtkD { get { return mIsAvailableEtkD; } }
 
         /// <summary>
         /// セパレータラベルレスラベル可否
@@ -971,6 +980,10 @@ namespace DalleTro.PrinterInfos
 
                     case TAG_IsAvailableNonSeparatorLabel:
                         item.mIsAvailableNonSeparatorLabel = reader.ReadElementContentAsBoolean();
+                        break;
+
+                    case TAG_IsAvailableEtkD:
+                        item.mIsAvailableEtkD = reader.ReadElementContentAsBoolean();
                         break;
 
                     // Each RegularSheet element adds one entry, in file order. A null result is
