@@ -4,16 +4,19 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using DalleTro;
 using DalleTro.CommandBuilder;
+using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using DalleTro.Transfer;
 using DalleTro.Transfer.Mtp;
+using DalleTro.Transfer.ProFiles.FtpData;
 using DalleTro.Transfer.Sas;
 using Newtonsoft.Json.Linq;
 using Util.Zip;
@@ -185,6 +188,29 @@ namespace Tests
 					server.Kill();
 				}
 			}
+		}
+
+		[Fact]
+		public void FtpUploadToALocalDiskLeavesTheArchiveInTheChosenFolder()
+		{
+			Project project = TestProjects.NewProject();
+			project.CreateLayout(project.CreateGroup()).LayoutObjectForPreview.CreateText(new System.Drawing.Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 1).Text = "LOCAL1";
+			string folder = TestProjects.NewFolder("localdisk");
+			// File > Output command, archive over FTP, with a profile that names a local folder.
+			FtpDataFile profile = new FtpDataFile { FtpUploadType = FtpUploadTypes.LocalDisk, FtpDirectory = folder, FtpFileName = "Label.spfmtz" };
+			CommandOutputSettings settings = new CommandOutputSettings(CommandOutputTypes.Archive, TransferTypes.Ftp, null, profile, null, project, null, null, null, false);
+			using (ModalAnswer answer = new ModalAnswer(System.Windows.Forms.DialogResult.OK))
+			{
+				typeof(SylaRio.CommandOutput).GetMethod("OutputArciveToFtp", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { settings, null });
+				Assert.DoesNotContain(answer.Answered, text => text.Contains("path"));
+			}
+			string archive = Assert.Single(Directory.GetFiles(folder, "*", SearchOption.AllDirectories));
+			using (FileStream file = File.OpenRead(archive))
+			using (ZipStream zip = new ZipStream(file, true))
+			{
+				Assert.NotNull(zip.GetFirstEntry());
+			}
+			project.Close();
 		}
 
 		private static void WaitForPort(int port)

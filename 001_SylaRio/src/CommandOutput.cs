@@ -3126,9 +3126,8 @@ namespace SylaRio
                                     ftpUploadSettings.Value.TransferSettings.CommandOutputFtpServerUserName,
                                     ftpUploadSettings.Value.TransferSettings.CryptoCommandOutputFtpServerPassword,
                                     Application.ProductName);
-                                // For server upload, the single archive file is the source. For
-                                // local-disk transfer below, the generated output directory is
-                                // passed instead.
+                                // The single archive file is the source, for the server and for
+                                // the local disk below.
                                 ftpTransfer = new FtpServerTransfer(
                                     ftpUploadSettings.Value.TransferSettings.LocalFilePath,
                                     ftpUri,
@@ -3145,7 +3144,7 @@ namespace SylaRio
                         case FtpUploadTypes.LocalDisk:
                             {
                                 ftpTransfer = new FtpLocalDiskTransfer(
-                                    outputFileGenerator.OutputDirectory,
+                                    ftpUploadSettings.Value.TransferSettings.LocalFilePath,
                                     ftpUploadSettings.Value.TransferSettings.CommandOutputFtpDirectory,
                                     project,
                                     ftpUploadSettings.Value.TransferSettings.DeleteFiles);
