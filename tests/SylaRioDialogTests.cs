@@ -175,6 +175,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void GraphicEditingRunsPaintAndClosesWhenItExits()
+		{
+			string file = Path.Combine(TestProjects.NewFolder("graphic"), "logo.png");
+			using (Bitmap bitmap = new Bitmap(40, 24))
+			{
+				bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+			}
+			byte[] before = File.ReadAllBytes(file);
+			// File > Add new > Graphic opens the image in Paint (beside the program, as the build puts it) and goes on when it exits.
+			using (GraphicEditingDialog dialog = new GraphicEditingDialog(file))
+			{
+				Assert.Equal(DialogResult.Cancel, dialog.ShowDialog());
+			}
+			Assert.Equal(before, File.ReadAllBytes(file));
+		}
+
+		[Fact]
 		public void ConditionTableEditedInItsWindowIsSetOnTheLayout()
 		{
 			ProjectLayout projectLayout = TestProjects.NewLayout();
