@@ -463,6 +463,7 @@ namespace SylaRio
             window.EnterDirectInput += new EventHandler(this.LayoutDesign_EnterDirectInput);
             window.LeaveDirectInput += new EventHandler(this.LayoutDesign_LeaveDirectInput);
             window.Enter += new EventHandler(this.MdiChild_Enter);
+            this.AttachEnterOnFocus(window, window, this.MdiChild_Enter);
             window.PreFormClosing += new FormClosingEventHandler(this.MdiChild_PreFormClosing);
             window.FormClosed += new FormClosedEventHandler(this.MdiChild_FormClosed);
             foreach (DataGridView grid in window.DataGridViews)
