@@ -505,7 +505,7 @@ namespace SylaRio
                             // Paste is offered only when the clipboard holds located-item data.
                             // Plain text is not pasted onto the layout.
                             System.Windows.Forms.IDataObject dataObject = Clipboard.GetDataObject();
-                            return dataObject.GetDataPresent(typeof(DalleTro.ClipboardData.LayoutLocatedItemData));
+                            return dataObject != null && dataObject.GetDataPresent(typeof(DalleTro.ClipboardData.LayoutLocatedItemData));
                         }
                     case FormThemeTypes.Input:
                         if (inputDesignControl.Visible)
