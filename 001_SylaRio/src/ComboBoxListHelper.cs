@@ -156,7 +156,7 @@ namespace SylaRio
 			{
 				object[] array = new object[list.Count];
 				list.CopyTo(array, 0);
-				instance = array;
+				instance = (array.Length == 1) ? array[0] : array;
 				first = (array.Length > 0) ? array[0] : null;
 			}
 			return (first == null) ? null : TypeDescriptor.GetProperties(first)[propertyName];
