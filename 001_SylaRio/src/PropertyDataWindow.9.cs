@@ -137,6 +137,7 @@ namespace SylaRio
 
                         //改行コードの入力を抑止する
                         e.Handled = true;
+                        e.SuppressKeyPress = true;
                         break;
                     case (Keys.Escape):
                         // キャンセル
