@@ -496,7 +496,7 @@ namespace SylaRio
             {
                 if (this.mDataLoading) { return; }
 
-                string text = (sender as ComboBox)?.SelectedItem as string;
+                string text = (sender is ComboBox box && box.SelectedItem != null) ? box.GetItemText(box.SelectedItem) : null;
 
                 LayoutItemBarcode barcodeField = CurrentObject as LayoutItemBarcode;
                 var descriptor = barcodeField
@@ -975,7 +975,7 @@ namespace SylaRio
 
                 // The send timing text is mapped back to a CommandFieldSendTimings value by the
                 // property's converter, using the current UI culture.
-                string text = (sender as ComboBox)?.SelectedItem as string;
+                string text = (sender is ComboBox box && box.SelectedItem != null) ? box.GetItemText(box.SelectedItem) : null;
 
                 LayoutItemCommandField commandField = CurrentObject as LayoutItemCommandField;
 
