@@ -40,10 +40,13 @@ namespace DalleTro.PropertyDisplay
             }
             // The filter is still passed on, so static Browsable attributes on the members are
             // also applied. The true argument skips the custom type descriptor and avoids calling
-            // this converter again recursively.
-            PropertyDescriptorCollection innerPropertyDescriptors = TypeDescriptor.GetProperties(value, attributes, true);
+            // this converter again recursively. A custom type descriptor (a subset of another
+            // object's properties) has no properties of its own: its own list is read instead.
+            ICustomTypeDescriptor customTypeDescriptor = value as ICustomTypeDescriptor;
+            PropertyDescriptorCollection innerPropertyDescriptors = (customTypeDescriptor != null) ? customTypeDescriptor.GetProperties(attributes) : TypeDescriptor.GetProperties(value, attributes, true);
             foreach (PropertyDescriptor eachPropertyDescriptor in innerPropertyDescriptors)
             {
+                object owner = (customTypeDescriptor != null) ? customTypeDescriptor.GetPropertyOwner(eachPropertyDescriptor) : value;
                 bool isAdding;
                 if (filterAttribute == null)
                 {
@@ -51,7 +54,7 @@ namespace DalleTro.PropertyDisplay
                 }
                 else
                 {
-                    var isBrowsableProperty = IsBrowsableProperty(value, eachPropertyDescriptor);
+                    var isBrowsableProperty = IsBrowsableProperty(owner, eachPropertyDescriptor);
                     // A Browsable(false) filter reverses the test, so it returns exactly the
                     // properties that subclasses hide.
                     if (filterAttribute.Browsable)
@@ -68,7 +71,7 @@ namespace DalleTro.PropertyDisplay
                     // Each descriptor is wrapped so that read-only state can be changed per
                     // instance without touching the shared descriptor.
                     var dynamicPropertyDescriptor = new DynamicPropertyDescriptor(eachPropertyDescriptor);
-                    ChangePropertyDescription(value, dynamicPropertyDescriptor);
+                    ChangePropertyDescription(owner, dynamicPropertyDescriptor);
                     propertyDescriptors.Add(dynamicPropertyDescriptor);
                }
             }
