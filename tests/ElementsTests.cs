@@ -203,6 +203,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SequenceTakesTheSizeOfThePrintersDefaultOcrFont()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				LayoutItemSequence sequence = projectLayout.GetLayout().CreateSequence(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 0);
+				Assert.True(sequence.WidthDot > 0 && sequence.HeightDot > 0);
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
+		[Fact]
 		public void ItemCannotTakeTheNameOfAnotherItem()
 		{
 			ProjectLayout projectLayout;

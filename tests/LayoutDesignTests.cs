@@ -27,10 +27,10 @@ namespace Tests
 		/// <summary>
 		/// Opens a saved project with one empty layout in the main frame, as SylaRio.exe started
 		/// with the file does, picks the tool of the main frame, drags it over the layout and saves
-		/// the project.
+		/// the project. What the user does next with the drawn item still selected is done by then.
 		/// </summary>
 		/// <returns>The items on the layout afterwards.</returns>
-		private static List<LayoutItem> DragTool(MdiMainFrame.LayoutObjectType tool)
+		private static List<LayoutItem> DragTool(MdiMainFrame.LayoutObjectType tool, Action<MdiMainFrame, LayoutDesignWindow> then = null)
 		{
 			ProjectLayout created = TestProjects.NewLayout();
 			string directory = TestProjects.NewFolder("design");
@@ -57,6 +57,7 @@ namespace Tests
 					Mouse(window, "OnMouseDown", MouseButtons.Left, 1, start);
 					Mouse(window, "OnMouseMove", MouseButtons.Left, 0, end);
 					Mouse(window, "OnMouseUp", MouseButtons.Left, 1, end);
+					then?.Invoke(frame, window);
 
 					List<LayoutItem> items = new List<LayoutItem>(projectLayout.GetLayout().UserItems);
 					// Saved as a new project file, as File > Save As does.
@@ -120,6 +121,104 @@ namespace Tests
 		{
 			LayoutItemText placed = Assert.IsType<LayoutItemText>(Assert.Single(DragTool(MdiMainFrame.LayoutObjectType.String)));
 			Assert.True(placed.WidthDot > 0 && placed.HeightDot > 0);
+		}
+
+		[Fact]
+		public void EditMenuUndoesTheDrawingInTheDesignerClickedLast()
+		{
+			// The press on the designer focuses its first control, which makes it the Edit menu's window.
+			Assert.Empty(DragTool(MdiMainFrame.LayoutObjectType.String, (frame, window) => Field<ToolStripMenuItem>(frame, "toolStripMenuItemUndo").PerformClick()));
+		}
+
+		[Fact]
+		public void PasteIsNotOfferedWhileTheClipboardIsEmpty()
+		{
+			DragTool(MdiMainFrame.LayoutObjectType.String, (frame, window) =>
+			{
+				Clipboard.Clear();
+				Assert.False(window.IsEnabledMenuPaste);
+			});
+		}
+
+		[Fact]
+		public void FontToolBarListsThePrinterFontsAndHeightsOfTheSelectedText()
+		{
+			DragTool(MdiMainFrame.LayoutObjectType.String, (frame, window) =>
+			{
+				Assert.NotEmpty(Field<ToolStripComboBox>(frame, "toolStripComboBoxFont").Items);
+				Assert.NotEmpty(Field<ToolStripComboBox>(frame, "toolStripComboBoxFontHeight").Items);
+			});
+		}
+
+		/// <summary>Shows the data window with a new item of the layout as its current object.</summary>
+		private static void UseDataWindow<T>(Func<Layout, T> create, Action<PropertyDataWindow, T> use) where T : LayoutItem
+		{
+			ProjectLayout projectLayout = TestProjects.NewLayout();
+			try
+			{
+				T item = create(projectLayout.GetLayout());
+				using (PropertyDataWindow window = new PropertyDataWindow())
+				{
+					window.Show();
+					window.CurrentObject = item;
+					use(window, item);
+				}
+			}
+			finally
+			{
+				projectLayout.ProjectFinder.Project.Close();
+			}
+		}
+
+		[Fact]
+		public void DataTypedWithEnterIsKeptWithoutALineBreak()
+		{
+			UseDataWindow(layout => layout.CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 0), (window, text) =>
+			{
+				RichTextBox data = Field<RichTextBox>(window, "richTextBoxData");
+				data.Text = "HELLO 42";
+				// Enter as the keyboard sends it: the key, then its character; then the box is left.
+				MethodInfo wndProc = data.GetType().GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+				wndProc.Invoke(data, new object[] { Message.Create(data.Handle, 0x0100, (IntPtr)Keys.Return, IntPtr.Zero) });
+				wndProc.Invoke(data, new object[] { Message.Create(data.Handle, 0x0102, (IntPtr)'\r', IntPtr.Zero) });
+				Call(window, "richTextBoxData_Validating", data, new System.ComponentModel.CancelEventArgs());
+				Assert.Equal("HELLO 42", text.Text);
+			});
+		}
+
+		[Fact]
+		public void BarcodeTypeChosenInTheDataWindowChangesTheBarcode()
+		{
+			UseDataWindow(layout => layout.CreateBarcode(new Rectangle(10, 80, 300, 120), RotationTypes.Rotation0, false, false, 0), (window, barcode) =>
+			{
+				ComboBox types = Field<ComboBox>(window, "cmbBarcodeType");
+				types.SelectedItem = BarcodeTypes.CODE39;
+				Call(window, "cmbBarcodeType_SelectionChangeCommitted", types, EventArgs.Empty);
+				Assert.Equal(BarcodeTypes.CODE39, barcode.BarcodeType);
+			});
+		}
+
+		[Fact]
+		public void BarcodeWizardNamePageShowsTheNameInItsGrid()
+		{
+			ProjectLayout projectLayout = TestProjects.NewLayout();
+			try
+			{
+				LayoutItemBarcode barcode = projectLayout.GetLayout().CreateBarcode(new Rectangle(10, 80, 300, 120), RotationTypes.Rotation0, false, false, 0);
+				using (Form form = new Form())
+				{
+					ItemNamePage page = new ItemNamePage(barcode);
+					form.Controls.Add(page);
+					form.Show();
+					GridItem shown = ((PropertyGrid)page.Controls["propertyGrid"]).SelectedGridItem;
+					Assert.Equal("Name", shown.PropertyDescriptor.Name);
+					Assert.Equal(barcode.Name, shown.Value);
+				}
+			}
+			finally
+			{
+				projectLayout.ProjectFinder.Project.Close();
+			}
 		}
 
 		/// <summary>
