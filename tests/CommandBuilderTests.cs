@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Text;
@@ -113,6 +114,40 @@ namespace Tests
 			int second = ascii.IndexOf("999", Math.Max(first, 0));
 			int third = ascii.IndexOf("000", Math.Max(second, 0));
 			Assert.True(first >= 0 && second > first && third > second, ascii);
+		}
+
+		[Fact]
+		public void PresetTableWrittenForTheSdCardIsImportedBackWithItsValues()
+		{
+			Project project = TestProjects.NewProject(null, true);
+			ProjectPresetLayout layout = project.CreatePresetLayout();
+			PresetTable table = project.PresetTable.GetPresetTable();
+			PresetTableDefinition origin = table.AddNewDefinition("Origin");
+			origin.Length = 6;
+			PresetTableDefinition presetNo = table.GetDefinition(PresetTableDefinitionTypes.PresetNo);
+			PresetTableDefinition presetName = table.GetDefinition(PresetTableDefinitionTypes.PresetName);
+			PresetTableDefinition layoutNo = table.GetDefinition(PresetTableDefinitionTypes.LayoutNo);
+			DataRow record = table.Data.NewRow();
+			record[presetNo.Name] = 12;
+			record[presetName.Name] = "Apple";
+			record[layoutNo.Name] = layout.No.ToString();
+			record[origin.Name] = "Spain";
+			table.Data.Rows.Add(record);
+			// What the SD card output writes (PRE_TBL.DAT): fixed-length records padded with NULs.
+			PresetTableDataBuilder builder = new PresetTableDataBuilder(presetNo, presetName, layoutNo, table.UserDefinitions, table.DeviceInfo, table.UseMultipleLayout);
+			builder.AddPresetTableRecord(record);
+			builder.Build(OutputFormatTypes.FixedLength);
+			string path = Path.Combine(TestProjects.NewFolder("sdcard"), "PRE_TBL.DAT");
+			using (FileStream stream = File.Create(path))
+			{
+				builder.Save(stream);
+			}
+
+			DataRow imported = Assert.Single(table.ImportData(null, path, null).Select());
+			Assert.Equal(12, imported[presetNo.Name]);
+			Assert.Equal("Apple", imported[presetName.Name]);
+			Assert.Equal(layout.No, int.Parse((string)imported[layoutNo.Name]));
+			Assert.Equal("Spain", imported[origin.Name]);
 		}
 
 		[Fact]

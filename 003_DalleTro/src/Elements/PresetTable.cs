@@ -1033,7 +1033,9 @@ namespace DalleTro.Elements
         }
 
         /// <summary>
-        /// 入力機から読み出したプリセットテーブルのファイル(タブ区切りのデータ:プリセット番号、名前、レイアウト番号、利用者の項目の順)を取り込みます。
+        /// SDカードなどに出力したプリセットテーブルのデータのファイル(PRE_TBL.DAT)を取り込みます。
+        /// ファイルは区切りの無い固定長のレコードの並びで、各項目はプリセット番号・名前・レイアウト番号・利用者の項目の順に
+        /// PresetTableDataBuilder の幅(プリンタのエンコーディングのバイト数)を持ち、余りはNULで埋められています。
         /// データのファイルが無い場合はnullを返します。
         /// </summary>
         public DataTable ImportData(string headerFilePath, string dataFilePath, string searchFilePath)
@@ -1043,21 +1045,33 @@ namespace DalleTro.Elements
                 return null;
             }
             Encoding encoding = (PrinterInfo == null) ? Encoding.Default : PrinterInfo.Encoding;
-            DataTable loaded = TextFileUtility.ReadToDataTable(dataFilePath, DelimiterTypes.Tab, false, encoding, false);
             List<PresetTableDefinition> order = new List<PresetTableDefinition>();
             order.Add(GetDefinition(PresetTableDefinitionTypes.PresetNo));
             order.Add(GetDefinition(PresetTableDefinitionTypes.PresetName));
             order.Add(GetDefinition(PresetTableDefinitionTypes.LayoutNo));
             order.AddRange(mUserDefinitions);
+            List<int> widths = new List<int>();
+            widths.Add(CommandBuilder.PresetTableDataBuilder.PresetNoLength);
+            widths.Add(CommandBuilder.PresetTableDataBuilder.PresetNameLength);
+            widths.Add(CommandBuilder.PresetTableDataBuilder.LayoutNoLength);
+            int recordLength = widths[0] + widths[1] + widths[2];
+            foreach (PresetTableDefinition definition in mUserDefinitions)
+            {
+                widths.Add(definition.Length);
+                recordLength += definition.Length;
+            }
+            byte[] data = File.ReadAllBytes(dataFilePath);
             DataTable result = CreateDataTable();
-            foreach (DataRow loadedRow in loaded.Rows)
+            for (int position = 0; position + recordLength <= data.Length; position += recordLength)
             {
                 DataRow row = result.NewRow();
-                for (int i = 0; i < order.Count && i < loaded.Columns.Count; i++)
+                int offset = position;
+                for (int i = 0; i < order.Count; i++)
                 {
-                    if (order[i] != null && !loadedRow.IsNull(i))
+                    string value = encoding.GetString(data, offset, widths[i]).TrimEnd('\0', ' ');
+                    offset += widths[i];
+                    if (order[i] != null && value.Length > 0)
                     {
-                        string value = ((string)loadedRow[i]).TrimEnd('\0', ' ');
                         row[order[i].Name] = ConvertCell(value, result.Columns[order[i].Name].DataType);
                     }
                 }
