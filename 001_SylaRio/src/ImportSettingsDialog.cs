@@ -99,10 +99,7 @@ namespace SylaRio
                     this.mItems.Add(item);
                 }
             }
-            if (importSetting.Items != null)
-            {
-                this.mItems.AddRange(importSetting.Items);
-            }
+            this.mItems.AddRange(importSetting.DataSetItems);
             foreach (LayoutTextMergeItem item in this.mItems)
             {
                 this.dataGridViewItems.Rows.Add(item.ItemFieldName, item.ItemName, item.ItemNumber, item.StartPos, item.Count);
@@ -251,7 +248,7 @@ namespace SylaRio
                 {
                     string text = Convert.ToString(row.Cells[2 + j].Value, CultureInfo.InvariantCulture);
                     int value = 0;
-                    if (!string.IsNullOrEmpty(text) && (!int.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out value)))
+                    if (!string.IsNullOrEmpty(text) && (!int.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out value)))
                     {
                         MessageBox.Show(ErrorMessage.MessageInvalidNumber, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         this.dataGridViewItems.CurrentCell = row.Cells[2 + j];
