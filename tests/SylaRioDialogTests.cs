@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
@@ -89,6 +89,93 @@ namespace Tests
 				Assert.Equal(layout.ToString(), Convert.ToString(grid.Rows[0].Cells[presetTable.GetDefinition(PresetTableDefinitionTypes.LayoutNo).Name].Value));
 				dialog.Hide();
 			}
+		}
+
+		/// <summary>A template whose layout has the given number of text fields that take their data from the preset data.</summary>
+		private static ProjectTemplate DataSetTemplate(Project project, int fields)
+		{
+			ProjectTemplate template = project.CreateTemplate();
+			for (int i = 0; i < fields; i++)
+			{
+				LayoutItemText text = template.GetLayout().CreateText(new Rectangle(0, i * 50, 100, 40), RotationTypes.Rotation0, false, false, 1);
+				text.VariableLength = false;
+				text.Length = 4;
+				text.DataSet = true;
+			}
+			return template;
+		}
+
+		[Fact]
+		public void DataSetOrderChangedInItsWindowIsSavedWithTheTemplate()
+		{
+			Project project = TestProjects.NewProject();
+			ProjectTemplate template = DataSetTemplate(project, 3);
+			IList<LayoutItem> fields = template.GetLayout().DataSetItems;
+			string path = Path.Combine(TestProjects.NewFolder("order"), "Order" + PathUtils.Default.ProjectExtension(false));
+			Assert.Empty(project.SaveAllAs(path, false, null));
+			// The project counts as changed: with nothing changed, saving looks for the default parameter file in a
+			// Files folder beside the running exe, which the test host does not have.
+			project.IsChanged = true;
+			// Closing the window asks whether to save the changed order; the user answers Yes.
+			using (ModalAnswer answer = new ModalAnswer(DialogResult.Yes))
+			using (DataSetOrderDialog dialog = new DataSetOrderDialog(project, template))
+			{
+				dialog.Show();
+				Application.DoEvents();
+				// The third field up twice, the last move undone and redone.
+				Field<ListBox>(dialog, "listBoxDataSet").SelectedIndex = 2;
+				Field<Button>(dialog, "buttonUp").PerformClick();
+				Field<Button>(dialog, "buttonUp").PerformClick();
+				Field<Button>(dialog, "buttonUndo").PerformClick();
+				Field<Button>(dialog, "buttonRedo").PerformClick();
+				dialog.Close();
+				Assert.Single(answer.Answered);
+			}
+			project.Close();
+
+			Project opened = Project.Open(path, new Project.UserConfigurations(), null);
+			try
+			{
+				IList<LayoutTextMergeItem> order = Assert.Single(opened.Templates).GetLayout().GetTextMerge().DataSetItems;
+				Assert.Equal(new[] { fields[2].Name, fields[0].Name, fields[1].Name }, new[] { order[0].ItemFieldName, order[1].ItemFieldName, order[2].ItemFieldName });
+			}
+			finally
+			{
+				opened.Close();
+			}
+		}
+
+		[Fact]
+		public void ExternalDataDefinedOnTheTemplateImportsAFileWithItsOwnHeader()
+		{
+			Project project = TestProjects.NewProject();
+			ProjectTemplate template = DataSetTemplate(project, 1);
+			LayoutTextMerge definition = template.GetLayout().GetTextMerge();
+			using (ModalAnswer answer = new ModalAnswer())
+			using (ImportSettingsDialog dialog = new ImportSettingsDialog(project, definition, template, ImportSettingsDialog.SettingType.PresetDataImport))
+			{
+				dialog.Show();
+				Application.DoEvents();
+				// Each item once: the seven fixed items and the field; the file's header names chosen.
+				DataGridView items = Field<DataGridView>(dialog, "dataGridViewItems");
+				Assert.Equal(8, items.Rows.Count);
+				items.Rows[0].Cells[1].Value = "Code";
+				items.Rows[1].Cells[1].Value = "Item";
+				items.Rows[7].Cells[1].Value = "Label";
+				Field<Button>(dialog, "buttonOK").PerformClick();
+				answer.AssertNone();
+				Assert.Equal(DialogResult.OK, dialog.DialogResult);
+			}
+			// A new preset data of the template imports with the definition.
+			string csv = Path.Combine(TestProjects.NewFolder("external"), "External.csv");
+			File.WriteAllText(csv, "Code,Item,Label\r\n1,Apple,A100\r\n2,Pear,P200\r\n", Encoding.Default);
+			ProjectPreset preset = template.CreatePreset(false);
+			LayoutTextMerge setting = preset.GetImportSetting();
+			DataTable data = preset.GetLayoutPreset().ImportData(csv, false, Encoding.Default, setting, 1);
+			Assert.Equal(2, data.Rows.Count);
+			Assert.Equal(2, data.Rows[1][setting.LayoutNo.DataName]);
+			Assert.Equal("Pear", data.Rows[1][setting.LayoutName.DataName]);
+			Assert.Equal("P200", data.Rows[1][setting.DataSetItems[0].DataName]);
 		}
 
 		/// <summary>Types a value into a cell (a combo box cell takes the item) and ends the edit.</summary>

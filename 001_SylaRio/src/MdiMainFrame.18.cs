@@ -754,6 +754,14 @@ namespace SylaRio
         /// <param name="preset">開くプリセット データ (null のときは新規)</param>
         public void ShowPreset(ProjectTemplate template, ProjectPreset preset)
         {
+            this.ShowPreset(template, preset, false);
+        }
+
+        /// <summary>
+        /// プリセット データの入力画面を表示し、startImport のときは表示したところでデータの取り込みを始めます。
+        /// </summary>
+        private void ShowPreset(ProjectTemplate template, ProjectPreset preset, bool startImport)
+        {
             Project project = this.ActiveProject;
             if (project == null)
             {
@@ -777,6 +785,10 @@ namespace SylaRio
             {
                 dialog.LayoutCreated += new EventHandler(this.RegisterPreset_LayoutCreated);
                 dialog.CloseLayoutFormRequest += new EventHandler<CloseLayoutFormEventArgs>(this.CloseLayoutFormRequest);
+                if (startImport)
+                {
+                    dialog.Shown += delegate { dialog.StartImport(); };
+                }
                 dialog.ShowDialog(this);
             }
             this.UpdateProjectWindow(null);
@@ -840,16 +852,30 @@ namespace SylaRio
         }
 
         /// <summary>
-        /// 外部データの定義を行います (テンプレートのプリセット データ入力画面で行う)。
+        /// 外部データの定義 (テンプレートの取り込み設定、プリセット データの取り込みのひな形) を行います。
+        /// OK で閉じたときは、定義をテンプレートに保存します。
         /// </summary>
         /// <param name="template">テンプレート (null のときはアクティブなテンプレート)</param>
         public void ShowDefineExternalData(ProjectTemplate template)
         {
-            this.ShowPreset(this.GetTargetTemplate(template), null);
+            Project project = this.ActiveProject;
+            template = this.GetTargetTemplate(template);
+            if (project == null || template == null)
+            {
+                return;
+            }
+            using (ImportSettingsDialog dialog = new ImportSettingsDialog(project, template.GetLayout().GetTextMerge(), template, ImportSettingsDialog.SettingType.PresetDataImport))
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    SavingProjectHelper.SaveTemplate(project, template, MessageString.SaveProjectForDefinitionOfExternalData, null, this);
+                }
+            }
+            this.UpdateProjectWindow(template);
         }
 
         /// <summary>
-        /// 外部データの取り込みを行います (テンプレートのプリセット データ入力画面で行う)。
+        /// 外部データの取り込みを行います (テンプレートの新しいプリセット データの入力画面を開き、取り込みを始める)。
         /// </summary>
         /// <param name="template">テンプレート (null のときはアクティブなテンプレート)</param>
         public void ShowImportExternalData(ProjectTemplate template)
@@ -858,16 +884,26 @@ namespace SylaRio
             {
                 throw new InvalidOperationException(MessageString.UnavailableExternalDataImport);
             }
-            this.ShowPreset(this.GetTargetTemplate(template), null);
+            this.ShowPreset(this.GetTargetTemplate(template), null, true);
         }
 
         /// <summary>
-        /// データ セットの順序の定義を行います (テンプレートのプリセット データ入力画面で行う)。
+        /// データ セットの順序 (プリセット データの列の順) の定義を行います。
         /// </summary>
         /// <param name="template">テンプレート (null のときはアクティブなテンプレート)</param>
         public void ShowDefineDatasetOrder(ProjectTemplate template)
         {
-            this.ShowPreset(this.GetTargetTemplate(template), null);
+            Project project = this.ActiveProject;
+            template = this.GetTargetTemplate(template);
+            if (project == null || template == null)
+            {
+                return;
+            }
+            using (DataSetOrderDialog dialog = new DataSetOrderDialog(project, template))
+            {
+                dialog.ShowDialog(this);
+            }
+            this.UpdateProjectWindow(template);
         }
 
         /// <summary>

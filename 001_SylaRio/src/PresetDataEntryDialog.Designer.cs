@@ -133,6 +133,14 @@ namespace SylaRio
         }
 
         /// <summary>
+        /// データの取り込みを始めます (データの取込ボタンと同じ。データ > 外部データの取り込み)。
+        /// </summary>
+        internal void StartImport()
+        {
+            this.buttonImport_Click(this.buttonImport, EventArgs.Empty);
+        }
+
+        /// <summary>
         /// プロジェクトのテーブルの番号
         /// </summary>
         protected enum TableSummaryTables

@@ -57,6 +57,36 @@ namespace SylaRio
 		}
 		#endregion
 
+		#region SaveTemplate - テンプレートの定義の変更を保存します。
+		/// <summary>
+		/// テンプレートの定義 (外部データの定義、データセットの順) の変更を保存します。プロジェクトが未保存のときは、
+		/// プロジェクトを保存してよいかを確かめてから全体を保存します。
+		/// </summary>
+		/// <param name="project">プロジェクト</param>
+		/// <param name="template">テンプレート</param>
+		/// <param name="saveProjectMessage">プロジェクトの保存を確かめるメッセージ</param>
+		/// <param name="change">保存が決まったときにテンプレートに加える変更 (null のときは無し)</param>
+		/// <param name="progress">進捗表示</param>
+		/// <returns>保存したときは true</returns>
+		public static bool SaveTemplate(Project project, ProjectTemplate template, string saveProjectMessage, MethodInvoker change, IProgress progress)
+		{
+			if (!project.IsSaved && MessageBox.Show(saveProjectMessage, Settings.Default.ApplicationTitle, MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK)
+			{
+				return false;
+			}
+			if (change != null)
+			{
+				change();
+			}
+			if (project.IsSaved)
+			{
+				project.SaveLayout(template, true);
+				return true;
+			}
+			return SaveAll(project, Project.SaveProjectType.Normal, progress) == 0;
+		}
+		#endregion
+
 		#region GetInitialDirectory - ファイル選択の初期フォルダを取得します。
 		/// <summary>
 		/// ファイル選択の初期フォルダを取得します。前回のプロジェクトのフォルダがなければ、マイ ドキュメントの既定のフォルダです。

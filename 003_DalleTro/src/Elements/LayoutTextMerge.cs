@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 using DalleTro.Files;
@@ -81,10 +82,15 @@ namespace DalleTro.Elements
             mCategorySmall = new LayoutTextMergeItem(fileTextMerge.CategorySmall, TextMergeItemType.CategorySmall);
             mContainerMaster = new LayoutTextMergeItem(fileTextMerge.ContainerMaster, TextMergeItemType.ContainerMaster);
 
-            // 保存された設定は、フィールド名の一致するデータセットのアイテムに割り当てる
+            // 保存された設定は、フィールド名の一致するデータセットのアイテムに割り当てる。
+            // 並び順はファイルの項目の順 (データセットの順の定義) で、ファイルに無いアイテムはその後ろ
             mDataSetItems = new List<LayoutTextMergeItem>();
             List<LayoutFileTextMergeItem> fileItems = fileTextMerge.Items ?? new List<LayoutFileTextMergeItem>();
-            foreach (LayoutItem item in GetDataSetItems(items))
+            foreach (LayoutItem item in GetDataSetItems(items).OrderBy(delegate(LayoutItem i)
+                {
+                    int index = fileItems.FindIndex(delegate(LayoutFileTextMergeItem f) { return f.FieldName == i.Name; });
+                    return (index < 0) ? int.MaxValue : index;
+                }))
             {
                 LayoutFileTextMergeItem fileItem = fileItems.Find(delegate(LayoutFileTextMergeItem f) { return f.FieldName == item.Name; });
                 LayoutTextMergeItem mergeItem;
@@ -289,25 +295,40 @@ namespace DalleTro.Elements
         #region Methods
 
         /// <summary>
-        /// レイアウトのアイテムの変更を反映します。データセットでなくなったアイテムの項目は除き、新しいデータセットのアイテムの項目を加えます。
+        /// レイアウトのアイテムの変更を反映します。データセットでなくなったアイテムの項目は除き、新しいデータセットのアイテムの項目を後ろに加えます。
+        /// 残る項目の並び順は変えません。
         /// </summary>
         public void Refresh(IList<LayoutItem> items)
         {
-            List<LayoutTextMergeItem> newItems = new List<LayoutTextMergeItem>();
-            foreach (LayoutItem item in GetDataSetItems(items))
+            IList<LayoutItem> dataSetItems = GetDataSetItems(items);
+            List<LayoutTextMergeItem> newItems = mDataSetItems.FindAll(delegate(LayoutTextMergeItem m) { return dataSetItems.Contains(m.LayoutItem); });
+            foreach (LayoutItem item in dataSetItems)
             {
-                LayoutTextMergeItem mergeItem = mDataSetItems.Find(delegate(LayoutTextMergeItem m) { return m.LayoutItem == item; });
-                if (mergeItem == null)
+                if (!newItems.Exists(delegate(LayoutTextMergeItem m) { return m.LayoutItem == item; }))
                 {
-                    mergeItem = new LayoutTextMergeItem(item);
+                    newItems.Add(new LayoutTextMergeItem(item));
                 }
-                newItems.Add(mergeItem);
             }
             if (newItems.Count != mDataSetItems.Count)
             {
                 mIsChanged = true;
             }
             mDataSetItems = newItems;
+        }
+
+        /// <summary>
+        /// データセットのアイテムの項目を、指定のフィールド名の順に並べ替えます (データセットの順の定義)。
+        /// </summary>
+        /// <param name="fieldNames">項目のフィールド名 (ItemFieldName) を並べたもの</param>
+        public void SetDataSetOrder(IList<string> fieldNames)
+        {
+            // 指定に無い項目は後ろに、今の順のまま残す
+            mDataSetItems = mDataSetItems.OrderBy(delegate(LayoutTextMergeItem m)
+                {
+                    int index = fieldNames.IndexOf(m.ItemFieldName);
+                    return (index < 0) ? int.MaxValue : index;
+                }).ToList();
+            mIsChanged = true;
         }
 
         /// <summary>
