@@ -14,12 +14,20 @@
  * (WINAPI_FONTS_DIR), file type names, and a spooler whose printers (WINSPOOL_PRINTERS, entries
  * "name=folder" separated by ';'; a printer's driver name is its name) write each raw job into their
  * folder as "<job id>_<document>.prn"; a job is queued while it is being written (as ".tmp"), and
- * cancelling it then drops it. GDI text output is a renderer: the
- * device contexts keep their state and answer with plausible metrics and extents derived from the
- * font height, but nothing is drawn.
+ * cancelling it then drops it. GDI text output hands on to libgdiplus, which Mono's System.Drawing
+ * has loaded: under Mono the HDC of a Graphics is libgdiplus' GpGraphics and an HBITMAP from
+ * GetHbitmap a GpBitmap. The device contexts keep their state here; TextOut draws with the selected
+ * font (face, else the monospace family for a fixed pitch, else the plainest family of
+ * WINAPI_FONTS_DIR; height, width, weight, italic, underline, strike-out), text colour, background
+ * mode and world transform through GdipDrawString; extents, metrics and ABC widths come from
+ * GdipMeasureString and the family's metrics; BitBlt, StretchBlt and TransparentBlt copy from the
+ * bitmap selected into a memory DC (with a colour key for TransparentBlt). DrawText only measures
+ * (DT_CALCRECT).
  */
 #define _GNU_SOURCE
+#include <ctype.h>
 #include <dirent.h>
+#include <dlfcn.h>
 #include <errno.h>
 #include <fcntl.h>
 #include <fnmatch.h>
@@ -494,7 +502,7 @@ EXPORT DWORD SetClassLong(HANDLE hwnd, int index, DWORD value)
 }
 
 /* ------------------------------------------------------------------------------------------------
- * gdi32, msimg32 and user32 text: device context state and metrics, no drawing
+ * gdi32, msimg32 and user32 text: device context state here, drawing and measuring by libgdiplus
  * --------------------------------------------------------------------------------------------- */
 
 typedef struct { float eM11, eM12, eM21, eM22, eDx, eDy; } XFORM;
@@ -507,11 +515,273 @@ typedef struct {
 	WCHAR tmFirstChar, tmLastChar, tmDefaultChar, tmBreakChar;
 	unsigned char tmItalic, tmUnderlined, tmStruckOut, tmPitchAndFamily, tmCharSet;
 } TEXTMETRICW;
+typedef struct { float X, Y, Width, Height; } RECTF;
 
-typedef struct { int height, width, weight, italic, underline, strikeOut, charSet; } FONT;
+/* The libgdiplus calls used here, loaded from the library that Mono's System.Drawing has loaded. */
+#define GDIPLUS(X) \
+	X(GdiplusStartup, (uintptr_t *token, const void *input, void *output)) \
+	X(GdipCreateFontFamilyFromName, (const WCHAR *name, void *collection, void **family)) \
+	X(GdipGetGenericFontFamilySansSerif, (void **family)) \
+	X(GdipGetGenericFontFamilyMonospace, (void **family)) \
+	X(GdipGetFamilyName, (void *family, WCHAR *name, int language)) \
+	X(GdipDeleteFontFamily, (void *family)) \
+	X(GdipNewPrivateFontCollection, (void **collection)) \
+	X(GdipPrivateAddFontFile, (void *collection, const WCHAR *file)) \
+	X(GdipGetFontCollectionFamilyCount, (void *collection, int *count)) \
+	X(GdipGetFontCollectionFamilyList, (void *collection, int count, void **families, int *found)) \
+	X(GdipGetEmHeight, (void *family, int style, uint16_t *value)) \
+	X(GdipGetCellAscent, (void *family, int style, uint16_t *value)) \
+	X(GdipGetCellDescent, (void *family, int style, uint16_t *value)) \
+	X(GdipGetLineSpacing, (void *family, int style, uint16_t *value)) \
+	X(GdipCreateFont, (void *family, float emSize, int style, int unit, void **font)) \
+	X(GdipDeleteFont, (void *font)) \
+	X(GdipCreateStringFormat, (int flags, int language, void **format)) \
+	X(GdipMeasureString, (void *graphics, const WCHAR *text, int count, void *font, const RECTF *layout, \
+		void *format, RECTF *box, int *fitted, int *lines)) \
+	X(GdipDrawString, (void *graphics, const WCHAR *text, int count, void *font, const RECTF *layout, \
+		void *format, void *brush)) \
+	X(GdipCreateSolidFill, (uint32_t argb, void **brush)) \
+	X(GdipDeleteBrush, (void *brush)) \
+	X(GdipFillRectangle, (void *graphics, void *brush, float x, float y, float width, float height)) \
+	X(GdipGetDC, (void *graphics, void **hdc)) \
+	X(GdipReleaseDC, (void *graphics, void *hdc)) \
+	X(GdipSaveGraphics, (void *graphics, unsigned *state)) \
+	X(GdipRestoreGraphics, (void *graphics, unsigned state)) \
+	X(GdipSetPageUnit, (void *graphics, int unit)) \
+	X(GdipSetPageScale, (void *graphics, float scale)) \
+	X(GdipCreateMatrix2, (float m11, float m12, float m21, float m22, float dx, float dy, void **matrix)) \
+	X(GdipDeleteMatrix, (void *matrix)) \
+	X(GdipSetWorldTransform, (void *graphics, void *matrix)) \
+	X(GdipCreateBitmapFromScan0, (int width, int height, int stride, int format, void *scan0, void **bitmap)) \
+	X(GdipGetImageGraphicsContext, (void *image, void **graphics)) \
+	X(GdipDeleteGraphics, (void *graphics)) \
+	X(GdipBitmapGetPixel, (void *bitmap, int x, int y, uint32_t *argb)) \
+	X(GdipBitmapSetPixel, (void *bitmap, int x, int y, uint32_t argb)) \
+	X(GdipDrawImageRect, (void *graphics, void *image, float x, float y, float width, float height)) \
+	X(GdipDisposeImage, (void *image))
+#define GDIPLUS_DECLARE(name, args) static int (*name) args;
+GDIPLUS(GDIPLUS_DECLARE)
+
+#define UNIT_PIXEL 2
+#define ARGB_FORMAT 0x26200A
+
+/* A graphics of its own for measuring, and the string format of all text: one line, no padding,
+   trailing spaces counted (the caller's lock is held). */
+static void *measuring, *textFormat;
+
+/* Loads libgdiplus once; FALSE if it is not there. */
+static int gdiplus(void)
+{
+	static int loaded = -1;
+	void *lib, *bitmap;
+	uintptr_t token;
+	uint32_t input[6] = { 1 };
+	if (loaded >= 0)
+		return loaded;
+	lib = dlopen("libgdiplus.so.0", RTLD_NOW);
+	loaded = lib != NULL;
+#define GDIPLUS_LOAD(name, args) \
+	if (lib && !(name = (int (*) args)dlsym(lib, #name))) \
+		loaded = 0;
+	GDIPLUS(GDIPLUS_LOAD)
+	if (loaded) {
+		GdiplusStartup(&token, input, NULL);
+		loaded = GdipCreateBitmapFromScan0(1, 1, 0, ARGB_FORMAT, NULL, &bitmap) == 0
+			&& GdipGetImageGraphicsContext(bitmap, &measuring) == 0
+			&& GdipCreateStringFormat(0x800 | 0x1000 | 0x4000 | 0x4, 0, &textFormat) == 0;
+	}
+	if (!loaded)
+		errno = ERROR_GEN_FAILURE;
+	return loaded;
+}
+
+#define FACE_SIZE 32
+
+/* A logical font; the libgdiplus font behind it is made when it is first used. */
+typedef struct {
+	int height, width, weight, italic, underline, strikeOut, charSet, pitchAndFamily;
+	WCHAR face[FACE_SIZE];
+	void *gp;
+	/* em size, horizontal scale that gives the asked average width, metrics in pixels */
+	float em, scale;
+	int ascent, descent, leading, aveWidth, maxWidth;
+} FONT;
 static FONT systemFont = { -16, 0, 400, 0, 0, 0, 1 };
 static FONT **fonts;
 static size_t fontCount, fontCapacity;
+
+static size_t wide_length(const WCHAR *s)
+{
+	size_t n = 0;
+	while (s[n])
+		n++;
+	return n;
+}
+
+static int same_name(const WCHAR *a, const WCHAR *b)
+{
+	for (; *a && *b; a++, b++)
+		if ((*a < 128 ? tolower(*a) : *a) != (*b < 128 ? tolower(*b) : *b))
+			return FALSE;
+	return *a == *b;
+}
+
+/* Advance width of the text in the font, before the font's horizontal scale. */
+static float advance(FONT *font, const WCHAR *text, int count)
+{
+	RECTF layout = { 0, 0, 0, 0 }, box = { 0, 0, 0, 0 };
+	if (count > 0)
+		GdipMeasureString(measuring, text, count, font->gp, &layout, textFormat, &box, NULL, NULL);
+	return box.Width;
+}
+
+/* The installed family of that name, or NULL (fontconfig answers every name with its best match). */
+static void *installed_family(const WCHAR *face)
+{
+	void *family = NULL;
+	WCHAR name[FACE_SIZE] = { 0 };
+	if (*face && GdipCreateFontFamilyFromName(face, NULL, &family) == 0) {
+		GdipGetFamilyName(family, name, 0);
+		if (same_name(name, face))
+			return family;
+		GdipDeleteFontFamily(family);
+	}
+	return NULL;
+}
+
+/* Whether the family's "i" is as wide as its "W". */
+static int fixed_pitch(void *family)
+{
+	static const WCHAR narrow = 'i', wide = 'W';
+	FONT probe = { 0 };
+	int fixed = FALSE;
+	if (GdipCreateFont(family, 20, 0, UNIT_PIXEL, &probe.gp) == 0) {
+		fixed = advance(&probe, &narrow, 1) == advance(&probe, &wide, 1);
+		GdipDeleteFont(probe.gp);
+	}
+	return fixed;
+}
+
+/* The family for a face that is not installed: of the installed families of the fonts in
+   WINAPI_FONTS_DIR, the one of the asked pitch with the shortest name (the plainest, "DejaVu Sans"
+   beside "DejaVu Sans Condensed"); the generic family of that pitch if there is none. */
+static void *fallback_family(int fixedPitch)
+{
+	static void *families[2];
+	static WCHAR best[2][FACE_SIZE];
+	static int done;
+	const char *folder = getenv("WINAPI_FONTS_DIR");
+	WCHAR name[FACE_SIZE], path[1024];
+	void *collection, **list;
+	struct dirent *entry;
+	DIR *dir;
+	int count = 0, i;
+	if (done || GdipNewPrivateFontCollection(&collection) != 0)
+		return families[fixedPitch];
+	done = TRUE;
+	folder = folder ? folder : "/usr/share/fonts/truetype/dejavu";
+	dir = opendir(folder);
+	while (dir && (entry = readdir(dir)) != NULL) {
+		const char *dot = strrchr(entry->d_name, '.');
+		char *file;
+		if (!dot || (strcasecmp(dot, ".ttf") && strcasecmp(dot, ".otf") && strcasecmp(dot, ".ttc")))
+			continue;
+		if (asprintf(&file, "%s/%s", folder, entry->d_name) >= 0) {
+			wide_from_utf8(file, path, 1024);
+			GdipPrivateAddFontFile(collection, path);
+			free(file);
+		}
+	}
+	if (dir)
+		closedir(dir);
+	GdipGetFontCollectionFamilyCount(collection, &count);
+	list = calloc(count ? (size_t)count : 1, sizeof(void *));
+	GdipGetFontCollectionFamilyList(collection, count, list, &count);
+	for (i = 0; i < count; i++) {
+		void *family;
+		int kind;
+		GdipGetFamilyName(list[i], name, 0);
+		family = installed_family(name);
+		if (!family)
+			continue;
+		kind = fixed_pitch(family);
+		if (!families[kind] || wide_length(name) < wide_length(best[kind])) {
+			if (families[kind])
+				GdipDeleteFontFamily(families[kind]);
+			families[kind] = family;
+			memcpy(best[kind], name, sizeof(name));
+		} else {
+			GdipDeleteFontFamily(family);
+		}
+	}
+	free(list);
+	if (!families[0])
+		GdipGetGenericFontFamilySansSerif(&families[0]);
+	if (!families[1])
+		GdipGetGenericFontFamilyMonospace(&families[1]);
+	return families[fixedPitch];
+}
+
+/* The family of a face ("@" before it asks for vertical forms, which fonts here lack); whether
+   the face is installed is kept for the next font of the same face (the caller's lock is held). */
+static void *family_of(const WCHAR *face, int fixedPitch)
+{
+	static struct { WCHAR face[FACE_SIZE]; void *family; } *families;
+	static size_t count;
+	size_t i;
+	if (*face == '@')
+		face++;
+	for (i = 0; i < count && !same_name(families[i].face, face); i++)
+		;
+	if (i == count) {
+		families = realloc(families, (count + 1) * sizeof(*families));
+		memcpy(families[count].face, face, sizeof(families[count].face));
+		families[count++].family = installed_family(face);
+	}
+	return families[i].family ? families[i].family : fallback_family(fixedPitch);
+}
+
+/* The font made in libgdiplus, or NULL (the caller's lock is held). As in GDI, a negative height
+   is the em height, a positive one the cell height (ascent and descent), 0 a default; the width
+   is the average character width (that of "x"), 0 for the font's own; 600 and more is bold. */
+static FONT *font_ready(FONT *font)
+{
+	static const WCHAR letterX = 'x', letterW = 'W';
+	void *family;
+	uint16_t emHeight, ascent, descent, spacing;
+	int style = (font->weight >= 600 ? 1 : 0) | (font->italic ? 2 : 0) | (font->underline ? 4 : 0)
+		| (font->strikeOut ? 8 : 0);
+	float px;
+	if (font->gp)
+		return font;
+	if (!gdiplus())
+		return NULL;
+	family = family_of(font->face, (font->pitchAndFamily & 3) == 1);
+	if (!family || GdipGetEmHeight(family, style, &emHeight) != 0) {
+		errno = ERROR_GEN_FAILURE;
+		return NULL;
+	}
+	GdipGetCellAscent(family, style, &ascent);
+	GdipGetCellDescent(family, style, &descent);
+	GdipGetLineSpacing(family, style, &spacing);
+	font->em = font->height < 0 ? -font->height
+		: font->height > 0 ? (float)font->height * emHeight / (ascent + descent) : 16;
+	if (font->em < 1)
+		font->em = 1;
+	if (GdipCreateFont(family, font->em, style, UNIT_PIXEL, &font->gp) != 0) {
+		font->gp = NULL;
+		errno = ERROR_GEN_FAILURE;
+		return NULL;
+	}
+	px = font->em / emHeight;
+	font->ascent = (int)(ascent * px + 0.5f);
+	font->descent = (int)(descent * px + 0.5f);
+	font->leading = spacing > ascent + descent ? (int)((spacing - ascent - descent) * px + 0.5f) : 0;
+	font->scale = font->width > 0 && advance(font, &letterX, 1) > 0 ? font->width / advance(font, &letterX, 1) : 1;
+	font->aveWidth = (int)(advance(font, &letterX, 1) * font->scale + 0.5f);
+	font->maxWidth = (int)(advance(font, &letterW, 1) * font->scale + 0.5f);
+	return font;
+}
 
 #define MAX_DCS 64
 typedef struct {
@@ -525,6 +795,9 @@ typedef struct {
 } DC;
 static DC dcs[MAX_DCS];
 static int nextDc;
+
+/* The bitmaps (GpBitmap copies that GetHbitmap made) selected into memory DCs, for DeleteObject. */
+static HANDLE bitmaps[MAX_DCS];
 
 /* The state of a device context; a handle seen for the first time gets the default state. */
 static DC *dc_of(HANDLE hdc)
@@ -594,7 +867,8 @@ EXPORT HANDLE CreateFont(int height, int width, int escapement, int orientation,
 	DWORD underline, DWORD strikeOut, DWORD charSet, DWORD outPrecision, DWORD clipPrecision,
 	DWORD quality, DWORD pitchAndFamily, const WCHAR *face)
 {
-	FONT *font = malloc(sizeof(FONT));
+	FONT *font = calloc(1, sizeof(FONT));
+	int i;
 	pthread_mutex_lock(&lock);
 	if (fontCount == fontCapacity) {
 		fontCapacity = fontCapacity ? fontCapacity * 2 : 64;
@@ -609,6 +883,9 @@ EXPORT HANDLE CreateFont(int height, int width, int escapement, int orientation,
 	font->underline = underline != 0;
 	font->strikeOut = strikeOut != 0;
 	font->charSet = (int)charSet;
+	font->pitchAndFamily = (int)pitchAndFamily;
+	for (i = 0; face && face[i] && i < FACE_SIZE - 1; i++)
+		font->face[i] = face[i];
 	return font;
 }
 
@@ -624,11 +901,12 @@ static int is_font(HANDLE object)
 	return FALSE;
 }
 
-/* Fonts are the objects CreateFont made; anything else (a bitmap) is kept as the bitmap. */
+/* Fonts are the objects CreateFont made; anything else is a bitmap (a GpBitmap from GetHbitmap). */
 EXPORT HANDLE SelectObject(HANDLE hdc, HANDLE object)
 {
 	HANDLE old;
 	DC *dc;
+	int i, slot = -1;
 	pthread_mutex_lock(&lock);
 	dc = dc_of(hdc);
 	if (is_font(object)) {
@@ -637,12 +915,18 @@ EXPORT HANDLE SelectObject(HANDLE hdc, HANDLE object)
 	} else {
 		old = dc->bitmap;
 		dc->bitmap = object;
+		for (i = 0; object && dc->own && i < MAX_DCS && bitmaps[i] != object; i++)
+			if (!bitmaps[i] && slot < 0)
+				slot = i;
+		if (i == MAX_DCS && slot >= 0)
+			bitmaps[slot] = object;
 	}
 	pthread_mutex_unlock(&lock);
 	return old;
 }
 
-/* Frees a font; other objects (bitmaps of System.Drawing) are not this library's to free. */
+/* Frees a font, or a bitmap that was selected into a memory DC (GetHbitmap's copy is the caller's);
+   other objects are not this library's to free. */
 EXPORT BOOL DeleteObject(HANDLE object)
 {
 	size_t i;
@@ -654,120 +938,200 @@ EXPORT BOOL DeleteObject(HANDLE object)
 		for (i = 0; i < fontCount; i++)
 			if (fonts[i] == object)
 				fonts[i] = fonts[--fontCount];
+		if (((FONT *)object)->gp)
+			GdipDeleteFont(((FONT *)object)->gp);
 		free(object);
+	}
+	for (i = 0; object && i < MAX_DCS; i++) {
+		if (bitmaps[i] == object) {
+			if (gdiplus())
+				GdipDisposeImage(object);
+			bitmaps[i] = NULL;
+		}
 	}
 	pthread_mutex_unlock(&lock);
 	return TRUE;
 }
 
-/* The em height of a font: a negative height is the character height, a positive one the cell. */
-static int em_of(const FONT *font)
-{
-	int h = font->height < 0 ? -font->height : font->height * 5 / 6;
-	return h > 0 ? h : 16;
-}
-
-static int is_wide(unsigned c)
-{
-	return (c >= 0x1100 && c <= 0x115F) || (c >= 0x2E80 && c <= 0xA4CF) || (c >= 0xAC00 && c <= 0xD7A3) ||
-		(c >= 0xF900 && c <= 0xFAFF) || (c >= 0xFE30 && c <= 0xFE4F) || (c >= 0xFF00 && c <= 0xFF60) ||
-		(c >= 0xFFE0 && c <= 0xFFE6);
-}
-
-/* Advance of one character: full width for East Asian wide characters, half otherwise. */
-static int char_width(const FONT *font, unsigned c)
-{
-	int half = font->width ? font->width : (em_of(font) + 1) / 2;
-	int w = is_wide(c) ? half * 2 : half;
-	if (font->weight >= 600)
-		w += (w + 9) / 10;
-	return w;
-}
-
-static SIZE text_extent(HANDLE hdc, const WCHAR *text, int count)
+/* Width and height of a run: the advances plus the character extra, and the cell height. */
+static SIZE text_extent(DC *dc, const WCHAR *text, int count, BOOL *ok)
 {
 	SIZE size = { 0, 0 };
-	int i;
-	DC *dc;
-	pthread_mutex_lock(&lock);
-	dc = dc_of(hdc);
-	for (i = 0; i < count; i++)
-		size.cx += char_width(dc->font, text[i]) + dc->charExtra;
-	size.cy = em_of(dc->font) * 6 / 5;
-	pthread_mutex_unlock(&lock);
+	FONT *font = font_ready(dc->font);
+	*ok = font != NULL;
+	if (font) {
+		size.cx = (int)(advance(font, text, count) * font->scale + 0.5f) + count * dc->charExtra;
+		size.cy = font->ascent + font->descent;
+	}
 	return size;
 }
 
 EXPORT BOOL GetTextMetrics(HANDLE hdc, TEXTMETRICW *tm)
 {
-	FONT font;
-	int em;
+	FONT *font;
 	pthread_mutex_lock(&lock);
-	font = *dc_of(hdc)->font;
-	pthread_mutex_unlock(&lock);
-	em = em_of(&font);
+	font = font_ready(dc_of(hdc)->font);
 	memset(tm, 0, sizeof(*tm));
-	tm->tmHeight = em * 6 / 5;
-	tm->tmInternalLeading = tm->tmHeight - em;
-	tm->tmAscent = tm->tmHeight * 4 / 5;
-	tm->tmDescent = tm->tmHeight - tm->tmAscent;
-	tm->tmAveCharWidth = char_width(&font, 'x');
-	tm->tmMaxCharWidth = char_width(&font, 0x3000);
-	tm->tmWeight = font.weight;
-	tm->tmDigitizedAspectX = tm->tmDigitizedAspectY = 96;
-	tm->tmFirstChar = 0x20;
-	tm->tmLastChar = 0xFFFC;
-	tm->tmDefaultChar = 0x30FB;
-	tm->tmBreakChar = 0x20;
-	tm->tmItalic = (unsigned char)font.italic;
-	tm->tmUnderlined = (unsigned char)font.underline;
-	tm->tmStruckOut = (unsigned char)font.strikeOut;
-	tm->tmCharSet = (unsigned char)font.charSet;
-	return TRUE;
+	if (font) {
+		tm->tmAscent = font->ascent;
+		tm->tmDescent = font->descent;
+		tm->tmHeight = font->ascent + font->descent;
+		tm->tmInternalLeading = tm->tmHeight - (int)(font->em + 0.5f);
+		tm->tmExternalLeading = font->leading;
+		tm->tmAveCharWidth = font->aveWidth;
+		tm->tmMaxCharWidth = font->maxWidth;
+		tm->tmWeight = font->weight;
+		tm->tmDigitizedAspectX = tm->tmDigitizedAspectY = 96;
+		tm->tmFirstChar = 0x20;
+		tm->tmLastChar = 0xFFFC;
+		tm->tmDefaultChar = 0x30FB;
+		tm->tmBreakChar = 0x20;
+		tm->tmItalic = (unsigned char)font->italic;
+		tm->tmUnderlined = (unsigned char)font->underline;
+		tm->tmStruckOut = (unsigned char)font->strikeOut;
+		tm->tmCharSet = (unsigned char)font->charSet;
+	}
+	pthread_mutex_unlock(&lock);
+	return font != NULL;
 }
 
 EXPORT BOOL GetTextExtentPoint32(HANDLE hdc, const WCHAR *text, int count, SIZE *size)
 {
-	*size = text_extent(hdc, text, count);
-	return TRUE;
+	BOOL ok;
+	pthread_mutex_lock(&lock);
+	*size = text_extent(dc_of(hdc), text, count, &ok);
+	pthread_mutex_unlock(&lock);
+	return ok;
 }
 
+/* The B width is the advance; A and C (the bearings) are 0. */
 EXPORT BOOL GetCharABCWidths(HANDLE hdc, unsigned first, unsigned last, ABC *abc)
 {
 	unsigned c;
-	DC *dc;
+	FONT *font;
 	pthread_mutex_lock(&lock);
-	dc = dc_of(hdc);
-	for (c = first; c <= last; c++) {
+	font = font_ready(dc_of(hdc)->font);
+	for (c = first; font && c <= last; c++) {
+		WCHAR w = (WCHAR)c;
 		abc[c - first].abcA = 0;
-		abc[c - first].abcB = (unsigned)char_width(dc->font, c);
+		abc[c - first].abcB = (unsigned)(advance(font, &w, 1) * font->scale + 0.5f);
 		abc[c - first].abcC = 0;
 	}
+	pthread_mutex_unlock(&lock);
+	return font != NULL;
+}
+
+static uint32_t argb(int colorref)
+{
+	return 0xFF000000u | (colorref & 0xFF) << 16 | (colorref & 0xFF00) | (colorref >> 16 & 0xFF);
+}
+
+/* Makes the DC's graphics draw in pixels through the world transform, after a horizontal scale;
+   returns the graphics state for end. A DC's own transform replaces the one of its Graphics, as a
+   Windows HDC ignores the Graphics' transform. While its HDC is out (GetHdc) the Graphics refuses
+   changes, so it is let go here and taken again in end. */
+static unsigned begin(DC *dc, float scale, int *busy)
+{
+	unsigned state = 0;
+	void *matrix;
+	XFORM x = dc->xform;
+	*busy = GdipReleaseDC(dc->hdc, dc->hdc) == 0;
+	GdipSaveGraphics(dc->hdc, &state);
+	GdipSetPageUnit(dc->hdc, UNIT_PIXEL);
+	GdipSetPageScale(dc->hdc, 1);
+	if (GdipCreateMatrix2(x.eM11 * scale, x.eM12 * scale, x.eM21, x.eM22, x.eDx, x.eDy, &matrix) == 0) {
+		GdipSetWorldTransform(dc->hdc, matrix);
+		GdipDeleteMatrix(matrix);
+	}
+	return state;
+}
+
+static void end(DC *dc, unsigned state, int busy)
+{
+	void *hdc;
+	GdipRestoreGraphics(dc->hdc, state);
+	if (busy)
+		GdipGetDC(dc->hdc, &hdc);
+}
+
+/* Draws a run at (at, y) of the DC's scaled space. libgdiplus turns and moves text with the
+   transform but does not stretch it, so a font with a width of its own is drawn at the family's
+   width into a bitmap, which the transform stretches. */
+static void draw_run(DC *dc, FONT *font, const WCHAR *text, int n, float at, int y, void *brush)
+{
+	RECTF layout = { at, (float)y, 0, 0 };
+	void *bitmap, *graphics;
+	int width = (int)advance(font, text, n) + 2, height = font->ascent + font->descent;
+	if (font->scale > 0.99f && font->scale < 1.01f) {
+		GdipDrawString(dc->hdc, text, n, font->gp, &layout, textFormat, brush);
+	} else if (GdipCreateBitmapFromScan0(width, height, 0, ARGB_FORMAT, NULL, &bitmap) == 0) {
+		layout.X = layout.Y = 0;
+		if (GdipGetImageGraphicsContext(bitmap, &graphics) == 0) {
+			GdipDrawString(graphics, text, n, font->gp, &layout, textFormat, brush);
+			GdipDeleteGraphics(graphics);
+		}
+		GdipDrawImageRect(dc->hdc, bitmap, at, (float)y, (float)width, (float)height);
+		GdipDisposeImage(bitmap);
+	}
+}
+
+/* Draws from the top left of the cell at (x, y) (TA_TOP | TA_LEFT, the only alignment the suite
+   sets) in the text colour, on the background colour when the background mode is OPAQUE; with a
+   character extra, character by character. A memory DC has no graphics to draw on. */
+EXPORT BOOL TextOut(HANDLE hdc, int x, int y, const WCHAR *text, int count)
+{
+	DC *dc;
+	FONT *font;
+	void *brush;
+	unsigned state;
+	int i, n, busy;
+	float at;
+	pthread_mutex_lock(&lock);
+	dc = dc_of(hdc);
+	font = font_ready(dc->font);
+	if (!font || dc->own || count <= 0) {
+		pthread_mutex_unlock(&lock);
+		return font != NULL;
+	}
+	state = begin(dc, font->scale, &busy);
+	at = x / font->scale;
+	if (dc->bkMode == 2 && GdipCreateSolidFill(argb(dc->bkColor), &brush) == 0) {
+		GdipFillRectangle(hdc, brush, at, (float)y, advance(font, text, count) + count * dc->charExtra / font->scale,
+			(float)(font->ascent + font->descent));
+		GdipDeleteBrush(brush);
+	}
+	if (GdipCreateSolidFill(argb(dc->textColor), &brush) == 0) {
+		for (i = 0; i < count; i += n) {
+			n = dc->charExtra ? 1 : count - i;
+			draw_run(dc, font, text + i, n, at, y, brush);
+			at += advance(font, text + i, n) + dc->charExtra / font->scale;
+		}
+		GdipDeleteBrush(brush);
+	}
+	end(dc, state, busy);
 	pthread_mutex_unlock(&lock);
 	return TRUE;
 }
 
-EXPORT BOOL TextOut(HANDLE hdc, int x, int y, const WCHAR *text, int count)
-{
-	return TRUE;
-}
-
-/* With DT_CALCRECT the rectangle takes the text's extent; the height of the text is returned. */
+/* Measures only: with DT_CALCRECT the rectangle takes the text's extent; the height of the text is
+   returned. */
 EXPORT int DrawText(HANDLE hdc, const WCHAR *text, int count, RECT *rect, unsigned format)
 {
 	SIZE size;
+	BOOL ok;
 	if (count < 0) {
 		for (count = 0; text[count]; count++)
 			;
 	}
-	size = text_extent(hdc, text, count);
-	if (format & 0x400) {
+	pthread_mutex_lock(&lock);
+	size = text_extent(dc_of(hdc), text, count, &ok);
+	pthread_mutex_unlock(&lock);
+	if (ok && (format & 0x400)) {
 		rect->right = rect->left + size.cx;
 		rect->bottom = rect->top + size.cy;
 	}
 	return size.cy;
 }
-
 EXPORT BOOL SetTextJustification(HANDLE hdc, int breakExtra, int breakCount)
 {
 	return TRUE;
@@ -831,21 +1195,57 @@ EXPORT BOOL ModifyWorldTransform(HANDLE hdc, const XFORM *xform, int mode)
 	return result;
 }
 
+/* Copies a rectangle of the bitmap selected into the source (memory) DC onto the destination
+   through its world transform, scaled by nearest neighbour, leaving out the pixels of the key
+   colour when keyed. Only copying (SRCCOPY) is done. */
+static BOOL blit(HANDLE dest, int x, int y, int width, int height, HANDLE source, int sx, int sy,
+	int sw, int sh, int keyed, unsigned key)
+{
+	DC *to, *from;
+	void *copy = NULL;
+	unsigned state;
+	int i, j, busy;
+	BOOL ok = FALSE;
+	pthread_mutex_lock(&lock);
+	to = dc_of(dest);
+	from = dc_of(source);
+	if (gdiplus() && from->bitmap && !to->own && width > 0 && height > 0 && sw > 0 && sh > 0
+		&& GdipCreateBitmapFromScan0(width, height, 0, ARGB_FORMAT, NULL, &copy) == 0) {
+		for (j = 0; j < height; j++) {
+			for (i = 0; i < width; i++) {
+				uint32_t pixel = 0;
+				GdipBitmapGetPixel(from->bitmap, sx + i * sw / width, sy + j * sh / height, &pixel);
+				if (keyed && (pixel & 0xFFFFFF) == (argb((int)key) & 0xFFFFFF))
+					pixel = 0;
+				GdipBitmapSetPixel(copy, i, j, pixel);
+			}
+		}
+		state = begin(to, 1, &busy);
+		ok = GdipDrawImageRect(dest, copy, (float)x, (float)y, (float)width, (float)height) == 0;
+		end(to, state, busy);
+		GdipDisposeImage(copy);
+	}
+	if (!ok)
+		errno = ERROR_INVALID_HANDLE;
+	pthread_mutex_unlock(&lock);
+	return ok;
+}
+
 EXPORT BOOL BitBlt(HANDLE dest, int x, int y, int width, int height, HANDLE source, int sx, int sy, DWORD rop)
 {
-	return TRUE;
+	return blit(dest, x, y, width, height, source, sx, sy, width, height, FALSE, 0);
 }
 
 EXPORT BOOL StretchBlt(HANDLE dest, int x, int y, int width, int height, HANDLE source, int sx, int sy,
 	int sw, int sh, DWORD rop)
 {
-	return TRUE;
+	return blit(dest, x, y, width, height, source, sx, sy, sw, sh, FALSE, 0);
 }
 
 EXPORT BOOL TransparentBlt(HANDLE dest, int x, int y, int width, int height, HANDLE source, int sx, int sy,
 	int sw, int sh, unsigned transparent)
 {
-	return TRUE;
+	return blit(dest, x, y, width, height, source, sx, sy, sw, sh, TRUE, transparent);
 }
 
 /* ------------------------------------------------------------------------------------------------
