@@ -166,6 +166,47 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TextIsDrawnAcrossItsItemAndNotBeyond()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				LayoutItemText text = projectLayout.GetLayout().CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 0);
+				text.Text = "HELLO 42";
+				Rectangle bounds = text.Rectangle;
+				using (Bitmap bitmap = new Bitmap(bounds.Width * 2, bounds.Height * 2))
+				{
+					using (Graphics g = Graphics.FromImage(bitmap))
+					{
+						g.Clear(Color.White);
+						text.DrawItem(g, LayoutItem.EditMode.Preview, 0);
+					}
+					// The item draws its text through DCText at its own origin: the coloured pixels
+					// (the colour tells print, no-data or outside-the-sheet apart) reach across most of
+					// the item and none lie beyond it but for a pixel of smoothing.
+					Rectangle ink = Rectangle.Empty;
+					for (int y = 0; y < bitmap.Height; y++)
+					{
+						for (int x = 0; x < bitmap.Width; x++)
+						{
+							if (bitmap.GetPixel(x, y).ToArgb() != Color.White.ToArgb())
+							{
+								ink = ink.IsEmpty ? new Rectangle(x, y, 1, 1) : Rectangle.Union(ink, new Rectangle(x, y, 1, 1));
+							}
+						}
+					}
+					Assert.True(ink.Width >= bounds.Width * 3 / 4 && ink.Height >= bounds.Height / 2, "ink " + ink + " in item " + bounds.Size);
+					Assert.True(ink.Right <= bounds.Width + 1 && ink.Bottom <= bounds.Height + 1, "ink " + ink + " beyond item " + bounds.Size);
+				}
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
+		[Fact]
 		public void QrSymbolIsDrawnSoThatAReaderFindsItsData()
 		{
 			ProjectLayout projectLayout;
