@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Text;
@@ -15,8 +16,8 @@ namespace Tests
 {
 	/// <summary>
 	/// Project and layout files: saving a project as a folder and as the single-file archive and
-	/// opening it again, the read-only flag the archive keeps, graphics and clipboard copies, and the
-	/// reading of old and damaged layout files.
+	/// opening it again, the read-only flag the archive keeps, graphics, ex-chars and the preset table
+	/// read back, clipboard copies, and the reading of old and damaged layout files.
 	/// </summary>
 	public class ProjectFileTests
 	{
@@ -122,6 +123,52 @@ namespace Tests
 				Assert.Equal("[1] Logo", openedGraphic.ToString());
 				Assert.Same(openedGraphic, new ProjectItemFinder(opened).GetProjectGraphic(1));
 				Assert.Equal(new Size(24, 16), openedGraphic.GetGraphic().Bitmap.Size);
+			}
+			finally
+			{
+				opened.Close();
+			}
+		}
+
+		[Fact]
+		public void ExCharSavedWithTheProjectOpensOnce()
+		{
+			string itemName;
+			Project project = NewProjectWithLayout(out itemName);
+			project.CreateExChar(true).GetExChar().CreateExChar(new Size(24, 24));
+			string path = SaveAs(project, true);
+			project.Close();
+
+			Project opened = Open(path);
+			try
+			{
+				Assert.Single(Assert.Single(opened.ExChars).GetExChar().Items);
+			}
+			finally
+			{
+				opened.Close();
+			}
+		}
+
+		[Fact]
+		public void PresetTableProjectOpensWithTheRowsOfItsTable()
+		{
+			Project project = TestProjects.NewProject(null, true);
+			ProjectPresetLayout layout = project.CreatePresetLayout();
+			PresetTable table = project.PresetTable.GetPresetTable();
+			DataRow row = table.Data.NewRow();
+			row[table.GetDefinition(PresetTableDefinitionTypes.PresetNo).Name] = 1;
+			row[table.GetDefinition(PresetTableDefinitionTypes.PresetName).Name] = "Apple";
+			row[table.GetDefinition(PresetTableDefinitionTypes.LayoutNo).Name] = layout.No;
+			table.Data.Rows.Add(row);
+			string path = SaveAs(project, true);
+			project.Close();
+
+			Project opened = Open(path);
+			try
+			{
+				DataRow openedRow = Assert.Single(opened.PresetTable.GetPresetTable().Data.Select());
+				Assert.Equal("Apple", openedRow[table.GetDefinition(PresetTableDefinitionTypes.PresetName).Name]);
 			}
 			finally
 			{

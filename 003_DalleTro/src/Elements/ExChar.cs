@@ -43,8 +43,8 @@ namespace DalleTro.Elements
             DalleTro.Files.ProjectArchive projectArchive = projectFinder.ProjectArchive;
             PathUtils paths = PathUtils.Default;
             // Loads every file in the folder's top level that has one of the readable extensions.
-            // Each file becomes one item.
-            foreach (string extension in paths.ReadableExCharExtensions)
+            // Each file becomes one item, and an extension listed twice is searched once.
+            foreach (string extension in new HashSet<string>(paths.ReadableExCharExtensions, StringComparer.OrdinalIgnoreCase))
             {
                 string[] exCharPaths = projectArchive.GetFiles(relativePath, extension, System.IO.SearchOption.TopDirectoryOnly);
                 foreach (string exCharPath in exCharPaths)

@@ -24,6 +24,9 @@ namespace DalleTro.Projects
             : base(projectFinder)
         {
             this.mFilePresetTable = new ProjectFilePresetTable();
+            // The file name in the preset folder; saving writes <folder>/PresetTable and the
+            // file record keeps both, so the table is read back.
+            this.mFilePresetTable.Name = "PresetTable";
             this.mPresetTable = new PresetTable(projectFinder);
             this.mDataColumnSettings = new ProjectDataColumnSettings(
                 this.mFilePresetTable.DataColumnSettings);
