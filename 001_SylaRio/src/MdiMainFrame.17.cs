@@ -642,8 +642,9 @@ namespace SylaRio
             }
             // The first argument is always taken as the startup file, so options are read only
             // from the second argument on. An option given alone as the first argument is
-            // therefore treated as a file path.
-            this.mStartupFilePath = args[0];
+            // therefore treated as a file path. A name without a folder or a relative path is made
+            // full from the current folder, as the project archive needs a rooted path.
+            this.mStartupFilePath = Path.GetFullPath(args[0]);
 
             for (int i = 1; i < args.Length; i++)
             {

@@ -222,12 +222,25 @@ namespace SylaRio
         public void CreateProject(Project project)
         {
             // 起動時のプロジェクト選択ダイアログで [新規作成] したプロジェクトは既にアクティブ (同じプロジェクトを再設定するとプロジェクト ウィンドウが空になる)
-            if (this.ActiveProject != project)
+            bool created = this.ActiveProject != project;
+            if (created)
             {
                 this.ActiveProject = project;
             }
             this.SetActiveObjectForProperty(project);
             this.UpdateAllMenus();
+            // 最初の項目: 新規作成ウィザードのプロジェクトの種類で選んだ [テンプレート | レイアウト] (Settings.DefaultLayout)
+            if (created && !project.IsPresetTableProject)
+            {
+                if ((Properties.DefaultLayoutTypes)Properties.Settings.Default.DefaultLayout == Properties.DefaultLayoutTypes.Template)
+                {
+                    this.AddNewTemplate_Click(this, EventArgs.Empty);
+                }
+                else
+                {
+                    this.AddNewLayout_Click(this, EventArgs.Empty);
+                }
+            }
         }
 
         /// <summary>
@@ -934,7 +947,7 @@ namespace SylaRio
 
         #region レイアウトの設定画面
         /// <summary>
-        /// レイアウトの詳細設定画面を表示します。
+        /// レイアウトの設定画面 (用紙、税率など。詳細設定は用紙のページから) を表示します。
         /// </summary>
         public void ShowLayoutSettings(ProjectLayout projectLayout)
         {
@@ -946,7 +959,7 @@ namespace SylaRio
             DalleTro.Elements.Layout layout = projectLayout.GetLayout();
             bool readOnly = projectLayout.ReadOnly || project.IsBelongingToOtherApp;
             LayoutSettings settings = (LayoutSettings)layout.Settings.Clone();
-            using (DetailSettingsDialog dialog = new DetailSettingsDialog(settings, readOnly, false))
+            using (BasicSettingsDialog dialog = new BasicSettingsDialog(settings, layout.UserItems, readOnly))
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK && !readOnly)
                 {
@@ -971,7 +984,7 @@ namespace SylaRio
             }
             bool readOnly = project.ReadOnly || project.IsBelongingToOtherApp;
             LayoutSettings settings = (LayoutSettings)project.LayoutSettings.Clone();
-            using (DetailSettingsDialog dialog = new DetailSettingsDialog(settings, readOnly, true))
+            using (BasicSettingsDialog dialog = new BasicSettingsDialog(settings, readOnly))
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK && !readOnly)
                 {

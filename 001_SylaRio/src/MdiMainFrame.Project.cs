@@ -346,8 +346,10 @@ namespace SylaRio
                 }
             }
             ProjectLayout newLayout = (ProjectLayout)sampleLayout.Clone();
-            // The clone's number is cleared so it does not keep the sample's layout number.
+            // The clone's number is cleared so it does not keep the sample's layout number; its
+            // file name keeps the sample's name without the number, which AddLayout numbers anew.
             newLayout.FileLayout.No = 0;
+            newLayout.SetFileName(sampleLayout.Name);
             Layout eLabLayout = newLayout.GetLayout();
             DalleTro.Elements.LayoutSettings projectLayoutSettings = project.LayoutSettings;
             DalleTro.Elements.LayoutSettings clonedLayoutSettings = eLabLayout.Settings;

@@ -37,7 +37,7 @@ namespace LorveVelEmu
                 // missing one becomes empty or zero.
                 string curFileName;
                 if (args.Length >= 1)
-                    curFileName = args[0];
+                    curFileName = Path.GetFullPath(args[0]);   // a bare or relative name from the current folder
                 else
                     curFileName = string.Empty;
 
