@@ -19,8 +19,8 @@ namespace Tests
 	/// <summary>
 	/// The table windows of SylaRio and dump printing: the preset-table data entry refuses a value
 	/// its column rule rejects and keeps the cell in edit; string, graphic and condition tables
-	/// edited in their windows are kept; preset data exported to a comma file is imported again; dump printing
-	/// sends each layout to the printer.
+	/// edited in their windows are kept; the layout settings change the sheet; preset data exported
+	/// to a comma file is imported again; dump printing sends each layout to the printer.
 	/// </summary>
 	public class SylaRioDialogTests
 	{
@@ -348,6 +348,55 @@ namespace Tests
 			}
 			LayoutConditionTableItem item = layout.GetConditionTable().GetRecord(1);
 			Assert.Equal(text.Name, item.FieldName);
+		}
+
+		[Fact]
+		public void LayoutSettingsChangeTheSheetOfTheLayout()
+		{
+			string folder = NewFolder("settings");
+			string path = SavedLayoutProject(folder, "Settings");
+			try
+			{
+				using (ModalAnswer answer = new ModalAnswer(typeof(BasicSettingsDialog)))
+				using (MdiMainFrame frame = new MdiMainFrame(new string[] { path }))
+				using (Timer user = new Timer())
+				{
+					// The user gives the sheet a width of 70 and confirms with OK (a dialog that stays is cancelled).
+					user.Interval = 300;
+					bool confirmed = false;
+					user.Tick += delegate
+					{
+						foreach (Form form in Application.OpenForms)
+						{
+							if (form is BasicSettingsDialog && form.Modal)
+							{
+								if (confirmed)
+								{
+									form.DialogResult = DialogResult.Cancel;
+									return;
+								}
+								confirmed = true;
+								Field<NumericUpDown>(form, "numericUpDownWidth").Value = 70;
+								Field<Button>(form, "buttonOK").PerformClick();
+								return;
+							}
+						}
+					};
+					user.Start();
+					frame.Show();
+					Application.DoEvents();
+					ProjectLayout layout = frame.ActiveProject.Layouts[0];
+					// File > Layout settings.
+					frame.ShowLayoutSettings(layout);
+					answer.AssertNone();
+					Assert.Equal(70m, layout.GetLayout().Settings.SheetWidth);
+					frame.ActiveProject.Close();
+				}
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
 		}
 
 		[Fact]

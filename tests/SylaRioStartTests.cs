@@ -1,16 +1,20 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using DalleTro;
+using DalleTro.Elements;
 using DalleTro.PrinterInfos;
+using DalleTro.Projects;
 using SylaRio;
 using Xunit;
 
 namespace Tests
 {
 	/// <summary>
-	/// The start of SylaRio.exe: the licence check that runs before the main window (with the
-	/// stand-in dongle, which always refuses).
+	/// The start of SylaRio.exe: a project named on the command line, the first item of a new
+	/// project, the start-up password file, and the licence check that runs before the main window
+	/// (with the stand-in dongle, which always refuses).
 	/// </summary>
 	public class SylaRioStartTests
 	{
@@ -25,6 +29,87 @@ namespace Tests
 			TestProjects.ShippedDevice();
 
 			Assert.Equal(License.State.Unnecessary, License.Check(true));
+		}
+
+		[Fact]
+		public void ProjectGivenByNameWithoutFolderOpensFromTheCurrentFolder()
+		{
+			string folder = TestProjects.NewFolder("start");
+			string path = TestProjects.SavedLayoutProject(folder, "Start");
+			string current = Environment.CurrentDirectory;
+			try
+			{
+				Environment.CurrentDirectory = folder;
+				using (ModalAnswer answer = new ModalAnswer())
+				using (MdiMainFrame frame = new MdiMainFrame(new string[] { Path.GetFileName(path) }))
+				{
+					frame.Show();
+					Application.DoEvents();
+					answer.AssertNone();
+					Assert.Single(frame.ActiveProject.Layouts);
+					frame.ActiveProject.Close();
+				}
+			}
+			finally
+			{
+				Environment.CurrentDirectory = current;
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
+		public void NewProjectStartsWithTheItemChosenInTheWizard()
+		{
+			SylaRio.Properties.Settings settings = SylaRio.Properties.Settings.Default;
+			int previous = settings.DefaultLayout;
+			// The start's project selection is cancelled; the new project comes as File > New > Project makes it.
+			using (ModalAnswer answer = new ModalAnswer(DialogResult.Cancel))
+			using (MdiMainFrame frame = new MdiMainFrame(new string[0]))
+			{
+				frame.Show();
+				Application.DoEvents();
+				try
+				{
+					settings.DefaultLayout = (int)SylaRio.Properties.DefaultLayoutTypes.Layout;
+					Project project = TestProjects.NewProject();
+					frame.CreateProject(project);
+					Assert.Single(Assert.Single(project.Groups).Layouts);
+					Assert.Empty(project.Templates);
+					project.Close();
+				}
+				finally
+				{
+					settings.DefaultLayout = previous;
+				}
+			}
+		}
+
+		[Fact]
+		public void StartUpPasswordSetInTheShippedFileIsAskedAtTheNextStart()
+		{
+			// Program copies the shipped file into the shared data folder when it is missing there.
+			string folder = TestProjects.NewFolder("password");
+			string path = Path.Combine(folder, "pass.xml");
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, StartUpPassword.RelativeFilePath), path);
+			string previous = StartUpPassword.FilePath;
+			try
+			{
+				StartUpPassword.FilePath = path;
+				Assert.False(StartUpPassword.IsUseStartUpPassword);
+				Assert.Equal(string.Empty, StartUpPassword.Password);
+				StartUpPassword.IsUseStartUpPassword = true;
+				StartUpPassword.Password = "secret1";
+
+				// The next start reads the file again.
+				StartUpPassword.FilePath = path;
+				Assert.True(StartUpPassword.IsUseStartUpPassword);
+				Assert.Equal("secret1", StartUpPassword.Password);
+			}
+			finally
+			{
+				StartUpPassword.FilePath = previous;
+				Directory.Delete(folder, true);
+			}
 		}
 
 		[Fact]

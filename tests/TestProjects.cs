@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -28,6 +29,9 @@ namespace Tests
 				{
 					device = info;
 				}
+				// The printer icon is read beside the program (Application.StartupPath), which the test host is not.
+				string icon = (string)typeof(PrinterInfo).GetField("mIconFilePathName", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(info.PrinterInfo);
+				typeof(PrinterInfo).GetField("mPrinterIcon", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(info.PrinterInfo, new Icon(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, icon)));
 			}
 			Assert.NotNull(device);
 			return device;
@@ -54,6 +58,16 @@ namespace Tests
 		{
 			Project project = NewProject();
 			return project.CreateLayout(project.CreateGroup());
+		}
+
+		/// <summary>A new project with one group holding one empty layout, saved as an archive in the folder.</summary>
+		public static string SavedLayoutProject(string folder, string name)
+		{
+			Project project = NewLayout().ProjectFinder.Project;
+			string path = Path.Combine(folder, name + PathUtils.Default.ProjectArchiveExtension(false));
+			Assert.False(project.SaveAllAs(path, false, null).Cancel);
+			project.Close();
+			return path;
 		}
 
 		/// <summary>Calls a private method of a window (or of the window it derives from), as its event wiring does.</summary>
@@ -133,6 +147,11 @@ namespace Tests
 		private static string Describe(Control control)
 		{
 			List<string> texts = new List<string> { control.Text };
+			FieldInfo messageText = control.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+			if (messageText != null)
+			{
+				texts.Add(Convert.ToString(messageText.GetValue(control)));
+			}
 			DataGridView grid = control as DataGridView;
 			if (grid != null)
 			{
