@@ -28,7 +28,8 @@ namespace DalleTro.Files
         /// <param name="encoding">エンコーディング</param>
         public TextFieldWriter(Stream stream, Encoding encoding)
         {
-            mWriter = new StreamWriter(stream, encoding);
+            // 機器が読むファイルなので、UTF-8 でも BOM は書きません
+            mWriter = new StreamWriter(stream, encoding is UTF8Encoding ? new UTF8Encoding(false) : encoding);
             mDelimiter = ",";
             mLineBreak = true;
             mEnclosed = false;
