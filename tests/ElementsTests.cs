@@ -202,6 +202,67 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ExCharJoinedIntoATextIsDrawnInItsCellOnTheShippedPrinter()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				// An ex char registered as the register dialog does it: a full block in the cell of
+				// the shipped printer's ex-char font.
+				PrinterFontInfo font = project.PrinterInfo.GetFont(project.PrinterInfo.ExCharInfo.FontNos[0]);
+				ProjectExChar exChar = project.CreateExChar(false);
+				bool[,] dots = new bool[font.Width, font.Height];
+				for (int x = 0; x < font.Width; x++)
+				{
+					for (int y = 0; y < font.Height; y++)
+					{
+						dots[x, y] = true;
+					}
+				}
+				exChar.GetExChar().CreateExChar(new Size(font.Width, font.Height)).Data = dots;
+				project.AddExChar(exChar, false);
+
+				// "HELLO ", the ex char and " 42" joined in a text in that font.
+				LayoutItemText text = projectLayout.GetLayout().CreateText(new Rectangle(0, 0, 200, 40), RotationTypes.Rotation0, false, false, 0);
+				text.PrinterFontNo = font.No;
+				text.DataType = DataTypes.Joined;
+				text.Join1Enabled = text.Join2Enabled = text.Join3Enabled = true;
+				text.Join1JoinType = text.Join3JoinType = JoinTypes.Text;
+				text.Join1Text = "HELLO ";
+				text.Join3Text = " 42";
+				text.Join2JoinType = JoinTypes.ExChar;
+				text.Join2ExCharNo = exChar.No;
+				Assert.Equal("HELLO \uE000 42", text.GetEditField(LayoutItem.EditMode.Preview, 0).Text.TrimEnd());
+
+				using (Bitmap bitmap = new Bitmap(text.Rectangle.Width, text.Rectangle.Height))
+				{
+					using (Graphics g = Graphics.FromImage(bitmap))
+					{
+						g.Clear(Color.White);
+						text.DrawItem(g, LayoutItem.EditMode.Preview, 0);
+					}
+					// The 7th cell of the fixed-pitch font holds the block, the space before it nothing.
+					int inSpace = 0, inExChar = 0;
+					for (int y = 1; y < font.Height - 1; y++)
+					{
+						for (int x = 1; x < font.Width - 1; x++)
+						{
+							inSpace += bitmap.GetPixel(5 * font.Width + x, y).ToArgb() != Color.White.ToArgb() ? 1 : 0;
+							inExChar += bitmap.GetPixel(6 * font.Width + x, y).ToArgb() != Color.White.ToArgb() ? 1 : 0;
+						}
+					}
+					Assert.Equal(0, inSpace);
+					Assert.Equal((font.Width - 2) * (font.Height - 2), inExChar);
+				}
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
+		[Fact]
 		public void SequenceTakesTheSizeOfThePrintersDefaultOcrFont()
 		{
 			ProjectLayout projectLayout;
