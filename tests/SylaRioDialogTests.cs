@@ -361,7 +361,7 @@ namespace Tests
 				using (MdiMainFrame frame = new MdiMainFrame(new string[] { path }))
 				using (Timer user = new Timer())
 				{
-					// The user gives the sheet a width of 70 and confirms with OK (a dialog that stays is cancelled).
+					// The user gives the sheet a width of 70 and the tax rate 3, and confirms with OK (a dialog that stays is cancelled).
 					user.Interval = 300;
 					bool confirmed = false;
 					user.Tick += delegate
@@ -377,6 +377,7 @@ namespace Tests
 								}
 								confirmed = true;
 								Field<NumericUpDown>(form, "numericUpDownWidth").Value = 70;
+								Field<NumericUpDown>(form, "numericUpDownTaxRate").Value = 3;
 								Field<Button>(form, "buttonOK").PerformClick();
 								return;
 							}
@@ -386,10 +387,13 @@ namespace Tests
 					frame.Show();
 					Application.DoEvents();
 					ProjectLayout layout = frame.ActiveProject.Layouts[0];
+					// The layout starts on the application's tax rate.
+					layout.GetLayout().Settings.TaxRate = SylaRio.Properties.Settings.Default.TaxRate;
 					// File > Layout settings.
 					frame.ShowLayoutSettings(layout);
 					answer.AssertNone();
 					Assert.Equal(70m, layout.GetLayout().Settings.SheetWidth);
+					Assert.Equal(3m, layout.GetLayout().Settings.TaxRate);
 					frame.ActiveProject.Close();
 				}
 			}

@@ -377,7 +377,7 @@ namespace SylaRio
 
             // A rate is written only when the compared value differs from the stored one, and it
             // is rounded to the control's decimal places using away-from-zero midpoints.
-            if (this.numericUpDownVariableTaxRate.Value != settings.TaxRate)
+            if (this.numericUpDownTaxRate.Value != settings.TaxRate)
             {
                 settings.TaxRate = Math.Round(this.numericUpDownTaxRate.Value, this.numericUpDownTaxRate.DecimalPlaces, MidpointRounding.AwayFromZero);
             }
