@@ -476,7 +476,18 @@ namespace SylaRio
             window.EnterDirectInput += new EventHandler(this.LayoutDesign_EnterDirectInput);
             window.LeaveDirectInput += new EventHandler(this.LayoutDesign_LeaveDirectInput);
             window.Enter += new EventHandler(this.MdiChild_Enter);
-            this.AttachEnterOnFocus(window, window, this.MdiChild_Enter);
+            // 設計画面は、フォーカスが残ったときだけアクティブにします (ツリーで選んだレイアウトの画面は、
+            // 開いたあとフォーカスをツリーに戻すため)。
+            this.AttachEnterOnFocus(window, window, delegate(object sender, EventArgs e)
+            {
+                this.BeginInvokeIfCreated(delegate
+                {
+                    if (this.mActiveForm != window && window.ContainsFocus)
+                    {
+                        this.MdiChild_Enter(window, e);
+                    }
+                });
+            });
             window.PreFormClosing += new FormClosingEventHandler(this.MdiChild_PreFormClosing);
             window.FormClosed += new FormClosedEventHandler(this.MdiChild_FormClosed);
             foreach (DataGridView grid in window.DataGridViews)
