@@ -897,16 +897,16 @@ namespace SylaRio
 
                             break;
 
-                        case DataTypes.Reference:
+                        case DataTypes.Joined:
                             this.buttonInputDetail.Enabled = true;
                             this.radioButtonReference.Checked = true;
 
                             break;
 
-                        // Joined price fields show as Reference, because for prices that radio
-                        // button stands for the joined type (see the Enabled setup above). Other
-                        // joined fields leave all three radio buttons unchecked.
-                        case DataTypes.Joined:
+                        // Reference price fields show as Reference, because for prices that radio
+                        // button stands for the reference type (see the Enabled setup above). Other
+                        // reference fields leave all three radio buttons unchecked.
+                        case DataTypes.Reference:
                             if (field is LayoutItemPrice)
                             {
                                 this.radioButtonReference.Checked = true;

@@ -384,9 +384,9 @@ namespace SylaRio
                         case DataTypes.Input:
                             this.radioButtonInput.Checked = true;
                             break;
-                        // Reference is shown only for text, barcode and sequence fields. Any other
+                        // Joined is shown only for text, barcode and sequence fields. Any other
                         // field with that data type is shown with no button checked.
-                        case DataTypes.Reference:
+                        case DataTypes.Joined:
                             // レイアウト項目
                             if (field is LayoutItemText)
                                 this.radioButtonReference.Checked = true;
@@ -404,9 +404,9 @@ namespace SylaRio
                                 this.radioButtonReference.Checked = false;
                             }
                             break;
-                        // Price fields use CPReference instead of Reference. Both appear as the
+                        // Price fields use Reference instead of Joined. Both appear as the
                         // same Reference button.
-                        case DataTypes.Joined:
+                        case DataTypes.Reference:
                             if (field is LayoutItemPrice)
                                 this.radioButtonReference.Checked = true;
                             else
@@ -438,27 +438,27 @@ namespace SylaRio
                     {
                         // レイアウト項目
                         if (field is LayoutItemText)
-                            field.DataType = DataTypes.Reference;
+                            field.DataType = DataTypes.Joined;
                         // レイアウト項目
                         else if (field is LayoutItemBarcode)
-                            field.DataType = DataTypes.Reference;
+                            field.DataType = DataTypes.Joined;
                         else if (field is LayoutItemSequence)
                         {
-                            // This is information only: the sequence still switches to Reference
+                            // This is information only: the sequence still switches to Joined
                             // after the message is closed.
                             if (this.checkBoxSaveSequenceValue.Checked)
                                 MessageBox.Show(SylaRio.Language.MessageString.DisableSavingSequenceValue, DalleTro.LibraryConfiguration.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                            field.DataType = DataTypes.Reference;
+                            field.DataType = DataTypes.Joined;
                         }
                         // 図形項目
                         else if (field is LayoutItemGraphicField)
-                            field.DataType = DataTypes.Reference;
+                            field.DataType = DataTypes.Joined;
                         // コマンド項目
                         else if (field is LayoutItemCommandField)
-                            field.DataType = DataTypes.Reference;
+                            field.DataType = DataTypes.Joined;
                         // 価格項目
                         else if (field is LayoutItemPrice)
-                            field.DataType = DataTypes.Joined;
+                            field.DataType = DataTypes.Reference;
                     }
                     //何かデータにセットすることで、変更済にする
                     this.OnPropertyValueChanged();

@@ -188,7 +188,7 @@ namespace SylaRio
                         break;
                     // Join fields on a barcode whose Wizard flag is set are edited through a
                     // single wizard page. Every other join field uses the plain join dialog.
-                    case DataTypes.Reference:
+                    case DataTypes.Joined:
 
 
                         bool IsWizard;
@@ -233,9 +233,9 @@ namespace SylaRio
                         // closes; the other branches here do not.
                         OnPropertyValueChanged();
                         break;
-                    // Selection fields have no input detail dialog, so the button does nothing for
-                    // them.
-                    case DataTypes.Joined:
+                    // Reference fields (a price's referenced item, chosen in the list) have no input
+                    // detail dialog, so the button does nothing for them.
+                    case DataTypes.Reference:
                         break;
                 }
             }
