@@ -11,6 +11,7 @@ using DalleTro.PrinterInfos;
 using DalleTro.Projects;
 using SylaRio;
 using SylaRio.BarcodeWizard;
+using SylaRio.PropertyDataDialog;
 using Xunit;
 using static Tests.TestProjects;
 
@@ -195,6 +196,32 @@ namespace Tests
 				types.SelectedItem = BarcodeTypes.CODE39;
 				Call(window, "cmbBarcodeType_SelectionChangeCommitted", types, EventArgs.Empty);
 				Assert.Equal(BarcodeTypes.CODE39, barcode.BarcodeType);
+			});
+		}
+
+		[Fact]
+		public void TextJoinedInTheDataWindowTakesTheTextTypedInTheJoinDialog()
+		{
+			UseDataWindow(layout => layout.CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 0), (window, text) =>
+			{
+				RadioButton join = Field<RadioButton>(window, "radioButtonReference");
+				join.Checked = true;
+				Call(window, "RadioButtonInputMethod_Click", join, EventArgs.Empty);
+				Assert.Equal(DataTypes.Joined, text.DataType);
+				// The detail button's dialog: row 1 made fixed text, "HELLO " typed into its data cell.
+				using (ModalAnswer answer = new ModalAnswer())
+				using (JoinDetailDialog dialog = new JoinDetailDialog(text, window))
+				{
+					dialog.Show();
+					DataGridView grid = Field<DataGridView>(dialog, "dataGridViewJoinDetail");
+					grid.CurrentCell = grid[0, 0];
+					((ComboBox)grid.EditingControl).SelectedIndex = 0;
+					grid.CurrentCell = grid[1, 0];
+					grid.EditingControl.Text = "HELLO ";
+					grid.CurrentCell = grid[2, 0];
+					answer.AssertNone();
+					Assert.Equal("HELLO ", text.GetEditField(LayoutItem.EditMode.Design, 0).Text);
+				}
 			});
 		}
 

@@ -903,6 +903,7 @@ namespace SylaRio.PropertyDataDialog
                     else if (e.ColumnIndex == dataGridViewComboBoxColumnData.Index)
                     {
                         // コンボボックスの文字列を再作成（重複をなくす）
+                        dataGridViewJoinDetail.SetEditingControlAside();
                         dataGridViewComboBoxColumnData.Items.Clear();
                         SetComboBoxFieldItems();
                         SetComboBoxExCharItems();
