@@ -18,8 +18,19 @@ namespace SylaRio
     public class DataSetOrderDialog : Form
     {
         #region フィールド
+        /// <summary>
+        /// プロジェクト
+        /// </summary>
         private readonly Project mProject;
+
+        /// <summary>
+        /// データセットの順を定義するテンプレート
+        /// </summary>
         private readonly ProjectTemplate mTemplate;
+
+        /// <summary>
+        /// テンプレートの取り込み設定
+        /// </summary>
         private readonly LayoutTextMerge mTextMerge;
 
         /// <summary>
@@ -46,6 +57,7 @@ namespace SylaRio
         private Button buttonClose;
         #endregion
 
+        #region コンストラクタ
         /// <summary>
         /// ダイアログを初期化します。
         /// </summary>
@@ -72,7 +84,9 @@ namespace SylaRio
             this.Text = template.Name + " - " + this.Name;
             this.ShowOrder(0);
         }
+        #endregion
 
+        #region メソッド(内部)
         /// <summary>
         /// 表の並び順をリストに表示し、指定の行を選びます。
         /// </summary>
@@ -106,34 +120,6 @@ namespace SylaRio
             this.ShowOrder(to);
         }
 
-        private void buttonUp_Click(object sender, EventArgs e)
-        {
-            this.MoveSelected(-1);
-        }
-
-        private void buttonDown_Click(object sender, EventArgs e)
-        {
-            this.MoveSelected(1);
-        }
-
-        private void buttonUndo_Click(object sender, EventArgs e)
-        {
-            if (this.mUndo.CanUndoOperation())
-            {
-                this.mChanged = true;
-                this.ShowOrder(this.mUndo.UndoOperation());
-            }
-        }
-
-        private void buttonRedo_Click(object sender, EventArgs e)
-        {
-            if (this.mUndo.CanRedoOperation())
-            {
-                this.mChanged = true;
-                this.ShowOrder(this.mUndo.RedoOperation());
-            }
-        }
-
         /// <summary>
         /// 並び順をテンプレートに書いて保存します。プロジェクトが未保存のときは、プロジェクトの保存を確かめます。
         /// </summary>
@@ -161,7 +147,52 @@ namespace SylaRio
             this.mChanged = false;
             return true;
         }
+        #endregion
 
+        #region イベント
+        /// <summary>
+        /// 上へボタン
+        /// </summary>
+        private void buttonUp_Click(object sender, EventArgs e)
+        {
+            this.MoveSelected(-1);
+        }
+
+        /// <summary>
+        /// 下へボタン
+        /// </summary>
+        private void buttonDown_Click(object sender, EventArgs e)
+        {
+            this.MoveSelected(1);
+        }
+
+        /// <summary>
+        /// 元に戻すボタン
+        /// </summary>
+        private void buttonUndo_Click(object sender, EventArgs e)
+        {
+            if (this.mUndo.CanUndoOperation())
+            {
+                this.mChanged = true;
+                this.ShowOrder(this.mUndo.UndoOperation());
+            }
+        }
+
+        /// <summary>
+        /// やり直しボタン
+        /// </summary>
+        private void buttonRedo_Click(object sender, EventArgs e)
+        {
+            if (this.mUndo.CanRedoOperation())
+            {
+                this.mChanged = true;
+                this.ShowOrder(this.mUndo.RedoOperation());
+            }
+        }
+
+        /// <summary>
+        /// OKボタン: 変更があれば保存して閉じます。
+        /// </summary>
         private void buttonOK_Click(object sender, EventArgs e)
         {
             if (!this.mChanged || this.Save())
@@ -201,6 +232,9 @@ namespace SylaRio
             }
             return base.ProcessCmdKey(ref msg, keyData);
         }
+        #endregion
+
+        #region 初期化
 
         private void InitializeComponent()
         {
@@ -259,5 +293,6 @@ namespace SylaRio
             this.StartPosition = FormStartPosition.CenterParent;
             this.ResumeLayout(false);
         }
+        #endregion
     }
 }
