@@ -256,6 +256,7 @@ namespace SylaRio.BarcodeWizard {
                     // The list is rebuilt even when the dialog is cancelled, since the dialog may
                     // have changed the saved settings.
                     this.InitislizeDisplay();
+                    this.mSelectIndex = -1;
                     if (result == DialogResult.OK) {
                         // Selection by object works only if RegisteredFormat is an instance or
                         // equal to one of the rebuilt entries.
@@ -277,6 +278,7 @@ namespace SylaRio.BarcodeWizard {
                 // Assigning the value back sets the settings property so the change is recorded.
                 SylaRio.Properties.Settings.Default.BarcodeWizardInfo = userSetting;
                 this.InitislizeDisplay();
+                this.mSelectIndex = -1;
             }
             catch (Exception ex) {
                 MessageBox.Show(ex.Message, SylaRio.Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
