@@ -29,6 +29,7 @@ namespace SylaRio
 			int currentPrinterNo = mLayoutSettings.PrinterNo;
 			string currentDeviceTypeString = mLayoutSettings.InputDeviceType;
 			InputDeviceInfo currentInputDeviceInfo = mLayoutSettings.InputDeviceInfo;
+			SettingContainMaster currentSettingContainMaster = mSettingContainMaster;
 
 			// Applies the selected printer only temporarily so CheckBasicSettings validates
 			// against it. The finally block below always restores the previous printer and device
@@ -52,6 +53,11 @@ namespace SylaRio
 			try
 			{
 				CheckBasicSettings();
+			}
+			catch
+			{
+				mSettingContainMaster = currentSettingContainMaster;
+				throw;
 			}
 			finally
 			{
@@ -93,6 +99,7 @@ namespace SylaRio
 				DialogResult response1 = MessageBox.Show(message1, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 				if (response1 != DialogResult.Yes)
 				{
+					mSettingContainMaster = currentSettingContainMaster;
 					return false;
 				}
 			}
