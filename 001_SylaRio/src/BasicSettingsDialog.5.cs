@@ -452,8 +452,8 @@ namespace SylaRio
 		{
 			MeasureTypes unit;
 			PrinterInfo info = this.mLayoutSettings.PrinterInfo;
-			// The unit falls back to MM when there is no printer info. However, info.SheetInfo is
-			// dereferenced below, so a null info still reaches the loop.
+			// The unit falls back to MM when there is no printer info, and the loop below is then
+			// skipped.
 			if (info == null) {
 				unit = MeasureTypes.Mm;
 			} else {
@@ -461,6 +461,7 @@ namespace SylaRio
 			}
 			int decimals = LayoutSettings.GetDecimalPlacesOfSheetSize( unit );
 
+			if (info != null)
 			foreach (var s in info.SheetInfo.RegularSheets) {
 				if ((string)this.comboBoxSheetType.SelectedItem == s.Name) {
 					// 高さ
@@ -677,8 +678,7 @@ namespace SylaRio
 					if (sheet.SheetTypeNotSensor)
 					{
 						// Sheets flagged SheetTypeNotSensor also match when the current type is
-						// one of the two non-separator user-size types. The check further down,
-						// however, still requires an exact SheetType match for every sheet.
+						// one of the two non-separator user-size types.
 						match = match && (sheetType == sheet.SheetType
 							|| sheetType == SheetTypes.UserSize_Optical_NonSeparator
 							|| sheetType == SheetTypes.UserSize_Static_NonSeparator);
@@ -687,7 +687,6 @@ namespace SylaRio
 					{
 						match = match && sheetType == sheet.SheetType;
 					}
-					match = match && sheetType == sheet.SheetType;
 
 					// 指定されている場合
 					if( sheet.IsSpecifiedLabelSubType)
