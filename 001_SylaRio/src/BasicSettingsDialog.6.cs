@@ -845,7 +845,7 @@ namespace SylaRio
                 SaveBaseDateTab();
             }
 
-            if (mType != SettingTypes.Layout || mType != SettingTypes.LayoutDefault)
+            if (mType != SettingTypes.Layout && mType != SettingTypes.LayoutDefault)
             {
                 settingsPrinter(mLayoutSettings, false);
             }
