@@ -351,6 +351,37 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ConditionTableTextValueOfOneQuoteIsSetOnTheLayout()
+		{
+			ProjectLayout projectLayout = TestProjects.NewLayout();
+			Layout layout = projectLayout.GetLayout();
+			LayoutItemText text = layout.CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 0);
+			text.Text = "HELLO";
+			LayoutConditionTable conditionTable = (LayoutConditionTable)layout.GetConditionTable().Clone();
+			using (ModalAnswer answer = new ModalAnswer())
+			using (ConditionTableDialog dialog = new ConditionTableDialog(conditionTable))
+			{
+				dialog.Save = delegate (LayoutConditionTable edited)
+				{
+					layout.SetConditionTable(edited);
+					return true;
+				};
+				dialog.Show();
+				Application.DoEvents();
+				DataGridView grid = Field<DataGridView>(dialog, "dataGridViewConditionTable");
+				Type(grid, 0, 0, text.Name);
+				// A text judgment whose value is one double quote.
+				Assert.Equal(ConditionTableJudgmentFormatTypes.CharacterString, conditionTable.GetRecord(1).JudgmentFormatType);
+				Type(grid, 4, 0, "\"");
+				dialog.Close();
+				answer.AssertNone();
+			}
+			LayoutConditionTableItem item = layout.GetConditionTable().GetRecord(1);
+			Assert.Equal(text.Name, item.FieldName);
+			Assert.Equal("\"", item.JudgmentValue1);
+		}
+
+		[Fact]
 		public void LayoutSettingsChangeTheSheetOfTheLayout()
 		{
 			string folder = NewFolder("settings");

@@ -140,7 +140,7 @@ namespace SylaRio {
           if (item != null) {
             string judgmentValue = item.JudgmentValue1;
             if (item.JudgmentFormatType == ConditionTableJudgmentFormatTypes.CharacterString && 
-                judgmentValue.StartsWith("\"") && judgmentValue.EndsWith("\"")) {
+                judgmentValue.Length >= 2 && judgmentValue.StartsWith("\"") && judgmentValue.EndsWith("\"")) {
               item.JudgmentValue1 = judgmentValue.Substring(1, judgmentValue.Length - 2);
             }
           }
