@@ -23,8 +23,8 @@ namespace SylaRio.CustomComponent
 
         
         /// <summary>
-        /// Set when the selection changes while a key or mouse button is down. OnKeyUp then raises
-        /// SelectionChanged once and clears this flag.
+        /// Set when the selection changes while a key or mouse button is down. OnKeyUp or OnMouseUp
+        /// then raises SelectionChanged once and clears this flag.
         /// </summary>
         private bool mUserOperatingUnderSelectedChanging;
         private bool mUserOperating;
@@ -195,6 +195,12 @@ namespace SylaRio.CustomComponent
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
+            if (mUserOperatingUnderSelectedChanging)
+            {
+                OnSelectionChanged();
+                mUserOperatingUnderSelectedChanging = false;
+            }
+            mUserOperating = false;
             if (e.Button == MouseButtons.Right)
             {
                 ContextMenuStrip contextMenuStrip;
@@ -269,7 +275,7 @@ namespace SylaRio.CustomComponent
                 }
 
                 ProFileBaseDataFile selectedProFile = this.SelectedProFile;
-                proFileBaseDataFiles = ProFileBaseDataFiles;
+                proFileBaseDataFiles = ProFileBaseDataFiles ?? new List<ProFileBaseDataFile>();
                 ListViewItem existingItem;
                 int itemIndex = 0;
                 foreach (ProFileBaseDataFile proFileTemp in proFileBaseDataFiles)
@@ -285,6 +291,7 @@ namespace SylaRio.CustomComponent
                     }
                     existingItem = FindCreateItemByKey(existingItem, itemIndex, existingItem != null ? existingItem.Name : string.Empty, 0);
                     existingItem.Tag = proFileTemp;
+                    existingItem.Selected = (proFileTemp == selectedProFile);
                     // After the loop, itemIndex is the count of placed items. Everything from
                     // there on belongs to files no longer in the list.
                     itemIndex++;
