@@ -221,7 +221,7 @@ namespace SylaRio
                 case OperationType.DataChange:
                     // A fresh copy is handed over each time, so the stored table stays unchanged
                     // and the record can be applied repeatedly.
-                    form.DataTable = mData.Copy();
+                    form.DataTable = mData == null ? null : mData.Copy();
                     break;
             }
         }
