@@ -407,9 +407,13 @@ namespace SylaRio
                 if (string.IsNullOrEmpty(this.FileName))
                 {
                     this.textBoxFileName.Focus();
-                    // The focus moves before the throw because nothing after it runs. Throwing
-                    // here leaves DialogResult unset, so the dialog does not close with OK.
-                    throw new InvalidValueException(Language.ErrorMessage.SasFileNameEmpty);
+                    // The focus moves before the message. Returning here leaves DialogResult
+                    // unset, so the dialog does not close with OK.
+                    MessageBox.Show(Language.ErrorMessage.SasFileNameEmpty,
+                        Properties.Settings.Default.ApplicationTitle,
+                        MessageBoxButtons.OK,
+                        MessageBoxIcon.Warning);
+                    return;
                 }
                 var invalidFileNameChars = Path.GetInvalidFileNameChars();
                 // IndexOfAny returns -1 when no character matches, so 0 or more means the name has
@@ -417,7 +421,11 @@ namespace SylaRio
                 if (0 <= this.FileName.IndexOfAny(invalidFileNameChars))
                 {
                     this.textBoxFileName.Focus();
-                    throw new InvalidValueException(Language.ErrorMessage.SasFileNameInvalidFormat);
+                    MessageBox.Show(Language.ErrorMessage.SasFileNameInvalidFormat,
+                        Properties.Settings.Default.ApplicationTitle,
+                        MessageBoxButtons.OK,
+                        MessageBoxIcon.Warning);
+                    return;
                 }
             }
             this.DialogResult = DialogResult.OK;
