@@ -748,7 +748,7 @@ namespace SylaRio
                 return;
             }
 
-            if ((type | SetPositionType.X) == SetPositionType.X)
+            if ((type & SetPositionType.X) == SetPositionType.X)
             {
                 movedistX = position.X - itemBasePoint.X;
             }
@@ -757,7 +757,7 @@ namespace SylaRio
                 movedistX = 0;
             }
 
-            if ((type | SetPositionType.Y) == SetPositionType.Y)
+            if ((type & SetPositionType.Y) == SetPositionType.Y)
             {
                 movedistY = (position.Y) - itemBasePoint.Y;
             }

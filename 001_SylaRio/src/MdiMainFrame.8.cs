@@ -124,7 +124,7 @@ namespace SylaRio
                                         // and converted.
                                         positionY = Math.Round(positionY, decimalPlaces, MidpointRounding.AwayFromZero);
                                         // 範囲判定(X)
-                                        if ((setPosition | LayoutDesignWindow.SetPositionType.X) == LayoutDesignWindow.SetPositionType.X)
+                                        if ((setPosition & LayoutDesignWindow.SetPositionType.X) == LayoutDesignWindow.SetPositionType.X)
                                         {
                                             if ((positionX < minPointX) || (maxPointX < positionX))
                                             {
@@ -133,7 +133,7 @@ namespace SylaRio
                                             }
                                         }
                                         // 範囲判定(Y)
-                                        if ((setPosition | LayoutDesignWindow.SetPositionType.Y) == LayoutDesignWindow.SetPositionType.Y)
+                                        if ((setPosition & LayoutDesignWindow.SetPositionType.Y) == LayoutDesignWindow.SetPositionType.Y)
                                         {
                                             if ((positionY < minPointY) || (maxPointY < positionY))
                                             {
@@ -164,7 +164,7 @@ namespace SylaRio
                                         positionX = Math.Round(positionX, decimalPlaces, MidpointRounding.AwayFromZero);
                                         positionY = Math.Round(positionY, decimalPlaces, MidpointRounding.AwayFromZero);
                                         // 範囲判定(X)
-                                        if ((setPosition | LayoutDesignWindow.SetPositionType.X) == LayoutDesignWindow.SetPositionType.X)
+                                        if ((setPosition & LayoutDesignWindow.SetPositionType.X) == LayoutDesignWindow.SetPositionType.X)
                                         {
                                             // The bounds are the dot corners of the selection
                                             // rectangle, with both ends inclusive.
@@ -175,7 +175,7 @@ namespace SylaRio
                                             }
                                         }
                                         // 範囲判定(Y)
-                                        if ((setPosition | LayoutDesignWindow.SetPositionType.Y) == LayoutDesignWindow.SetPositionType.Y)
+                                        if ((setPosition & LayoutDesignWindow.SetPositionType.Y) == LayoutDesignWindow.SetPositionType.Y)
                                         {
                                             if ((positionY < (decimal)selected.Y) || ((decimal)maxSelected.Y < positionY))
                                             {
@@ -214,7 +214,7 @@ namespace SylaRio
                                         positionX = Math.Round(positionX, decimalPlaces, MidpointRounding.AwayFromZero);
                                         positionY = Math.Round(positionY, decimalPlaces, MidpointRounding.AwayFromZero);
                                         // 範囲判定(X)
-                                        if ((setPosition | LayoutDesignWindow.SetPositionType.X) == LayoutDesignWindow.SetPositionType.X)
+                                        if ((setPosition & LayoutDesignWindow.SetPositionType.X) == LayoutDesignWindow.SetPositionType.X)
                                         {
                                             if ((positionX < minPointXInch) || (maxPointXInch < positionX))
                                             {
@@ -223,7 +223,7 @@ namespace SylaRio
                                             }
                                         }
                                         // 範囲判定(Y)
-                                        if ((setPosition | LayoutDesignWindow.SetPositionType.Y) == LayoutDesignWindow.SetPositionType.Y)
+                                        if ((setPosition & LayoutDesignWindow.SetPositionType.Y) == LayoutDesignWindow.SetPositionType.Y)
                                         {
                                             if ((positionY < minPointYInch) || (maxPointYInch < positionY))
                                             {
