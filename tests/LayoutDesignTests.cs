@@ -172,6 +172,30 @@ namespace Tests
 		}
 
 		[Fact]
+		public void BringForwardKeepsTheOrderOfTheTwoTopmostItemsSelected()
+		{
+			LayoutItem upper = null;
+			List<LayoutItem> items = DragTool(MdiMainFrame.LayoutObjectType.String, (frame, window) =>
+			{
+				// A second text drawn below the first, so it stacks above it.
+				frame.SetDesignMode(MdiMainFrame.LayoutObjectType.String);
+				Point start = new Point(window.ClientSize.Width / 3, window.ClientSize.Height / 3 + 60);
+				Point end = new Point(start.X + 60, start.Y + 30);
+				Mouse(window, "OnMouseDown", MouseButtons.Left, 1, start);
+				Mouse(window, "OnMouseMove", MouseButtons.Left, 0, end);
+				Mouse(window, "OnMouseUp", MouseButtons.Left, 1, end);
+				IList<LayoutItem> placed = window.LayoutObject.UserItems;
+				Assert.Equal(2, placed.Count);
+				upper = placed[1];
+				// Both selected, then Bring forward from the main frame.
+				window.SelectLayoutObject(new List<ILayoutLocatedItem>(placed));
+				Call(frame, "BringToForward_Click", frame, EventArgs.Empty);
+			});
+			Assert.Equal(2, items.Count);
+			Assert.Same(upper, items[1]);
+		}
+
+		[Fact]
 		public void DataTypedWithEnterIsKeptWithoutALineBreak()
 		{
 			UseDataWindow(layout => layout.CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 0), (window, text) =>

@@ -194,17 +194,24 @@ namespace SylaRio
                         // Each item moves up by one step. Going from last to first lets a topmost
                         // selected item move before the one beneath it tries to take its place.
                         case ZOrderChangeType.Forward:
+                            int limit = items.Count;
                             for (int i = targetItems.Count - 1; i >= 0; i--)
                             {
                                 var layoutItem = targetItems[i];
                                 if (layoutItem != null)
                                 {
                                     var index = items.IndexOf(layoutItem);
-                                    // An item already at the top (index Count-1) stays where it
-                                    // is. A missing item (index -1) is ignored.
-                                    if (index >= 0 && index + 1 < items.Count)
+                                    // An item already at the top (index Count-1), or right under a
+                                    // selected item that stays, stays where it is. A missing item
+                                    // (index -1) is ignored.
+                                    if (index >= 0 && index + 1 < limit)
                                     {
                                         mLayout.MoveItem(layoutItem, index + 1);
+                                        limit = index + 1;
+                                    }
+                                    else if (index >= 0)
+                                    {
+                                        limit = index;
                                     }
                                 }
                             }
