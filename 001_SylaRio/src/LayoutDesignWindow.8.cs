@@ -149,9 +149,8 @@ namespace SylaRio
 					case MdiMainFrame.LayoutObjectType.Table:			// 表
 						item = mLayout.CreateTable(printerRect, rotation, isHeadLabel, isTailLabel, layoutSetPrintCount); break;
 					case MdiMainFrame.LayoutObjectType.Command:			// コマンド
-						// inputDeviceInfo is read here without a null check, unlike the graphic
-						// field branch.
-						if (inputDeviceInfo.IsAvailableCommandField)
+						// Without input device info, a plain command is created.
+						if (inputDeviceInfo != null && inputDeviceInfo.IsAvailableCommandField)
 						{
 							item = mLayout.CreateCommandField(printerRect, rotation, isHeadLabel, isTailLabel, layoutSetPrintCount); break;
 						}
@@ -161,8 +160,7 @@ namespace SylaRio
 						}
 					case MdiMainFrame.LayoutObjectType.BarcodeWizard:	// バーコード（ウィザード）
 						// InitBarcode does not place the item; it is added only if the wizard ends
-						// with OK. On cancel, item stays non-null, so the unplaced barcode is
-						// still passed to the selection.
+						// with OK. On cancel, item is set to null, so nothing is selected.
 						item = mLayout.InitBarcode(printerRect, rotation, isHeadLabel, isTailLabel, layoutSetPrintCount);
 						if (item != null)
 						{
@@ -171,6 +169,10 @@ namespace SylaRio
 							{
 								mLayout.AddItem(item);
 								mLayoutUpdate = true;
+							}
+							else
+							{
+								item = null;
 							}
 						}
 						break;
