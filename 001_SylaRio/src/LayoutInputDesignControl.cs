@@ -1535,7 +1535,7 @@ namespace SylaRio
             inputItemNo = 0;
 
             InputDeviceInfo deviceInfo = mLayout.Settings.InputDeviceInfo;
-            int rowCount = deviceInfo.LcdInfo.LcdRowCount;
+            int rowCount = deviceInfo == null ? 0 : deviceInfo.LcdInfo.LcdRowCount;
 
             // The climb is capped at the LCD row count. The cap is at least 1, so input-item rows
             // still resolve when the device has no LCD rows.
