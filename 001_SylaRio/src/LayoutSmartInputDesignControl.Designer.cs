@@ -674,10 +674,10 @@ namespace SylaRio
                     e.Paint(e.ClipBounds, parts);
 
                     Rectangle rect = e.CellBounds;
-                    float rateX = float.MaxValue;
+                    float rateX = (float)rect.Width / (float)graphic.Width;
                     float rateY = (float)rect.Height / (float)graphic.Height;
                     float minRate = Math.Min(rateX, rateY);
-                    rect.Width = (int)(graphic!.Height * minRate);
+                    rect.Width = (int)(graphic!.Width * minRate);
                     rect.Height = (int)(graphic!.Height * minRate);
                     rect.X = e.CellBounds.X;
                     rect.Y = e.CellBounds.Y + (e.CellBounds.Height - rect.Height) / 2;
