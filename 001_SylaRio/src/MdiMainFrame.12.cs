@@ -554,6 +554,10 @@ namespace SylaRio
 					ProjectInternal parentInternal = project.CheckInternalPath(pastedInternal, rootInternal);
 					parentInternals.Add(parentInternal);
 				}
+				else
+				{
+					parentInternals.Add(null);
+				}
 			}
 
 			bool pasted = false;
