@@ -557,6 +557,7 @@ namespace SylaRio
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                e.Cancel = true;
             }
 
             try
