@@ -118,6 +118,48 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SampleTablesImportedTogetherKeepEachFieldOnItsOwnTable()
+		{
+			// The sample: a layout whose two texts take their data from string tables 1 and 2.
+			Project sample = TestProjects.NewProject();
+			ProjectTable first = sample.CreateStringTable(true);
+			ProjectTable second = sample.CreateStringTable(true);
+			ProjectLayout sampleLayout = sample.CreateLayout(sample.CreateGroup());
+			LayoutItemText firstText = sampleLayout.GetLayout().CreateText(new Rectangle(0, 0, 100, 40), RotationTypes.Rotation0, false, false, 1);
+			LayoutItemText secondText = sampleLayout.GetLayout().CreateText(new Rectangle(0, 50, 100, 40), RotationTypes.Rotation0, false, false, 1);
+			firstText.SetTableNo(first.No);
+			secondText.SetTableNo(second.No);
+
+			// The project already holds string table 1, so the sample tables get new numbers.
+			Project created = TestProjects.NewLayout().ProjectFinder.Project;
+			created.CreateStringTable(true);
+			string directory = TestProjects.NewFolder("sampletables");
+			string path = Path.Combine(directory, "Tables" + PathUtils.Default.ProjectArchiveExtension(false));
+			try
+			{
+				Assert.False(created.SaveAllAs(path, false, null).Cancel);
+				created.Close();
+				using (MdiMainFrame frame = new MdiMainFrame(new string[] { path }))
+				using (ModalAnswer answer = new ModalAnswer())
+				{
+					frame.Show();
+					Application.DoEvents();
+					Project project = frame.ActiveProject;
+					Assert.True((bool)Call(frame, "ImportSampleTable", new List<ProjectTable> { first, second }, sampleLayout.GetLayout()));
+					answer.AssertNone();
+					// The project's own table stays first; the copies of the sample tables follow in order.
+					Assert.Equal(new[] { project.Tables[1].No, project.Tables[2].No }, new[] { firstText.TableNo, secondText.TableNo });
+					project.Close();
+				}
+			}
+			finally
+			{
+				sample.Close();
+				Directory.Delete(directory, true);
+			}
+		}
+
+		[Fact]
 		public void TextToolDragInTheDesignerPlacesATextField()
 		{
 			LayoutItemText placed = Assert.IsType<LayoutItemText>(Assert.Single(DragTool(MdiMainFrame.LayoutObjectType.String)));

@@ -333,7 +333,7 @@ namespace SylaRio
             if (sampleLayout is ProjectPresetLayout)
             {
                 // Templates are not counted against any layout limit.
-                if (inputInfo.FormatInfo.PresetFormatNoMax <= project.PresetLayouts.Count)
+                if (inputInfo != null && inputInfo.FormatInfo.PresetFormatNoMax <= project.PresetLayouts.Count)
                 {
                     throw new ExceededMaximumNumberOfItemException();
                 }
@@ -528,6 +528,7 @@ namespace SylaRio
             }
 
             Dictionary<int, ProjectTable> newSampleTables = new Dictionary<int, ProjectTable>();
+            List<LayoutItemField> remappedItems = new List<LayoutItemField>();
             foreach (KeyValuePair<int, ProjectTable> pair in replaceMap)
             {
                 ProjectTable sampleTable = pair.Value;
@@ -543,9 +544,10 @@ namespace SylaRio
                     LayoutItemField item = layoutItem as LayoutItemField;
                     if (item != null)
                     {
-                        if (item.TableNo == oldNo)
+                        if (item.TableNo == oldNo && remappedItems.Contains(item) == false)
                         {
                             item.SetTableNo(newNo);
+                            remappedItems.Add(item);
                         }
                     }
                 }
