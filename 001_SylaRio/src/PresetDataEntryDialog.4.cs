@@ -397,9 +397,8 @@ namespace SylaRio
 
                 UpdateMenu();
 
-                // This count is compared even when maxValue is zero or less, unlike the earlier
-                // check.
-                if (project.Layouts.Count > maxValue)
+                // As in the earlier check, a maxValue of zero or less means no limit.
+                if (maxValue > 0 && project.Layouts.Count > maxValue)
                 {
                     string message = string.Format(
                         CultureInfo.InvariantCulture,
