@@ -368,7 +368,7 @@ namespace SylaRio
 						}
 						// Only page mode repaints here, because its colours come from the current
 						// record's error list.
-						UpdatePageCellColor(editingCell.RowIndex);
+						UpdatePageCellColor(cPosition);
 					}
 					break;
 			}
