@@ -291,7 +291,7 @@ namespace SylaRio
                 }
             }
 
-            if (targetColumnFlag && !cell.OwningRow.IsNewRow)
+            if (targetColumnFlag && !cell.OwningRow.IsNewRow && this.IsMeetSearchCondition(cell, targetColumns, searchString, compareOption, exactMatch, definitions))
             {
                 string cellValue = Convert.ToString(cell.Value);
                 PresetTableDefinition definition = definitions[cell.ColumnIndex];
