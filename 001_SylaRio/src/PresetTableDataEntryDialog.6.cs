@@ -392,10 +392,35 @@ namespace SylaRio
                 // "[number]name". "[[]" and "[]]" are LIKE escapes for literal square brackets.
                 // Data[0] must exist here.
                 result = "([" + definition.Name + "] Like '%" + Language.Strings.PresetTableTargetAllStoreTable + "%' OR "
-                       + "[" + definition.Name + "] Like '%[[]" + selectedStringTableRecode.RegistrationNo + "[]]" + selectedStringTableRecode.Data[0] + "%')";
+                       + "[" + definition.Name + "] Like '%[[]" + selectedStringTableRecode.RegistrationNo + "[]]" + EscapeLikeValue(Convert.ToString(selectedStringTableRecode.Data[0])) + "%')";
             }
 
             return result;
+        }
+
+        private static string EscapeLikeValue(string value)
+        {
+            if (value == null)
+            {
+                return string.Empty;
+            }
+            var builder = new System.Text.StringBuilder(value.Length);
+            foreach (char c in value)
+            {
+                if (c == '*' || c == '%' || c == '[' || c == ']')
+                {
+                    builder.Append('[').Append(c).Append(']');
+                }
+                else if (c == '\'')
+                {
+                    builder.Append("''");
+                }
+                else
+                {
+                    builder.Append(c);
+                }
+            }
+            return builder.ToString();
         }
 
         private void DisplayListData(DataView dataView, ProjectPresetLayout selectedLayout)
