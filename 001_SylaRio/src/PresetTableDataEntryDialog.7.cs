@@ -1033,9 +1033,14 @@ namespace SylaRio
             var columnCount = rowView.Row.ItemArray.Length;
             rowView.BeginEdit();
 
-            // When no cell in column 0 is selected, columnNo is -1. The first write then goes to
-            // index -1 and is handled like a rejected value.
+            // When no cell in column 0 is selected, columnNo is -1. The edit is then cancelled
+            // and nothing is pasted.
             int columnNo = GetEditingCellNo();
+            if (columnNo < 0)
+            {
+                rowView.CancelEdit();
+                return;
+            }
             var set = columnNo;
             foreach (var columnStrings in pasteStrings)
             {
