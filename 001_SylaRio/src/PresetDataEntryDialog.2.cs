@@ -812,8 +812,8 @@ namespace SylaRio
 			}
 
 			// 最大レコード数を超えていたら追加できないようにする
-			bool allowAdd = (recordMax < 0) || (recordCount < recordMax);
-			// A negative maximum means no limit; otherwise adding stops once the count reaches the
+			bool allowAdd = (recordMax <= 0) || (recordCount < recordMax);
+			// A maximum of zero or less means no limit; otherwise adding stops once the count reaches the
 			// maximum, e.g. 100 of 100 blocks new rows. Each side is set only while it is bound.
 			if (this.dataGridViewPresetData.DataSource != null)
 			{

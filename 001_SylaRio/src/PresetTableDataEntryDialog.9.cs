@@ -397,7 +397,7 @@ namespace SylaRio
 			int recordCountMax = mPresetTable.RecordCountMax;
 			// Exceeding the record limit is reported once for the whole table, after every row has
 			// been checked.
-			if (recordCountMax < rowCount)
+			if (recordCountMax > 0 && recordCountMax < rowCount)
 			{
 				string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.PresetTableDataCountExceedsMax, (object) recordCountMax);
 				PresetTableDataException exception1 = new PresetTableDataException(message);
@@ -961,7 +961,7 @@ namespace SylaRio
 			}
 
 			// 制限数を超える場合は追加できないようにする
-			bool allowsAdd = (maxCount < 0 || count < maxCount);
+			bool allowsAdd = (maxCount <= 0 || count < maxCount);
 
 			if (this.dataGridViewPresetTableData.DataSource != null)
 			{
