@@ -497,6 +497,11 @@ namespace SylaRio
             }
 
             //------------------------------------------------------------
+            if (this.comboBoxDefaultLauout.SelectedItem == null)
+            {
+                return;
+            }
+
             if (this.mPresetLayoutStrings.ContainsValue(this.comboBoxDefaultLauout.SelectedItem.ToString()))
             {
                 //--------------------------------------------------------
