@@ -65,6 +65,41 @@ namespace Tests
 		}
 
 		[Fact]
+		public void PresetTableDefinitionImportCancelledAtTheFileKeepsTheData()
+		{
+			Project project = TestProjects.NewProject(null, true);
+			PresetTable presetTable = project.PresetTable.GetPresetTable();
+			DataRow row = presetTable.Data.NewRow();
+			row[presetTable.GetDefinition(PresetTableDefinitionTypes.PresetNo).Name] = "1";
+			row[presetTable.GetDefinition(PresetTableDefinitionTypes.PresetName).Name] = "A";
+			presetTable.Data.Rows.Add(row);
+			using (PresetTableDefinitionDialog dialog = new PresetTableDefinitionDialog(project.PresetTable, project.SearchBarcodeModeValue))
+			{
+				dialog.Show();
+				Application.DoEvents();
+				// Import asks whether the data may be cleared (OK), then the user cancels the file choice.
+				Type messageBox = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);
+				Type fileDialog = typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic);
+				using (ModalAnswer confirm = new ModalAnswer(DialogResult.OK, fileDialog))
+				using (ModalAnswer file = new ModalAnswer(DialogResult.Cancel, messageBox))
+				{
+					Call(dialog, "buttonImport_Click", dialog, EventArgs.Empty);
+					Assert.Single(confirm.Answered);
+					Assert.Single(file.Answered);
+				}
+				// Saving the definitions hands the edited table to the project (its file is written
+				// once the project is saved, which the user declines here).
+				using (ModalAnswer answer = new ModalAnswer())
+				{
+					Assert.False((bool)Call(dialog, "Save"));
+					Assert.Single(answer.Answered);
+				}
+				dialog.Hide();
+			}
+			Assert.Equal(1, project.PresetTable.GetPresetTable().Data.Rows.Count);
+		}
+
+		[Fact]
 		public void PresetTableCsvImportChecksTheLayoutShownByName()
 		{
 			Project project = TestProjects.NewProject(null, true);

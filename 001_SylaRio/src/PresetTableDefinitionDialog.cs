@@ -330,6 +330,7 @@ namespace SylaRio
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                e.Cancel = true;
             }
         }
 
@@ -1019,9 +1020,6 @@ namespace SylaRio
                     }
                 }
 
-                // Set before the file dialog, so it stays true even if the user then cancels the
-                // file selection or the import.
-                mIsPresetTableDataClear = true;
                 //インポートファイル選択ダイアログの表示
                 using (OpenFileDialog dialog = new OpenFileDialog())
                 {
@@ -1063,8 +1061,7 @@ namespace SylaRio
                         using (ImportExistingDataHandlingDialog dlg = new ImportExistingDataHandlingDialog(ImportExistingDataHandlingDialog.UsageTypes.PresetDifinition))
                         {
                             dlg.ExistingDataHandling = importSetting.ExistingDataHandling;
-                            // Cancel here aborts the import, but the earlier data-clear flag stays
-                            // set.
+                            // Cancel here aborts the import.
                             DialogResult dialogResult = dlg.ShowDialog();
                             if (dialogResult != DialogResult.OK)
                             {
@@ -1106,7 +1103,9 @@ namespace SylaRio
                 }
 
                 //インポートファイルの入力項目定義を追加する
-                Import(filePath, importSetting.ExistingDataHandling);
+                Import(filePath, importSetting?.ExistingDataHandling ?? ExistingDataHandlingType.Remove);
+                // Marked only after the import has succeeded, so a cancelled import keeps the data.
+                mIsPresetTableDataClear = true;
                 UpdateDataGridViewDefinitionData();
                 Cursor.Current = Cursors.Default;
 
@@ -1537,9 +1536,8 @@ namespace SylaRio
                         // closing on this pass.
                         dataGridViewDefinition[dataGridViewTextBoxColumnName.Index, row].Selected = true;
                         dataGridViewDefinition.BeginEdit(true);
-                        MessageBox.Show(e.Message, Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         DialogResult = DialogResult.None;
-                        break;
+                        throw;
                     }
 
                     //桁数の入力値検証
@@ -1551,9 +1549,8 @@ namespace SylaRio
                     {
                         dataGridViewDefinition[dataGridViewTextBoxColumnLength.Index, row].Selected = true;
                         dataGridViewDefinition.BeginEdit(true);
-                        MessageBox.Show(e.Message, Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         DialogResult = DialogResult.None;
-                        break;
+                        throw;
                     }
                 }
             }
