@@ -1187,15 +1187,15 @@ namespace SylaRio
 			// count of -1, so the sample is empty.
 			int length = Math.Min((bytes.Length - start) + 1, printHistoryItem.Length);
 
-			if (length <= 0)
+			if ((length <= 0) || (start < 1))
 			{
 				sample = string.Empty;
 			}
 			else
 			{
 				byte[] sub = new byte[length];
-				// Start - 1 turns the 1-based start byte into an array offset. With Start 0 and a
-				// positive count this offset is -1, and Array.Copy throws.
+				// Start - 1 turns the 1-based start byte into an array offset. A Start below 1
+				// gives an empty sample above, so this offset is never negative.
 				Array.Copy(bytes, (start - 1), sub, 0, length);
 
 				// The cut is made on bytes, not characters, so with a multi-byte encoding it can
