@@ -1080,7 +1080,7 @@ private void removeLayoutItemNode(
             {
                 if (((ProjectTemplate)projectLayout).Presets.Count != 0)
                 {
-                    itemCount++;
+                    itemCount = ((ProjectTemplate)projectLayout).Presets.Count;
                 }
             }
             itemCount = SetLayoutItemTreeView(layoutAllItems, layoutAllGroups, nodeLayout, itemCount, mProject.IsEnabledSetPrint, mProject.IsEnableHeedAndTailLabel);
@@ -3593,7 +3593,7 @@ private void removeLayoutItemNode(
             }
 
             // Folders are sorted by a fixed sequence
-            if ((x.Tag == null || x.Tag is ProjectPresetTable) && (y.Parent == null || y.Tag is ProjectPresetTable))
+            if ((x.Tag == null || x.Tag is ProjectPresetTable) && (y.Tag == null || y.Tag is ProjectPresetTable))
             {
                 // The difference of the two ranks orders the folders. For example, TemplateFolder
                 // (1) against TableFolder (3) gives -2, so templates come first. The project node,
