@@ -221,7 +221,7 @@ namespace SylaRio
         /// </summary>
         public void CreateProject(Project project)
         {
-            // 起動時のプロジェクト選択ダイアログで [新規作成] したプロジェクトは既にアクティブ (同じプロジェクトを再設定するとプロジェクト ウィンドウが空になる)
+            // 起動時のプロジェクト選択ダイアログで [新規作成] したプロジェクトは既にアクティブ
             bool created = this.ActiveProject != project;
             if (created)
             {

@@ -143,9 +143,14 @@ namespace SylaRio
             set
             {
                 ProjectItemFinder itemFinder = new ProjectItemFinder(value);
+                // Assigning the project already shown again only refreshes the view.
+                if (mCurrentProject != null && mCurrentProject == value)
+                {
+                    this.UpdateView();
+                    return;
+                }
                 // Only a different project that the finder reports as a standard project is shown;
-                // assigning the same project again, or a non-standard one, takes the else branch
-                // and clears the window.
+                // a non-standard one takes the else branch and clears the window.
                 if (mCurrentProject != value && itemFinder.IsStandardProject)
                 {
                     // 未選択表示 -> 何かしらのビューへ復元。
@@ -191,7 +196,7 @@ namespace SylaRio
                 }
                 else
                 {
-                    // Any rejected value, including the project already shown, leaves no current
+                    // Any rejected value leaves no current
                     // project and hides every child control, so a later assignment must go through
                     // the restore path above.
                     mCurrentProject = null;
