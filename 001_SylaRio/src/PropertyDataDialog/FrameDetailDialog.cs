@@ -294,7 +294,7 @@ namespace SylaRio.PropertyDataDialog
                     property = DalleTro.TypeDescriptorUtility.GetProperty(frame, "Pattern", false);
                     converter = property == null ? null : property.Converter;
                     if (converter == null
-                        || converter.GetStandardValuesSupported() == true)
+                        || converter.GetStandardValuesSupported() == false)
                     {
                         collection = null;
                     }
