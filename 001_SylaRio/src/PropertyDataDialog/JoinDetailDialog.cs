@@ -1984,10 +1984,10 @@ namespace SylaRio.PropertyDataDialog
                         // データを取得する
                         String data = Convert.ToString(dataGridViewJoinDetail[dataGridViewComboBoxColumnData.Index, rowIndex].Value, CultureInfo.InvariantCulture);
 
-                        // Fixed text, binary data and user definitions all need something in the
-                        // data column. An empty value asks the user whether to drop the row. The
-                        // default button is No, so pressing Enter keeps the row.
-                        if ((type == typeString) || (type == typeBinary) || (type == typeUserDefine))
+                        // Fixed text and binary data need something in the data column. An empty
+                        // value asks the user whether to drop the row. The default button is No,
+                        // so pressing Enter keeps the row.
+                        if ((type == typeString) || (type == typeBinary))
                         {
                             //空文字が入っている場合には、ユーザーに確認する
                             if (String.IsNullOrEmpty(data))
@@ -2137,6 +2137,13 @@ namespace SylaRio.PropertyDataDialog
                         //---↓
                         else if (type == typeUserDefine)
                         {
+                            // The user definition existence check reads the field name from the
+                            // model (JoinFieldName), not the text in the data cell. The data cell
+                            // shows the user definition string, while the referenced item comes
+                            // from the field name.
+                            String userData = field.JoinFieldName[rowIndex];
+                            LayoutItem item = field.LayoutFinder.GetLayoutItem(userData);
+
                             if (String.IsNullOrEmpty(data))
                             {
                                 dataGridViewJoinDetail[dataGridViewComboBoxColumnData.Index, rowIndex].Selected = true;
@@ -2165,16 +2172,8 @@ namespace SylaRio.PropertyDataDialog
                                     question = false;
                                 }
                             }
-
-                            // The user definition existence check reads the field name from the
-                            // model (JoinFieldName), not the text in the data cell. The data cell
-                            // shows the user definition string, while the referenced item comes
-                            // from the field name.
-                            String userData = field.JoinFieldName[rowIndex];
-                            LayoutItem item = field.LayoutFinder.GetLayoutItem(userData);
-
                             // 所参照のユーザー定義が存在しているか
-                            if (item != null)
+                            else if (item != null)
                             {
                                 //存在している場合、充填指定されていることをチェック
                                 String fae = Convert.ToString(dataGridViewJoinDetail[dataGridViewComboBoxColumnFilling.Index,
