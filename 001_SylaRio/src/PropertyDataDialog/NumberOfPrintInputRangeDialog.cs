@@ -388,7 +388,13 @@ namespace SylaRio.PropertyDataDialog
 
             if (quantity != null)
             {
+                bool changed = (quantity.IsCheckRangeValue != checkBoxInputRange.Checked);
                 quantity.IsCheckRangeValue = checkBoxInputRange.Checked;
+                if (changed)
+                {
+                    // プロパティ値が変わったことを通知
+                    OnPropertyValueChanged();
+                }
                 // The enabled state of both controls depends on IsCheckRangeValue, so the whole
                 // view is reloaded. Setting Checked to the same value does not raise
                 // CheckedChanged again.
