@@ -619,16 +619,15 @@ namespace SylaRio.PropertyDataDialog {
                     }
 
                     // 参照オフセット
-                    numericUpDownRelativeValue.Maximum = price.ConvertMeasureTypeFromDot(price.YDotMax, LibraryConfiguration.Default.UnitOfLength);
-                    numericUpDownRelativeValue.Minimum = price.ConvertMeasureTypeFromDot(price.YDotMin, LibraryConfiguration.Default.UnitOfLength);
+                    numericUpDownRelativeValue.Maximum = price.ConvertMeasureTypeFromDot(price.YDotMax, MeasureTypes.Mm);
+                    numericUpDownRelativeValue.Minimum = price.ConvertMeasureTypeFromDot(price.YDotMin, MeasureTypes.Mm);
                     // The offset is only editable when a reference object is selected and the
                     // selection itself is enabled.
                     bool enabledRelativeValue = (underlyingObject != null) && enabled;
                     labelRelativeValue.Enabled = enabledRelativeValue;
                     numericUpDownRelativeValue.Enabled = enabledRelativeValue;
                     labelRelativeValueUnit.Enabled = enabledRelativeValue;
-                    PrinterBasicInfo info = price.ProjectFinder.PrinterInfo.BasicInfo;
-                    float relativeValue = info.DotToMm(price.RelativeValueDot);
+                    decimal relativeValue = price.RelativeValue;
                     if (enabledRelativeValue && enabled) {
                         // Rounded to the 3 decimal places the control shows, with midpoints away
                         // from zero, e.g. 1.2345 becomes 1.235. When the field is disabled, the

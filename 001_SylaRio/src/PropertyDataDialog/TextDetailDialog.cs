@@ -1756,8 +1756,8 @@ namespace SylaRio.PropertyDataDialog
                     }
 
                     //常時表示可能設定
-                    numericUpDownRelativeValue.Maximum = targetItem.ConvertMeasureTypeFromDot(targetItem.YDotMax, LibraryConfiguration.Default.UnitOfLength);
-                    numericUpDownRelativeValue.Minimum = targetItem.ConvertMeasureTypeFromDot(targetItem.YDotMin, LibraryConfiguration.Default.UnitOfLength);
+                    numericUpDownRelativeValue.Maximum = targetItem.ConvertMeasureTypeFromDot(targetItem.YDotMax, MeasureTypes.Mm);
+                    numericUpDownRelativeValue.Minimum = targetItem.ConvertMeasureTypeFromDot(targetItem.YDotMin, MeasureTypes.Mm);
 
                     var variableSelected = selectedItem != null ? true : false;
 
@@ -2116,8 +2116,8 @@ namespace SylaRio.PropertyDataDialog
                     {
                         if(selectedItem != null)
                         {
-                        numericUpDownRelativeValue.Maximum = selectedItem.ConvertMeasureTypeFromDot(selectedItem.YDotMax, LibraryConfiguration.Default.UnitOfLength);
-                        numericUpDownRelativeValue.Minimum = selectedItem.ConvertMeasureTypeFromDot(selectedItem.YDotMin, LibraryConfiguration.Default.UnitOfLength);
+                        numericUpDownRelativeValue.Maximum = selectedItem.ConvertMeasureTypeFromDot(selectedItem.YDotMax, MeasureTypes.Mm);
+                        numericUpDownRelativeValue.Minimum = selectedItem.ConvertMeasureTypeFromDot(selectedItem.YDotMin, MeasureTypes.Mm);
 
                         PrinterBasicInfo printerBasic = projectFinder.PrinterInfo.BasicInfo;
                         int basePointYDot = GetBasePointYDot();
