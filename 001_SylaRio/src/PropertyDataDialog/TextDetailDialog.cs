@@ -1669,7 +1669,6 @@ namespace SylaRio.PropertyDataDialog
 
                     //印刷の単位
                     PrinterInfo printerInfo = targetItem.ProjectFinder.PrinterInfo;
-                    PrinterBasicInfo printerBasic = printerInfo.BasicInfo;
 
                     MeasureTypes unit;
                     if (printerInfo == null)
@@ -1767,8 +1766,7 @@ namespace SylaRio.PropertyDataDialog
                     numericUpDownRelativeValue.Enabled = variableSelected && variebleEnable;       //----可変ラベル
                     labelRelativeValueUnit.Enabled = variableSelected && variebleEnable;      //----可変ラベル
 
-                    printerBasic = targetItem.ProjectFinder.PrinterInfo.BasicInfo;
-                    float mmToAlign = printerBasic.DotToMm(targetItem.RelativeValueDot);
+                    decimal mmToAlign = targetItem.RelativeValue;
 
                     if (variableSelected)     //----可変ラベル
                     {
@@ -2380,7 +2378,7 @@ namespace SylaRio.PropertyDataDialog
                         {
                             List<string> lines = new List<string>();
 
-                            foreach (LayoutItemText text in lineFeedPitch)
+                            foreach (LayoutItemText text in lineString)
                             {
                                 if (!lines.Contains(text.LineFeedString))
                                 {
