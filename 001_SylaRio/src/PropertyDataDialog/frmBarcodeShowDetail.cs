@@ -911,11 +911,10 @@ namespace SylaRio.PropertyDataDialog
                     // The relative value is usable only when a valid item was found, and only
                     // while the feature is enabled and the barcode is not grouped.
                     bool enable = (foundItem != null) ? visible : false;
-                    // The limits come from the Y dot range, converted to the configured unit of
-                    // length. If the later Value falls outside this range, the NumericUpDown
-                    // throws.
-                    this.numericUpDownRelativeValue.Maximum = barcode.ConvertMeasureTypeFromDot(barcode.YDotMax, LibraryConfiguration.Default.UnitOfLength);
-                    this.numericUpDownRelativeValue.Minimum = barcode.ConvertMeasureTypeFromDot(barcode.YDotMin, LibraryConfiguration.Default.UnitOfLength);
+                    // The limits come from the Y dot range, converted to mm like the offset. If
+                    // the later Value falls outside this range, the NumericUpDown throws.
+                    this.numericUpDownRelativeValue.Maximum = barcode.ConvertMeasureTypeFromDot(barcode.YDotMax, MeasureTypes.Mm);
+                    this.numericUpDownRelativeValue.Minimum = barcode.ConvertMeasureTypeFromDot(barcode.YDotMin, MeasureTypes.Mm);
                     this.labelRelativeValue.Enabled = enable;
                     this.numericUpDownRelativeValue.Enabled = enable;
                     this.labelRelativeValueUnit.Enabled = enable;
