@@ -135,10 +135,10 @@ namespace SylaRio
                 }
                 else
                 {
-                    // This number is added without the duplicate check used above. Two such
-                    // barcodes sharing one font number therefore count as two entries in
+                    // This number is added with the same duplicate check used above. Two such
+                    // barcodes sharing one font number therefore count as one entry in
                     // printerFontNoList.
-                    printerFontNoList.Add(barcodeItem.OCRPrinterFontNo);
+                    if (!printerFontNoList.Contains(barcodeItem.OCRPrinterFontNo)) printerFontNoList.Add(barcodeItem.OCRPrinterFontNo);
                 }
 
 
@@ -312,6 +312,7 @@ namespace SylaRio
                 }
                 else
                 {
+                    nupFontPitch.Minimum = 0;
                     nupFontPitch.Value = 0;
                 }
 
@@ -343,10 +344,12 @@ namespace SylaRio
             {
                 List<ILayoutLocatedItem> selectedLayoutLocatedItems = CurrentObject as List<ILayoutLocatedItem>;
                 IList<LayoutItem> selectedLayoutItems = GetSelectedLayoutItems(selectedLayoutLocatedItems);
+                layoutItems = selectedLayoutItems;
                 layoutItemFields = GetSelectedFieldsHavingFont(selectedLayoutItems);
             }
             else if (CurrentObject is LayoutGroup)
             {
+                foreach (LayoutItem groupItem in ((LayoutGroup)CurrentObject).AllLayoutItems) layoutItems.Add(groupItem);
                 layoutItemFields = GetSelectedFieldsHavingFont(((LayoutGroup)CurrentObject).AllLayoutItems);
             }
             else
