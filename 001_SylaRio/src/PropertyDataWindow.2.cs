@@ -269,10 +269,17 @@ namespace SylaRio
 						else if ((thisClick == true) && (prevClick == false) &&
 							(this.ActiveControl != null))
 						{
-							// A click on another pane while this window holds an active control is
-							// swallowed outright, so the user must first click inside this
-							// window's pane.
-							return true;
+							// A click on another pane while this window holds an active control
+							// validates the pending edit first, and is swallowed only when that
+							// validation fails.
+							bool flag = this.Validate(true);
+
+							if (flag == false)
+							{
+								return true;
+							}
+
+							break;
 						}
 					}
 
