@@ -337,9 +337,10 @@ namespace SylaRio
                             // The model keeps that value when its setter threw, so the box matches
                             // the model again.
                             tb.Text = oldValue;
-                            // The search name box is restored only when it is visible, because
-                            // only then could the item-name branch have changed the search name.
-                            if (this.textBoxSearchName.Visible)
+                            // The search name box is restored only when it is visible and its old
+                            // value was read, because only then could the item-name branch have
+                            // changed the search name.
+                            if (this.textBoxSearchName.Visible && oldSearchName != null)
                                 this.textBoxSearchName.Text = oldSearchName;
                         }
                         tb.SelectAll();
