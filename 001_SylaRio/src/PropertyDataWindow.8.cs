@@ -346,7 +346,7 @@ namespace SylaRio
                                     // assignment, so a setter that clamps or rounds the value
                                     // counts as a change only if the stored value really differs.
                                     old_fontwidth = ((CurrentObject as LayoutItemField).FontWidthPtTimes);
-                                    (CurrentObject as LayoutItemField).FontWidthPt = (decimal)obj;
+                                    (CurrentObject as LayoutItemField).FontWidthPtTimes = (decimal)obj;
                                     now_fontwidth = ((CurrentObject as LayoutItemField).FontWidthPtTimes);
                                     break;
                                 }
@@ -361,7 +361,7 @@ namespace SylaRio
                                     else
                                     {
                                         old_fontwidth = ((CurrentObject as LayoutItemField).FontWidthPtTimes);
-                                        (CurrentObject as LayoutItemField).FontWidthPt = (decimal)obj;
+                                        (CurrentObject as LayoutItemField).FontWidthPtTimes = (decimal)obj;
                                         now_fontwidth = ((CurrentObject as LayoutItemField).FontWidthPtTimes);
                                     }
                                     break;
