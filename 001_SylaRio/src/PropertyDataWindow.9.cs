@@ -604,7 +604,7 @@ namespace SylaRio
             ProjectLayout projectLayout = selectedObject as ProjectLayout;
             // finder is built even when projectLayout is null, with a null project. Its flags are
             // read only when projectLayout is non-null.
-            ProjectItemFinder finder = new ProjectItemFinder(projectLayout?.ProjectFinder.Project);
+            ProjectItemFinder finder = new ProjectItemFinder(projectLayout?.ProjectFinder?.Project);
 
             if (projectLayout != null && finder.IsStandardProject)
             {
@@ -762,6 +762,7 @@ namespace SylaRio
                         // The container master panel needs master data from the printer and the
                         // project option. Templates and preset layouts never show it.
                         panelContainerMaster.Visible = (layout.PrinterInfo.OperationInfo.ContainerMasters != null) &&
+                                                        layout.ProjectFinder != null &&
                                                         layout.ProjectFinder.UseContainerMasterTable;
                     }
                 }
