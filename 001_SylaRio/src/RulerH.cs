@@ -34,7 +34,7 @@ namespace SylaRio
         /// <summary>
         /// 定規を使えるかどうか
         /// </summary>
-        private bool mRulerEnabled;
+        private bool mRulerEnabled = true;
 
         /// <summary>
         /// 現在位置ラインを使えるかどうか
@@ -372,9 +372,8 @@ namespace SylaRio
         {
             try
             {
-                // This only marks the bitmap stale. Paint keeps drawing the old bitmap unscaled
-                // until RulerInit runs.
                 this.mRulerBmpNeedToUpdate = true;
+                this.RulerInit();
             }
             catch
             {

@@ -28,7 +28,7 @@ namespace SylaRio
 		/// re-renders only when this is set.
 		/// </summary>
 		bool mRulerBmpNeedToUpdate;
-		bool mRulerEnabled;
+		bool mRulerEnabled = true;
 		bool mLineEnabled;
 		int mPositionY;
 		bool mRangeEnabled;
@@ -269,6 +269,7 @@ namespace SylaRio
             try
             {
                 mRulerBmpNeedToUpdate = true;
+                RulerInit();
             }
             catch { }
         }
