@@ -10,6 +10,7 @@ using DalleTro;
 using DalleTro.Elements;
 using DalleTro.Files;
 using DalleTro.Projects;
+using DalleTro.Transfer.Sas;
 using SylaRio;
 using Xunit;
 using static Tests.TestProjects;
@@ -583,6 +584,35 @@ namespace Tests
 					dialog.Hide();
 				}
 			}
+		}
+
+		[Fact]
+		public void SasUploadWithTheReceiveDateTurnedOffKeepsNoDate()
+		{
+			// The stored settings of an earlier upload: notifications on, with a receive date.
+			TransferSettings settings = new TransferSettings
+			{
+				SasFolder = "labels",
+				SasFileName = "label.zip",
+				IsUseReceiveFileNotifications = true,
+				IsUseReservation = true,
+				ReservationTimeString = "23:00:00",
+				FileNotificationSelectTiming = DateTime.UtcNow.AddDays(2),
+			};
+			// The user turns the receive date off and presses OK.
+			using (ModalAnswer answer = new ModalAnswer())
+			using (SasConfirmDialog dialog = new SasConfirmDialog(false, false))
+			{
+				dialog.TransferSettings = settings;
+				dialog.Show();
+				Application.DoEvents();
+				Field<CheckBox>(dialog, "checkBoxIsEnablePushTimingDate").Checked = false;
+				Field<Button>(dialog, "buttonOK").PerformClick();
+				answer.AssertNone();
+				Assert.Equal(DialogResult.OK, dialog.DialogResult);
+			}
+			// The upload sends this date as the time the terminals receive the file.
+			Assert.Null(settings.FileNotificationSelectTiming);
 		}
 	}
 }

@@ -477,9 +477,8 @@ namespace SylaRio
         /// <returns></returns>
         private bool DoValidatePushDateTime()
         {
-            // Nothing is checked or stored when notifications or the reservation date are turned
-            // off.
-            if (!IsUseReceiveFileNotifications || !IsEnablePushTimingDate) return true;
+            // Nothing is checked or stored when notifications are turned off.
+            if (!IsUseReceiveFileNotifications) return true;
 
             DateTime? pushdate = PushTimingDate;
             
