@@ -1169,7 +1169,12 @@ namespace SylaRio
                 if (this.dataGridViewTable.EditingControl != null)
                 {
                     // An open edit is committed before sorting, so the sort sees the edited value.
-                    this.dataGridViewTable.EndEditWithValidating();
+                    bool success = this.dataGridViewTable.EndEditWithValidating();
+                    if (!success)
+                    {
+                        // 入力値が不正な場合は中断
+                        return;
+                    }
                 }
 
                 DataGridViewSortState oldSortState = GetSortState();

@@ -1485,8 +1485,12 @@ namespace SylaRio
                 if (this.dataGridViewTable.EditingControl != null)
                 {
                     // A pending edit is committed first so the sort sees the typed value. The sort
-                    // goes ahead even if validation fails.
-                    this.dataGridViewTable.EndEditWithValidating();
+                    // is abandoned if validation fails.
+                    bool valid = this.dataGridViewTable.EndEditWithValidating();
+                    if (!valid)
+                    {
+                        return;
+                    }
                 }
 
                 DataGridViewSortState oldState = this.GetSortState();
