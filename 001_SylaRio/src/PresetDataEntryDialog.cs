@@ -880,6 +880,7 @@ namespace SylaRio
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                e.Cancel = true;
             }
         }
 

@@ -828,6 +828,7 @@ namespace SylaRio
                     Properties.Settings.Default.ApplicationTitle,
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
+                e.Cancel = true;
             }
         }
         

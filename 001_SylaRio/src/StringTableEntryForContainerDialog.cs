@@ -1040,13 +1040,14 @@ namespace SylaRio
             catch (UnauthorizedAccessException exception)
             {
                 // Access errors keep the dialog open so the user can retry or discard. Any other
-                // exception is shown below and the close goes ahead.
+                // exception is shown below and also keeps the dialog open.
                 MessageBox.Show(exception.Message, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 e.Cancel = true;
             }
             catch (Exception exception)
             {
                 MessageBox.Show(exception.Message, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                e.Cancel = true;
             }
         }
 

@@ -232,12 +232,13 @@ namespace SylaRio {
             } catch (System.UnauthorizedAccessException uae) {
                 MessageBox.Show(uae.Message, Properties.Settings.Default.ApplicationTitle,
                                              MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                // Access errors keep the dialog open. Any other exception is shown and the close
-                // goes ahead.
+                // Access errors keep the dialog open. Any other exception is shown and also
+                // keeps the dialog open.
                 e.Cancel = true;
             } catch (Exception ex) {
                 MessageBox.Show(ex.Message, Properties.Settings.Default.ApplicationTitle,
                                             MessageBoxButtons.OK, MessageBoxIcon.Error);
+                e.Cancel = true;
             }
         }
 
