@@ -91,6 +91,8 @@ namespace SylaRio {
                     // lies outside Minimum and Maximum. It always comes from mOriginalTable, so
                     // Escape also brings back the loaded value.
                     numericUpDownRegisterNoDigit.Value = mOriginalTable.RecordNoDigit;
+                    // The edited copy is taken again from the original, so it matches the control.
+                    mEditingTable = (StringTable)mOriginalTable.Clone();
                 }
             } finally {
                 mDataLoading = false;
