@@ -173,7 +173,7 @@ namespace GridTextCombo
             {
                 // Reflect to the editing control extended value
                 DataGridViewTextComboImageEditingControl eic = dgv.EditingControl as DataGridViewTextComboImageEditingControl;
-                if (eic != null)
+                if (eic != null && dgv.IsCurrentCellInEditMode && object.ReferenceEquals(dgv.CurrentCell, this))
                 {
                     eic.UpdateValue(this.FormattedValue);
                 }
