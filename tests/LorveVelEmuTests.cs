@@ -98,6 +98,32 @@ namespace Tests
 		}
 
 		[Fact]
+		public void PreviewTakesAnotherLayoutPickedOnALaterPage()
+		{
+			Project project = TestProjects.NewProject();
+			ProjectGroup group = project.CreateGroup();
+			ProjectLayout first = project.CreateLayout(group);
+			ProjectLayout second = project.CreateLayout(group);
+			first.LayoutObjectForPreview.ItemPrintQuantity.Text = "3";
+			second.LayoutObjectForPreview.ItemPrintQuantity.Text = "3";
+			// One entry offering two layouts, as the preset data dialogs preview a record.
+			PreviewLayout previewLayout = new PreviewLayout(0, new[] { first, second });
+			using (ModalAnswer answer = new ModalAnswer())
+			using (PreviewWindow window = new PreviewWindow(new[] { previewLayout }, LayoutItem.EditMode.Preview, false))
+			{
+				window.Show();
+				Application.DoEvents();
+				Call(window, "toolStripButtonGoToNext_Click", window, EventArgs.Empty);
+				Assert.Equal(2, window.CurrentPage);
+
+				Field<ToolStripComboBox>(window, "toolStripComboBoxLayout").SelectedIndex = 1;
+				Assert.Same(second, previewLayout.SelectedLayout);
+				answer.AssertNone();
+				window.Close();
+			}
+		}
+
+		[Fact]
 		public void TestPrintSendsTheLabelWithItsInputToTheChosenPrinter()
 		{
 			string folder;

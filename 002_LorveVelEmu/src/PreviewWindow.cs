@@ -747,13 +747,13 @@ namespace LorveVelEmu
 
         void toolStripComboBoxLayout_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // The layout and preset branches look up the page's entry by mCurrentPage - 1, which
-            // assumes the current page is 1 or higher.
+            // The preset branch and the dump layout branch look up the page's entry by
+            // mCurrentPage - 1, which assumes the current page is 1 or higher.
             if (mPreviewLayouts != null)
             {
                 // LAYOUT
 
-                PreviewLayout previewLayout = mPreviewLayouts[mCurrentPage - 1];
+                PreviewLayout previewLayout = mPreviewLayouts[mEditMode == LayoutItem.EditMode.DumpPreview ? mCurrentPage - 1 : 0];
                 previewLayout.SelectedLayoutIndex = toolStripComboBoxLayout.SelectedIndex;
 
                 SetLayout(previewLayout.SelectedLayout);
@@ -1856,27 +1856,32 @@ namespace LorveVelEmu
                     }
 
                     // Serialization hack
-                    ProjectLayout clonedLayout = (ProjectLayout)layout.Clone();
-                    // The preview is built from the clone returned by Clone, and the project
-                    // layout itself is not displayed.
-                    var layoutReference = clonedLayout.LayoutReference;
-
-                    bool isMounted = false;
-                    // If the layout had no reference loaded, GetLayout loads one for the
-                    // printability check. The reference is then set back to null, so the project
-                    // layout is left as found.
-                    if (layout.LayoutReference == null)
+                    ProjectLayout clonedLayout = null;
+                    // With no single layout to show, SetLayout combines all preview layouts.
+                    if (layout != null)
                     {
-                        layout.GetLayout();
-                        isMounted = true;
-                    }
-                    layoutReference.JudgmentPrintable(layout.LayoutReference, mEditMode);
-                    if (isMounted)
-                    {
-                        layout.LayoutReference = null;
-                    }
+                        clonedLayout = (ProjectLayout)layout.Clone();
+                        // The preview is built from the clone returned by Clone, and the project
+                        // layout itself is not displayed.
+                        var layoutReference = clonedLayout.LayoutReference;
 
-                    clonedLayout.LayoutReference = layoutReference;
+                        bool isMounted = false;
+                        // If the layout had no reference loaded, GetLayout loads one for the
+                        // printability check. The reference is then set back to null, so the project
+                        // layout is left as found.
+                        if (layout.LayoutReference == null)
+                        {
+                            layout.GetLayout();
+                            isMounted = true;
+                        }
+                        layoutReference.JudgmentPrintable(layout.LayoutReference, mEditMode);
+                        if (isMounted)
+                        {
+                            layout.LayoutReference = null;
+                        }
+
+                        clonedLayout.LayoutReference = layoutReference;
+                    }
                     // Serialization hack (end)
 
                     mCurrentPage = page;
@@ -1964,8 +1969,8 @@ namespace LorveVelEmu
                 if (mPreviewLayouts != null)
                 {
                     // LAYOUT
-                    PreviewLayout previewLayout = mPreviewLayouts[0];
-                    // Layout mode always lists the choices of the first preview layout.
+                    PreviewLayout previewLayout = mPreviewLayouts[mEditMode == LayoutItem.EditMode.DumpPreview ? mCurrentPage - 1 : 0];
+                    // Dump mode lists the current page's choices; normal mode those of the first preview layout.
                     items.AddRange(previewLayout.SelectableLayouts);
 
                     int index = 0;
