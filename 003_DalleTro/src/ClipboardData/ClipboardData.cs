@@ -63,9 +63,17 @@ namespace DalleTro.ClipboardData
 			try
 			{
 				data = new byte[stream.Length];
-				// A single Read is issued for the whole stream length, and the count it returns is
-				// not checked.
-				stream.Read(data, 0, data.Length);
+				// Read is repeated until the whole stream length has been filled or the stream ends.
+				int offset = 0;
+				while (offset < data.Length)
+				{
+					int read = stream.Read(data, offset, data.Length - offset);
+					if (read <= 0)
+					{
+						break;
+					}
+					offset += read;
+				}
 			}
 			finally
 			{
