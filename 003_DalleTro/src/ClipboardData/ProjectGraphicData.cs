@@ -127,10 +127,10 @@ namespace DalleTro.ClipboardData
                         bitmap = null;
                     }
                     else {
-                        using (MemoryStream stream = new MemoryStream(fileDataTemp)) {
-                            stream.Seek(0, SeekOrigin.Begin);
-                            bitmap = new Bitmap(stream);
-                        }
+                        // The stream is left open, since the bitmap keeps reading from it after construction.
+                        MemoryStream stream = new MemoryStream(fileDataTemp);
+                        stream.Seek(0, SeekOrigin.Begin);
+                        bitmap = new Bitmap(stream);
                     }
                     if (bitmap == null) {
                         graphic = null;
