@@ -117,7 +117,9 @@ namespace DalleTro.CommandBuilder
 					string filePath = (mEmbeddedFont == null) ? null : mEmbeddedFont.FilePath;
 					if (System.IO.File.Exists(filePath))
 					{	// ファイルが存在する場合
-						result = false;
+						// パスとフォントインデックスを確認する。
+						result = !string.Equals(mDataRow["SourceFilePath"] as string, filePath, StringComparison.OrdinalIgnoreCase)
+							|| Convert.ToString(mDataRow["FontIndex"], CultureInfo.InvariantCulture) != Convert.ToString(mEmbeddedFont.FontIndex, CultureInfo.InvariantCulture);
 						System.IO.FileInfo file = new System.IO.FileInfo(filePath);
 						if (!result)
 						{	// 最終更新日時を確認する。
