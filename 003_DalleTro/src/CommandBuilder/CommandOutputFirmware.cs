@@ -68,7 +68,7 @@ namespace DalleTro.CommandBuilder
                 }
 
                 // ex: "{output_folder}/FIRMWARE/"
-                String outputFirmware = Path.Combine(this.mOutputDirectory, this.mFirmwareDirectory);
+                String outputFirmware = Path.Combine(this.mOutputDirectory, this.mFirmwareDirectory ?? String.Empty);
 
                 // ex: "{output_folder}/FIRMWARE/taxprint.pgm"
                 String outputFirmwareFile = Path.Combine(outputFirmware, outputName);
