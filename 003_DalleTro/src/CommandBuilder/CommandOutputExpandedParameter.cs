@@ -39,8 +39,9 @@ namespace DalleTro.CommandBuilder
 			mProjectArchive = projectArchive;
 			mProjectExpandedParameter = projectExpandedParameter;
 			mOutputDirectory = outputDirectory;
-			// deviceInfo and its InputDeviceInfo must be non-null here.
-			mCommandDataDirectory = deviceInfo.InputDeviceInfo.CommandDataDirectory;
+			// deviceInfo must be non-null here. The directory stays null when it carries no input
+			// device info, a case IsEnabled treats as enabled.
+			mCommandDataDirectory = deviceInfo.InputDeviceInfo != null ? deviceInfo.InputDeviceInfo.CommandDataDirectory : null;
 			mDeviceInfo = deviceInfo;
 			mExpandedParameterUse = expandedParameterUse;
 

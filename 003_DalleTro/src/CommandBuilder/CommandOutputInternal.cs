@@ -21,9 +21,9 @@ namespace DalleTro.CommandBuilder
 		{
 			mProjectInternal = projectInternal;
 			mOutputDirectory = outputDirectory;
-			// Only the directory name is kept, so the device info must already carry its input
-			// device info here; the null check in IsEnabled comes too late for this line.
-			mCommandDataDirectory = deviceInfo.InputDeviceInfo.CommandDataDirectory;
+			// Only the directory name is kept; it stays null when the device info carries no input
+			// device info, a case IsEnabled treats as enabled.
+			mCommandDataDirectory = deviceInfo.InputDeviceInfo != null ? deviceInfo.InputDeviceInfo.CommandDataDirectory : null;
 
 			mDeviceInfo = deviceInfo;
 		}
