@@ -111,7 +111,7 @@ namespace DalleTro.CommandBuilder
 		{
 			string tableNo = ExpandedParameterCommandDirectoryName;
 
-			if (mDeviceInfo == null)
+			if (mDeviceInfo == null || mDeviceInfo.InputDeviceInfo == null)
 			{
 				return;
 			}

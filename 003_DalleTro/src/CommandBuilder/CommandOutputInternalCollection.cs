@@ -109,7 +109,7 @@ namespace DalleTro.CommandBuilder
                 return;
             }
             // With no target device there is no command data directory, so nothing is deleted.
-            if (this.mDeviceInfo == null)
+            if (this.mDeviceInfo == null || this.mDeviceInfo.InputDeviceInfo == null)
             { // 出力先デバイスが指定されていない時は削除しない
                 return;
             }
