@@ -354,9 +354,8 @@ namespace DalleTro.CommandBuilder
         /// </summary>
         public string OutputPresetTableFile {
             get {
-                // This builds the path from PresetTableDataFormat, so it is PRESETTABLE.XML only
-                // when the output type is Archive.
-                return GetOutputPresetTableDataFile(this.mOutputDirectory, this.InputDeviceInfo.CommandDataDirectory, this.PresetTableDataFormat);
+                // The preset table path helper always gives PRESETTABLE.XML, whatever the output type.
+                return GetOutputPresetTableFile(this.mOutputDirectory, this.InputDeviceInfo.CommandDataDirectory, this.PresetTableDataFormat);
             }
         }
 
