@@ -113,7 +113,10 @@ namespace DalleTro.CommandBuilder {
 				}
 
 				IDictionary<int, string> outputFiles;
-				if(outputFormatType == TableOutputFormatTypes.Xml) {
+				if(inputDeviceInfo == null) {
+					outputFiles = new Dictionary<int, string>();
+					outputFiles[this.mProjectTable.No] = Path.Combine(GetTableOutputDirectory(this.mOutputDirectory, this.mCommandDataDirectory), string.Format(CultureInfo.InvariantCulture, TableBinaryFileNameFormat, this.mProjectTable.No));
+				} else if(outputFormatType == TableOutputFormatTypes.Xml) {
 					outputFiles = GetOutputFiles(this.mOutputDirectory, this.mCommandDataDirectory, this.mProjectTable.No, this.mProjectTable.InputDeviceInfo, OutputFormatTypes.Xml);
 				} else {
 					outputFiles = GetOutputFiles(this.mOutputDirectory, this.mCommandDataDirectory, this.mProjectTable.No, this.mProjectTable.InputDeviceInfo, this.FixedTableFormat);
@@ -600,7 +603,7 @@ namespace DalleTro.CommandBuilder {
 
 					ProjectItemFinder projectItemFinder = this.mProjectTable.ProjectFinder;
 					bool isEnableDefinition;
-					if(projectItemFinder == null) {
+					if(projectItemFinder == null || projectItemFinder.InputDeviceInfo == null) {
 						isEnableDefinition = false;
 					} else {
 						InputDeviceUserTableInfo tableInfo = projectItemFinder.InputDeviceInfo.TableInfo.GetUserTable(tableNo);
@@ -612,7 +615,7 @@ namespace DalleTro.CommandBuilder {
 					}
 
 					bool isEnableMasterEditOnthePrintingTerminal;
-					if(projectItemFinder == null) {
+					if(projectItemFinder == null || projectItemFinder.InputDeviceInfo == null) {
 						isEnableMasterEditOnthePrintingTerminal = false;
 					} else {
 						InputDeviceFormatInfo formatInfo = projectItemFinder.InputDeviceInfo.FormatInfo;
