@@ -249,7 +249,11 @@ namespace DalleTro.CommandBuilder
                     int layoutNoInteger = int.Parse(layoutNo, CultureInfo.InvariantCulture);
                     layoutNo = layoutNoInteger.ToString("D" + LayoutNoLength, CultureInfo.InvariantCulture);
                 }
-                // In multi-layout mode the value is written as entered, without zero padding.
+                else
+                {
+                    layoutNo = printerInfo.PadRightByte(layoutNo, LayoutNoLength, '\0');
+                }
+                // In multi-layout mode the value is blank-filled to its width, without zero padding.
                 row[c] = layoutNo;
                 c++;
 
@@ -305,8 +309,11 @@ namespace DalleTro.CommandBuilder
 
                 // レイアウト番号(単一レイアウトは("D4"))
                 string layoutNo = Convert.ToString(record[mLayoutNoDefinition.Name]);
-                int layoutNoInteger = int.Parse(layoutNo, CultureInfo.InvariantCulture);
-                layoutNo = layoutNoInteger.ToString("D" + PresetNoLength, CultureInfo.InvariantCulture);
+                if (!mMultiLayout)
+                {
+                    int layoutNoInteger = int.Parse(layoutNo, CultureInfo.InvariantCulture);
+                    layoutNo = layoutNoInteger.ToString("D" + PresetNoLength, CultureInfo.InvariantCulture);
+                }
                 row[c] = layoutNo;
                 c++;
 
