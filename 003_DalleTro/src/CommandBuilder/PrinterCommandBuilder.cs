@@ -146,6 +146,15 @@ namespace DalleTro.CommandBuilder
 			// 各コマンドバッファのクリアを行う
 			this.mBinaryCommandTable.Clear();
 			this.mCommands.Clear();
+			this.mlistCommandExtendedHeaders.Clear();
+			this.mlistCommandExtends.Clear();
+			this.mlistCommandHeaders.Clear();
+			this.mlistCommandExFonts.Clear();
+			this.mPrintCommands.Clear();
+			this.mlistCommandFooters.Clear();
+			this.mlistCommandExtendedFooters.Clear();
+			this.mlistBeforeHeaderCommandFields.Clear();
+			this.mlistAfterFooterCommandFields.Clear();
 
 			// Commandの構築を行う
 			bool ok;
