@@ -194,9 +194,9 @@ namespace DalleTro.CommandBuilder
 
 				// .. データ行は バーコード バイト数(2 byte) バーコード(26 byte) Preset No (4 byte) ..
 				string[] record = new string[3];
-				// The byte count is taken before trimming and is written as 2 digits, so a barcode
-				// longer than 26 bytes still records its full length, for example "30".
-				int byteCount = encoding.GetByteCount(searchBarcodeString);
+				// The byte count is taken of the barcode trimmed to 26 bytes, as written below, and
+				// is written as 2 digits.
+				int byteCount = encoding.GetByteCount(PrinterInfo.TrimByte(searchBarcodeString, BarcodeLength, true));
 
 				string value = byteCount.ToString("D" + ByteCountLength.ToString(), CultureInfo.InvariantCulture);
 				record[0] = value;

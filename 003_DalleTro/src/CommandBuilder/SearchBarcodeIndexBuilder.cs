@@ -149,7 +149,7 @@ namespace DalleTro.CommandBuilder
                 var data = new string[3];
 
                 // バーコードバイト数。
-                var byteCount = encoding.GetByteCount(layout.SearchBarcode);
+                var byteCount = encoding.GetByteCount(this.PrinterInfo.TrimByte(barcode, BarcodeLength, true));
                 var byteCountString = byteCount.ToString("D" + ByteCountLength, CultureInfo.InvariantCulture);
                 data[0] = byteCountString;
 
