@@ -475,8 +475,8 @@ namespace DalleTro.Edit
                         {
                             Encoding encoding = barcodeOcr.Encoding;
                             byte[] data = encoding.GetBytes(barcodeFixedValue);
-                            int start = Math.Max(0, info.FieldCopyStart - 1);
-                            int length = Math.Min(data.Length, info.FieldCopyLength);
+                            int start = Math.Min(data.Length, Math.Max(0, info.FieldCopyStart - 1));
+                            int length = Math.Min(data.Length - start, info.FieldCopyLength);
                             string copy = encoding.GetString(data, start, length);
                             result += EditFilling(copy, info.Filling, info.FieldCopyLength, encoding);
                         }
