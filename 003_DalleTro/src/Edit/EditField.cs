@@ -2204,7 +2204,7 @@ namespace DalleTro.Edit
 						}
 						else if (keyList.Count == 2 && keyList[0].Equals("HH"))
 						{
-							if (keyList[0].Equals("TT") || keyList[0].Equals("tt"))
+							if (keyList[1].Equals("TT") || keyList[1].Equals("tt"))
 							{
 								if (resultString[0].Length != 3)
 								{
