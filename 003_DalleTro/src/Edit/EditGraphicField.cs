@@ -564,7 +564,7 @@ namespace DalleTro.Edit
                     for (int y = 0; y < size.Height; ++y)
                     {
                         Color color = image.GetPixel(x, y);
-                        if (color != Color.White)
+                        if (color.ToArgb() != Color.White.ToArgb())
                         {
                             value = false;
                             break;
