@@ -204,7 +204,7 @@ namespace DalleTro.Edit
 								currencyDecimalSeparator = info.DefaultDecimalSeparator;
 							}
 						} else {
-							currencyDecimalSeparator = info.DefaultGroupSeparator;
+							currencyDecimalSeparator = info.DefaultDecimalSeparator;
 						}
 					}
 
