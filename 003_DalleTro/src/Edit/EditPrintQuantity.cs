@@ -308,9 +308,9 @@ namespace DalleTro.Edit
                                  }
                              }
                             else { //入力フィールド結合あり
-                                 // isJoined is already false inside this branch, so the inner
-                                 // isJoined test never decides the outcome.
-                                 if( !dataSetJoinCheck && !dataSetCheck && !isJoined ) { 
+                                 // When isJoined is true the inner isJoined test rejects a blank
+                                 // value as well.
+                                 if( !dataSetJoinCheck && !dataSetCheck || isJoined ) { 
                                     if( !string.IsNullOrEmpty( quantityText ) || isJoined ) {
                                         throw new InvalidOperationException( DalleTro.Language.ErrorMessage.EditPrintQuantityInputCheckError );
                                     }
