@@ -68,10 +68,10 @@ namespace DalleTro.Edit
             int listReferenceLast = referenceStartPosition + referenceLength - 1;
             int sequenceReferenceLast = referenceSequenceInfo.StartPosition
                 + referenceSequenceInfo.Length - 1;
-            // The constructor throws when the sequence part lies outside the reference buffer at
-            // either end.
-            if (referenceSequenceInfo.StartPosition < referenceStartPosition
-                || listReferenceLast < sequenceReferenceLast)
+            // The constructor throws when the sequence part lies wholly outside the reference
+            // buffer.
+            if (sequenceReferenceLast < referenceStartPosition
+                || listReferenceLast < referenceSequenceInfo.StartPosition)
             {
                 throw new ArgumentException(ErrorMessage.EditReferenceSequencePartError);
             }
