@@ -441,6 +441,8 @@ namespace DalleTro.Elements
             // FieldCopy, FieldCopyUserDefinition, then any other types already used by enabled
             // joins.
             LayoutItemField item = (context == null ? null : context.Instance as LayoutItemField);
+            if (item == null)
+                return base.GetStandardValues(context);
             List<JoinTypes> items = new List<JoinTypes>();
 
             // Input is offered only for barcode items whose Wizard flag is set.
@@ -536,6 +538,8 @@ namespace DalleTro.Elements
             LayoutItemField item = (context == null ? null : context.Instance as LayoutItemField);
             List<PrinterInfos.FillingTypes> items = new List<PrinterInfos.FillingTypes>();
 
+            if (item == null)
+                return base.GetStandardValues(context);
             if (item.IsAvailableJoinNotFill)
                 items.Add(PrinterInfos.FillingTypes.NotFill);
 
