@@ -48,6 +48,13 @@ namespace DalleTro.Elements
             set
             {
                 this.mCurrencySymbolFileItem.Name = value;
+                this.DisposeBitmap();
+                this.mFontInfos.Clear();
+                string directoryName = Path.Combine(this.mRootPath, value);
+                foreach (CurrencySymbolFileFontInfo fileFontInfo in this.mCurrencySymbolFileItem.FontInfos)
+                {
+                    this.mFontInfos.Add(new CurrencySymbolFontInfo(fileFontInfo, directoryName));
+                }
             }
         }
 
