@@ -85,7 +85,7 @@ namespace DalleTro.Elements
         [DllImport("Gdi32.dll", CharSet=CharSet.Unicode)]
         protected static extern unsafe bool GetCharABCWidths(IntPtr hdc, uint uFirstChar, uint uLastChar, ABC* lpabc);
 
-        [DllImport("User32.dll", CharSet=CharSet.Unicode)]
+        [DllImport("Gdi32.dll", CharSet=CharSet.Unicode)]
         protected static extern bool SetTextJustification(IntPtr hdc, int nBreakExtra, int nBreakCount);
 
         [DllImport("User32.dll", CharSet=CharSet.Unicode)]
@@ -846,17 +846,17 @@ namespace DalleTro.Elements
                 Size contentSize = this.GetTextExtent(text, exCharInfos, hFont);
                 int height = contentSize.Height;
                 // Adjusts only when the content is shorter than the box. For example, with a
-                // height of 100 and content of 40, DT_VCENTER sets Y to 30 and DT_BOTTOM sets Y to
-                // 60, and the height becomes 40.
+                // height of 100 and content of 40, DT_VCENTER moves Y down by 30 and DT_BOTTOM moves
+                // Y down by 60, and the height becomes 40.
                 if (height < rect.Height)
                 {
                     if ((format & TextFormat.DT_VCENTER) != 0)
                     {
-                        rect.Y = (rect.Height - height) / 2;
+                        rect.Y += (rect.Height - height) / 2;
                     }
                     else if ((format & TextFormat.DT_BOTTOM) != 0)
                     {
-                        rect.Y = rect.Height - height;
+                        rect.Y += rect.Height - height;
                     }
                     rect.Height = height;
                 }
