@@ -282,7 +282,7 @@ namespace DalleTro.Elements
                     object isAvaliableScalableFont = null;    // スケーラブルフォントが使用可でOCR印字が可能な場合の、フォント番号
                     foreach (object fontNo in fontNoList)
                     {
-                        // Assumes pInfo and idInfo are not null whenever OCR font numbers were
+                        // Assumes pInfo is not null whenever OCR font numbers were
                         // listed; the cast to int relies on the OCR converter returning ints.
                         PrinterFontInfo fontInfo = (PrinterFontInfo)pInfo.GetFont((int)fontNo);
                         // Scalable OCR fonts are not added here; only the last such number is kept
@@ -291,7 +291,7 @@ namespace DalleTro.Elements
                         if(fontInfo != null && fontInfo.FontFamily.IsScalable)
                         {
                             // スケーラブルフォントの場合
-                            if (idInfo.ExtendedCommandInfo.IsAvailableScalableFont && item.IsEnableUseScalarbleFontForOcr)
+                            if (idInfo != null && idInfo.ExtendedCommandInfo.IsAvailableScalableFont && item.IsEnableUseScalarbleFontForOcr)
                             {
                                 isAvaliableScalableFont = fontNo;
                             }
@@ -300,7 +300,7 @@ namespace DalleTro.Elements
                         {
                             // 使用不可の内部フォントはここで判定
                             bool isValid = true;
-                            if (!item.PrinterInfo.EnabledIsSettingsLorveVelCompatiblePrinter)
+                            if (idInfo != null && !item.PrinterInfo.EnabledIsSettingsLorveVelCompatiblePrinter)
                             {
                                 foreach (InputDeviceExtendedCommandEnableKanjiFontInfo info in idInfo.ExtendedCommandInfo.EnableKanjiFonts)
                                 {
