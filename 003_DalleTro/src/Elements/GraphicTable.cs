@@ -906,7 +906,7 @@ namespace DalleTro.Elements
 			// Every record is assumed to have the same byte length. The remaining bytes are split
 			// evenly by the count in the header. For example, 18 header bytes followed by 300
 			// bytes for 3 records give 100 bytes per record.
-			int recordDataLength = (fixedCommandData.Length - seekPos) / outputData.RecordCount;
+			int recordDataLength = outputData.RecordCount == 0 ? 0 : (fixedCommandData.Length - seekPos) / outputData.RecordCount;
 			for (int i = 0; i < outputData.RecordCount; i++)
 			{
 				byte[] record = new byte[recordDataLength];
@@ -1667,7 +1667,7 @@ namespace DalleTro.Elements
 							// A table file is imported directly from the records of a temporary
 							// table. The picture directory is null, so no picture folder lookup
 							// happens.
-							this.Import(table.mRecords.Values, existingDataHandling, null);
+							importExceptions = this.Import(table.mRecords.Values, existingDataHandling, null);
 						}
 						finally
 						{
