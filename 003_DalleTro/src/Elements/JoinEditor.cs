@@ -188,7 +188,7 @@ namespace DalleTro.Elements
         public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
             // The conditional only guards the cast: a null context or non-field instance leaves
-            // field null, and the next access of field.Settings throws.
+            // field null, and then only the three basic edit types are listed.
             LayoutItemField field = context != null ? context.Instance as LayoutItemField : null;
             List<EditTypes> edits = new List<EditTypes>();
             // These three edit types are always offered; the others depend on the input device's
@@ -196,7 +196,7 @@ namespace DalleTro.Elements
             edits.Add(EditTypes.VariableSize);
             edits.Add(EditTypes.GetLength);
             edits.Add(EditTypes.NormalizeNumbers);
-            InputDeviceInfo inputInfo = field.Settings.InputDeviceInfo;
+            InputDeviceInfo inputInfo = field != null ? field.Settings.InputDeviceInfo : null;
             // With no input device set, only the three basic edit types are listed.
             if (inputInfo != null)
             {
