@@ -4623,10 +4623,12 @@ namespace DalleTro.Elements
 			PointF p2 = new PointF(displayLocation.X - origin.X, displayLocation.Y - origin.Y);
 			PrinterBasicInfo pbi = this.mSettings.PrinterInfo.BasicInfo;
 
-			Graphics desktopGraphics = GetDesktopGraphics();
-
-			// Zoom is a percentage, so 100 means actual size.
-			Point location = pbi.PixelToDot(p2, desktopGraphics, this.Zoom / 100.0f);
+			Point location;
+			using (Graphics desktopGraphics = GetDesktopGraphics())
+			{
+				// Zoom is a percentage, so 100 means actual size.
+				location = pbi.PixelToDot(p2, desktopGraphics, this.Zoom / 100.0f);
+			}
 
 			return location;
 		}
@@ -4642,9 +4644,11 @@ namespace DalleTro.Elements
 
 			PrinterBasicInfo pbi = this.mSettings.PrinterInfo.BasicInfo;
 
-			Graphics desktopGraphics = GetDesktopGraphics();
-
-			Size size = pbi.PixelToDot(s2, desktopGraphics, this.Zoom / 100.0f);
+			Size size;
+			using (Graphics desktopGraphics = GetDesktopGraphics())
+			{
+				size = pbi.PixelToDot(s2, desktopGraphics, this.Zoom / 100.0f);
+			}
 
 			return size;
 		}
@@ -4661,9 +4665,11 @@ namespace DalleTro.Elements
 
 			PrinterBasicInfo pbi = this.mSettings.PrinterInfo.BasicInfo;
 
-			Graphics desktopGraphics = GetDesktopGraphics();
-
-			Rectangle rect = pbi.PixelToDot(r2, desktopGraphics, this.Zoom / 100.0f);
+			Rectangle rect;
+			using (Graphics desktopGraphics = GetDesktopGraphics())
+			{
+				rect = pbi.PixelToDot(r2, desktopGraphics, this.Zoom / 100.0f);
+			}
 
 			return rect;
 		}
@@ -4675,11 +4681,13 @@ namespace DalleTro.Elements
 		/// <returns></returns>
 		public Rectangle PrinterToDisplay(Rectangle printerRectangle)
 		{
-			Graphics desktopGraphics = GetDesktopGraphics();
-
 			PrinterBasicInfo pbi = this.mSettings.PrinterInfo.BasicInfo;
 
-			RectangleF r1 = pbi.DotToPixel(printerRectangle, desktopGraphics, this.Zoom / 100.0f);
+			RectangleF r1;
+			using (Graphics desktopGraphics = GetDesktopGraphics())
+			{
+				r1 = pbi.DotToPixel(printerRectangle, desktopGraphics, this.Zoom / 100.0f);
+			}
 
 			PointF origin = this.Origin;
 			r1.X += origin.X;
@@ -5009,7 +5017,13 @@ namespace DalleTro.Elements
 					{
 						if (!dic.ContainsKey(itemName))
 						{
-							group.RemoveLayoutItem(dic[itemName]);
+							foreach (LayoutItem failedItem in items)
+							{
+								if (failedItem.Name == itemName)
+								{
+									group.RemoveLayoutItem(failedItem);
+								}
+							}
 						}
 					}
 
@@ -6068,7 +6082,7 @@ namespace DalleTro.Elements
 				}
 				else
 				{
-					return false;
+					continue;
 				}
 			}
 			return false;
