@@ -373,5 +373,39 @@ namespace Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void ConditionTableRecordsKeepTheirOrderWhenWrittenAndOpened()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				Layout layout = projectLayout.GetLayout();
+				LayoutConditionTable table = layout.GetConditionTable();
+				// Record 2 is made before record 1, as when a row is inserted above another.
+				table.AddNewItem(2, null, null).FieldValue = "second";
+				table.AddNewItem(1, null, null).FieldValue = "first";
+				string path = Path.Combine(TestProjects.NewFolder("elements"), "Label" + PathUtils.Default.LayoutExtension(false));
+				File.WriteAllBytes(path, layout.GetFileData());
+
+				Layout opened = Layout.OpenFile(path, projectLayout, new ProjectItemFinder(project), true);
+				try
+				{
+					IList<LayoutConditionTableItem> records = opened.GetConditionTable().Items;
+					Assert.Equal(2, records.Count);
+					Assert.Equal("first", records[0].FieldValue);
+					Assert.Equal("second", records[1].FieldValue);
+				}
+				finally
+				{
+					opened.Close();
+				}
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
 	}
 }

@@ -315,9 +315,14 @@ namespace DalleTro.Elements
 			bool isAvailable = false;
 
 			while (this.mRecords.Values.Count > 0 && isAvailable == false) {
-				// This treats the highest record number as Count - 1, so it assumes keys run
-				// without gaps from 0; with 1-based keys 1..3 it looks up key 2, not 3.
-				int lastRecordNo = this.mRecords.Values.Count - 1;
+				// The highest record number is found from the keys, so gaps and 1-based
+				// numbering are handled.
+				int lastRecordNo = int.MinValue;
+				foreach (int key in this.mRecords.Keys) {
+					if (key > lastRecordNo) {
+						lastRecordNo = key;
+					}
+				}
 				LayoutConditionTableItem item = this.mRecords[lastRecordNo];
 				isAvailable = (item == null ? false : item.IsAvailable);
 				if (!isAvailable) {
@@ -360,7 +365,10 @@ namespace DalleTro.Elements
 			// The file table is rebuilt from the current records each time, so earlier file items
 			// never stay behind.
 			this.mLayoutFileConditionTable.Items.Clear();
-			foreach (LayoutConditionTableItem item in this.mRecords.Values) {
+			List<int> recordNos = new List<int>(this.mRecords.Keys);
+			recordNos.Sort();
+			foreach (int recordNo in recordNos) {
+				LayoutConditionTableItem item = this.mRecords[recordNo];
 				if (item != null) {
 					item.SetLayoutFile(this.mLayoutFileConditionTable);
 				}
