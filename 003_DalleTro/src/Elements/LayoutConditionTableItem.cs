@@ -114,6 +114,7 @@ namespace DalleTro.Elements
             {
                 mLayoutFileConditionTableItem = new LayoutFileConditionTableItem();
             }
+            this.mLayoutConditionTableAction = new LayoutConditionTableAction(layoutFinder);
             mIsChanged = false;
         }
         #endregion
