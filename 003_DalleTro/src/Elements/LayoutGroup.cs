@@ -1236,6 +1236,10 @@ namespace DalleTro.Elements
             bool result = false;
 
             Undo.LayoutUndoTransaction undoTransaction = this.StartTransaction();
+            if (undoTransaction == null)
+            {
+                return this.RemoveLayoutItem(layoutItem, false);
+            }
 
             try
             {
