@@ -407,5 +407,33 @@ namespace Tests
 				project.Close();
 			}
 		}
+
+		[Fact]
+		public void PrintQuantityPromptKeepsItsSettingsWhenTheInputIsRefreshed()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				Layout layout = projectLayout.GetLayout();
+				LayoutInput input = layout.GetInput();
+				input.Refresh(layout.AllItems, false);
+				LayoutInputItem quantity = (LayoutInputItem)input.Items[input.Items.Count - 1];
+				Assert.Same(layout.ItemPrintQuantity, quantity.Item);
+				quantity.DisplayMode = DisplayModeTypes.NumberInput;
+				input.IsChanged = false;
+
+				// Every test print and command output refreshes the input again.
+				input.Refresh(layout.AllItems, true);
+				quantity = (LayoutInputItem)input.Items[input.Items.Count - 1];
+				Assert.Same(layout.ItemPrintQuantity, quantity.Item);
+				Assert.Equal(DisplayModeTypes.NumberInput, quantity.DisplayMode);
+				Assert.False(input.IsChanged);
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
 	}
 }

@@ -367,6 +367,10 @@ namespace DalleTro.Elements
             }
             mItems.Clear();
             mItems.AddRange(items);
+            if (layoutInputItemQuantity != null && !mItems.Contains(layoutInputItemQuantity))
+            {
+                mItems.Add(layoutInputItemQuantity);
+            }
 
             if (layoutItemQuantity != null)
             {
