@@ -1375,6 +1375,8 @@ namespace DalleTro.Elements
 
 			//全ての設定を終えた後であることに注意。
 			ret.mSubItemBarcodeOcr = null;
+			ret.mSubItemBarcodeIntegerPart = null;
+			ret.mSubItemBarcodeDecimalPart = null;
 
 			return ret;
 		}

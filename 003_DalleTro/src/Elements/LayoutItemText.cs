@@ -94,6 +94,14 @@ namespace DalleTro.Elements
 		{
 		}
 
+		public override object Clone()
+		{
+			LayoutItemText ret = (LayoutItemText)base.Clone();
+			ret.mSubItemTextIntegerPart = null;
+			ret.mSubItemTextDecimalPart = null;
+			return ret;
+		}
+
 		/// <summary>
 		/// 特殊な要素を表すアイテムを取得します。
 		/// </summary>
