@@ -682,7 +682,7 @@ namespace DalleTro.Elements
                     g.DrawImage(image, imageDestination, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
                 }
             }
-            finally { g.Restore(saveTransform); }
+            finally { g.Restore(saveTransform); image.Dispose(); }
 
             var editField = (EditCommandField)GetEditField(mode, page);
 
