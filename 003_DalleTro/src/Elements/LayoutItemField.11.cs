@@ -669,7 +669,7 @@ namespace DalleTro.Elements
         public static bool IsEnabledJoinFieldCopyLength(LayoutItem referenceItem, int currentValue)
         {
             bool ret;
-            InputDeviceInfo inputDeviceInfo = referenceItem.InputDeviceInfo;
+            InputDeviceInfo inputDeviceInfo = referenceItem?.InputDeviceInfo;
             // An item with no InputDeviceInfo is treated as having no additional printer number.
             bool isAditionalPrinterNo = inputDeviceInfo != null && inputDeviceInfo.ExtendedCommandInfo.IsAditionalPrinterNo;
             if (referenceItem is LayoutItemField)
