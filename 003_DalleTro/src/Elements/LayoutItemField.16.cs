@@ -1031,13 +1031,14 @@ namespace DalleTro.Elements
 
                         // Table numbers are remapped only when switching to a printer with
                         // expanded 99-table support, from this designer tool and a LorveVel device:
-                        // 11-99 become 111-199 and 100 becomes 80. This assumes InputDeviceInfo is
-                        // not null here.
+                        // 11-99 become 111-199 and 100 becomes 80. A null InputDeviceInfo is not
+                        // remapped.
                         if (isExpansionCommand99 != isNewInfoExpansionCommand99)
                         {
                             if (isNewInfoExpansionCommand99 == true
                                 && ProjectFinder.IsBelongingToOtherApp == false
                                 && PathUtils.GetInstanceForProject(ProjectFinder.Project).ToolType == ToolTypes.ELabeDesigner
+                                && this.InputDeviceInfo != null
                                 && this.InputDeviceInfo.DeviceType == PrinterInfos.InputDeviceInfo.InputDeviceTypes.LorveVel)
                             {
                                 if (TableNo > 10 && TableNo < 100)
