@@ -1016,7 +1016,7 @@ namespace DalleTro.Elements
                         }
                     }
                 }
-                LayoutSettings settings = finder.Settings;
+                LayoutSettings settings = finder == null ? null : finder.Settings;
                 //照合上下限範囲
                 List<string> pitchUpperLimitList = new List<string>();
                 if(settings != null && settings.UpperLimitReferenceFieldName != null)
@@ -1040,7 +1040,7 @@ namespace DalleTro.Elements
                 List<string> JoinFieldCopyUserDefinitionReference = new List<string>();
 
                 // 特殊文字で用いる項目はユーザーに表示させない
-                if (!(this is LayoutItemSpecialField) || LayoutFinder.IsPresetLayout)
+                if (finder != null && (!(this is LayoutItemSpecialField) || LayoutFinder.IsPresetLayout))
                 {
                     foreach (var userField in finder.UserItems)
                     {
