@@ -435,5 +435,43 @@ namespace Tests
 				project.Close();
 			}
 		}
+
+		[Fact]
+		public void FrameIsDrawnWithinItsItem()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				LayoutItemFrame frame = projectLayout.GetLayout().CreateFrame(new Rectangle(10, 10, 200, 100), RotationTypes.Rotation0, false, false, 0);
+				Rectangle bounds = frame.Rectangle;
+				using (Bitmap bitmap = new Bitmap(bounds.Width * 3, bounds.Height * 2))
+				{
+					using (Graphics g = Graphics.FromImage(bitmap))
+					{
+						g.Clear(Color.White);
+						frame.DrawItem(g, LayoutItem.EditMode.Preview, 0);
+					}
+					// A square-cornered frame draws its four edges as lines of its own width: the ink
+					// spans the item and ends at its right and bottom edges.
+					Rectangle ink = Rectangle.Empty;
+					for (int y = 0; y < bitmap.Height; y++)
+					{
+						for (int x = 0; x < bitmap.Width; x++)
+						{
+							if (bitmap.GetPixel(x, y).ToArgb() != Color.White.ToArgb())
+							{
+								ink = ink.IsEmpty ? new Rectangle(x, y, 1, 1) : Rectangle.Union(ink, new Rectangle(x, y, 1, 1));
+							}
+						}
+					}
+					Assert.Equal(new Rectangle(Point.Empty, bounds.Size), ink);
+				}
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
 	}
 }

@@ -1356,7 +1356,7 @@ namespace DalleTro.Elements
 
             // 右
             Rectangle drawingRect4 = new Rectangle(drawingRectangle.X + drawingRectangle.Width - lineWidth, drawingRectangle.Y,
-                drawingRectangle.Width, drawingRectangle.Height);
+                lineWidth, drawingRectangle.Height);
             LayoutItemLine.DrawPattern(g, brush, pattern, pt3, drawingRect4, LineDirectionTypes.Vertical, rotation, settings);
         }
 
