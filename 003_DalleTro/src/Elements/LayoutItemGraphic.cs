@@ -2137,14 +2137,14 @@ namespace DalleTro.Elements
 
                     double hzoomValue = fileItem.HorizontalZoom;
                     // The zoom is clamped to the limits while the old PrinterInfo is still
-                    // current. The limits are percentages but are compared with the stored factor
+                    // current. The limits are percentages, so they are converted to factors
                     // here.
-                    hzoomValue = Math.Max(hzoomValue, (double)this.HorizontalZoomMin);
-                    hzoomValue = Math.Min(hzoomValue, (double)this.HorizontalZoomMax);
+                    hzoomValue = Math.Max(hzoomValue, (double)this.HorizontalZoomMin / 100);
+                    hzoomValue = Math.Min(hzoomValue, (double)this.HorizontalZoomMax / 100);
 
                     double vzoomValue = fileItem.VerticalZoom;
-                    vzoomValue = Math.Max(vzoomValue, (double)this.VerticalZoomMin);
-                    vzoomValue = Math.Min(vzoomValue, (double)this.VerticalZoomMax);
+                    vzoomValue = Math.Max(vzoomValue, (double)this.VerticalZoomMin / 100);
+                    vzoomValue = Math.Min(vzoomValue, (double)this.VerticalZoomMax / 100);
 
                     this.SetFieldValue(transaction, mLayoutFileItem, "HorizontalZoom", hzoomValue);
                     this.SetFieldValue(transaction, mLayoutFileItem, "VerticalZoom", vzoomValue);
