@@ -219,7 +219,7 @@ namespace DalleTro.Elements
 
         public override EditField GetEditField( LayoutItem.EditMode mode )
         {
-            EditPresetName result = EditPresetName.GetPreEditResult( this, mode );
+            EditPresetName result = EditPresetName.GetEditResult( this, mode );
             return result;
         }
 
