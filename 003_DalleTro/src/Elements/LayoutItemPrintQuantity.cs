@@ -1013,9 +1013,9 @@ namespace DalleTro.Elements
 		{
 			get
 			{
-				// PrintQuantityReferenceField is null when no reference resolves, so reading this
-				// needs a resolved reference.
-				return PrintQuantityReferenceField.ReferenceFieldLength;
+				// PrintQuantityReferenceField is null when no reference resolves, so the default
+				// length of 1 is returned then.
+				return PrintQuantityReferenceField?.ReferenceFieldLength ?? 1;
 			}
 			set
 			{
