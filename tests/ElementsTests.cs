@@ -473,5 +473,25 @@ namespace Tests
 				project.Close();
 			}
 		}
+
+		[Fact]
+		public void SequenceOfTenDigitsHasAMaximumInsteadOfFailing()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				LayoutItemSequence sequence = projectLayout.GetLayout().CreateSequence(new Rectangle(10, 180, 200, 40), RotationTypes.Rotation0, false, false, 0);
+				// On the shipped device the length follows the text, so ten nines are past an int.
+				sequence.Text = "0000000001";
+				Assert.False(sequence.IsEnabledLength);
+				Assert.Equal(10, sequence.Length);
+				Assert.Equal(int.MaxValue, sequence.MaximumSequenceValue);
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
 	}
 }

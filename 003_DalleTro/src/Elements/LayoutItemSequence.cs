@@ -861,7 +861,8 @@ namespace DalleTro.Elements
                     string maxValueString = new string('9', this.Length);
                     if (!maxValueString.Equals(""))
                     {
-                        value = int.Parse(maxValueString);
+                        int parsedValue;
+                        value = int.TryParse(maxValueString, out parsedValue) ? parsedValue : int.MaxValue;
                     }
                 }
                 else
@@ -1348,9 +1349,9 @@ namespace DalleTro.Elements
                 {
                     result = false;
                 }
-                // This dereferences InputDeviceInfo without a null check, unlike the other getters
-                // in this class.
-                return (this.InputDeviceInfo.FormatInfo.EnableCheckPass) && result && this.IsAditionalFunctionSequenceNumber;
+                // InputDeviceInfo is read only after IsAditionalFunctionSequenceNumber confirms a
+                // device is set.
+                return result && this.IsAditionalFunctionSequenceNumber && (this.InputDeviceInfo.FormatInfo.EnableCheckPass);
             }
         }
 
