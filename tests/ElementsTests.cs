@@ -323,6 +323,40 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void MergedCellsStayInTheirRowsWhenAColumnIsAdded()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				LayoutItemTable table = projectLayout.GetLayout().CreateTable(new Rectangle(10, 10, 300, 150), RotationTypes.Rotation0, false, false, 0);
+				table.RowCount = 3;
+				table.ColCount = 2;
+				// The second cell of row 1 merged with the one below it, the two cells of row 2 side by side.
+				bool[] lower = new bool[2 * 2];
+				lower[1 * 2 + 1] = true;
+				table.LowerCombine = lower;
+				bool[] right = new bool[3 * 1];
+				right[2] = true;
+				table.RightCombine = right;
+
+				table.ColCount = 3;
+
+				// The same cells stay merged, now three to a row.
+				bool[] expectedLower = new bool[2 * 3];
+				expectedLower[1 * 3 + 1] = true;
+				Assert.Equal(expectedLower, table.LowerCombine);
+				bool[] expectedRight = new bool[3 * 2];
+				expectedRight[2 * 2] = true;
+				Assert.Equal(expectedRight, table.RightCombine);
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
 		[Theory]
 		[InlineData(CalculateFunctions.ROUND, "2.345", "2", "2.35")]
 		[InlineData(CalculateFunctions.ROUNDUP, "1201", "-2", "1300")]

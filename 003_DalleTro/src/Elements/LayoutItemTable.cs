@@ -753,13 +753,19 @@ namespace DalleTro.Elements
                         int copyNum = Math.Min(columnOrgArr.Length, columnNewArr.Length);
                         Array.Copy(columnOrgArr, columnNewArr, copyNum);
                         bool[] combineOrgArrY = fileItem.LowerCombine;
-                        int copyNumCombine = Math.Min(combineOrgArrY.Length, combineNewArrY.Length);
-                        // LowerCombine's index is row*cols+col, so changing the column count
-                        // shifts the flags of later rows when they are copied by flat index.
-                        Array.Copy(combineOrgArrY, combineNewArrY, copyNumCombine);
+                        int copyNumCombine = Math.Min(val, value);
+                        // LowerCombine's index is row*cols+col, so the flags are copied row by
+                        // row with the old and new column counts as strides.
+                        for (int iRow = 0; iRow < rowNum - 1; iRow++)
+                        {
+                            Array.Copy(combineOrgArrY, iRow * val, combineNewArrY, iRow * value, copyNumCombine);
+                        }
                         bool[] combineOrgArrX = fileItem.RightCombine;
-                        int copyNumCombineX = Math.Min(combineOrgArrX.Length, combineNewArrX.Length);
-                        Array.Copy(combineOrgArrX, combineNewArrX, copyNumCombineX);
+                        int copyNumCombineX = Math.Min(val, value) - 1;
+                        for (int iRow = 0; iRow < rowNum; iRow++)
+                        {
+                            Array.Copy(combineOrgArrX, iRow * (val - 1), combineNewArrX, iRow * (value - 1), copyNumCombineX);
+                        }
                         SetFieldValue(tr, mLayoutFileItem, "ColCount", value);
                         SetFieldValue(tr, mLayoutFileItem, "ColWidth", columnNewArr);
                         SetFieldValue(tr, mLayoutFileItem, "LowerCombine", combineNewArrY);
@@ -2995,9 +3001,11 @@ namespace DalleTro.Elements
                         if (val < minValue)
                         {
                             // When row 0 must be widened to its minimum, the rest is reduced
-                            // accordingly. This divides by RowCount-2, which is zero when there
-                            // are two rows.
-                            parentSize -= minValue - (parentSize - (minValue * 2)) / (RowCount - 2);
+                            // accordingly. With two rows no further stored row follows.
+                            if (RowCount > 2)
+                            {
+                                parentSize -= minValue - (parentSize - (minValue * 2)) / (RowCount - 2);
+                            }
                             val = minValue;
                         }
                     }
@@ -3026,7 +3034,10 @@ namespace DalleTro.Elements
                         int minValue = GetColWidthDotMin(0);
                         if (val < minValue)
                         {
-                            parentSize -= minValue - (parentSize - (minValue * 2)) / (ColCount - 2);
+                            if (ColCount > 2)
+                            {
+                                parentSize -= minValue - (parentSize - (minValue * 2)) / (ColCount - 2);
+                            }
                             val = minValue;
                         }
                     }
