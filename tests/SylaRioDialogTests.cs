@@ -614,5 +614,28 @@ namespace Tests
 			// The upload sends this date as the time the terminals receive the file.
 			Assert.Null(settings.FileNotificationSelectTiming);
 		}
+
+		[Fact]
+		public void PresetDataIsKeptWhenAFileWithOtherColumnsIsImported()
+		{
+			Project project = TestProjects.NewProject();
+			ProjectTemplate template = DataSetTemplate(project, 1);
+			LayoutPreset preset = template.CreatePreset(false).GetLayoutPreset();
+			DataTable data = preset.GetPresetData();
+			DataRow row = data.NewRow();
+			// the first column holds the layout number, the last one the field
+			row[0] = 1;
+			row[data.Columns.Count - 1] = "AB12";
+			data.Rows.Add(row);
+			preset.SetPresetData(data, true);
+			// A file whose columns are not the preset's is refused ...
+			string csv = Path.Combine(TestProjects.NewFolder("preset"), "Other.csv");
+			File.WriteAllText(csv, "Code,Item\r\n1,Apple\r\n", Encoding.Default);
+			Assert.Throws<PresetHeaderMismatchException>(() => preset.ImportData(csv, DelimiterTypes.Comma, false, Encoding.Default));
+			// ... and the preset data stays as it was.
+			DataRow kept = Assert.Single(preset.GetPresetData().Select());
+			Assert.Equal(1, kept[0]);
+			Assert.Equal("AB12", kept[data.Columns.Count - 1]);
+		}
 	}
 }

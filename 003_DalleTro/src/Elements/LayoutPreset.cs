@@ -854,6 +854,7 @@ namespace DalleTro.Elements
             }
 
             // テーブルを作り、レイアウト行の内容を設定。
+            DataTable previousData = (this.mPresetData == null) ? null : this.mPresetData.Copy();
             if (this.mPresetData == null)
             {
                 this.mPresetData = new DataTable();
@@ -875,7 +876,7 @@ namespace DalleTro.Elements
             // loaded column stayed unmapped. For example, 6 file columns with 5 matched throws
             // with the count 5.
             if ((useLayoutNoColumn == false) || (convertColumnCount < loadedData.Columns.Count))
-            { throw new PresetHeaderMismatchException(convertColumnCount); }
+            { this.mPresetData = previousData; throw new PresetHeaderMismatchException(convertColumnCount); }
 
             this.CopyPresetData(loadedData, convertColumns);
             // Imported rows keep the Added state, so the caller can still tell them apart from
