@@ -50,6 +50,7 @@ namespace DalleTro.Elements {
                              , ProjectItemFinder projectItemFinder
                              ) {
             mLayoutFileSettings = new LayoutFileSettings();
+            mProjectItemFinder = projectItemFinder;
             if ( deviceInfo != null ) {
                 // The device is cloned so that later subtype and version changes do not affect the
                 // caller's object.
@@ -67,6 +68,7 @@ namespace DalleTro.Elements {
                              , ProjectItemFinder projectItemFinder
                              ) {
             mLayoutFileSettings = layoutFileSettings;
+            mProjectItemFinder = projectItemFinder;
             // A passed device is kept only if it matches the file's printer and device type.
             // Otherwise it is loaded lazily later.
             if ( deviceInfo == null ) {
@@ -3386,6 +3388,9 @@ namespace DalleTro.Elements {
             }
             // The overload below reads PrinterInfo from the device it receives, so the device
             // passed in must not be null.
+            if ( newDeviceInfo == null ) {
+                return new OperationMessageCollection();
+            }
             OperationMessageCollection result = ChangePrinter( newDeviceInfo );
             return result;
         }
@@ -3963,6 +3968,7 @@ namespace DalleTro.Elements {
                         case SheetTypes.JournalFeedBySize:
                         case SheetTypes.JournalNoFeed:
                         case SheetTypes.JournalVariableSize:
+                        case SheetTypes.VariableSizeJournalFeedBySize:
                         case SheetTypes.JournalNotSpecified:
                             result = GetAvailableJournal( newSheetInfo, newExtendedCommandInfo );
                             break;
