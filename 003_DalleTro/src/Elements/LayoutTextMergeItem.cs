@@ -180,6 +180,10 @@ namespace DalleTro.Elements
             set
             {
                 mLayoutItem = value;
+                if (mPresetTableDefinition != null)
+                {
+                    mDataName = null;
+                }
                 mPresetTableDefinition = null;
                 if (mType == TextMergeItemType.LayoutNo)
                 {
