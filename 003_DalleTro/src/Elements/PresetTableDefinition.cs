@@ -99,9 +99,9 @@ namespace DalleTro.Elements
                 cl.mFileDefinition = (Files.PresetTableFileDefinition)this.mFileDefinition.Clone();
             }
 
-            // This clears the parent of the source instance, not of the clone, and the clone keeps
-            // the parent reference copied by MemberwiseClone.
-            this.mParent = null;
+            // This clears the parent reference that MemberwiseClone copied into the clone, and the
+            // source instance keeps its own parent.
+            cl.mParent = null;
 
             return cl;
         }
@@ -388,7 +388,7 @@ namespace DalleTro.Elements
                         }
                         break;
                     default:
-                        length = this.mFileDefinition.Length;
+                        length = (this.mFileDefinition == null) ? 0 : this.mFileDefinition.Length;
                         break;
                 }
 
