@@ -35,6 +35,10 @@ namespace DalleTro.Elements
         public object Clone()
         {
             PresetTableRelativeDelivery presetTableRelativeDelivery = (PresetTableRelativeDelivery)this.MemberwiseClone(false);
+            presetTableRelativeDelivery.mPresetTableRelativeDeliveryFile = new Files.PresetTableRelativeDeliveryFile();
+            presetTableRelativeDelivery.mPresetTableRelativeDeliveryFile.IsUseDeliveryAvailability = mPresetTableRelativeDeliveryFile.IsUseDeliveryAvailability;
+            presetTableRelativeDelivery.mPresetTableRelativeDeliveryFile.IsUseDeliveryDate = mPresetTableRelativeDeliveryFile.IsUseDeliveryDate;
+            presetTableRelativeDelivery.mPresetTableRelativeDeliveryFile.IsUseDeliveryDestination = mPresetTableRelativeDeliveryFile.IsUseDeliveryDestination;
             return presetTableRelativeDelivery;
         }
 
