@@ -370,7 +370,7 @@ namespace DalleTro.Elements
 					}
 					if(mBold && modificationInfo.IsAvailableBoldMode && fontInfo.IsAvailableBoldMode)
 					{
-						this.comboBoxBoldMode.Enabled = false;
+						this.comboBoxBoldMode.Enabled = true;
 						this.comboBoxBoldMode.SelectedItem = mBoldMode;
 					}
 					else
@@ -498,7 +498,8 @@ namespace DalleTro.Elements
 			try
 			{
 				mBold = this.checkBoxBold.Checked;
-				this.EnabledSmoothingAndBold();
+				if(mCurrentFontFamily == null || mCurrentFontFamily.IsRasterFont) this.EnabledSmoothingAndBold();
+				else this.EnabledBoldModeOutline();
 			}
 			catch(Exception ex)
 			{
@@ -523,7 +524,7 @@ namespace DalleTro.Elements
 			try
 			{
 				mSmoothing = this.checkBoxSmoothing.Checked;
-				this.EnabledSmoothingAndBold();
+				if(mCurrentFontFamily == null || mCurrentFontFamily.IsRasterFont) this.EnabledSmoothingAndBold();
 			}
 			catch(Exception ex)
 			{
@@ -1022,7 +1023,8 @@ namespace DalleTro.Elements
 			mBoldMode = mPrinterFont.BoldMode;
 			mSmoothing = mPrinterFont.Smoothing;
 			mProportional = mPrinterFont.Proportional;
-			this.EnabledSmoothingAndBold();
+			if(fontFamily == null || fontFamily.IsRasterFont) this.EnabledSmoothingAndBold();
+			else this.EnabledBoldModeOutline();
 			if(this.checkBoxBold.Enabled) this.checkBoxBold.Checked = mBold;
 			else this.checkBoxBold.Checked = false;
 			if(this.comboBoxBoldMode.Enabled) this.comboBoxBoldMode.SelectedItem = mBoldMode;
@@ -1223,6 +1225,21 @@ namespace DalleTro.Elements
 		private void ShowHelp()
 		{
 			DalleTro.Help.HelpInfo.ShowHelp("PrinterFontDialog");
+		}
+
+		private void EnabledBoldModeOutline()
+		{
+			DalleTro.PrinterInfos.PrinterFontInfo fontInfo = mPrinterInfo.GetFont(mCurrentFontFamily.FontMembers[0].No);
+			if(this.checkBoxBold.Enabled && mBold && fontInfo != null && mPrinterInfo.ModificationInfo.IsAvailableBoldMode && fontInfo.IsAvailableBoldMode)
+			{
+				this.comboBoxBoldMode.Enabled = true;
+				this.comboBoxBoldMode.SelectedItem = mBoldMode;
+			}
+			else
+			{
+				this.comboBoxBoldMode.Enabled = false;
+				this.comboBoxBoldMode.SelectedItem = null;
+			}
 		}
 		#endregion
 	}
