@@ -23,9 +23,8 @@ namespace DalleTro.Elements
             {
                 return (base.IsBrowsableProperty(value, propertyDescriptor));
             }
-            // ProjectFinder is dereferenced here before the null check on it in the "No" case
-            // below, so that check cannot help if ProjectFinder is null.
-            DalleTro.PrinterInfos.InputDeviceInfo inputDeviceInfo = objProjectTable.ProjectFinder.InputDeviceInfo;
+            // ProjectFinder may be null here; the "No" case below then hides the number.
+            DalleTro.PrinterInfos.InputDeviceInfo inputDeviceInfo = (objProjectTable.ProjectFinder == null) ? null : objProjectTable.ProjectFinder.InputDeviceInfo;
             if (inputDeviceInfo != null)
             {
                 if (inputDeviceInfo.ExtendedCommandInfo.IsTableExpansion99)
@@ -45,7 +44,7 @@ namespace DalleTro.Elements
                     {
                         // Master edit needs both the general and the printing-terminal master edit
                         // flags, and also a preset table project.
-                        bool boo1 = ((objProjectTable.InputDeviceInfo.FormatInfo.EnableMasterEdit && 
+                        bool boo1 = ((inputDeviceInfo != null && objProjectTable.InputDeviceInfo.FormatInfo.EnableMasterEdit && 
                             objProjectTable.InputDeviceInfo.FormatInfo.EnableMasterEditOnthePrintingTerminal)
                             ? objProjectTable.ProjectFinder.IsPresetTableProject : false);
                         // Only tables numbered up to 10, exactly 90, or 101 and above may show
@@ -73,7 +72,7 @@ namespace DalleTro.Elements
                 base.ChangePropertyDescription(value, propertyDescriptor);
                 return;
             }
-            DalleTro.PrinterInfos.InputDeviceInfo inputDeviceInfo = objProjectTable.ProjectFinder.InputDeviceInfo;
+            DalleTro.PrinterInfos.InputDeviceInfo inputDeviceInfo = (objProjectTable.ProjectFinder == null) ? null : objProjectTable.ProjectFinder.InputDeviceInfo;
             if (inputDeviceInfo != null)
             {
                 if (inputDeviceInfo.ExtendedCommandInfo.IsTableExpansion99)
@@ -92,7 +91,7 @@ namespace DalleTro.Elements
                     {
                         // Uses the same rule as IsBrowsableProperty; the two must stay in step or
                         // a field could be shown while it is locked, or the reverse.
-                        bool boo1 = ((objProjectTable.InputDeviceInfo.FormatInfo.EnableMasterEdit && 
+                        bool boo1 = ((inputDeviceInfo != null && objProjectTable.InputDeviceInfo.FormatInfo.EnableMasterEdit && 
                             objProjectTable.InputDeviceInfo.FormatInfo.EnableMasterEditOnthePrintingTerminal)
                             ? objProjectTable.ProjectFinder.IsPresetTableProject : false);
                         // Tables outside the allowed number ranges, for example table 50, get
