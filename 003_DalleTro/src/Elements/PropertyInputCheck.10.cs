@@ -70,15 +70,21 @@ namespace DalleTro.Elements
             // are checked against byte 7.
             if ( barcodeInfo.CheckDigit == CheckDigitTypes.Modulus10_3_With_Price )
             {
-                byte priceCheckDigitCalculated = inputValueNoSSC[ 7 ];
+                byte priceCheckDigitCalculated = 0;
+                byte[] priceCheckDigit = new byte[ 0 ];
+                if ( 12 <= inputValueNoSSC.Length )
+                {
+                    priceCheckDigitCalculated = inputValueNoSSC[ 7 ];
 
-                byte[] inputValuePrice = new byte[ 4 ];
-                Array.Copy( inputValueNoSSC, 8, inputValuePrice, 0, 4 );
-                byte[] priceCheckDigit = EditBarcode.GetCD_Price( inputValuePrice );
+                    byte[] inputValuePrice = new byte[ 4 ];
+                    Array.Copy( inputValueNoSSC, 8, inputValuePrice, 0, 4 );
+                    priceCheckDigit = EditBarcode.GetCD_Price( inputValuePrice );
+                }
 
                 bool priceCheckDigitIsOk;
                 // A null result means there is nothing to compare, so the value is accepted. Any
-                // result longer than one byte counts as a mismatch.
+                // result that is not exactly one byte, including an input too short to hold the
+                // price, counts as a mismatch.
                 if ( priceCheckDigit == null )
                 {
                     priceCheckDigitIsOk = true;
