@@ -574,7 +574,12 @@ namespace DalleTro.Elements
             if(tableNo == table_no_sagyokaishi && !string.IsNullOrEmpty(inputValue))
             {
                 //作業位置開始座標の範囲チェック
-                double wrkValue = double.Parse(inputValue);//作業位置開始座標確認
+                double wrkValue;//作業位置開始座標確認
+                if (!double.TryParse(inputValue, out wrkValue))
+                {
+                    throw new System.ArgumentException(string.Format(CultureInfo.InvariantCulture,
+                            DalleTro.Language.ErrorMessage.InputNumericError, parameterName.TrimStart(' ')));
+                }
                 // The work start position must lie within the pasting position limits from the
                 // printer's container masters.
                 double wrkMax = (double)printerInfo.OperationInfo.ContainerMasters.PastingPosition.PastingPositionMax;
@@ -591,7 +596,12 @@ namespace DalleTro.Elements
             if (tableNo == table_no_teishi && !string.IsNullOrEmpty(inputValue))
             {
                 //停止位置の範囲チェックと桁数チェック
-                double wrkValue = double.Parse(inputValue);//停止位置の値
+                double wrkValue;//停止位置の値
+                if (!double.TryParse(inputValue, out wrkValue))
+                {
+                    throw new System.ArgumentException(string.Format(CultureInfo.InvariantCulture,
+                            DalleTro.Language.ErrorMessage.InputNumericError, parameterName.TrimStart(' ')));
+                }
                 double wrkMax = (double)printerInfo.OperationInfo.ContainerMasters.StopPosition.StopPositionMax;
                 double wrkMin = (double)printerInfo.OperationInfo.ContainerMasters.StopPosition.StopPositionMin;
                 if (wrkValue > wrkMax || wrkValue < wrkMin)
