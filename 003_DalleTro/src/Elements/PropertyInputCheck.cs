@@ -509,7 +509,7 @@ namespace DalleTro.Elements
 				{
 					LayoutItemPrintQuantity itemPrintQuantity = field.LayoutFinder == null ? null : field.LayoutFinder.ItemPrintQuantity;
 
-					bool flag_reference = false;
+					bool flag_reference = itemPrintQuantity == null;
 					if (itemPrintQuantity != null)
 					{
 						// The field that is itself the print quantity reference is not marked as
