@@ -246,22 +246,22 @@ namespace DalleTro.Elements
                     // capped radius, so the comparison is an exact float equality. In any other
                     // case an empty rectangle is returned.
                     if (mRectangle.Height == dia)
-                        pos = new RectangleF(mRectangle.Left, mRectangle.Top, mCornerRadius, dia);
+                        pos = new RectangleF(mRectangle.Left, mRectangle.Top, radius, dia);
                     else pos = new Rectangle();
                     break;
                 case RoundRectPosType.RightSemicircle:
                     if (mRectangle.Height == dia)
-                        pos = new RectangleF(mRectangle.Right - radius, mRectangle.Top, mCornerRadius, dia);
+                        pos = new RectangleF(mRectangle.Right - radius, mRectangle.Top, radius, dia);
                     else pos = new Rectangle();
                     break;
                 case RoundRectPosType.TopSemicircle:
                     if (mRectangle.Width == dia)
-                        pos = new RectangleF(mRectangle.Left, mRectangle.Top, dia, mCornerRadius);
+                        pos = new RectangleF(mRectangle.Left, mRectangle.Top, dia, radius);
                     else pos = new Rectangle();
                     break;
                 case RoundRectPosType.BottomSemicircle:
                     if (mRectangle.Width == dia)
-                        pos = new RectangleF(mRectangle.Left, mRectangle.Bottom - radius, dia, mCornerRadius);
+                        pos = new RectangleF(mRectangle.Left, mRectangle.Bottom - radius, dia, radius);
                     else pos = new RectangleF();
                     break;
                 default:
@@ -286,7 +286,7 @@ namespace DalleTro.Elements
             // At or past either end, x gives the stored radius without the cap, not the capped
             // one.
             if (mRectangle.Width <= x || x <= 0) ret = mCornerRadius;
-            else if (x >= mCornerRadius && x <= mRectangle.Width - radius) ret = 0;
+            else if (x >= radius && x <= mRectangle.Width - radius) ret = 0;
             else if (x < radius) ret = (float)(radius - Math.Sqrt(Math.Pow(radius, 2) - Math.Pow(radius - x, 2)));
             else
             {
