@@ -171,7 +171,11 @@ namespace DalleTro.Elements
             mLoadedTableNo = tableNo;
             // When the device allows user table definitions, the smallest allowed digit count is
             // used. Otherwise the device's fixed count is used.
-            if (projectFinder.InputDeviceInfo.TableInfo.IsEnableUserTableDefinition(tableNo))
+            if (projectFinder.InputDeviceInfo == null)
+            {
+                mLoadedRecordNoDigit = 4;
+            }
+            else if (projectFinder.InputDeviceInfo.TableInfo.IsEnableUserTableDefinition(tableNo))
             {
                 mLoadedRecordNoDigit = projectFinder.InputDeviceInfo.TableInfo.GetRecordNoDigitMin(tableNo);
             }
@@ -990,7 +994,7 @@ namespace DalleTro.Elements
             (
                 new string[]
                 {
-                    printerInfo.No.ToString(CultureInfo.InvariantCulture),
+                    (printerInfo == null ? mLoadedPrinterNo : printerInfo.No).ToString(CultureInfo.InvariantCulture),
                     loadedTableNo.ToString("D3", CultureInfo.InvariantCulture),
                     tableNameByteCount.ToString("D2", CultureInfo.InvariantCulture),
                     tableName,
@@ -1572,7 +1576,10 @@ namespace DalleTro.Elements
                                 if (checkError)
                                 {
                                     this.CheckRegistrationNo(record.RegistrationNoString, false);
-                                    this.CheckValue(value, tableNoOfColumn[dataColumnIndex]);
+                                    if (dataColumnIndex >= 0)
+                                    {
+                                        this.CheckValue(value, tableNoOfColumn[dataColumnIndex]);
+                                    }
                                 }
 
                                 writer.WriteStartElement("row");
@@ -1875,9 +1882,9 @@ namespace DalleTro.Elements
                 //※インストール時のパス情報を読み込む情報で判断する
                 PathUtils pathUtils = PathUtils.Default;
                 bool isBelongingToOtherApp = (string.Compare(extension, pathUtils.StringTableExtension(false), StringComparison.OrdinalIgnoreCase) != 0);
-                // The result ends up false only when the extension matches both the preset and the
+                // The result is false when the extension matches either the preset or the
                 // non-preset extension.
-                isBelongingToOtherApp = (string.Compare(extension, pathUtils.StringTableExtension(true), StringComparison.OrdinalIgnoreCase) != 0) ? true : isBelongingToOtherApp;
+                isBelongingToOtherApp = (string.Compare(extension, pathUtils.StringTableExtension(true), StringComparison.OrdinalIgnoreCase) == 0) ? false : isBelongingToOtherApp;
 
                 return new StringTable(DelimiterTypes.Comma, filePath, projectFinder, null, isBelongingToOtherApp);
             }
