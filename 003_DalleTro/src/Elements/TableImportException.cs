@@ -47,6 +47,17 @@ namespace DalleTro.Elements
         protected TableImportException( SerializationInfo info, StreamingContext context )
             : base( info, context )
         {
+            this.mRecordNo = info.GetInt32( "RecordNo" );
+            this.mSeverity = (MessageSeverity)info.GetValue( "Severity", typeof( MessageSeverity ) );
+            this.mInnerTableImportExceptions = (List<TableImportException>)info.GetValue( "InnerTableImportExceptions", typeof( List<TableImportException> ) );
+        }
+
+        public override void GetObjectData( SerializationInfo info, StreamingContext context )
+        {
+            base.GetObjectData( info, context );
+            info.AddValue( "RecordNo", this.mRecordNo );
+            info.AddValue( "Severity", this.mSeverity, typeof( MessageSeverity ) );
+            info.AddValue( "InnerTableImportExceptions", this.mInnerTableImportExceptions, typeof( List<TableImportException> ) );
         }
 
         /// <summary>
