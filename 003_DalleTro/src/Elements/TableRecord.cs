@@ -160,7 +160,7 @@ namespace DalleTro.Elements
                 int columnNo = tableNoOfColumn[i];
                 int recordLengthMax = tableInfo.GetLengthMax(columnNo);
 
-                // A column cut short by the end of the data stays null, but the offset still moves
+                // A column cut short by the end of the data stays empty, but the offset still moves
                 // on so later columns keep their slots.
                 if (dataPosition + recordLengthMax <= fixedFileData.Length)
                 {
@@ -170,6 +170,10 @@ namespace DalleTro.Elements
                     // Trailing NULs are the padding added by the fixed-width writer, not part of
                     // the value.
                     mData[i] = recordStr.TrimEnd('\0');
+                }
+                else
+                {
+                    mData[i] = string.Empty;
                 }
 
                 dataPosition = dataPosition + recordLengthMax;
