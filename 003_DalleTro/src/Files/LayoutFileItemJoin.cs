@@ -121,8 +121,9 @@ namespace DalleTro.Files
         /// <returns>インスタンスが複製されたオブジェクト</returns>
         public Object Clone()
         {
-            // BinaryData is the only field recopied below. Each clone gets its own byte array, so
-            // edits to one copy's bytes do not show in the other.
+            // BinaryData, the compare data list and the calculation settings are recopied below.
+            // Each clone gets its own byte array, so edits to one copy's bytes do not show in the
+            // other.
             LayoutFileItemJoin ret = (LayoutFileItemJoin)this.MemberwiseClone(false);
             // When BinaryData is null, the clone keeps whatever value the member-wise copy gave
             // it.
@@ -130,6 +131,15 @@ namespace DalleTro.Files
             {
                 ret.BinaryData = new byte[this.BinaryData.Length];
                 this.BinaryData.CopyTo(ret.BinaryData, 0);
+            }
+            if (this.FieldCopyCompareDataList != null)
+            {
+                ret.FieldCopyCompareDataList = new List<string>(this.FieldCopyCompareDataList);
+            }
+            ICloneable calc = ((object)this.CalculateSettings) as ICloneable;
+            if (calc != null)
+            {
+                ret.CalculateSettings = (LayoutFileItemCalculateSettings)calc.Clone();
             }
 
             return ret;
