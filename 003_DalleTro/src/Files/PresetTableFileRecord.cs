@@ -86,6 +86,14 @@ namespace DalleTro.Files
                 obj.Datas = new string[this.Datas.Length];
                 Array.Copy(this.Datas, obj.Datas, this.Datas.Length);
             }
+            if (this.LayoutNo != null)
+            {
+                obj.LayoutNo = new List<int>(this.LayoutNo);
+            }
+            if (this.DeliveryDestination != null)
+            {
+                obj.DeliveryDestination = new List<int>(this.DeliveryDestination);
+            }
             return obj;
         }
     }
