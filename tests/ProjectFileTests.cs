@@ -260,5 +260,31 @@ namespace Tests
 			Assert.Equal(new LayoutFileItemText().HorizontalAlignment, item.HorizontalAlignment);
 			Assert.Equal(new LayoutFileItemText().Length, item.Length);
 		}
+
+		[Fact]
+		public void FileRemovedFromAFolderProjectIsDeletedAfterAnotherFolderWasSavedAlone()
+		{
+			string root = TestProjects.NewFolder("folder");
+			Directory.CreateDirectory(Path.Combine(root, "Layouts"));
+			Directory.CreateDirectory(Path.Combine(root, "Commands"));
+			File.WriteAllText(Path.Combine(root, "Layouts", "Old.txt"), "old");
+			File.WriteAllText(Path.Combine(root, "Commands", "Kept.txt"), "kept");
+			ProjectArchive archive = new ProjectArchive(root);
+			try
+			{
+				// A file removed from the project, then only the command folder saved, as the output
+				// does, then the whole project.
+				archive.RemoveFile(Path.Combine("Layouts", "Old.txt"));
+				archive.Save("Commands");
+				Assert.True(File.Exists(Path.Combine(root, "Layouts", "Old.txt")));
+				archive.Save(null);
+				Assert.False(File.Exists(Path.Combine(root, "Layouts", "Old.txt")));
+				Assert.True(File.Exists(Path.Combine(root, "Commands", "Kept.txt")));
+			}
+			finally
+			{
+				archive.Dispose();
+			}
+		}
 	}
 }

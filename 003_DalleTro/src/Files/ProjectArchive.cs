@@ -1583,9 +1583,17 @@ namespace DalleTro.Files
                 // 画面のメッセージが止まるのを防ぐ
                 MessageUtility.DoSpecifiedEvent();
             }
-            // Every pending deletion is cleared, even those outside relativeDirectory that were
-            // not carried out.
-            mRemovedFiles.Clear();
+            // Pending deletions under relativeDirectory are cleared. Those outside it stay
+            // pending.
+            List<string> removedKeys = new List<string>(mRemovedFiles.Keys);
+            foreach (string key in removedKeys)
+            {
+                if (string.IsNullOrEmpty(relativeDirectory) ||
+                    mRemovedFiles[key].StartsWith(relativeDirectory, StringComparison.OrdinalIgnoreCase))
+                {
+                    mRemovedFiles.Remove(key);
+                }
+            }
 
             Dictionary<string, string> actualDirectories = new Dictionary<string, string>();
             foreach (OpenedStream openedStream in mCreatedFiles.Values)
