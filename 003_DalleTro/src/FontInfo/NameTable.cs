@@ -265,8 +265,15 @@ namespace DalleTro.FontInfo
                 if (record.PlatformId == platformId && record.NameId == nameId)
                 {
                     // GetCultureInfo throws CultureNotFoundException for a language ID Windows
-                    // does not know, so one unknown record makes the whole lookup fail.
-                    culture = CultureInfo.GetCultureInfo((int)record.LanguageId);
+                    // does not know, so such a record is skipped.
+                    try
+                    {
+                        culture = CultureInfo.GetCultureInfo((int)record.LanguageId);
+                    }
+                    catch (CultureNotFoundException)
+                    {
+                        continue;
+                    }
                     // The indexer rather than Add is used, so duplicate languages keep the last
                     // name read instead of throwing.
                     result[culture] = record.Name;
