@@ -174,6 +174,12 @@ namespace DalleTro.Help {
 					}
 				}
 			}
+			if (helpFilePath == null) {
+				helpFilePath = Path.Combine(dir, fileName);
+				if (!File.Exists(helpFilePath)) {
+					helpFilePath = null;
+				}
+			}
 			if (helpFilePath == null) return;
 
 			// 읽기 준비
