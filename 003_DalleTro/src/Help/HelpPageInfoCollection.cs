@@ -89,7 +89,12 @@ namespace DalleTro.Help
                 helpPageInfoCollections.mProjectType = strWk;
             }
 
+            bool isEmptyElement = reader.IsEmptyElement;
             reader.ReadStartElement(TAG_HelpPages);
+            if (isEmptyElement)
+            {
+                return helpPageInfoCollections;
+            }
             // Stops at the closing HelpPages tag or at end of input. Each branch must advance the
             // reader, or the loop never ends.
             while ((reader.NodeType != XmlNodeType.EndElement || reader.Name != TAG_HelpPages) && !reader.EOF)
