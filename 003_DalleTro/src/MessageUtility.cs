@@ -22,8 +22,8 @@ namespace DalleTro
         {
             public IntPtr hWnd;
             public Int32 message;
-            public Int32 wParam;
-            public Int32 lParam;
+            public IntPtr wParam;
+            public IntPtr lParam;
             public Int32 time;
             public MSGPOINT pt;
         }
