@@ -222,8 +222,8 @@ namespace DalleTro.PrinterCommands
             // those cases.
             List<LayoutFileItemCalculateOperator> operatorList = new List<LayoutFileItemCalculateOperator>();
 
-            // A single builder is shared by CALCULATE1, CALCULATE2 and CALCULATE3 and is never
-            // cleared. If more than one of them runs, the later parameter also holds the earlier
+            // A single builder is shared by CALCULATE1, CALCULATE2 and CALCULATE3 and is
+            // cleared at the start of each of them, so each parameter holds only its own
             // operator blocks.
             System.Text.StringBuilder outStr = new System.Text.StringBuilder();    // 演算式
 
@@ -460,6 +460,7 @@ namespace DalleTro.PrinterCommands
                         {
                             {
                                 var fileItemCalculateSettings = barcode.GetJoinFieldCalculateSettings(0);
+                                outStr.Length = 0;
                                 operatorList = PrinterCommand.OutputCalculateOperators(barcode, fileItemCalculateSettings);    // 演算の求め方を出力(参照番号付き)
                                 int referenceNo = 1;    // 参照番号
                                 int cnt = 0;
@@ -620,13 +621,14 @@ namespace DalleTro.PrinterCommands
                         }
                         break;
                     case CALCULATE2: // 演算式(2)
-                        // This is the same section-grouping loop as CALCULATE1, but it appends to
-                        // the shared outStr.
+                        // This is the same section-grouping loop as CALCULATE1, on the shared
+                        // outStr, which it clears first.
                         if (barcode.JoinType[1] == JoinTypes.FieldCopyUserDefinition &&
                             barcode.Join2FieldCopyEditType == EditTypes.Calculation)     // 文字コード出力中止または演算
                         {
                             {
                                 var fileItemCalculateSettings = barcode.GetJoinFieldCalculateSettings(1);
+                                outStr.Length = 0;
                                 operatorList = PrinterCommand.OutputCalculateOperators(barcode, fileItemCalculateSettings);    // 演算の求め方を出力(参照番号付き)
                                 int referenceNo = 1;    // 参照番号
                                 int cnt = 0;
@@ -779,13 +781,14 @@ namespace DalleTro.PrinterCommands
                         }
                         break;
                     case CALCULATE3: // 演算式(3)
-                        // This is the same section-grouping loop as CALCULATE1, but it appends to
-                        // the shared outStr.
+                        // This is the same section-grouping loop as CALCULATE1, on the shared
+                        // outStr, which it clears first.
                         if (barcode.JoinType[2] == JoinTypes.FieldCopyUserDefinition &&
                             barcode.Join3FieldCopyEditType == EditTypes.Calculation)     // 文字コード出力中止または演算
                         {
                             {
                                 var fileItemCalculateSettings = barcode.GetJoinFieldCalculateSettings(2);
+                                outStr.Length = 0;
                                 operatorList = PrinterCommand.OutputCalculateOperators(barcode, fileItemCalculateSettings);    // 演算の求め方を出力(参照番号付き)
                                 int referenceNo = 1;    // 参照番号
                                 int cnt = 0;
