@@ -89,6 +89,30 @@ namespace Tests
 		}
 
 		[Fact]
+		public void PrintHistoryOfATextFieldNamesTheFieldInTheLayoutCommands()
+		{
+			Project project = TestProjects.NewProject();
+			ProjectGroup group = project.CreateGroup();
+			ProjectLayout projectLayout = CreateLayout(project, group);
+			Layout layout = projectLayout.LayoutObjectForPreview;
+			LayoutItemText text = Assert.Single(new List<LayoutItem>(layout.UserItems).FindAll(item => item is LayoutItemText)) as LayoutItemText;
+			// The print history records the text field, as the print history settings window sets it.
+			LayoutPrintHistory history = (LayoutPrintHistory)layout.GetPrintHistory().Clone();
+			history.AddNewItem(text.Name);
+			layout.SetPrintHistory(history);
+
+			string commandDirectory = Path.Combine(Project.GetProjectFolderName(project.Name), PathUtils.CommandFolder);
+			CommandOutputCollection collection = CommandOutputCollection.CreateForSpecifiedGroupOutput(project, group, commandDirectory, CommandOutputTypes.SdCard);
+			IList<CommandOutputException> exceptions = new OutputFileGenerator(project).CreateCommand(collection, commandDirectory, false, true, null, 0, LayoutItem.EditMode.Command);
+			List<string> errors = GetErrors(exceptions);
+			Assert.True(errors.Count == 0, string.Join(Environment.NewLine, errors));
+
+			// The history command lists the field by its number and its name, then length and start.
+			byte[] commands = ReadArchiveFile(project.ProjectArchive, Assert.Single(collection.OutputLayouts).OutputFile);
+			Assert.Contains(text.Name + ",", Encoding.ASCII.GetString(commands));
+		}
+
+		[Fact]
 		public void TestPrintCommandsCarryTheFieldDataForEachLabel()
 		{
 			Project project = TestProjects.NewProject();

@@ -83,13 +83,9 @@ namespace DalleTro.PrinterCommands
 
                         // binaryString is assigned here and not read again in this branch.
                         string binaryString = string.Empty;
-                        // Only date-time part and date-time additional-value fields set a value;
-                        // for any other field type the parameter keeps whatever value it already
-                        // had.
-                        if ((field is LayoutItemDateTimePart) || (field is LayoutItemDateTimeAdditionalValue))
-                        {
-                            parameter.Value = field.Name;
-                        }
+                        // Every field type, date-time part and date-time additional-value fields
+                        // included, sets the field name.
+                        parameter.Value = field.Name;
                         break;
 
                     case LogLength:
