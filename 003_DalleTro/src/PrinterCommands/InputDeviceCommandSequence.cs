@@ -145,12 +145,12 @@ namespace DalleTro.PrinterCommands
 			{
 				throw new InvalidOperationException(dataField.ErrorMessage);
 			}
-			// Text is cut to the device's maximum field length in bytes, with the printer encoding
-			// deciding how many characters fit.
-			string data = printerInfo.TrimByte(dataField.Text,
+			// When device info is present, text is cut to the device's maximum field length in bytes,
+			// with the printer encoding deciding how many characters fit.
+			string data = inputDeviceInfo == null ? dataField.Text : printerInfo.TrimByte(dataField.Text,
 				inputDeviceInfo.SequenceItemInfo.FieldLengthMax,
 				true);
-			string defaultData = printerInfo.TrimByte(dataField.Text,
+			string defaultData = inputDeviceInfo == null ? dataField.Text : printerInfo.TrimByte(dataField.Text,
 				inputDeviceInfo.SequenceItemInfo.FieldLengthMax,
 				true);
 
