@@ -423,6 +423,7 @@ namespace DalleTro.PrinterCommands
                         {
 
                             LayoutFileItemCalculateSettings calculateSettings = field.GetJoinFieldCalculateSettings(0);
+                            calculate.Length = 0;
                             calculateOperators = OutputCalculateOperators(field, calculateSettings);
                             int sectionNo = 1;
                             int opesCount = 0;
@@ -599,6 +600,7 @@ namespace DalleTro.PrinterCommands
                              && (field.Join2FieldCopyEditType == EditTypes.Calculation))
                         {
                             LayoutFileItemCalculateSettings calculateSettings = field.GetJoinFieldCalculateSettings(1);
+                            calculate.Length = 0;
                             calculateOperators = OutputCalculateOperators(field, calculateSettings);
                             int sectionNo = 1;
                             int opesCount = 0;
@@ -754,6 +756,7 @@ namespace DalleTro.PrinterCommands
                              && (field.Join3FieldCopyEditType == EditTypes.Calculation))
                         {
                             LayoutFileItemCalculateSettings calculateSettings = field.GetJoinFieldCalculateSettings(2);
+                            calculate.Length = 0;
                             calculateOperators = OutputCalculateOperators(field, calculateSettings);
                             int sectionNo = 1;
                             int opesCount = 0;
