@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 
 using DalleTro.Elements;
 using DalleTro.Files;
@@ -162,9 +163,10 @@ namespace DalleTro.PrinterCommands
                             }
                             else if (item is LayoutItemPrice)
                             {
-                                // A price whose text is "0" also counts as empty. int.Parse throws
-                                // on text that is not an integer.
-                                param.Value = (((((LayoutItemPrice)item).DataType == DataTypes.Input)) && ((string.IsNullOrEmpty(((LayoutItemPrice)item).Text)) || (int.Parse(((LayoutItemPrice)item).Text) == 0)));
+                                // A price whose text reads as zero ("0", "0.00") also counts as empty;
+                                // text that cannot be read as a number counts as not empty.
+                                decimal priceValue;
+                                param.Value = (((((LayoutItemPrice)item).DataType == DataTypes.Input)) && ((string.IsNullOrEmpty(((LayoutItemPrice)item).Text)) || (decimal.TryParse(((LayoutItemPrice)item).Text, NumberStyles.Number, CultureInfo.InvariantCulture, out priceValue) && priceValue == 0)));
                             }
                             else if (item is LayoutItemBarcode)
                             {

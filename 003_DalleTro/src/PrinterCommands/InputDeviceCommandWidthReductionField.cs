@@ -1,4 +1,5 @@
 using System.Data;
+using System.Globalization;
 using DalleTro.CommandBuilder;
 using DalleTro.Elements;
 using DalleTro.Language;
@@ -157,12 +158,12 @@ namespace DalleTro.PrinterCommands
                         {
                             if (((LayoutItemPrice)item).DataType == Files.DataTypes.Text)
                             {
-                                // Price text is parsed as an int, so non-numeric or out-of-range
-                                // text throws here instead of counting as empty; "0" and "000"
-                                // both count as empty.
+                                // Price text is parsed as a number, so text that cannot be read
+                                // as a number counts as not empty; "0" and "000" both count as empty.
+                                decimal priceValue;
                                 parameter.Value =
                                     string.IsNullOrEmpty(((LayoutItemPrice)item).Text) ||
-                                    (int.Parse(((LayoutItemPrice)item).Text) == 0);
+                                    (decimal.TryParse(((LayoutItemPrice)item).Text, NumberStyles.Number, CultureInfo.InvariantCulture, out priceValue) && priceValue == 0);
                             }
                             else
                             {
