@@ -56,7 +56,7 @@ namespace DalleTro.PrinterCommands {
 
 			EditGraphic graphic;
 			// When fieldValueCommand is set, the bitmap is never built. A template that then asks
-			// for BMPLENGTHX or BMPLENGTHY would dereference a null graphic.
+			// for BMPLENGTHX or BMPLENGTHY gets a zero size.
 			if (string.IsNullOrEmpty(fieldValueCommand)) {
 				graphic = editField.CreateWindowsFontGraphic(field);
 			}
@@ -116,10 +116,10 @@ namespace DalleTro.PrinterCommands {
 						param.Value = printLocation.X;
 						break;
 					case BMP_LENGTH_Y:
-						param.Value = graphic.ByteSize.Height;
+						param.Value = graphic == null ? 0 : graphic.ByteSize.Height;
 						break;
 					case BMP_LENGTH_X:
-						param.Value = graphic.ByteSize.Width;
+						param.Value = graphic == null ? 0 : graphic.ByteSize.Width;
 						break;
 
 					case BMP_DATA:
