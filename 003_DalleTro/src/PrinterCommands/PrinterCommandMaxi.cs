@@ -161,11 +161,11 @@ namespace DalleTro.PrinterCommands
 						}
 						else
 						{
-							// Numeric postcodes are parsed and reprinted, dropping leading zeros:
-							// "00123" becomes "123". A non-numeric or empty code throws
-							// FormatException here.
+							// Numeric postcodes are checked by parsing and passed on as entered,
+							// keeping leading zeros: "00123" stays "00123". A non-numeric or empty
+							// code throws FormatException here.
 							int intPost = int.Parse(barcode.MAXI_PostCode, CultureInfo.InvariantCulture);
-							parameter.Value = intPost.ToString(CultureInfo.InvariantCulture);
+							parameter.Value = barcode.MAXI_PostCode;
 						}
 						break;
 					case DATA_LENGTH:
