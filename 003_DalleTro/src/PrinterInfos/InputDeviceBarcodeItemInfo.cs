@@ -116,7 +116,12 @@ namespace DalleTro.PrinterInfos
 			{
 				reader.ReadToDescendant(TAG_BarcodeItem);
 			}
+			bool lIsEmpty = reader.IsEmptyElement;
 			reader.ReadStartElement(TAG_BarcodeItem);
+			if (lIsEmpty)
+			{
+				return lBarcodeItem;
+			}
 			// Loops until this element's closing tag or the end of input; unknown children are
 			// stepped over node by node.
 			while ((reader.NodeType != XmlNodeType.EndElement || reader.Name != TAG_BarcodeItem) && !reader.EOF)
