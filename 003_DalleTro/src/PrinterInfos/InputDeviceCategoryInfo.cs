@@ -99,6 +99,11 @@ namespace DalleTro.PrinterInfos
 			{
 				reader.ReadToDescendant(TAG_Category);
 			}
+			if (reader.IsEmptyElement)
+			{
+				reader.ReadStartElement(TAG_Category);
+				return lCategory;
+			}
 			reader.ReadStartElement(TAG_Category);
 
 			// Loops until the closing Category tag or end of input, stepping over unknown
