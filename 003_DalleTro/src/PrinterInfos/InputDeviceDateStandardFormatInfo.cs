@@ -135,7 +135,7 @@ namespace DalleTro.PrinterInfos
             }
 
             reader.ReadStartElement(TAG_DateStandardFormat);
-            while (reader.NodeType != XmlNodeType.EndElement || reader.Name != TAG_DateStandardFormat)
+            while (reader.MoveToContent() != XmlNodeType.EndElement || reader.Name != TAG_DateStandardFormat)
             {
                 if (reader.IsStartElement())
                 {
