@@ -264,7 +264,7 @@ namespace DalleTro.PrinterInfos
                             break;
                     }
                 }
-                else
+                else if (!(reader.NodeType == XmlNodeType.EndElement && reader.Name == TAG_DateTimeItem))
                 {
                     reader.Read();
                 }
