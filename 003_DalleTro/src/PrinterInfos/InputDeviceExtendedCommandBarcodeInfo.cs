@@ -84,6 +84,11 @@ namespace DalleTro.PrinterInfos
 			{
 				reader.ReadToDescendant(InputDeviceExtendedCommandBarcodeInfo.TAG_Barcode);
 			}
+			if (reader.IsStartElement(InputDeviceExtendedCommandBarcodeInfo.TAG_Barcode) && reader.IsEmptyElement)
+			{
+				reader.Read();
+				return inputDeviceExtendedCommandBarcodeInfo;
+			}
 			reader.ReadStartElement(InputDeviceExtendedCommandBarcodeInfo.TAG_Barcode);
 			// Stops at the matching end tag or EOF; unknown elements are skipped one node at a
 			// time, so their children are visited too.
