@@ -65,6 +65,11 @@ namespace DalleTro.PrinterInfos
             {
                 reader.ReadToDescendant(TAG_EnableKanjiFont);
             }
+            if (reader.IsEmptyElement)
+            {
+                reader.ReadStartElement(TAG_EnableKanjiFont);
+                return info;
+            }
             reader.ReadStartElement(TAG_EnableKanjiFont);
 
             while ((reader.NodeType != XmlNodeType.EndElement || reader.Name != TAG_EnableKanjiFont) && !reader.EOF)
