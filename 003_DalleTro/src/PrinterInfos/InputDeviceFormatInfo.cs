@@ -657,7 +657,7 @@ namespace DalleTro.PrinterInfos
       {
         // Text, whitespace and end tags of unrecognised elements are stepped over one node at a
         // time.
-        if (!reader.IsStartElement())
+        if (reader.NodeType != XmlNodeType.Element)
         {
           reader.Read();
           continue;
