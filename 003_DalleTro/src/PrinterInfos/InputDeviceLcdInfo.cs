@@ -61,7 +61,9 @@ namespace DalleTro.PrinterInfos
                 // throws if none is found.
                 reader.ReadToDescendant(InputDeviceLcdInfo.TAG_LCD);
             }
+            Boolean isEmptyElement = reader.IsEmptyElement;
             reader.ReadStartElement(InputDeviceLcdInfo.TAG_LCD);
+            if (isEmptyElement) return (OBJInputDeviceLcdInfo);
             while (!(reader.NodeType == XmlNodeType.EndElement && reader.Name == InputDeviceLcdInfo.TAG_LCD))
             {
                 if (reader.EOF) break; // 拡張情報がないかファイルが壊れているので、Loopを終了する
