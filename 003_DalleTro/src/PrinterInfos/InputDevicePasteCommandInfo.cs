@@ -85,7 +85,12 @@ namespace DalleTro.PrinterInfos
             {
                 reader.ReadToDescendant(TAG_SprayTimerInfo);
             }
+            bool isEmptyElement = reader.IsEmptyElement;
             reader.ReadStartElement(TAG_SprayTimerInfo);
+            if (isEmptyElement)
+            {
+                return sprayParamInfo;
+            }
 
             // Stops at this element's end tag. The EOF check keeps truncated input from looping
             // forever; ReadEndElement then throws.
@@ -211,7 +216,12 @@ namespace DalleTro.PrinterInfos
             {
                 reader.ReadToDescendant(TAG_CrimpingTimerInfo);
             }
+            bool isEmptyElement = reader.IsEmptyElement;
             reader.ReadStartElement(TAG_CrimpingTimerInfo);
+            if (isEmptyElement)
+            {
+                return crimpingParamInfo;
+            }
 
             // Ends at this element's own end tag, or at EOF for truncated input; ReadEndElement
             // then throws.
