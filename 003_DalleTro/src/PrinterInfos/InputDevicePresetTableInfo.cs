@@ -296,7 +296,13 @@ namespace DalleTro.PrinterInfos
             int lCompareValue = String.Compare(lAttributeValue, Boolean.TrueString, StringComparison.OrdinalIgnoreCase);
             // Accepts "true" in any case or "1"; anything else, including "0", means false.
             lTableInfo.mEnabledForEdition = (lCompareValue == 0) || lAttributeValue == "1";
+            bool lIsEmptyElement = reader.IsEmptyElement;
             reader.ReadStartElement( TAG_PresetTable );
+            if ( lIsEmptyElement )
+            {
+                // An empty element has no children and no closing tag to consume.
+                return lTableInfo;
+            }
             // Read element by element until this element's closing tag or end of input; the EOF
             // check stops a truncated document from looping forever.
             while ( ( reader.NodeType != XmlNodeType.EndElement || reader.Name != TAG_PresetTable ) && !reader.EOF)
