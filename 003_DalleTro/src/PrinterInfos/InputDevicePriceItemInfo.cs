@@ -535,7 +535,7 @@ namespace DalleTro.PrinterInfos
 
                 // Text, whitespace and end tags of unknown children are stepped over one node at a
                 // time.
-                if (!reader.IsStartElement())
+                if (reader.NodeType != XmlNodeType.Element)
                 {
                     // タグではないのでスキップ
                     reader.Read();
