@@ -197,6 +197,11 @@ namespace DalleTro.PrinterInfos
             {
                 reader.ReadToDescendant(TAG_PriceStandardFormat);
             }
+            if (reader.IsEmptyElement)
+            {
+                reader.ReadStartElement(TAG_PriceStandardFormat);
+                return priceStandardFormat;
+            }
             reader.ReadStartElement(TAG_PriceStandardFormat);
             // The loop runs until this element's own end tag. Unknown children are stepped over
             // one node at a time.
