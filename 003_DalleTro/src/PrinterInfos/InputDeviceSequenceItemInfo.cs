@@ -82,7 +82,11 @@ namespace DalleTro.PrinterInfos {
 			if (!reader.IsStartElement(TAG_SequenceItem)) {
 				reader.ReadToDescendant(TAG_SequenceItem);
 			}
+			bool isEmpty = reader.IsEmptyElement;
 			reader.ReadStartElement(TAG_SequenceItem);
+			if (isEmpty) {
+				return retval;
+			}
 			// The loop ends at the closing SequenceItem tag or, through the EOF break, at the end
 			// of input, so a truncated file makes ReadEndElement throw instead of looping forever.
 			while (reader.NodeType != XmlNodeType.EndElement || reader.Name != TAG_SequenceItem) {
