@@ -37,6 +37,10 @@ namespace DalleTro.PrinterInfos {
 			if (!reader.IsStartElement(TAG_BarcodeBehavior)) {
 				reader.ReadToDescendant(TAG_BarcodeBehavior);
 			}
+			if (reader.IsStartElement(TAG_BarcodeBehavior) && reader.IsEmptyElement) {
+				reader.Read();
+				return retval;
+			}
 			reader.ReadStartElement(TAG_BarcodeBehavior);
 			// The EOF test stops the loop on truncated input; ReadEndElement then throws.
 			while ((reader.NodeType != XmlNodeType.EndElement ||
