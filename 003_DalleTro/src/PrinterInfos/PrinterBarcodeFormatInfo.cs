@@ -181,7 +181,12 @@ namespace DalleTro.PrinterInfos
 			{
 				reader.ReadToDescendant(PrinterBarcodeFormatInfo.TAG_BarcodeFormatInfo);
 			}
+			bool isEmptyElement = reader.IsEmptyElement;
 			reader.ReadStartElement(PrinterBarcodeFormatInfo.TAG_BarcodeFormatInfo);
+			if (isEmptyElement)
+			{
+				return printerBarcodeFormatInfo;
+			}
 
 			// Loops until this element's own end tag, and also stops at end of file so a truncated
 			// document cannot loop forever.
