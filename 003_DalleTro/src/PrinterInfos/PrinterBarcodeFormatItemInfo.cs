@@ -16,6 +16,8 @@ namespace DalleTro.PrinterInfos
         private const string TAG_Name = "Name";
         [XmlIgnore]
         private const string TAG_Length = "Length";
+        [XmlIgnore]
+        private const string TAG_ItemType = "ItemType";
 
         /// <summary>フォーマットスプリッター種別。</summary>
         [XmlIgnore]
@@ -150,6 +152,10 @@ namespace DalleTro.PrinterInfos
 
                         case TAG_Length:
                             obj.mLength = reader.ReadElementContentAsInt();
+                            break;
+
+                        case TAG_ItemType:
+                            obj.mItemType = (BarcodeFormatItemTypes)Enum.Parse(typeof(BarcodeFormatItemTypes), reader.ReadElementContentAsString());
                             break;
 
                         default:
