@@ -111,6 +111,11 @@ namespace DalleTro.PrinterInfos
 			{
 				reader.ReadToDescendant(TAG_BarcodeWizardInfo);
 			}
+			if (reader.IsEmptyElement)
+			{
+				reader.ReadStartElement(TAG_BarcodeWizardInfo);
+				return printerBarcodeWizardInfo;
+			}
 			reader.ReadStartElement(TAG_BarcodeWizardInfo);
 			// Runs until the matching end tag or EOF; each BarcodeFormatInfo element adds one
 			// format in document order.
