@@ -95,6 +95,11 @@ namespace DalleTro.PrinterInfos {
 			if (!reader.IsStartElement(PrinterDepthInfo.TAG_Depth))
 				reader.ReadToDescendant(TAG_Depth);
 
+			//空要素の場合は開始タグだけ読んで終了
+			if (reader.IsEmptyElement) {
+				reader.ReadStartElement(TAG_Depth);
+				return info;
+			}
 			//プリンターの深さ情報開始タグ
 			reader.ReadStartElement(TAG_Depth);
 			//プリンターの深さ情報部分で
