@@ -362,8 +362,8 @@ namespace DalleTro.PrinterInfos
 	/// </summary>
 	[Serializable]
 	[ComVisible(true)]
-	[TypeConverter(typeof(CurrencySymbolPositionTypesConverter))]
-	[DefaultValue(CurrencySymbolPositionTypes.Prefix)]
+	[TypeConverter(typeof(EnumConverter))]
+	[DefaultValue(CurrencySymbolTypes.Fixed)]
 	public enum CurrencySymbolTypes
 	{
 		/// <summary>
