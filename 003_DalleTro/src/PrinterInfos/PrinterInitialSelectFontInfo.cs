@@ -111,7 +111,12 @@ namespace DalleTro.PrinterInfos
                 reader.ReadToDescendant(TAG_InitialSelectFont);
             }
 
+            bool isEmptyElement = reader.IsEmptyElement;
             reader.ReadStartElement(TAG_InitialSelectFont);
+            if (isEmptyElement)
+            {
+                return initialSelectFont;
+            }
             // Loops until this element's own end tag. EOF is a guard against malformed input that
             // ends early.
             while (reader.NodeType != XmlNodeType.EndElement
