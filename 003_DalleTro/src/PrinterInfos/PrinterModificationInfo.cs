@@ -106,7 +106,12 @@ namespace DalleTro.PrinterInfos
                 reader.ReadToDescendant(TAG_Modification);
             }
             // Throws if no Modification element was found, since the reader then is not on one.
+            bool isEmptyElement = reader.IsEmptyElement;
             reader.ReadStartElement(TAG_Modification);
+            if (isEmptyElement)
+            {
+                return modification;
+            }
 
             // Stops at the matching end tag or end of file; values absent from the XML keep zero
             // or false.
