@@ -286,6 +286,11 @@ namespace DalleTro.PrinterInfos
             {
                 reader.ReadToDescendant(TAG_PasteMethodInfo);
             }
+            if (reader.IsStartElement(TAG_PasteMethodInfo) && reader.IsEmptyElement)
+            {
+                reader.Read();
+                return printerPositionInfo;
+            }
             reader.ReadStartElement(TAG_PasteMethodInfo);
             while (reader.NodeType != XmlNodeType.EndElement || reader.Name != TAG_PasteMethodInfo)
             {
