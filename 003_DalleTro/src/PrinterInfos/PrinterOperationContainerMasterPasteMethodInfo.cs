@@ -139,7 +139,12 @@ namespace DalleTro.PrinterInfos
             {
                 reader.ReadToDescendant(TAG_PasteMethodInfo);
             }
+            bool isEmpty = reader.IsStartElement(TAG_PasteMethodInfo) && reader.IsEmptyElement;
             reader.ReadStartElement(TAG_PasteMethodInfo);
+            if (isEmpty)
+            {
+                return paste;
+            }
 
             // Reads until the matching end tag or the end of the input. Each ReadElementContentAs
             // call moves past its element, so only other nodes need an explicit Read.
