@@ -498,6 +498,12 @@ namespace DalleTro.PrinterInfos
                 reader.ReadToDescendant(TAG_Operation);
             }
 
+            if (reader.IsStartElement(TAG_Operation) && reader.IsEmptyElement)
+            {
+                reader.Read();
+                return returnValue;
+            }
+
             reader.ReadStartElement(TAG_Operation);
 
             // The loop ends at the closing Operation tag, or at EOF if the input is cut short.
