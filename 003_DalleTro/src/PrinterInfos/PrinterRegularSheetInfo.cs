@@ -298,6 +298,11 @@ namespace DalleTro.PrinterInfos
             {
                 reader.ReadToDescendant(TAG_RegularSheet);
             }
+            if (reader.IsStartElement(TAG_RegularSheet) && reader.IsEmptyElement)
+            {
+                reader.Read();
+                return info;
+            }
             reader.ReadStartElement(TAG_RegularSheet);
 
             // The loop stops on this element's own end tag or at end of input. The EOF check keeps
