@@ -134,6 +134,13 @@ namespace DalleTro.PrinterInfos
                 reader.ReadToDescendant(TAG_Reverse);
             }
 
+            // 子要素のない空の反転タグは終了タグを持たないため、そのまま読み進めて返す
+            if (reader.IsEmptyElement)
+            {
+                reader.ReadStartElement(TAG_Reverse);
+                return returnValue;
+            }
+
             reader.ReadStartElement(TAG_Reverse);
 
             // The loop ends at the matching Reverse end tag, or at EOF for truncated input. Nested
