@@ -543,8 +543,7 @@ namespace DalleTro.Projects
 					if (no <= 0 || IsExistTableNo(no))
 					{
 						// A new entry table first tries number 101, and only searches for a free
-						// number when 101 is above the device's entry limit. 101 is used as is
-						// when it is free or no device is set.
+						// number when 101 is above the device's entry limit or already used.
 						no = 101;
 						if (prnInfo != null)
 						{
@@ -553,6 +552,10 @@ namespace DalleTro.Projects
 							{
 								no = GetNotInUseTableNo();
 							}
+						}
+						if (IsExistTableNo(no))
+						{
+							no = GetNotInUseTableNo();
 						}
 						table.FileTable.No = no;
 					}
@@ -658,10 +661,9 @@ namespace DalleTro.Projects
 			if (no <= 0 || IsExistGraphicNo(no))
 			{
 				no = GetMaxInUseGraphicNo() + 1;
-				// This reads the device info with no null check, so it needs a device to be set
-				// whenever a number has to be picked.
-				int noMax = mSettings.InputDeviceInfo.FunctionInfo.GraphicEntryMax;
-				if (no > noMax)
+				// The device limit applies only when a device is set.
+				InputDeviceInfo inputDeviceInfo = mSettings.InputDeviceInfo;
+				if (inputDeviceInfo != null && no > inputDeviceInfo.FunctionInfo.GraphicEntryMax)
 				{
 					no = GetNotInUseGraphicNo();
 				}
@@ -701,10 +703,9 @@ namespace DalleTro.Projects
 			if (no <= 0 || IsExistExCharNo(no))
 			{
 				no = GetMaxInUseExCharNo() + 1;
-				// The printer info is read with no null check, so it needs a printer whenever a
-				// number has to be picked.
-				int noMax = mSettings.PrinterInfo.ExCharInfo.EntryMax;
-				if (no > noMax)
+				// The printer limit applies only when a printer is set.
+				PrinterInfo prnInfo = mSettings.PrinterInfo;
+				if (prnInfo != null && no > prnInfo.ExCharInfo.EntryMax)
 				{
 					no = GetNotInUseExCharNo();
 				}
