@@ -587,8 +587,8 @@ namespace DalleTro.Projects
                 // The base name is trimmed so that name plus suffix fits the byte limit. For
                 // example, with a limit of 20 and a 3-byte "(1)", the base may use 17 bytes.
                 int maxRestByteCount = lengthMax - encoding.GetByteCount(suffix);
-                // PrinterInfo is used here without the null guard applied to the encoding above.
-                string copyName = projectFinder.PrinterInfo.TrimByte(originalName, maxRestByteCount, true);
+                // Without printer info the base name is trimmed by the fallback encoding chosen above.
+                string copyName = (projectFinder.PrinterInfo == null) ? TrimByteCount(originalName, maxRestByteCount, encoding) : projectFinder.PrinterInfo.TrimByte(originalName, maxRestByteCount, true);
                 string newName = copyName + suffix;
 
                 // SetFileName writes the name directly, with no trimming, no validation and no
@@ -800,6 +800,17 @@ namespace DalleTro.Projects
             }
 
             return retVal;
+        }
+
+        internal static string TrimByteCount(string value, int maxByteCount, Encoding encoding)
+        {
+            string result = value;
+            while (result.Length > 0 && encoding.GetByteCount(result) > maxByteCount)
+            {
+                result = result.Substring(0, result.Length - 1);
+            }
+
+            return result;
         }
 
         public static bool IsExistCategoryName(string name, IList<ProjectCategory> siblings)
