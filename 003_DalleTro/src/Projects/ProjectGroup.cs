@@ -600,9 +600,11 @@ namespace DalleTro.Projects
                 // The name is cut so that name plus suffix fits the byte limit, e.g. a limit of 12
                 // and "(1)" of 3 bytes leaves 9 bytes for the name.
                 int newMaxNumberOfBytes = nameLengthMax - encoding.GetByteCount(append);
-                // pinfo is used here without a null check, although the encoding lookup above
-                // allows it to be null.
-                string newName = pinfo.TrimByte(name, newMaxNumberOfBytes, true) + append;
+                // Without printer info the name is cut by byte count in the encoding chosen above.
+                string trimmedName = (pinfo != null)
+                    ? pinfo.TrimByte(name, newMaxNumberOfBytes, true)
+                    : ProjectCategory.TrimByteCount(name, newMaxNumberOfBytes, encoding);
+                string newName = trimmedName + append;
                 string newFileName;
                 if (isTemplate)
                 {
