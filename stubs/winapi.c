@@ -121,6 +121,38 @@ static size_t wide_from_utf8(const char *s, WCHAR *out, size_t max)
 	return o;
 }
 
+/* UTF-16 to a new UTF-8 string (free it). */
+static char *utf8_from_wide(const WCHAR *s)
+{
+	size_t o = 0, n = 0;
+	char *out;
+	while (s && s[n])
+		n++;
+	out = malloc(n * 3 + 1);
+	for (size_t i = 0; i < n; i++) {
+		uint32_t c = s[i];
+		if (c >= 0xD800 && c < 0xDC00 && i + 1 < n && s[i + 1] >= 0xDC00 && s[i + 1] < 0xE000)
+			c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
+		if (c < 0x80) {
+			out[o++] = (char)c;
+		} else if (c < 0x800) {
+			out[o++] = (char)(0xC0 | (c >> 6));
+			out[o++] = (char)(0x80 | (c & 0x3F));
+		} else if (c < 0x10000) {
+			out[o++] = (char)(0xE0 | (c >> 12));
+			out[o++] = (char)(0x80 | ((c >> 6) & 0x3F));
+			out[o++] = (char)(0x80 | (c & 0x3F));
+		} else {
+			out[o++] = (char)(0xF0 | (c >> 18));
+			out[o++] = (char)(0x80 | ((c >> 12) & 0x3F));
+			out[o++] = (char)(0x80 | ((c >> 6) & 0x3F));
+			out[o++] = (char)(0x80 | (c & 0x3F));
+		}
+	}
+	out[o] = 0;
+	return out;
+}
+
 /* ------------------------------------------------------------------------------------------------
  * kernel32: file search
  * --------------------------------------------------------------------------------------------- */
@@ -1274,11 +1306,12 @@ typedef struct {
 
 /* SHGFI_TYPENAME: "File folder" for a folder, "<EXT> File" for a file (as Windows names types it
    has no handler for). The path must exist unless SHGFI_USEFILEATTRIBUTES is given. */
-EXPORT intptr_t SHGetFileInfo(const char *pathName, DWORD attributes, SHFILEINFO_SUITE *info, unsigned size, unsigned flags)
+EXPORT intptr_t SHGetFileInfo(const WCHAR *pathName, DWORD attributes, SHFILEINFO_SUITE *info, unsigned size, unsigned flags)
 {
-	char *path = unix_path(pathName), *name = strrchr(path, '/'), *dot, type[80];
+	char *utf8 = utf8_from_wide(pathName), *path = unix_path(utf8), *name = strrchr(path, '/'), *dot, type[80];
 	struct stat st;
 	int isDir;
+	free(utf8);
 	if (stat(path, &st) == 0) {
 		isDir = S_ISDIR(st.st_mode);
 	} else if (flags & 0x10) {

@@ -36,7 +36,7 @@ namespace DalleTro.Projects
         #endregion
 
         #region Public & Private method
-        [DllImport("shell32.dll")]
+        [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
         private static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbSizeFileInfo, uint uFlags);
         #endregion
 
