@@ -1081,7 +1081,7 @@ namespace DalleTro.Projects {
 
 		public virtual void SetProjectFile(ProjectFileGroup projectFileGroup) {
 			var limit = (ProjectFinder == null) ? int.MaxValue : ProjectFinder.CategoryRecursiveCount;
-			while (limit + 1 < mFileLayout.Categories.Count) mFileLayout.Categories.RemoveAt(mFileLayout.Categories.Count - 1);
+			while (limit < mFileLayout.Categories.Count - 1) mFileLayout.Categories.RemoveAt(mFileLayout.Categories.Count - 1);
 			projectFileGroup.Layouts.Add(mFileLayout);
 			// Presets on this layout entry are cleared after it is added to the group.
 			mFileLayout.Presets.Clear();
