@@ -1187,7 +1187,8 @@ namespace DalleTro.Projects {
             // When support for expanded table numbers differs between the old and new device, the
             // number is remapped first. The loaded table is then told its new number before it
             // converts.
-            if (bakTableExpantion99Supported != tableExpantion99Supported) {
+            if (bakTableExpantion99Supported != tableExpantion99Supported
+                && table.InputDeviceInfo != null) {
                 setTableChangeNumberForIsTableExpansion99(table.InputDeviceInfo.DeviceType);
                 table.LoadedTableNo = this.No;
             }
