@@ -22,8 +22,8 @@ namespace DalleTro
 			byte[] streamA_Buffer = new byte[8192];
 			byte[] streamB_Buffer = new byte[8192];
 
-			int streamA_Count = streamA.Read(streamA_Buffer, 0, streamA_Buffer.Length);
-			int streamB_Count = streamB.Read(streamB_Buffer, 0, streamB_Buffer.Length);
+			int streamA_Count = ReadFully(streamA, streamA_Buffer);
+			int streamB_Count = ReadFully(streamB, streamB_Buffer);
 			// Stops only when both reads return 0, or at the first difference.
 			while ((streamA_Count > 0) || (streamB_Count > 0))
 			{
@@ -49,11 +49,22 @@ namespace DalleTro
 					break;
 				}
 
-				streamA_Count = streamA.Read(streamA_Buffer, 0, streamA_Buffer.Length);
-				streamB_Count = streamB.Read(streamB_Buffer, 0, streamB_Buffer.Length);
+				streamA_Count = ReadFully(streamA, streamA_Buffer);
+				streamB_Count = ReadFully(streamB, streamB_Buffer);
 			}
 
 			return result;
+		}
+
+		private static int ReadFully(Stream stream, byte[] buffer)
+		{
+			int total = 0;
+			int count;
+			while ((total < buffer.Length) && ((count = stream.Read(buffer, total, buffer.Length - total)) > 0))
+			{
+				total += count;
+			}
+			return total;
 		}
 	}
 }
