@@ -29,6 +29,7 @@ namespace DalleTro.Transfer
 		private NetworkCredential mCredential;
 		private bool mEnableSsl;
 		private bool mIsServerCertificateTrusted;
+		private string mTrustedCertificateHash;
 		private bool mConnected;
 		private FtpTransferModes mFtpTransferMode;
 
@@ -42,7 +43,7 @@ namespace DalleTro.Transfer
 			mFtpTransferMode = ftpTransferMode;
 			// Replaces the process-wide certificate callback, so it affects every
 			// ServicePointManager TLS connection in the process, not just this transfer. Dispose
-			// clears it only if a request has succeeded.
+			// clears it.
 			ServicePointManager.ServerCertificateValidationCallback =
 				new RemoteCertificateValidationCallback(ValidateServerCertificateForServerTransfer);
 		}
@@ -71,10 +72,10 @@ namespace DalleTro.Transfer
 					if (mConnected)
 					{
 						Disconnect();
-						// Clearing the callback restores the default certificate validation for
-						// later connections.
-						ServicePointManager.ServerCertificateValidationCallback = null;
 					}
+					// Clearing the callback restores the default certificate validation for
+					// later connections.
+					ServicePointManager.ServerCertificateValidationCallback = null;
 				}
 				base.Dispose(disposing);
 			}
@@ -128,10 +129,18 @@ namespace DalleTro.Transfer
 			if (sslPolicyErrors == SslPolicyErrors.RemoteCertificateChainErrors)
 			{
 				// Once the user accepts, or the caller passed true, later handshakes in this
-				// transfer skip the prompt.
+				// transfer that present the same certificate skip the prompt.
 				if (mIsServerCertificateTrusted)
 				{
-					return true;
+					string hash = certificate.GetCertHashString();
+					if (mTrustedCertificateHash == null)
+					{
+						mTrustedCertificateHash = hash;
+					}
+					if (string.Equals(mTrustedCertificateHash, hash, StringComparison.OrdinalIgnoreCase))
+					{
+						return true;
+					}
 				}
 				string statusInformation = string.Empty;
 				foreach (var chainStatus in chain.ChainStatus)
@@ -149,6 +158,7 @@ namespace DalleTro.Transfer
 				if (result == DialogResult.Yes)
 				{
 					mIsServerCertificateTrusted = true;
+					mTrustedCertificateHash = certificate.GetCertHashString();
 					return true;
 				}
 			}
