@@ -24,6 +24,7 @@ namespace DalleTro.Transfer.Mtp
 		public void Refresh()
 		{
 			_deviceManager.RefreshDeviceList();
+			Clear();
 			uint count = 0;
 			// The first call, with a null array, only asks for the device count; the second call
 			// fills the array.
@@ -41,8 +42,8 @@ namespace DalleTro.Transfer.Mtp
 
 			foreach (string deviceId in deviceIDs)
 			{
-				// Refresh does not clear existing entries, so calling it again adds the same
-				// devices a second time.
+				// Refresh clears existing entries first, so calling it again lists each
+				// device once.
 				Add(new PortableDevice(deviceId));
 			}
 		}
