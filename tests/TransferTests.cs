@@ -373,7 +373,7 @@ namespace Tests
 			string notifications = null;
 			using (RestPeer peer = new RestPeer(path => notifications == null
 				? Tuple.Create(400, "{\"status\":1,\"error_msg\":\"login refused\",\"errors\":{\"password\":[\"wrong\"]}}", "")
-				: Tuple.Create(200, "{\"status\":0,\"access_token\":\"token\",\"use_file_notifications\":\"" + notifications + "\"}", "s1")))
+				: Tuple.Create(200, "{\"status\":0,\"access_token\":\"token\"" + (notifications.Length > 0 ? ",\"use_file_notifications\":\"" + notifications + "\"" : "") + "}", "s1")))
 			{
 				SasTransfer transfer = new SasTransfer();
 				transfer.SetTransferSettings(CreateSasSettings(peer.Address, file));
@@ -386,6 +386,10 @@ namespace Tests
 				notifications = "0";
 				Assert.Throws<WebException>(() => transfer.Run(null, 0));
 				Assert.Null(peer.Request("/api/v3.2/put_begin"));
+
+				// A reply that leaves the flag out is the same mismatch.
+				notifications = "";
+				Assert.Throws<WebException>(() => transfer.Run(null, 0));
 			}
 		}
 

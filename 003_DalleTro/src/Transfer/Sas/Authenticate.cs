@@ -112,7 +112,7 @@ namespace DalleTro.Transfer.Sas
 
 					// フラグが違っていたら転送側と SAS の Contract が違っているのでエラー
 					bool r1 = mAuthenticateRequest.ReceiveFileNotifications.Equals("1");
-					bool r2 = authenticateResponse.UseFileNotifications.Equals("1");
+					bool r2 = "1".Equals(authenticateResponse.UseFileNotifications);
 					if ((r1) && (!r2))
 					{
 						// Thrown as a WebException without a response, so the handler below also
