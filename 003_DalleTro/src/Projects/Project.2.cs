@@ -705,9 +705,8 @@ namespace DalleTro.Projects
                             foreach (InputDeviceUserTableInfo uTable in uTables)
                             {
                                 // Only the first column of each device table is compared; a device
-                                // user table with no columns would throw here, unlike the Count
-                                // check in Tables.
-                                if (table.No == uTable.TableColumns[0].No)
+                                // user table with no columns is skipped, as in Tables.
+                                if (uTable.TableColumns.Count > 0 && table.No == uTable.TableColumns[0].No)
                                 {
                                     visible = true;
                                     break;
@@ -847,8 +846,8 @@ namespace DalleTro.Projects
                         foreach (InputDeviceUserTableInfo uTable in uTables)
                         {
                             // As in UserTables, only the first column is compared, and a device
-                            // table with no columns would throw.
-                            if (table.No == uTable.TableColumns[0].No)
+                            // table with no columns is skipped.
+                            if (uTable.TableColumns.Count > 0 && table.No == uTable.TableColumns[0].No)
                             {
                                 visible = true;
                                 break;
@@ -910,7 +909,7 @@ namespace DalleTro.Projects
                             visible = false;
                             foreach (InputDeviceSystemTableInfo sTable in sTables)
                             {
-                                if (table.No == sTable.TableColumns[0].No)
+                                if (sTable.TableColumns.Count > 0 && table.No == sTable.TableColumns[0].No)
                                 {
                                     visible = true;
                                     break;

@@ -1382,7 +1382,7 @@ namespace DalleTro.Transfer
             foreach (DalleTro.PrinterInfos.InputDeviceUserTableInfo userTableInfo in inputDeviceInfo.TableInfo.UserTables)
             {
                 // 漢字テーブルか確認
-                UserTableTypes type = GetUserTableType(inputDeviceInfo, userTableInfo);
+                UserTableTypes type = (userTableInfo.TableColumns.Count > 0) ? GetUserTableType(inputDeviceInfo, userTableInfo) : UserTableTypes.KanjiTable;
                 // Rows with no columns are skipped. This matters because GetUserTableType reads
                 // TableColumns[0] and would throw on an empty list.
                 if (type == UserTableTypes.KanjiTable && userTableInfo.TableColumns.Count > 0) {
@@ -1494,7 +1494,7 @@ namespace DalleTro.Transfer
             foreach (DalleTro.PrinterInfos.InputDeviceUserTableInfo userTableInfo in inputDeviceInfo.TableInfo.UserTables)
             {
                 // ネームテーブルか確認
-                UserTableTypes type = GetUserTableType(inputDeviceInfo, userTableInfo);
+                UserTableTypes type = (userTableInfo.TableColumns.Count > 0) ? GetUserTableType(inputDeviceInfo, userTableInfo) : UserTableTypes.KanjiTable;
                 // A table whose first column number is 90 is the store name table. All other
                 // tables count as kanji tables.
                 if (type == UserTableTypes.StoreNameTable && userTableInfo.TableColumns.Count > 0)
