@@ -48,21 +48,21 @@ namespace DalleTro.Undo
 
             foreach (int index in this.mPreviousIndex)
             {
-                LayoutConditionTableItem precord = this.mRecords[index];
-                LayoutConditionTableItem nrecord = this.mRecords[index + 1];
+                LayoutConditionTableItem precord = this.mRecords[index - 1];
+                LayoutConditionTableItem nrecord = this.mRecords[index];
 
 
+                this.mRecords.Remove(index - 1);
                 this.mRecords.Remove(index);
-                this.mRecords.Remove(index + 1);
 
 
                 // Each record is copied under its new number rather than renumbered in place.
-                LayoutConditionTableItem pnrecord = new LayoutConditionTableItem(index + 1, precord);
-                LayoutConditionTableItem nnrecord = new LayoutConditionTableItem(index, nrecord);
+                LayoutConditionTableItem pnrecord = new LayoutConditionTableItem(index, precord);
+                LayoutConditionTableItem nnrecord = new LayoutConditionTableItem(index - 1, nrecord);
 
 
-                this.mRecords.Add(index + 1, pnrecord);
-                this.mRecords.Add(index, nnrecord);
+                this.mRecords.Add(index, pnrecord);
+                this.mRecords.Add(index - 1, nnrecord);
             }
         }
 
