@@ -695,17 +695,17 @@ namespace LorveVelEmu
                             // Look up the entered number in the list;
                             // if it is not found, stay on the current page
                             page = 0;
-                            var newcollection = toolStripComboBoxCurrentPage.Items;
-                            var Lim1 = newcollection.Count;
-                            for (int i1 = 0; i1 < Lim1; ++i1)
+                            var items = toolStripComboBoxCurrentPage.Items;
+                            var itemCount = items.Count;
+                            for (int i = 0; i < itemCount; ++i)
                             {
                                 try
                                 {
                                     // Entries that are not numeric are skipped.
-                                    int num2 = int.Parse(newcollection[i1] as string);
-                                    if (num2 == num)
+                                    int itemNumber = int.Parse(items[i] as string);
+                                    if (itemNumber == num)
                                     {
-                                        page = i1 + 1;
+                                        page = i + 1;
                                         break;
                                     }
                                 }
@@ -1201,12 +1201,12 @@ namespace LorveVelEmu
                     // This is true when the scroll rectangle or the rotation differs from the one
                     // stored at the end of the previous ResizeLayout, for example after a page or
                     // layout change.
-                    bool isPreviousScrollRectangeChanged1 = mPreviousScrollRectangle != rectangleF
+                    bool isScrollRectangleChanged = mPreviousScrollRectangle != rectangleF
                         || mPreviousSheetRotation != SheetRotation;
 
                     // At the start of the layout display, or when the layout display size has changed
                     if (isOffsetEmpty || !hScrollBar.Enabled || preZoom != mZoom
-                        || isPreviousScrollRectangeChanged1)
+                        || isScrollRectangleChanged)
                     {
                         float x;
 
@@ -1255,11 +1255,11 @@ namespace LorveVelEmu
                 }
                 else
                 {
-                    bool isPreviousScrollRectangeChanged2 = mPreviousScrollRectangle != rectangleF
+                    bool isScrollRectangleChanged = mPreviousScrollRectangle != rectangleF
                         || mPreviousSheetRotation != SheetRotation;
 
                     if (isOffsetEmpty || !vScrollBar.Enabled || preZoom != mZoom
-                        || isPreviousScrollRectangeChanged2)
+                        || isScrollRectangleChanged)
                     {
                         float y;
 
@@ -2143,23 +2143,23 @@ namespace LorveVelEmu
                     if (mLayout != null && mLayout.Settings != null && mLayout.Settings.IsEnabledVariableLabel)
                     {   // Automatic adjustment to variable Label
                         IList<LayoutItem> itemList = mLayout.UserItems;
-                        IList<LayoutItem> originalItems = mLayout.UserRelativeItems;
+                        IList<LayoutItem> userRelativeItems = mLayout.UserRelativeItems;
 
-                        List<LayoutItem> relastiveItems = new List<LayoutItem>();
+                        List<LayoutItem> immutableItems = new List<LayoutItem>();
                         foreach (LayoutItem item in itemList)
                         {
                             // Items that are not in UserRelativeItems are passed to SetSize as the
-                            // relative list.
-                            if (!originalItems.Contains(item))
+                            // excluded list.
+                            if (!userRelativeItems.Contains(item))
                             {
-                                relastiveItems.Add(item);
+                                immutableItems.Add(item);
                             }
                         }
-                        relastiveItems.AsReadOnly();
+                        immutableItems.AsReadOnly();
 
                         foreach (LayoutItem item in itemList)
                         {
-                            item.SetSize(mEditMode, mCurrentPage, relastiveItems, false, originalItems, true);
+                            item.SetSize(mEditMode, mCurrentPage, immutableItems, false, userRelativeItems, true);
                         }
 
                         mLayout.VarilableSheetHeightChange(mEditMode);

@@ -33,7 +33,7 @@ namespace LorveVelEmu
                 DalleTro.PrinterInfos.PrinterFontCollection.Load(realFontsPath);
 
 
-                // Arguments are positional: layout file, load mode, then output printer name; each
+                // Arguments are positional: layout file, layout number, then output printer name; each
                 // missing one becomes empty or zero.
                 string curFileName;
                 if (args.Length >= 1)
@@ -41,22 +41,22 @@ namespace LorveVelEmu
                 else
                     curFileName = string.Empty;
 
-                int loadType;
+                int layoutNo;
                 if (args.Length >= 2)
                 {
                     try
                     {
-                        // A load mode that is not a valid integer falls back to 0 instead of
+                        // A layout number that is not a valid integer falls back to 0 instead of
                         // stopping startup.
-                        loadType = int.Parse(args[1]);
+                        layoutNo = int.Parse(args[1]);
                     }
                     catch
                     {
-                        loadType = 0;
+                        layoutNo = 0;
                     }
                 }
                 else
-                    loadType = 0;
+                    layoutNo = 0;
 
                 string outputPrinterName;
                 if (args.Length >= 3)
@@ -65,7 +65,7 @@ namespace LorveVelEmu
                     outputPrinterName = string.Empty;
 
 
-                using (InputValueDialog dialog = new InputValueDialog(curFileName, loadType))
+                using (InputValueDialog dialog = new InputValueDialog(curFileName, layoutNo))
                 {
                     //開視用のプリンタ名を設定する
                     dialog.LastOutputPrinterName = outputPrinterName;

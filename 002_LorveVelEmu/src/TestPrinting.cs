@@ -279,8 +279,8 @@ namespace LorveVelEmu
                         CommandOutputException commandOutputException = new CommandOutputException();
                         foreach (BuildStatus buildStatus in builder.Status)
                         {
-                            string layoutNo = buildStatus.No.ToString(CultureInfo.InvariantCulture);
-                            CommandOutputException item = new CommandOutputException(layoutName, layoutNo, buildStatus.ItemName, buildStatus.Description);
+                            string errorCode = buildStatus.No.ToString(CultureInfo.InvariantCulture);
+                            CommandOutputException item = new CommandOutputException(layoutName, errorCode, buildStatus.ItemName, buildStatus.Description);
                             commandOutputException.Add(item);
                             // Throwing leaves the try, so no more labels are built and nothing is
                             // sent.
@@ -313,8 +313,8 @@ namespace LorveVelEmu
                                 CommandOutputException commandOutputException = new CommandOutputException();
                                 foreach (BuildStatus buildStatus in builder.Status)
                                 {
-                                    string layoutNo = buildStatus.No.ToString(CultureInfo.InvariantCulture);
-                                    CommandOutputException item = new CommandOutputException(layoutName, layoutNo, buildStatus.ItemName, buildStatus.Description);
+                                    string errorCode = buildStatus.No.ToString(CultureInfo.InvariantCulture);
+                                    CommandOutputException item = new CommandOutputException(layoutName, errorCode, buildStatus.ItemName, buildStatus.Description);
                                     commandOutputException.Add(item);
                                     throw commandOutputException;
                                 }
@@ -342,8 +342,8 @@ namespace LorveVelEmu
                         CommandOutputException commandOutputException = new CommandOutputException();
                         foreach (BuildStatus buildStatus in builder.Status)
                         {
-                            string layoutNo = buildStatus.No.ToString(CultureInfo.InvariantCulture);
-                            CommandOutputException item = new CommandOutputException(layoutName, layoutNo, buildStatus.ItemName, buildStatus.Description);
+                            string errorCode = buildStatus.No.ToString(CultureInfo.InvariantCulture);
+                            CommandOutputException item = new CommandOutputException(layoutName, errorCode, buildStatus.ItemName, buildStatus.Description);
                             commandOutputException.Add(item);
                             throw commandOutputException;
                         }
