@@ -182,7 +182,7 @@ namespace LorveVelEmu
                         {
                             // In normal mode the page count is the print quantity entered on the
                             // layout. Head and tail labels are not counted in it.
-                            return int.Parse(((LayoutItem)mLayout.ItemPrintQuantity).InputValue, CultureInfo.InvariantCulture);
+                            return int.Parse(mLayout.ItemPrintQuantity.InputValue, CultureInfo.InvariantCulture);
                         }
                     }
                 }

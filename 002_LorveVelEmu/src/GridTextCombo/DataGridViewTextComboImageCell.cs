@@ -339,8 +339,8 @@ namespace GridTextCombo
             clippingImageRect.Height = Math.Min((int)(image.Height * rate + 0.5), paintingRect.Height);
             // Centres the image. Integer division puts an odd leftover pixel on the right or
             // bottom. In the example, (39 - 25) / 2 = 7 pixels from the top.
-            clippingImageRect.X += (int)((paintingRect.Width - clippingImageRect.Width) / 2);
-            clippingImageRect.Y += (int)((paintingRect.Height - clippingImageRect.Height) / 2);
+            clippingImageRect.X += (paintingRect.Width - clippingImageRect.Width) / 2;
+            clippingImageRect.Y += (paintingRect.Height - clippingImageRect.Height) / 2;
 
             // Redisplay in setting does not change if you perform the drawing every time
             graphics.DrawImage(image, clippingImageRect);
