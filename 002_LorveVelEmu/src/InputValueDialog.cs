@@ -403,8 +403,7 @@ namespace LorveVelEmu
 			get
 			{
 				// A missing layout or device info counts as not available.
-				bool result = mProjectLayout?.InputDeviceInfo?.FunctionInfo.IsAvailablePreview ?? false;
-				return result;
+				return mProjectLayout?.InputDeviceInfo?.FunctionInfo.IsAvailablePreview ?? false;
 			}
 		}
 
@@ -415,8 +414,7 @@ namespace LorveVelEmu
 		{
 			get
 			{
-				bool result = (mProjectLayout?.InputDeviceInfo?.FunctionInfo.TestPrintSheetCountMax ?? 0) > 0;
-				return result;
+				return (mProjectLayout?.InputDeviceInfo?.FunctionInfo.TestPrintSheetCountMax ?? 0) > 0;
 			}
 		}
 		#endregion
@@ -1947,8 +1945,7 @@ namespace LorveVelEmu
 			// The return value comes from Delete only. Ctrl+X is therefore handled on any graphic
 			// cell, even an empty one, and a bitmap is copied first when present.
 			Copy();
-			bool result = Delete();
-			return result;
+			return Delete();
 		}
 
 		/// <summary>

@@ -276,8 +276,7 @@ namespace LorveVelEmu
                     {
                         foreach (ProjectLayout l in pl.SelectableLayouts)
                         {
-                            var layout = mLayoutReferences[l];
-                            l.LayoutReference = layout;
+                            l.LayoutReference = mLayoutReferences[l];
                         }
                     }
                 }
@@ -396,12 +395,11 @@ namespace LorveVelEmu
 
                 // Resize when the scroll area or the sheet rotation has changed
                 SheetRotationTypes sheetRotation = SheetRotation;
-                SheetRotationTypes previousSheetRotation = mPreviousSheetRotation;
 
                 // This catches changes that happened without a ResizeLayout call, so the scroll
                 // bars and origin follow them before drawing.
                 if (mPreviousScrollRectangle != currentScrollRectangle ||
-                    previousSheetRotation != sheetRotation)
+                    mPreviousSheetRotation != sheetRotation)
                 {
                     ResizeLayout(mZoom);
                 }
@@ -1613,9 +1611,7 @@ namespace LorveVelEmu
                     break;
             }
 
-            Rectangle rectangle1 = new Rectangle(point, size);
-
-            return rectangle1;
+            return new Rectangle(point, size);
         }
 
         void SetTotalPages(int total)
@@ -1653,9 +1649,7 @@ namespace LorveVelEmu
                     {
                         foreach (var dr in mPresetData)
                         {
-                            var r = dr[definition.Name].ToString();
-
-                            items.Add(r);
+                            items.Add(dr[definition.Name].ToString());
                         }
                     }
                 }
@@ -1794,8 +1788,7 @@ namespace LorveVelEmu
                         }
                         else
                         {
-                            object o = dataRow[definition.Name];
-                            pageString = o.ToString();
+                            pageString = dataRow[definition.Name].ToString();
                         }
                     }
                     else
@@ -2077,8 +2070,7 @@ namespace LorveVelEmu
 
                     if (targetLayout != null && mLayoutReferences != null)
                     {
-                        var layout = mLayoutReferences[targetLayout];
-                        targetLayout.LayoutReference = layout;
+                        targetLayout.LayoutReference = mLayoutReferences[targetLayout];
                     }
                 }
 

@@ -449,8 +449,7 @@ namespace LorveVelEmu
                     timeSpan = DateTime.Now - dateTime;
                 }
             }
-            bool isCanceled = jobs <= 0;
-            return isCanceled;
+            return jobs <= 0;
         }
 
         #endregion

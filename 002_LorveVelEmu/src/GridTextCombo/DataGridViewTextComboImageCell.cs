@@ -232,12 +232,10 @@ namespace GridTextCombo
             }
 
             // Execute basic processing using the acquired converter
-            object ret = base.ParseFormattedValue(formattedValue,
-                                                    cellStyle,
-                                                    formattedValueTypeConverter,
-                                                    converter);
-
-            return ret;
+            return base.ParseFormattedValue(formattedValue,
+                                            cellStyle,
+                                            formattedValueTypeConverter,
+                                            converter);
         }
 
         /// <summary>
