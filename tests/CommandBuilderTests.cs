@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using DalleTro;
@@ -192,8 +193,7 @@ namespace Tests
 			CommandOutputException exception = Assert.Single(exceptions);
 			CommandOutputException error = Assert.Single(exception.InnerCommandOutputExceptions);
 			Assert.Equal(projectLayout.ToString(), error.LayoutName);
-			// Body command 50000 + barcode 300 + no command row 2.
-			Assert.Equal("50302", error.ErrorCode);
+			Assert.Equal((BuildStatus.STANDARD_COMMAND + BuildStatus.BARCODE_STANDARD + BuildStatus.NOTHING_COMMAND_ERROR).ToString(CultureInfo.InvariantCulture), error.ErrorCode);
 			Assert.Equal(barcode.Name, error.FieldName);
 			CommandOutputLayout outputLayout = Assert.Single(collection.OutputLayouts);
 			Assert.False(outputLayout.IsOutputFileCreated);
