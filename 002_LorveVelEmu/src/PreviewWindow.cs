@@ -182,7 +182,7 @@ namespace LorveVelEmu
                         {
                             // In normal mode the page count is the print quantity entered on the
                             // layout. Head and tail labels are not counted in it.
-                            return int.Parse(((LayoutItem)mLayout.ItemPrintQuantity).InputValue, CultureInfo.InvariantCulture);
+                            return int.Parse(mLayout.ItemPrintQuantity.InputValue, CultureInfo.InvariantCulture);
                         }
                     }
                 }
@@ -276,8 +276,7 @@ namespace LorveVelEmu
                     {
                         foreach (ProjectLayout l in pl.SelectableLayouts)
                         {
-                            var layout = mLayoutReferences[l];
-                            l.LayoutReference = layout;
+                            l.LayoutReference = mLayoutReferences[l];
                         }
                     }
                 }
@@ -396,12 +395,11 @@ namespace LorveVelEmu
 
                 // Resize when the scroll area or the sheet rotation has changed
                 SheetRotationTypes sheetRotation = SheetRotation;
-                SheetRotationTypes previousSheetRotation = mPreviousSheetRotation;
 
                 // This catches changes that happened without a ResizeLayout call, so the scroll
                 // bars and origin follow them before drawing.
                 if (mPreviousScrollRectangle != currentScrollRectangle ||
-                    previousSheetRotation != sheetRotation)
+                    mPreviousSheetRotation != sheetRotation)
                 {
                     ResizeLayout(mZoom);
                 }
@@ -695,17 +693,17 @@ namespace LorveVelEmu
                             // Look up the entered number in the list;
                             // if it is not found, stay on the current page
                             page = 0;
-                            var newcollection = toolStripComboBoxCurrentPage.Items;
-                            var Lim1 = newcollection.Count;
-                            for (int i1 = 0; i1 < Lim1; ++i1)
+                            var items = toolStripComboBoxCurrentPage.Items;
+                            var itemCount = items.Count;
+                            for (int i = 0; i < itemCount; ++i)
                             {
                                 try
                                 {
                                     // Entries that are not numeric are skipped.
-                                    int num2 = int.Parse(newcollection[i1] as string);
-                                    if (num2 == num)
+                                    int itemNumber = int.Parse(items[i] as string);
+                                    if (itemNumber == num)
                                     {
-                                        page = i1 + 1;
+                                        page = i + 1;
                                         break;
                                     }
                                 }
@@ -1201,12 +1199,12 @@ namespace LorveVelEmu
                     // This is true when the scroll rectangle or the rotation differs from the one
                     // stored at the end of the previous ResizeLayout, for example after a page or
                     // layout change.
-                    bool isPreviousScrollRectangeChanged1 = mPreviousScrollRectangle != rectangleF
+                    bool isScrollRectangleChanged = mPreviousScrollRectangle != rectangleF
                         || mPreviousSheetRotation != SheetRotation;
 
                     // At the start of the layout display, or when the layout display size has changed
                     if (isOffsetEmpty || !hScrollBar.Enabled || preZoom != mZoom
-                        || isPreviousScrollRectangeChanged1)
+                        || isScrollRectangleChanged)
                     {
                         float x;
 
@@ -1255,11 +1253,11 @@ namespace LorveVelEmu
                 }
                 else
                 {
-                    bool isPreviousScrollRectangeChanged2 = mPreviousScrollRectangle != rectangleF
+                    bool isScrollRectangleChanged = mPreviousScrollRectangle != rectangleF
                         || mPreviousSheetRotation != SheetRotation;
 
                     if (isOffsetEmpty || !vScrollBar.Enabled || preZoom != mZoom
-                        || isPreviousScrollRectangeChanged2)
+                        || isScrollRectangleChanged)
                     {
                         float y;
 
@@ -1613,9 +1611,7 @@ namespace LorveVelEmu
                     break;
             }
 
-            Rectangle rectangle1 = new Rectangle(point, size);
-
-            return rectangle1;
+            return new Rectangle(point, size);
         }
 
         void SetTotalPages(int total)
@@ -1653,9 +1649,7 @@ namespace LorveVelEmu
                     {
                         foreach (var dr in mPresetData)
                         {
-                            var r = dr[definition.Name].ToString();
-
-                            items.Add(r);
+                            items.Add(dr[definition.Name].ToString());
                         }
                     }
                 }
@@ -1794,8 +1788,7 @@ namespace LorveVelEmu
                         }
                         else
                         {
-                            object o = dataRow[definition.Name];
-                            pageString = o.ToString();
+                            pageString = dataRow[definition.Name].ToString();
                         }
                     }
                     else
@@ -2077,8 +2070,7 @@ namespace LorveVelEmu
 
                     if (targetLayout != null && mLayoutReferences != null)
                     {
-                        var layout = mLayoutReferences[targetLayout];
-                        targetLayout.LayoutReference = layout;
+                        targetLayout.LayoutReference = mLayoutReferences[targetLayout];
                     }
                 }
 
@@ -2143,23 +2135,23 @@ namespace LorveVelEmu
                     if (mLayout != null && mLayout.Settings != null && mLayout.Settings.IsEnabledVariableLabel)
                     {   // Automatic adjustment to variable Label
                         IList<LayoutItem> itemList = mLayout.UserItems;
-                        IList<LayoutItem> originalItems = mLayout.UserRelativeItems;
+                        IList<LayoutItem> userRelativeItems = mLayout.UserRelativeItems;
 
-                        List<LayoutItem> relastiveItems = new List<LayoutItem>();
+                        List<LayoutItem> immutableItems = new List<LayoutItem>();
                         foreach (LayoutItem item in itemList)
                         {
                             // Items that are not in UserRelativeItems are passed to SetSize as the
-                            // relative list.
-                            if (!originalItems.Contains(item))
+                            // excluded list.
+                            if (!userRelativeItems.Contains(item))
                             {
-                                relastiveItems.Add(item);
+                                immutableItems.Add(item);
                             }
                         }
-                        relastiveItems.AsReadOnly();
+                        immutableItems.AsReadOnly();
 
                         foreach (LayoutItem item in itemList)
                         {
-                            item.SetSize(mEditMode, mCurrentPage, relastiveItems, false, originalItems, true);
+                            item.SetSize(mEditMode, mCurrentPage, immutableItems, false, userRelativeItems, true);
                         }
 
                         mLayout.VarilableSheetHeightChange(mEditMode);
