@@ -387,18 +387,18 @@ namespace SylaRio
 					case FormThemeTypes.Layout:
 					case FormThemeTypes.HeadLabel:
 					case FormThemeTypes.TailLabel:
-						bool flag;
+						bool validated;
 						// An open text editor is validated first; if validation fails, the
 						// previous theme is restored and no control is changed.
 						if (this.textBoxInput.Visible)
 						{
-							flag = Validate();
+							validated = Validate();
 						}
 						else
 						{
-							flag = true;
+							validated = true;
 						}
-						if (flag)
+						if (validated)
 						{
 							// Trackers belong to the screen being left, so the selection is
 							// cleared before the layout view is shown again.
@@ -422,16 +422,16 @@ namespace SylaRio
 						}
 						break;
 					case FormThemeTypes.Input:
-						bool flag2;
+						bool inputValidated;
 						if (this.textBoxInput.Visible)
 						{
-							flag2 = Validate();
+							inputValidated = Validate();
 						}
 						else
 						{
-							flag2 = true;
+							inputValidated = true;
 						}
-						if (flag2)
+						if (inputValidated)
 						{
 							this.mListTracker.Clear();
 							((MdiMainFrame)this.ParentForm).SetDesignMode(MdiMainFrame.LayoutObjectType.None);
@@ -659,7 +659,7 @@ namespace SylaRio
 
 		private void OnSelectedItemChanged()
 		{
-			var handler = this.mNotifyHandler3;
+			var handler = this.mSelectedItemChangedHandler;
 			if (handler != null)
 			{
 				EventArgs args = new EventArgs();
@@ -668,7 +668,7 @@ namespace SylaRio
 		}
 		private void OnPropertyItemChanged()
 		{
-			var handler = this.mNotifyHandler4;
+			var handler = this.mPropertyItemChangedHandler;
 			if (handler != null)
 			{
 				EventArgs args = new EventArgs();
@@ -677,7 +677,7 @@ namespace SylaRio
 		}
 		private void OnCopyObject()
 		{
-			var handler = this.mNotifyHandler5;
+			var handler = this.mCopyObjectHandler;
 			if (handler != null)
 			{
 				EventArgs args = new EventArgs();
@@ -706,7 +706,7 @@ namespace SylaRio
 
 		private void OnEnterDirectInput()
 		{
-			var handler = this.mNotifyHandler6;
+			var handler = this.mEnterDirectInputHandler;
 			if (handler != null)
 			{
 				var args = new EventArgs();
@@ -716,7 +716,7 @@ namespace SylaRio
 
 		private void OnLeaveDirectInput()
 		{
-			var handler = this.mNotifyHandler7;
+			var handler = this.mLeaveDirectInputHandler;
 			if (handler != null)
 			{
 				var args = new EventArgs();

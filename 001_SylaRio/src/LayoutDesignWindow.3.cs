@@ -14,18 +14,18 @@ namespace SylaRio
     {
         public event EventHandler SelectedItemChanged
         {
-            add { mNotifyHandler3 += value; }
-            remove { mNotifyHandler3 -= value; }
+            add { mSelectedItemChangedHandler += value; }
+            remove { mSelectedItemChangedHandler -= value; }
         }
         public event EventHandler PropertyItemChanged
         {
-            add { mNotifyHandler4 += value; }
-            remove { mNotifyHandler4 -= value; }
+            add { mPropertyItemChangedHandler += value; }
+            remove { mPropertyItemChangedHandler -= value; }
         }
         public event EventHandler CopyObject
         {
-            add { mNotifyHandler5 += value; }
-            remove { mNotifyHandler5 -= value; }
+            add { mCopyObjectHandler += value; }
+            remove { mCopyObjectHandler -= value; }
         }
         public event EventHandler<Events.OpenLayoutSettingsEventArgs> OpenLayoutSettingRequest
         {
@@ -39,13 +39,13 @@ namespace SylaRio
         }
         public event EventHandler EnterDirectInput
         {
-            add { mNotifyHandler6 += value; }
-            remove { mNotifyHandler6 -= value; }
+            add { mEnterDirectInputHandler += value; }
+            remove { mEnterDirectInputHandler -= value; }
         }
         public event EventHandler LeaveDirectInput
         {
-            add { mNotifyHandler7 += value; }
-            remove { mNotifyHandler7 -= value; }
+            add { mLeaveDirectInputHandler += value; }
+            remove { mLeaveDirectInputHandler -= value; }
         }
 
         #region サムネールのアイコン

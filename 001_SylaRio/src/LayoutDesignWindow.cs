@@ -198,11 +198,11 @@ namespace SylaRio
 
         private EventHandler mNotifyHandler2;
 
-        private EventHandler mNotifyHandler3;
+        private EventHandler mSelectedItemChangedHandler;
 
-        private EventHandler mNotifyHandler4;
+        private EventHandler mPropertyItemChangedHandler;
 
-        private EventHandler mNotifyHandler5;
+        private EventHandler mCopyObjectHandler;
 
         /// <summary>
         /// Typed handler whose arguments carry the layout settings request.
@@ -214,9 +214,9 @@ namespace SylaRio
         /// </summary>
         private EventHandler<CreateTableEventArgs> mCreateTableHandler;
 
-        private EventHandler mNotifyHandler6;
+        private EventHandler mEnterDirectInputHandler;
 
-        private EventHandler mNotifyHandler7;
+        private EventHandler mLeaveDirectInputHandler;
 
         #endregion
     }

@@ -779,19 +779,19 @@ namespace SylaRio
                 if (InputMode == PresetInputModes.List)
                 {
                     IList<DataGridViewColumn> columns = this.SelectedColumns;
-                    // flag1 means some selected column wraps and flag2 means some does not. Both
-                    // set gives an indeterminate check mark.
-                    bool flag1 = false;
-                    bool flag2 = false;
+                    // A mix of wrapped and unwrapped selected columns gives an indeterminate check
+                    // mark.
+                    bool anyWrapped = false;
+                    bool anyNotWrapped = false;
                     foreach (DataGridViewColumn column in columns)
                     {
                         if (column.DefaultCellStyle.WrapMode == DataGridViewTriState.True)
                         {
-                            flag1 = true;
+                            anyWrapped = true;
                         }
                         else
                         {
-                            flag2 = true;
+                            anyNotWrapped = true;
                         }
                     }
 
@@ -807,15 +807,15 @@ namespace SylaRio
                     CheckState checkState;
                     // The item is enabled only if a column other than the number column remains in
                     // the selection.
-                    if (columns.Count > 0 && (flag1 || flag2))
+                    if (columns.Count > 0 && (anyWrapped || anyNotWrapped))
                     {
-                        if (flag1 && flag2)
+                        if (anyWrapped && anyNotWrapped)
                         {
                             checkState = CheckState.Indeterminate;
                         }
                         else
                         {
-                            checkState = flag1 ? CheckState.Checked : CheckState.Unchecked;
+                            checkState = anyWrapped ? CheckState.Checked : CheckState.Unchecked;
                         }
                         enabled = true;
                     }

@@ -604,7 +604,7 @@ namespace SylaRio
 		{
 			// Copying the handler to a local keeps the null check and the call on the same
 			// delegate even if a subscriber detaches in between.
-			EventHandler<CloseLayoutFormEventArgs> handler = bq;
+			EventHandler<CloseLayoutFormEventArgs> handler = mCloseLayoutFormRequestHandler;
 			if (handler != null)
 			{
 				handler(this, new CloseLayoutFormEventArgs(projectLayout));

@@ -954,7 +954,7 @@ namespace SylaRio
         {
             // The handler is copied to a local first, so it cannot become null between the check
             // and the call.
-            EventHandler handler = bp;
+            EventHandler handler = mLayoutCreatedHandler;
             if (handler != null)
             {
                 handler(this, new EventArgs());

@@ -115,12 +115,12 @@ namespace SylaRio
         /// <summary>
         /// CloseLayoutFormRequest イベント
         /// </summary>
-        private EventHandler<CloseLayoutFormEventArgs> bq;
+        private EventHandler<CloseLayoutFormEventArgs> mCloseLayoutFormRequestHandler;
 
         /// <summary>
         /// LayoutCreated イベント
         /// </summary>
-        private EventHandler bp;
+        private EventHandler mLayoutCreatedHandler;
         #endregion
 
         /// <summary>
@@ -128,8 +128,8 @@ namespace SylaRio
         /// </summary>
         public event EventHandler LayoutCreated
         {
-            add { this.bp += value; }
-            remove { this.bp -= value; }
+            add { this.mLayoutCreatedHandler += value; }
+            remove { this.mLayoutCreatedHandler -= value; }
         }
 
         /// <summary>

@@ -30,8 +30,8 @@ namespace SylaRio
 
         public event EventHandler<CloseLayoutFormEventArgs> CloseLayoutFormRequest
         {
-            add { this.bq += value; }
-            remove { this.bq -= value; }
+            add { this.mCloseLayoutFormRequestHandler += value; }
+            remove { this.mCloseLayoutFormRequestHandler -= value; }
         }
 
         public PresetDataEntryDialog(DalleTro.Projects.Project project, IProgress progress)
