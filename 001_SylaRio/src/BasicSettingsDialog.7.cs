@@ -62,12 +62,12 @@ namespace SylaRio
                 // the same default height.
                 if (this.mType == BasicSettingsDialog.SettingTypes.LayoutDefault || this.mType == BasicSettingsDialog.SettingTypes.ProjectConvert)
                 {
-                    heightOfMM = (decimal)sheetInfo.HeightDefault;
-                    widthOfMM = (decimal)sheetInfo.WidthDefault;
-                    section1HeightOfMM = (decimal)sheetInfo.SectionHeightDefault;
-                    section2HeightOfMM = (decimal)sheetInfo.SectionHeightDefault;
-                    section3HeightOfMM = (decimal)sheetInfo.SectionHeightDefault;
-                    section4HeightOfMM = (decimal)sheetInfo.SectionHeightDefault;
+                    heightOfMM = sheetInfo.HeightDefault;
+                    widthOfMM = sheetInfo.WidthDefault;
+                    section1HeightOfMM = sheetInfo.SectionHeightDefault;
+                    section2HeightOfMM = sheetInfo.SectionHeightDefault;
+                    section3HeightOfMM = sheetInfo.SectionHeightDefault;
+                    section4HeightOfMM = sheetInfo.SectionHeightDefault;
                 }
                 else
                 {
@@ -86,12 +86,12 @@ namespace SylaRio
                     // values in millimetres fall back to what the settings already hold.
                     if (printerSheet != null)
                     {
-                        heightOfMM = (decimal)printerSheet.Height;
-                        widthOfMM = (decimal)printerSheet.Width;
-                        section1HeightOfMM = (decimal)printerSheet.Section1Height;
-                        section2HeightOfMM = (decimal)printerSheet.Section2Height;
-                        section3HeightOfMM = (decimal)printerSheet.Section3Height;
-                        section4HeightOfMM = (decimal)printerSheet.Section4Height;
+                        heightOfMM = printerSheet.Height;
+                        widthOfMM = printerSheet.Width;
+                        section1HeightOfMM = printerSheet.Section1Height;
+                        section2HeightOfMM = printerSheet.Section2Height;
+                        section3HeightOfMM = printerSheet.Section3Height;
+                        section4HeightOfMM = printerSheet.Section4Height;
                     }
                     else
                     {

@@ -421,7 +421,7 @@ namespace SylaRio
             // 選択された項目名称と異なっている場合は処理を行う
             string currFieldName = string.Empty;
             LayoutInput input = this.mLayout.GetInput();
-            Object item = ((IList<Object>)input.Items)[currentNo - 1];
+            Object item = input.Items[currentNo - 1];
             if (!(item is LayoutInputDisplay))
                 return;
 
@@ -856,7 +856,7 @@ namespace SylaRio
 
                 // The rebuild must come first, because the new display has no rows until then.
                 this.SetInputGrid();
-                this.SelectInputGridCell(((IList<Object>)input.Items).IndexOf(inputDisplay) + 1, 0, 
+                this.SelectInputGridCell(input.Items.IndexOf(inputDisplay) + 1, 0, 
                     dataGridViewComboBoxColumnField);
             }
             catch (Exception ex)
@@ -902,7 +902,7 @@ namespace SylaRio
                     // last item. Example: deleting item 5 of 5 leaves 4 and selects 4, while
                     // deleting item 2 of 5 selects the new item 2. With no items left, nothing is
                     // selected.
-                    int toBeSelected = Math.Min(currentNo, ((IList<Object>)input.Items).Count);
+                    int toBeSelected = Math.Min(currentNo, input.Items.Count);
 
                     this.SetInputGrid();
                     this.SelectInputGridRow(toBeSelected);

@@ -327,7 +327,7 @@ namespace SylaRio
 
 				try
 				{
-					ProjectTemplate projectTemplate = project.CreateTemplateFromIssue((ProjectLayout)projectLayout);
+					ProjectTemplate projectTemplate = project.CreateTemplateFromIssue(projectLayout);
 
 					// The new template keeps no loaded layout once that layout is saved, so only
 					// unsaved content stays held in memory.

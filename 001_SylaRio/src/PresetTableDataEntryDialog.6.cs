@@ -83,7 +83,7 @@ namespace SylaRio
                 // The view is copied into a list so that IndexOf gives each imported row's
                 // position among the rows the check sees. The barcode dictionary is built from the
                 // same set of rows.
-                foreach (DataRowView rowView in (DataView)dataView)
+                foreach (DataRowView rowView in dataView)
                 {
                     rows.Add(rowView.Row);
                 }

@@ -201,7 +201,7 @@ namespace SylaRio
             decimal newValue = sender.Value;
             // Boxes are matched by reference, since several boxes share this handler. Where two
             // boxes are listed together, both edit the same property.
-            if ((object)sender == (object)this.numericUpDownItemNo)
+            if (sender == this.numericUpDownItemNo)
             {
                 if (obj is ProjectLayout)
                 {
@@ -229,7 +229,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownAddAndSubSequenceValue)
+            else if (sender == this.numericUpDownAddAndSubSequenceValue)
             {
                 // A step of zero is ignored entirely. oldValue then stays 0 and equals newValue,
                 // so no change is reported.
@@ -260,7 +260,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.nupInputLength)
+            else if (sender == this.nupInputLength)
             {
                 LayoutItemField field = obj as LayoutItemField;
                 if (field != null)
@@ -311,7 +311,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownMaximumSequenceValue)
+            else if (sender == this.numericUpDownMaximumSequenceValue)
             {
                 LayoutItemSequence sequence = obj as LayoutItemSequence;
                 if (sequence != null)
@@ -340,7 +340,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownMinimumSequenceValue)
+            else if (sender == this.numericUpDownMinimumSequenceValue)
             {
                 LayoutItemSequence sequence = obj as LayoutItemSequence;
                 if (sequence != null)
@@ -367,7 +367,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.nupFontPitch || (object)sender == (object)this.numericUpDownFontPitchDateTime)
+            else if (sender == this.nupFontPitch || sender == this.numericUpDownFontPitchDateTime)
             {
                 LayoutItemField field = obj as LayoutItemField;
                 if (field != null)
@@ -383,7 +383,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownBarHeight)
+            else if (sender == this.numericUpDownBarHeight)
             {
                 LayoutItemBarcode barcode = obj as LayoutItemBarcode;
                 if (barcode != null)
@@ -393,7 +393,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.nupBarWidth)
+            else if (sender == this.nupBarWidth)
             {
                 LayoutItemBarcode barcode = obj as LayoutItemBarcode;
                 if (barcode != null)
@@ -413,7 +413,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.nupCelSize)
+            else if (sender == this.nupCelSize)
             {
                 LayoutItemBarcode barcode = obj as LayoutItemBarcode;
                 if (barcode != null)
@@ -423,7 +423,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownSizeHeight || (object)sender == (object)this.numericUpDownGraphicSizeHeight)
+            else if (sender == this.numericUpDownSizeHeight || sender == this.numericUpDownGraphicSizeHeight)
             {
                 LayoutItem item = obj as LayoutItem;
                 if (item != null)
@@ -433,7 +433,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownSizeWidth || (object)sender == (object)this.numericUpDownGraphicSizeWidth)
+            else if (sender == this.numericUpDownSizeWidth || sender == this.numericUpDownGraphicSizeWidth)
             {
                 LayoutItem item = obj as LayoutItem;
                 if (item != null)
@@ -443,7 +443,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownGraphicSizeHeightPercent)
+            else if (sender == this.numericUpDownGraphicSizeHeightPercent)
             {
                 LayoutItemGraphic graphic = obj as LayoutItemGraphic;
                 if (graphic != null)
@@ -455,7 +455,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownGraphicSizeWidthPercent)
+            else if (sender == this.numericUpDownGraphicSizeWidthPercent)
             {
                 LayoutItemGraphic graphic = obj as LayoutItemGraphic;
                 if (graphic != null)
@@ -465,7 +465,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownLineLength)
+            else if (sender == this.numericUpDownLineLength)
             {
                 LayoutItemLine line = obj as LayoutItemLine;
                 if (line != null)
@@ -475,7 +475,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownLineWidth)
+            else if (sender == this.numericUpDownLineWidth)
             {
                 LayoutItemLine line = obj as LayoutItemLine;
                 if (line != null)
@@ -485,7 +485,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownFrameCornerRadius)
+            else if (sender == this.numericUpDownFrameCornerRadius)
             {
                 LayoutItemFrame frame = obj as LayoutItemFrame;
                 if (frame != null)
@@ -495,7 +495,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownFrameWidth)
+            else if (sender == this.numericUpDownFrameWidth)
             {
                 LayoutItemFrame frame = obj as LayoutItemFrame;
                 if (frame != null)
@@ -505,7 +505,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownTableSizeHeight)
+            else if (sender == this.numericUpDownTableSizeHeight)
             {
                 LayoutItemTable table = obj as LayoutItemTable;
                 if (table != null)
@@ -515,7 +515,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownTableSizeWidth)
+            else if (sender == this.numericUpDownTableSizeWidth)
             {
                 LayoutItemTable table = obj as LayoutItemTable;
                 if (table != null)
@@ -525,7 +525,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownTableCornerRadius)
+            else if (sender == this.numericUpDownTableCornerRadius)
             {
                 LayoutItemTable table = obj as LayoutItemTable;
                 if (table != null)
@@ -535,7 +535,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownRowCount)
+            else if (sender == this.numericUpDownRowCount)
             {
                 LayoutItemTable table = obj as LayoutItemTable;
                 if (table != null)
@@ -545,7 +545,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownColumnCount)
+            else if (sender == this.numericUpDownColumnCount)
             {
                 LayoutItemTable table = obj as LayoutItemTable;
                 if (table != null)
@@ -555,7 +555,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownTableHorizontalLinePosition)
+            else if (sender == this.numericUpDownTableHorizontalLinePosition)
             {
                 LayoutItemTable table = obj as LayoutItemTable;
                 if (table != null)
@@ -572,7 +572,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownTableVerticalLinePosition)
+            else if (sender == this.numericUpDownTableVerticalLinePosition)
             {
                 LayoutItemTable table = obj as LayoutItemTable;
                 if (table != null)
@@ -586,7 +586,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownTableHorizontalLineWidth)
+            else if (sender == this.numericUpDownTableHorizontalLineWidth)
             {
                 LayoutItemTable table = obj as LayoutItemTable;
                 if (table != null)
@@ -596,7 +596,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownTableVerticalLineWidth)
+            else if (sender == this.numericUpDownTableVerticalLineWidth)
             {
                 LayoutItemTable table = obj as LayoutItemTable;
                 if (table != null)
@@ -606,7 +606,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownTableFrameLineWidth)
+            else if (sender == this.numericUpDownTableFrameLineWidth)
             {
                 LayoutItemTable table = obj as LayoutItemTable;
                 if (table != null)
@@ -616,7 +616,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDownAdditionalValue || (object)sender == (object)this.numericUpDownAdditionalValueAddValueReference)
+            else if (sender == this.numericUpDownAdditionalValue || sender == this.numericUpDownAdditionalValueAddValueReference)
             {
                 LayoutItemDateTime dateTime = obj as LayoutItemDateTime;
                 if (dateTime != null)
@@ -626,7 +626,7 @@ namespace SylaRio
                 }
             }
 
-            else if ((object)sender == (object)this.numericUpDown1)
+            else if (sender == this.numericUpDown1)
             {
                 //DialogTextBoxの印刷枚数
                 ProjectLayout layout = obj as ProjectLayout;
@@ -660,7 +660,7 @@ namespace SylaRio
                 OnPropertyValueChanged();
                 // A changed item number also affects the project window's list, so that window is
                 // refreshed as well.
-                if ((object)sender == (object)this.numericUpDownItemNo)
+                if (sender == this.numericUpDownItemNo)
                 {
                     OnProjecWindowUpdateForPropertyValueChanged();
                 }

@@ -457,7 +457,7 @@ namespace SylaRio
                 // Only price fields have a currency format. For any other selection, the box is
                 // reset by reloading the panel.
                 LayoutItemPrice priceField = CurrentObject as LayoutItemPrice;
-                string currencyFormat = (string)(cmbDisplayFormat.SelectedItem as string);
+                string currencyFormat = cmbDisplayFormat.SelectedItem as string;
 
                 if ((priceField == null) || (currencyFormat == null))
                 {
@@ -577,7 +577,7 @@ namespace SylaRio
                 LayoutItemBarcode barcodeField = CurrentObject as LayoutItemBarcode;
                 // Start and stop characters are stored as the selected strings, without
                 // conversion.
-                string startChar = (string)(cmbStartChar.SelectedItem as string);
+                string startChar = cmbStartChar.SelectedItem as string;
 
                 if ((barcodeField == null) || (startChar == null))
                 {
@@ -611,7 +611,7 @@ namespace SylaRio
                 if (this.mDataLoading) { return; }
 
                 LayoutItemBarcode barcodeField = CurrentObject as LayoutItemBarcode;
-                string endChar = (string)(cmbEndChar.SelectedItem as string);
+                string endChar = cmbEndChar.SelectedItem as string;
 
                 if ((barcodeField == null) || (endChar == null))
                 {
@@ -645,7 +645,7 @@ namespace SylaRio
                 if (this.mDataLoading) { return; }
 
                 LayoutItemBarcode barcodeField = CurrentObject as LayoutItemBarcode;
-                object errorLevel = (object)(cmbErrorLevel.SelectedItem);
+                object errorLevel = cmbErrorLevel.SelectedItem;
 
                 // Only an actual QR_ErrorCollectionTypes item is applied. Anything else resets the
                 // controls.
@@ -758,7 +758,7 @@ namespace SylaRio
                 if (this.mDataLoading) { return; }
 
                 LayoutItemLine lineField = CurrentObject as LayoutItemLine;
-                object lineDirection = (object)(comboBoxLineDirection.SelectedItem);
+                object lineDirection = comboBoxLineDirection.SelectedItem;
 
                 if ((lineField == null) || !(lineDirection is LineDirectionTypes))
                 {
@@ -904,7 +904,7 @@ namespace SylaRio
                 if (this.mDataLoading) { return; }
 
                 LayoutItemDateTime dateTimeField = CurrentObject as LayoutItemDateTime;
-                object dateFormat = (object)(comboBoxDateFormat.SelectedItem);
+                object dateFormat = comboBoxDateFormat.SelectedItem;
 
                 // Date and time formats are DateTimeFormatItem objects. Change detection uses !=
                 // on those items, which compares references unless the type defines its own
@@ -941,7 +941,7 @@ namespace SylaRio
                 if (this.mDataLoading) { return; }
 
                 LayoutItemDateTime dateTimeField = CurrentObject as LayoutItemDateTime;
-                object timeFormat = (object)(comboBoxTimeFormat.SelectedItem);
+                object timeFormat = comboBoxTimeFormat.SelectedItem;
 
                 if ((dateTimeField == null) || !(timeFormat is DateTimeFormatItem))
                 {

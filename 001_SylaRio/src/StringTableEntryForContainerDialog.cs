@@ -408,7 +408,7 @@ namespace SylaRio
                     DataGridViewColumn template = columns[columns.Count - 1];
                     column.Width = template.Width;
                     column.SortMode = template.SortMode;
-                    column.DefaultCellStyle = (DataGridViewCellStyle)template.DefaultCellStyle.Clone();
+                    column.DefaultCellStyle = template.DefaultCellStyle.Clone();
                     columns.Add(column);
                 }
                 // 列ヘッダーの文言を設定

@@ -632,7 +632,7 @@ namespace SylaRio.PropertyDataDialog {
                         // Rounded to the 3 decimal places the control shows, with midpoints away
                         // from zero, e.g. 1.2345 becomes 1.235. When the field is disabled, the
                         // control keeps its previous value.
-                        numericUpDownRelativeValue.Value = Math.Round((decimal)relativeValue, 3, MidpointRounding.AwayFromZero);
+                        numericUpDownRelativeValue.Value = Math.Round(relativeValue, 3, MidpointRounding.AwayFromZero);
                     }
                 } else {
                     //フォント関係

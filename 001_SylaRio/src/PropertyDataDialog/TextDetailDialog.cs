@@ -1775,7 +1775,7 @@ namespace SylaRio.PropertyDataDialog
                         {
                             // Rounded to 3 places away from zero, to match the 3 decimal places of
                             // numericUpDownRelativeValue.
-                            numericUpDownRelativeValue.Value = Math.Round((decimal)mmToAlign, 3, MidpointRounding.AwayFromZero);
+                            numericUpDownRelativeValue.Value = Math.Round(mmToAlign, 3, MidpointRounding.AwayFromZero);
                         }
                     }
                 }
