@@ -1512,7 +1512,7 @@ namespace SylaRio {
                               enabled = false;
                           } else {
                               enabled = false;
-                              string[] delimiter = new string[] { "\t" };
+                              string[] delimiter = new string[] { CLIPBORD_DELIMITER };
                               for (int i = 0; i < lineCount; i++) {
                                   string line = lines[i];
                                   string[] values = line.Split(delimiter, StringSplitOptions.None);
@@ -1720,7 +1720,7 @@ namespace SylaRio {
         // 貼付可能な選択データ
         List<LayoutConditionTableItem> items = new List<LayoutConditionTableItem>();
 
-        string[] delimiter = new string[] { "\t" };
+        string[] delimiter = new string[] { CLIPBORD_DELIMITER };
         int maxNumberOfColumns = dataGridViewConditionTable.Columns.Count - 1;
         for (int i = 0; i < lineCount; i++) {
             string line = lines[i];
