@@ -352,7 +352,7 @@ namespace SylaRio
 					// リグリング形式の種別を構成ファイルの情報に基づき切り替える
 					this.mLayoutSettings.SheetTypeId = sheetFormat.Id;
 
-					// チェックが完了していないチケットもあるので用紙種別が「用紙」、「光学式用紙」、「静電式用紙」「ダイカット」、
+					// 確認が完了していない種別もあるので用紙種別が「用紙」、「光学式用紙」、「静電式用紙」「ダイカット」、
 					// 以外の場合は設定しない(ハンガー紙、一般紙)
 					this.mLayoutSettings.SheetType = sheetFormat.SheetType;
 					// Both branches end up assigning sheetFormat.SheetType, so the assignment
@@ -370,7 +370,7 @@ namespace SylaRio
 
 					// This reselects the stored sensor type in the combo box before the candidate
 					// list is rebuilt further down.
-					comboBoxSensorType.SelectedItem = this.mLayoutSettings.SensorType;	// Bug4889対応: センサ種類の変更を反映
+					comboBoxSensorType.SelectedItem = this.mLayoutSettings.SensorType;	// センサ種類の変更を反映
 
 					// 行間切りなしモードの設定が指定されている場合
 					if (sheetFormat.IsSpecifiedNonSeparatorLabel) {

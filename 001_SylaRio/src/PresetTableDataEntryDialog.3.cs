@@ -420,12 +420,12 @@ namespace SylaRio
 					return;
 				}
 
-				//SearchBarcodeを別画面で修正してOKボタンを押下した時にValidatedが走りバーコード検索範囲チェックが走るように修正（システム2 #47881）
+				//SearchBarcodeを別画面で修正してOKボタンを押下した時にValidatedが走りバーコード検索範囲チェックが走るように修正
 				//検索バーコードが変更になった時はバリデートを追加する
 				
 				value = this.mPresetTable.GetSearchBarcodeString(drw.Row, null);
 
-				String strdrdefNm = "";//2013/03/22 ローカルGIV不具合対応 DefinitionTypeを検索バーコードに変更した場合、エラーが出るように変更
+				String strdrdefNm = "";// DefinitionTypeを検索バーコードに変更した場合、エラーが出るように変更
 
 				// The name of the search barcode column comes from the table definition or from
 				// the record and selected layout, depending on the project's search barcode mode.
@@ -441,7 +441,7 @@ namespace SylaRio
 				}
 
 				bool isSearchBarcode = false;
-				if(!string.IsNullOrEmpty(colNmChk[0]))//2013/03/22 ローカルGIV不具合対応
+				if(!string.IsNullOrEmpty(colNmChk[0]))
 				{
 					isSearchBarcode = (colNmChk[0] == strdrdefNm);
 				}

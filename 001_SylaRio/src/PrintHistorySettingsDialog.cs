@@ -1037,7 +1037,7 @@ namespace SylaRio
 
 					if (canInsert)
 					{
-						//レイアウトデータに各時刻項目がないときも、基準日付項目は常に選択可能。(#429)
+						//レイアウトデータに各時刻項目がないときも、基準日付項目は常に選択可能。
 						var layoutItemBaseDate = layoutItemField as DalleTro.Elements.LayoutItemBaseDate;
 						fieldString = layoutItemBaseDate.Text;
 						result = DalleTro.Edit.EditField.EditResultType.Normal;

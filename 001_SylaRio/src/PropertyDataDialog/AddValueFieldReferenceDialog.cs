@@ -1194,7 +1194,7 @@ namespace SylaRio.PropertyDataDialog
         #endregion
         /// <summary>
         /// â¡éZãÊï™ägópã@î\Ç™égópâ¬é˛Ç∆Ç»ÇÈÇÊÇ§Ç…Ç≥ÇÜåÎí¥
-        /// â¡éZãÊï™⁄ÈÈか≈ñ˚ÇΩÇ≥ÇÍÇÈçÄñ⁄√@í«â¡ #218 start
+        /// â¡éZãÊï™⁄ÈÈか≈ñ˚ÇΩÇ≥ÇÍÇÈçÄñ⁄√@í«â¡
         /// å≈íË âÊñ  ÇÃÅuÉ`ÉFÉbÉNÅvÉ{ÉbÉNÉXÇÕÅAâÊñ Ç…ç⁄êAÇ≥ÇÍÇƒÇ¢ÇΩÇÁÅAÅ`
         /// </summary>
         /// <param name="dateTime"></param>
