@@ -1170,8 +1170,7 @@ namespace SylaRio
                 }
             }
             // Either definition file is enough to count as present.
-            bool result = isExists || isExists2;
-            return result;
+            return isExists || isExists2;
         }
         #endregion // メソッド
 

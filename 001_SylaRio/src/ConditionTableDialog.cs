@@ -1461,8 +1461,7 @@ namespace SylaRio {
     /// <returns>コピー許可があるか</returns>
     private bool IsEnabledCopy {
       get {
-        bool enabled = IsEnabledCut;
-        return enabled;
+        return IsEnabledCut;
       }
     }
 

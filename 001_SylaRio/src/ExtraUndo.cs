@@ -107,8 +107,7 @@ namespace SylaRio
 
         public bool CanUndoOperation()
         {
-            bool can = ( mUndoBuf.Count > 0 );
-            return can;
+            return ( mUndoBuf.Count > 0 );
         }
 
         /// <summary>
@@ -131,8 +130,7 @@ namespace SylaRio
 
         public bool CanRedoOperation()
         {
-            bool can = ( mRedoBuf.Count > 0 );
-            return can;
+            return ( mRedoBuf.Count > 0 );
         }
 
         /// <summary>

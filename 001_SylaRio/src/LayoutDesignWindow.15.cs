@@ -642,8 +642,7 @@ namespace SylaRio
 			var handler = ThemeChanged;
 			if (handler != null)
 			{
-				EventArgs e = new EventArgs();
-				handler(this, e);
+				handler(this, new EventArgs());
 			}
 		}
 
@@ -652,8 +651,7 @@ namespace SylaRio
 			var handler = this.AfterSelect;
 			if (handler != null)
 			{
-				var args = new EventArgs();
-				handler(this, args);
+				handler(this, new EventArgs());
 			}
 		}
 
@@ -662,8 +660,7 @@ namespace SylaRio
 			var handler = this.mSelectedItemChangedHandler;
 			if (handler != null)
 			{
-				EventArgs args = new EventArgs();
-				handler(this, args);
+				handler(this, new EventArgs());
 			}
 		}
 		private void OnPropertyItemChanged()
@@ -671,8 +668,7 @@ namespace SylaRio
 			var handler = this.mPropertyItemChangedHandler;
 			if (handler != null)
 			{
-				EventArgs args = new EventArgs();
-				handler(this, args);
+				handler(this, new EventArgs());
 			}
 		}
 		private void OnCopyObject()
@@ -680,8 +676,7 @@ namespace SylaRio
 			var handler = this.mCopyObjectHandler;
 			if (handler != null)
 			{
-				EventArgs args = new EventArgs();
-				handler(this, args);
+				handler(this, new EventArgs());
 			}
 		}
 		private void OnOpenLayoutSettingRequest(ProjectLayout projectLayout)
@@ -689,8 +684,7 @@ namespace SylaRio
 			var handler = this.mOpenLayoutSettingsHandler;
 			if (handler != null)
 			{
-				var e = new OpenLayoutSettingsEventArgs(projectLayout);
-				handler(this, e);
+				handler(this, new OpenLayoutSettingsEventArgs(projectLayout));
 			}
 		}
 
@@ -699,8 +693,7 @@ namespace SylaRio
 			var handler = this.mCreateTableHandler;
 			if (handler != null)
 			{
-				var e = new CreateTableEventArgs(tableNo);
-				handler(this, e);
+				handler(this, new CreateTableEventArgs(tableNo));
 			}
 		}
 
@@ -709,8 +702,7 @@ namespace SylaRio
 			var handler = this.mEnterDirectInputHandler;
 			if (handler != null)
 			{
-				var args = new EventArgs();
-				handler(this, args);
+				handler(this, new EventArgs());
 			}
 		}
 
@@ -719,8 +711,7 @@ namespace SylaRio
 			var handler = this.mLeaveDirectInputHandler;
 			if (handler != null)
 			{
-				var args = new EventArgs();
-				handler(this, args);
+				handler(this, new EventArgs());
 			}
 		}
 

@@ -646,8 +646,7 @@ namespace SylaRio
                         break;
                     }
                 }
-                bool enabled = hasGroup;
-                return enabled;
+                return hasGroup;
             }
         }
         public bool IsEnabledMenuRegroup

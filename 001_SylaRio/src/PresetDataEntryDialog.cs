@@ -424,8 +424,7 @@ namespace SylaRio
         {
             get
             {
-                ProjectTemplate t = this.comboBoxTemplate.SelectedItem as ProjectTemplate;
-                return t;
+                return this.comboBoxTemplate.SelectedItem as ProjectTemplate;
             }
         }
 

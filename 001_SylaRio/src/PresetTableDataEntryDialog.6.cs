@@ -905,8 +905,7 @@ namespace SylaRio
                 }
                 else
                 {
-                    var temp = definition.DefinitionType;
-                    if (temp == PresetTableDefinitionTypes.DataSet)
+                    if (definition.DefinitionType == PresetTableDefinitionTypes.DataSet)
                     {
                         isReadOnlyColumn = definition.IsNotWriteble;
                     }

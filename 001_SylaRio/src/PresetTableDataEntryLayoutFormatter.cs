@@ -186,8 +186,7 @@ namespace SylaRio
         #region オーバーライド
         public override string ToString()
         {
-            String retStr = GetLayoutFormat();
-            return retStr;
+            return GetLayoutFormat();
         }
         #endregion
     }

@@ -345,8 +345,7 @@ namespace SylaRio {
             get {
                 // Reports visible only when both the bar and the strip are shown. A hidden status
                 // bar therefore counts as hidden progress even if the bar itself is visible.
-                bool result = toolStripProgressBar.Visible & statusStrip.Visible;
-                return result;
+                return toolStripProgressBar.Visible & statusStrip.Visible;
             }
             set {
                 // Acts only on a real change, so a repeated Show does not overwrite the saved
