@@ -40,19 +40,19 @@ namespace SylaRio {
         }
 
         /// <summary>
-        /// Despite its name, readOnly ends true only when every selected item is a category with no
+        /// onlyEmptyCategories ends true only when every selected item is a category with no
         /// layouts (or preset rows in a preset-table project). Cut and Delete are enabled only in
         /// that case, so only empty categories can be cut or deleted.
         /// </summary>
         private void UpdateCategoryContextMenu() {
-            bool readOnly = false;
+            bool onlyEmptyCategories = false;
             // The loop stops at the first item that fails the test. A non-category item or a
             // category with content ends it at false. An empty selection also leaves it false,
             // which disables Cut and Delete.
             foreach (object objSelected in SelectedObjects) {
                 ProjectCategory category = objSelected as ProjectCategory;
                 if (category == null) {
-                    readOnly = false;
+                    onlyEmptyCategories = false;
                 } else {
                     ProjectItemFinder projectFinder = category.ProjectFinder;
                     // Preset-table projects hold preset rows instead of layouts, so emptiness is
@@ -61,30 +61,30 @@ namespace SylaRio {
                         IList<DataRow> rows = category.PresetRows;
                         // A null collection counts the same as an empty one.
                         if (rows == null) {
-                            readOnly = true;
+                            onlyEmptyCategories = true;
                         } else {
-                            readOnly = rows.Count <= 0;
+                            onlyEmptyCategories = rows.Count <= 0;
                         }
                     } else {
                         IList<ProjectLayout> layouts = category.Layouts;
                         if (layouts == null) {
-                            readOnly = true;
+                            onlyEmptyCategories = true;
                         } else {
-                            readOnly = layouts.Count <= 0;
+                            onlyEmptyCategories = layouts.Count <= 0;
                         }
                     }
                 }
-                if (!readOnly) {
+                if (!onlyEmptyCategories) {
                     //1つでも条件を満たさなければfalseになるため。
                     break;
                 }
             }
 
-            bool availableCut = readOnly;
+            bool availableCut = onlyEmptyCategories;
             // Copy never changes the project, so it is always enabled, even for read-only
             // projects.
             bool availableCopy = true;
-            bool availableDelete = readOnly;
+            bool availableDelete = onlyEmptyCategories;
 
             toolStripMenuItemCategoryCut.Enabled = availableCut;
             toolStripMenuItemCategoryCopy.Enabled = availableCopy;

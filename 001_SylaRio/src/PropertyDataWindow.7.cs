@@ -884,14 +884,14 @@ namespace SylaRio
                                         break;
                                 }
                             }
-                            // Despite its name, ocr is true only for a barcode item whose OCR flag
+                            // barcodeWithoutOcr is true only for a barcode item whose OCR flag
                             // is off. For any other item it is false, so the notice can still be
                             // shown.
-                            var ocr = item is LayoutItemBarcode bItem && !bItem.OCR;
+                            var barcodeWithoutOcr = item is LayoutItemBarcode bItem && !bItem.OCR;
                             // Scalable fonts are left out of the filling warning.
                             if (!item.IsScalableFont)
                             {
-                                if (filling && !ocr)
+                                if (filling && !barcodeWithoutOcr)
                                 {
                                     MessageBox.Show(Language.MessageString.FillingRightAndProportional, Properties.Settings.Default.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                 }

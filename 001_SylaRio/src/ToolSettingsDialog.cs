@@ -1620,12 +1620,12 @@ namespace SylaRio
         {
             Properties.Settings ss = Properties.Settings.Default;
 
-            // Despite its name, this flag keeps the SAS tab for ELabeDesigner and removes it for
+            // The SAS tab is kept for ELabeDesigner and removed for
             // every other tool type.
-            bool isHiddenPresetTable = (ss.ToolType == Properties.ToolTypes.ELabeDesigner);
+            bool showsSasTab = (ss.ToolType == Properties.ToolTypes.ELabeDesigner);
 
             // SAS案内データ転送設定を隠す
-            if (!isHiddenPresetTable)
+            if (!showsSasTab)
             {
                 this.tabControlToolSettings.TabPages.Remove(this.tabPageSas);
             }
