@@ -387,18 +387,18 @@ namespace SylaRio
 					case FormThemeTypes.Layout:
 					case FormThemeTypes.HeadLabel:
 					case FormThemeTypes.TailLabel:
-						bool flag;
+						bool validated;
 						// An open text editor is validated first; if validation fails, the
 						// previous theme is restored and no control is changed.
 						if (this.textBoxInput.Visible)
 						{
-							flag = Validate();
+							validated = Validate();
 						}
 						else
 						{
-							flag = true;
+							validated = true;
 						}
-						if (flag)
+						if (validated)
 						{
 							// Trackers belong to the screen being left, so the selection is
 							// cleared before the layout view is shown again.
@@ -422,16 +422,16 @@ namespace SylaRio
 						}
 						break;
 					case FormThemeTypes.Input:
-						bool flag2;
+						bool inputValidated;
 						if (this.textBoxInput.Visible)
 						{
-							flag2 = Validate();
+							inputValidated = Validate();
 						}
 						else
 						{
-							flag2 = true;
+							inputValidated = true;
 						}
-						if (flag2)
+						if (inputValidated)
 						{
 							this.mListTracker.Clear();
 							((MdiMainFrame)this.ParentForm).SetDesignMode(MdiMainFrame.LayoutObjectType.None);
@@ -642,8 +642,7 @@ namespace SylaRio
 			var handler = ThemeChanged;
 			if (handler != null)
 			{
-				EventArgs e = new EventArgs();
-				handler(this, e);
+				handler(this, new EventArgs());
 			}
 		}
 
@@ -652,36 +651,32 @@ namespace SylaRio
 			var handler = this.AfterSelect;
 			if (handler != null)
 			{
-				var args = new EventArgs();
-				handler(this, args);
+				handler(this, new EventArgs());
 			}
 		}
 
 		private void OnSelectedItemChanged()
 		{
-			var handler = this.mNotifyHandler3;
+			var handler = this.mSelectedItemChangedHandler;
 			if (handler != null)
 			{
-				EventArgs args = new EventArgs();
-				handler(this, args);
+				handler(this, new EventArgs());
 			}
 		}
 		private void OnPropertyItemChanged()
 		{
-			var handler = this.mNotifyHandler4;
+			var handler = this.mPropertyItemChangedHandler;
 			if (handler != null)
 			{
-				EventArgs args = new EventArgs();
-				handler(this, args);
+				handler(this, new EventArgs());
 			}
 		}
 		private void OnCopyObject()
 		{
-			var handler = this.mNotifyHandler5;
+			var handler = this.mCopyObjectHandler;
 			if (handler != null)
 			{
-				EventArgs args = new EventArgs();
-				handler(this, args);
+				handler(this, new EventArgs());
 			}
 		}
 		private void OnOpenLayoutSettingRequest(ProjectLayout projectLayout)
@@ -689,8 +684,7 @@ namespace SylaRio
 			var handler = this.mOpenLayoutSettingsHandler;
 			if (handler != null)
 			{
-				var e = new OpenLayoutSettingsEventArgs(projectLayout);
-				handler(this, e);
+				handler(this, new OpenLayoutSettingsEventArgs(projectLayout));
 			}
 		}
 
@@ -699,28 +693,25 @@ namespace SylaRio
 			var handler = this.mCreateTableHandler;
 			if (handler != null)
 			{
-				var e = new CreateTableEventArgs(tableNo);
-				handler(this, e);
+				handler(this, new CreateTableEventArgs(tableNo));
 			}
 		}
 
 		private void OnEnterDirectInput()
 		{
-			var handler = this.mNotifyHandler6;
+			var handler = this.mEnterDirectInputHandler;
 			if (handler != null)
 			{
-				var args = new EventArgs();
-				handler(this, args);
+				handler(this, new EventArgs());
 			}
 		}
 
 		private void OnLeaveDirectInput()
 		{
-			var handler = this.mNotifyHandler7;
+			var handler = this.mLeaveDirectInputHandler;
 			if (handler != null)
 			{
-				var args = new EventArgs();
-				handler(this, args);
+				handler(this, new EventArgs());
 			}
 		}
 
