@@ -613,7 +613,7 @@ namespace DalleTro.Projects
                         {
                             Layout layoutReference = layout.LayoutReference;
 
-                            //#1109:real-time-dataが処理されていない
+                            //real-time-dataが処理されていない
                             //（「時刻設定」の「実時間データにする」が選択されている場合）
                             if (SuspectedRealTimeDataOFF)
                             {
@@ -806,7 +806,7 @@ namespace DalleTro.Projects
                                         }
                                         if (isIndexChange)
                                         {
-                                            // #1036 IJ用変換後に #0081_等 として保存
+                                            // IJ用変換後に #0081_等 として保存
                                             string tableName = table.Name;
                                             // The new file name is set before the path is built
                                             // below, so SaveAs writes under the renamed file.
