@@ -92,10 +92,10 @@ namespace DalleTro.Elements
         {
             try
             {
-                TextBox a = sender as TextBox;
-                if (a != null)
+                TextBox textBox = sender as TextBox;
+                if (textBox != null)
                 {
-                    a.SelectAll();
+                    textBox.SelectAll();
                 }
             }
             catch (Exception ex)
@@ -117,12 +117,12 @@ namespace DalleTro.Elements
         {
             try
             {
-                NumericUpDown a = sender as NumericUpDown;
-                if (a != null)
+                NumericUpDown numericUpDown = sender as NumericUpDown;
+                if (numericUpDown != null)
                 {
                     // NumericUpDown has no SelectAll, so the whole displayed text is selected by
                     // range, which lets typing replace the value.
-                    a.Select(0, a.Text.Length);
+                    numericUpDown.Select(0, numericUpDown.Text.Length);
                 }
             }
             catch (Exception ex)
@@ -144,13 +144,13 @@ namespace DalleTro.Elements
         {
             try
             {
-                bool b = checkBoxEnabled.Checked;
+                bool enabled = checkBoxEnabled.Checked;
                 // Click also fires when the state is unchanged, so the comparison avoids a
                 // redundant reload.
-                if (mData.Enabled != b)
+                if (mData.Enabled != enabled)
                 {
-                    mData.Enabled = b;
-                    if (b)
+                    mData.Enabled = enabled;
+                    if (enabled)
                     {
                         if (mData.JoinType == DalleTro.Files.JoinTypes.FieldCopy ||
                             mData.JoinType == DalleTro.Files.JoinTypes.FieldCopyUserDefinition)
@@ -225,23 +225,23 @@ namespace DalleTro.Elements
         {
             try
             {
-                DalleTro.Files.JoinTypes a;
-                if (radioButtonInput.Checked) a = DalleTro.Files.JoinTypes.Input;
-                else if (radioButtonText.Checked) a = DalleTro.Files.JoinTypes.Text;
-                else if (radioButtonBinary.Checked) a = DalleTro.Files.JoinTypes.BinaryData;
-                else if (radioButtonExChar.Checked) a = DalleTro.Files.JoinTypes.ExChar;
-                else if (radioButtonCopy.Checked) a = DalleTro.Files.JoinTypes.FieldCopy;
-                else a = mData.JoinType;
+                DalleTro.Files.JoinTypes joinType;
+                if (radioButtonInput.Checked) joinType = DalleTro.Files.JoinTypes.Input;
+                else if (radioButtonText.Checked) joinType = DalleTro.Files.JoinTypes.Text;
+                else if (radioButtonBinary.Checked) joinType = DalleTro.Files.JoinTypes.BinaryData;
+                else if (radioButtonExChar.Checked) joinType = DalleTro.Files.JoinTypes.ExChar;
+                else if (radioButtonCopy.Checked) joinType = DalleTro.Files.JoinTypes.FieldCopy;
+                else joinType = mData.JoinType;
 
-                if (mData.JoinType != a)
+                if (mData.JoinType != joinType)
                 {
-                    mData.JoinType = a;
+                    mData.JoinType = joinType;
                     if (mData.Enabled)
                     {
                         // Only plain FieldCopy is reachable from the radio buttons, so only that
                         // type gets the zero-fill fallback here. The same rule is applied when the
                         // segment is switched on.
-                        if (a == DalleTro.Files.JoinTypes.FieldCopy && !(mInstance.IsEnabledJoinSpaceFilling))
+                        if (joinType == DalleTro.Files.JoinTypes.FieldCopy && !(mInstance.IsEnabledJoinSpaceFilling))
                         {
                             switch (mData.Filling)
                             {
@@ -279,21 +279,21 @@ namespace DalleTro.Elements
                 {
                 case DalleTro.Files.JoinTypes.BinaryData:
                     {
-                        var a = new System.Text.StringBuilder();
+                        var hexText = new System.Text.StringBuilder();
                         // The stored bytes are rendered the way the text box shows them, two
                         // uppercase hex digits per byte (0x0A, 0xFF gives "0AFF"). Unchanged input
                         // is therefore not parsed again.
-                        foreach (byte b in mData.BinaryData)
+                        foreach (byte dataByte in mData.BinaryData)
                         {
-                            a.Append(b.ToString("X2", CultureInfo.InvariantCulture));  // 16進数
+                            hexText.Append(dataByte.ToString("X2", CultureInfo.InvariantCulture));  // 16進数
                         }
-                        if (a.ToString() != textBoxText.Text)
+                        if (hexText.ToString() != textBoxText.Text)
                         {
-                            string c = LayoutItemField.GetJoinPropertyName(mIndex) + "BinaryData";
-                            PropertyDescriptor d = TypeDescriptorUtility.GetProperty(mInstance, c, false);
+                            string propertyName = LayoutItemField.GetJoinPropertyName(mIndex) + "BinaryData";
+                            PropertyDescriptor property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
                             // Parsing throws on malformed hex. The catch below then cancels
                             // Validating, and mData.BinaryData keeps its previous bytes.
-                            mData.BinaryData = PropertyInputCheck.CheckInputBinaryDataString(textBoxText.Text, mInstance, d);
+                            mData.BinaryData = PropertyInputCheck.CheckInputBinaryDataString(textBoxText.Text, mInstance, property);
                             LoadData();
                         }
                     }
@@ -327,14 +327,14 @@ namespace DalleTro.Elements
         {
             try
             {
-                int a;
-                DalleTro.Projects.ProjectExChar b = (DalleTro.Projects.ProjectExChar)comboBoxExChar.SelectedItem;
+                int exCharNo;
+                DalleTro.Projects.ProjectExChar exChar = (DalleTro.Projects.ProjectExChar)comboBoxExChar.SelectedItem;
                 // An empty selection is stored as number 0.
-                if (b == null) a = 0;
-                else a = b.No;
-                if (mData.ExCharNo != a)
+                if (exChar == null) exCharNo = 0;
+                else exCharNo = exChar.No;
+                if (mData.ExCharNo != exCharNo)
                 {
-                    mData.ExCharNo = a;
+                    mData.ExCharNo = exCharNo;
                     LoadData();
                 }
             }
@@ -357,43 +357,43 @@ namespace DalleTro.Elements
         {
             try
             {
-                string a = (string)comboBoxFieldName.SelectedItem;
+                string displayName = (string)comboBoxFieldName.SelectedItem;
                 // The combo box lists display names while the data keeps the file form of the
-                // name. The lookup just below still uses the display name a.
-                string b = LayoutItemField.ConvertReferenceFieldNameFromDisplayToFile(a, mInstance.LayoutFinder);
-                if (mData.FieldName != b)
+                // name. The lookup just below still uses the display name.
+                string fileName = LayoutItemField.ConvertReferenceFieldNameFromDisplayToFile(displayName, mInstance.LayoutFinder);
+                if (mData.FieldName != fileName)
                 {
-                    mData.FieldName = b;
+                    mData.FieldName = fileName;
                     if (!string.IsNullOrEmpty(mData.FieldName))
                     {
-                        LayoutItemField c = mInstance.LayoutFinder?.GetLayoutItem(a) as LayoutItemField;
-                        int d;
-                        if (c != null)
+                        LayoutItemField field = mInstance.LayoutFinder?.GetLayoutItem(displayName) as LayoutItemField;
+                        int length;
+                        if (field != null)
                         {
-                            d = c.ReferenceFieldLength;
+                            length = field.ReferenceFieldLength;
                             // The default length is the referenced field's length capped at this
                             // join's maximum, with a floor of 1. For example, length 12 with a
                             // maximum of 8 gives 8, and 0 gives 1.
-                            d = Math.Min(d, mInstance.GetJoinFieldCopyLengthMax(mIndex));
-                            if (d <= 0) d = 1;
+                            length = Math.Min(length, mInstance.GetJoinFieldCopyLengthMax(mIndex));
+                            if (length <= 0) length = 1;
                         }
-                        else d = 1;
+                        else length = 1;
                         // Picking a new source field always restarts the copy at position 1.
                         mData.FieldCopyStart = 1;
-                        mData.FieldCopyLength = d;
+                        mData.FieldCopyLength = length;
 
                         // Date/time parts and sequences default to right-aligned zero fill, and
                         // binary fields to no fill. For other field types the previous filling is
                         // kept.
-                        if (c is LayoutItemDateTimePart)  // 項目の型情報で変えちゃう
+                        if (field is LayoutItemDateTimePart)  // 項目の型情報で変えちゃう
                         {
                             mData.Filling = DalleTro.PrinterInfos.FillingTypes.AlignRightWithZero;
                         }
-                        else if (c is LayoutItemSequence)  // 項目の型情報で変えちゃう
+                        else if (field is LayoutItemSequence)  // 項目の型情報で変えちゃう
                         {
                             mData.Filling = DalleTro.PrinterInfos.FillingTypes.AlignRightWithZero;
                         }
-                        else if (c is LayoutItemBinaryData)
+                        else if (field is LayoutItemBinaryData)
                         {
                             mData.Filling = DalleTro.PrinterInfos.FillingTypes.NotFill;
                         }
@@ -425,10 +425,10 @@ namespace DalleTro.Elements
             {
                 // The spinner's range already bounds the value, so the cast to int cannot
                 // overflow.
-                int a = (int)numericUpDownStart.Value;
-                if (mData.FieldCopyStart != a)
+                int start = (int)numericUpDownStart.Value;
+                if (mData.FieldCopyStart != start)
                 {
-                    mData.FieldCopyStart = a;
+                    mData.FieldCopyStart = start;
                     LoadData();
                 }
             }
@@ -453,10 +453,10 @@ namespace DalleTro.Elements
         {
             try
             {
-                int a = (int)numericUpDownLength.Value;
-                if (mData.FieldCopyLength != a)
+                int length = (int)numericUpDownLength.Value;
+                if (mData.FieldCopyLength != length)
                 {
-                    mData.FieldCopyLength = a;
+                    mData.FieldCopyLength = length;
                     LoadData();
                 }
             }
@@ -483,10 +483,10 @@ namespace DalleTro.Elements
                 // The items are boxed FillingTypes values, so the cast matches what
                 // CreateComboBoxFilling added. DropDownList style means an item is always selected
                 // when this event fires.
-                DalleTro.PrinterInfos.FillingTypes a = (DalleTro.PrinterInfos.FillingTypes)comboBoxFilling.SelectedItem;
-                if (mData.Filling != a)
+                DalleTro.PrinterInfos.FillingTypes filling = (DalleTro.PrinterInfos.FillingTypes)comboBoxFilling.SelectedItem;
+                if (mData.Filling != filling)
                 {
-                    mData.Filling = a;
+                    mData.Filling = filling;
                     LoadData();
                 }
             }
@@ -513,8 +513,7 @@ namespace DalleTro.Elements
             try
             {
                 // 有効
-                bool a = ValidateEnabled();
-                if (!a)
+                if (!ValidateEnabled())
                 {
                     checkBoxEnabled.Select();
                     return;
@@ -522,8 +521,7 @@ namespace DalleTro.Elements
                 // 項目名
                 if (textBoxName.Enabled)
                 {
-                    bool b = ValidateName();
-                    if (!b)
+                    if (!ValidateName())
                     {
                         // SelectAll followed by Select focuses the box with its text highlighted,
                         // so a retyped value replaces the rejected one.
@@ -535,8 +533,7 @@ namespace DalleTro.Elements
                 // データ読取種別
                 if (checkBoxEnabled.Checked)
                 {
-                    bool c = ValidateJoinType();
-                    if (!c)
+                    if (!ValidateJoinType())
                     {
                         // ValidateJoinType has already shown its own message. No single control
                         // receives focus, since the choice spans several radio buttons.
@@ -546,8 +543,7 @@ namespace DalleTro.Elements
                 // テキスト
                 if (textBoxText.Enabled)
                 {
-                    bool d = ValidateText();
-                    if (!d)
+                    if (!ValidateText())
                     {
                         textBoxText.SelectAll();
                         textBoxText.Select();
@@ -557,8 +553,7 @@ namespace DalleTro.Elements
                 // 任意データ
                 if (comboBoxExChar.Enabled)
                 {
-                    bool e1 = ValidateExChar();
-                    if (!e1)
+                    if (!ValidateExChar())
                     {
                         comboBoxExChar.Select();
                         return;
@@ -567,8 +562,7 @@ namespace DalleTro.Elements
                 // データ項目
                 if (comboBoxFieldName.Enabled)
                 {
-                    bool f = ValidateFieldName();
-                    if (!f)
+                    if (!ValidateFieldName())
                     {
                         comboBoxFieldName.Select();
                         return;
@@ -577,8 +571,7 @@ namespace DalleTro.Elements
                 // 開始位置
                 if (numericUpDownStart.Enabled)
                 {
-                    bool g = ValidateCopyStart();
-                    if (!g)
+                    if (!ValidateCopyStart())
                     {
                         numericUpDownStart.Select(0, numericUpDownStart.Text.Length);
                         numericUpDownStart.Select();
@@ -588,8 +581,7 @@ namespace DalleTro.Elements
                 // 長さ
                 if (numericUpDownLength.Enabled)
                 {
-                    bool h = ValidateCopyLength();
-                    if (!h)
+                    if (!ValidateCopyLength())
                     {
                         numericUpDownLength.Select(0, numericUpDownLength.Text.Length);
                         numericUpDownLength.Select();
@@ -599,8 +591,7 @@ namespace DalleTro.Elements
                 // 詰め
                 if (comboBoxFilling.Enabled)
                 {
-                    bool i = ValidateFilling();
-                    if (!i)
+                    if (!ValidateFilling())
                     {
                         comboBoxFilling.Select();
                         return;
@@ -690,22 +681,22 @@ namespace DalleTro.Elements
         {
             // The property name is built from the join index, so each join number reads its own
             // descriptor and converter on the layout item.
-            string a = LayoutItemField.GetJoinPropertyName(index) + "ExCharNo";
-            PropertyDescriptor d = TypeDescriptorUtility.GetProperty(mInstance, a, false);
-            TypeConverter b = d?.Converter;
-            TypeConverter.StandardValuesCollection c;
-            if (b != null)
+            string propertyName = LayoutItemField.GetJoinPropertyName(index) + "ExCharNo";
+            PropertyDescriptor property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
+            TypeConverter converter = property?.Converter;
+            TypeConverter.StandardValuesCollection values;
+            if (converter != null)
             {
-                var context = new TypeDescriptorContext(Site, mInstance, d);
+                var context = new TypeDescriptorContext(Site, mInstance, property);
                 // If the converter offers no standard values, the list stays empty.
-                if (b.GetStandardValuesSupported(context)) c = b.GetStandardValues(context);
-                else c = null;
+                if (converter.GetStandardValuesSupported(context)) values = converter.GetStandardValues(context);
+                else values = null;
             }
             else
             {
-                c = null;
+                values = null;
             }
-            if (c == null)
+            if (values == null)
             {
                 // ValidateExChar will then reject the empty selection when OK is pressed.
                 comboBoxExChar.Items.Clear();
@@ -718,15 +709,15 @@ namespace DalleTro.Elements
             {
                 // Each number is resolved to its project entry. Without a project finder the list
                 // stays empty.
-                foreach (object x in c)
+                foreach (object exCharNo in values)
                 {
-                    items.Add(projectItemFinder.GetProjectExChar((int)x));
+                    items.Add(projectItemFinder.GetProjectExChar((int)exCharNo));
                 }
             }
-            foreach (DalleTro.Projects.ProjectExChar y in items)
+            foreach (DalleTro.Projects.ProjectExChar exChar in items)
             {
                 // Numbers with no project entry resolve to null and are left out.
-                if (y != null) comboBoxExChar.Items.Add(y);  // 任意データ設定にない情報は登録しない
+                if (exChar != null) comboBoxExChar.Items.Add(exChar);  // 任意データ設定にない情報は登録しない
             }
         }
 
@@ -735,29 +726,29 @@ namespace DalleTro.Elements
         /// </summary>
         private void CreateComboBoxFieldName(int index)
         {
-            string a = LayoutItemField.GetJoinPropertyName(index) + "FieldName";
-            PropertyDescriptor d = TypeDescriptorUtility.GetProperty(mInstance, a, false);
-            TypeConverter b = d?.Converter;
-            TypeConverter.StandardValuesCollection c;
-            if (b != null)
+            string propertyName = LayoutItemField.GetJoinPropertyName(index) + "FieldName";
+            PropertyDescriptor property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
+            TypeConverter converter = property?.Converter;
+            TypeConverter.StandardValuesCollection values;
+            if (converter != null)
             {
-                var context = new TypeDescriptorContext(Site, mInstance, d);
-                if (b.GetStandardValuesSupported(context)) c = b.GetStandardValues(context);
-                else c = null;
+                var context = new TypeDescriptorContext(Site, mInstance, property);
+                if (converter.GetStandardValuesSupported(context)) values = converter.GetStandardValues(context);
+                else values = null;
             }
             else
             {
-                c = null;
+                values = null;
             }
-            if (c == null)
+            if (values == null)
             {
                 comboBoxFieldName.Items.Clear();
                 return;
             }
 
-            foreach (object i in c)
+            foreach (object fieldName in values)
             {
-                comboBoxFieldName.Items.Add(i);
+                comboBoxFieldName.Items.Add(fieldName);
             }
         }
 
@@ -766,43 +757,43 @@ namespace DalleTro.Elements
         /// </summary>
         private void CreateComboBoxFilling(int index)
         {
-            string a = LayoutItemField.GetJoinPropertyName(index) + "Filling";
-            PropertyDescriptor d = TypeDescriptorUtility.GetProperty(mInstance, a, false);
-            TypeConverter b = d?.Converter;
-            TypeConverter.StandardValuesCollection c;
-            if (b != null)
+            string propertyName = LayoutItemField.GetJoinPropertyName(index) + "Filling";
+            PropertyDescriptor property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
+            TypeConverter converter = property?.Converter;
+            TypeConverter.StandardValuesCollection values;
+            if (converter != null)
             {
-                var context = new TypeDescriptorContext(Site, mInstance, d);
-                if (b.GetStandardValuesSupported(context)) c = b.GetStandardValues(context);
-                else c = null;
+                var context = new TypeDescriptorContext(Site, mInstance, property);
+                if (converter.GetStandardValuesSupported(context)) values = converter.GetStandardValues(context);
+                else values = null;
             }
             else
             {
-                c = null;
+                values = null;
             }
             // The list is cleared and refilled on every reload, because which fillings appear
             // depends on both the instance and the current data.
             comboBoxFilling.Items.Clear();
-            if (c != null)
+            if (values != null)
             {
-                bool b1 = mInstance.IsEnabledJoinSpaceFilling;
-                foreach (object x in c)
+                bool isSpaceFillingEnabled = mInstance.IsEnabledJoinSpaceFilling;
+                foreach (object value in values)
                 {
                     bool enabled;
-                    if (x is DalleTro.PrinterInfos.FillingTypes)
+                    if (value is DalleTro.PrinterInfos.FillingTypes)
                     {
-                        var x2 = (DalleTro.PrinterInfos.FillingTypes)x;
+                        var filling = (DalleTro.PrinterInfos.FillingTypes)value;
                         // The currently stored filling is always listed, even if it is a space
                         // filling that the instance does not allow. Otherwise the existing
                         // selection could not be shown.
-                        bool b2 = (mData == null) ? false : mData.Filling == x2;
-                        if (b1 || b2)
+                        bool isCurrentFilling = (mData == null) ? false : mData.Filling == filling;
+                        if (isSpaceFillingEnabled || isCurrentFilling)
                         {
                             enabled = true;
                         }
                         else
                         {
-                            switch (x2)
+                            switch (filling)
                             {
                             case DalleTro.PrinterInfos.FillingTypes.AlignLeftWithSpace:
                             case DalleTro.PrinterInfos.FillingTypes.AlignRightWithSpace:
@@ -819,7 +810,7 @@ namespace DalleTro.Elements
                         enabled = true;
                     }
                     // Values that are not FillingTypes are passed through unfiltered.
-                    if (enabled) comboBoxFilling.Items.Add(x);
+                    if (enabled) comboBoxFilling.Items.Add(value);
                 }
             }
         }
@@ -830,9 +821,9 @@ namespace DalleTro.Elements
         private void LoadData()
         {
             // 設計画面では都度の計算が必要
-            bool c = mInstance is LayoutItemBarcode d ? d.Wizard : false;
+            bool isWizard = mInstance is LayoutItemBarcode barcode ? barcode.Wizard : false;
             // For wizard barcodes the Enabled flag cannot be changed in this dialog.
-            checkBoxEnabled.Enabled = !c;
+            checkBoxEnabled.Enabled = !isWizard;
             checkBoxEnabled.Checked = mData.Enabled;
 
             // The filling list must be rebuilt before LoadFieldCopy selects mData.Filling, so that
@@ -850,10 +841,10 @@ namespace DalleTro.Elements
         /// </summary>
         private void LoadName()
         {
-            bool b = mInstance is LayoutItemBarcode c ? c.Wizard : false;
+            bool isWizard = mInstance is LayoutItemBarcode barcode ? barcode.Wizard : false;
             // The name can only be edited for wizard barcodes, and only while the segment is
             // enabled.
-            textBoxName.Enabled = b && mData.Enabled;
+            textBoxName.Enabled = isWizard && mData.Enabled;
             textBoxName.Text = mData.Name;
         }
 
@@ -863,42 +854,42 @@ namespace DalleTro.Elements
         private void LoadInputText()
         {
             // 設計画面では都度の計算が必要
-            bool enabled;
-            if (mInstance is LayoutItemBarcode a) enabled = a.Wizard;
-            else enabled = false;
+            bool isWizard;
+            if (mInstance is LayoutItemBarcode barcode) isWizard = barcode.Wizard;
+            else isWizard = false;
 
             DalleTro.Files.JoinTypes joinType = mData.JoinType;
 
-            bool b1, b2;
+            bool isEditable, isTextEditable;
             // PriceCheckDigit segments are not editable here. The same exclusion recurs in
             // LoadExChar and LoadFieldCopy.
             if (mData.Enabled && mData.JoinType!= DalleTro.Files.JoinTypes.PriceCheckDigit &&
                 !(mInstance is LayoutItemSequence))  // シーケンスはスキップを指定できるため
             {
-                b1 = true;
+                isEditable = true;
                 switch (joinType)
                 {
                 case DalleTro.Files.JoinTypes.Input:
                 case DalleTro.Files.JoinTypes.Text:
                 case DalleTro.Files.JoinTypes.BinaryData:
-                    b2 = true;
+                    isTextEditable = true;
                     break;
                 default:
-                    b2 = false;
+                    isTextEditable = false;
                     break;
                 }
             }
             else
             {
-                b1 = false;
-                b2 = false;
+                isEditable = false;
+                isTextEditable = false;
             }
             // Typed input can only be chosen for wizard barcodes. Text and binary only require the
             // segment to be editable.
-            radioButtonInput.Enabled = (b1 && enabled);
-            radioButtonText.Enabled = b1;
-            radioButtonBinary.Enabled = b1;
-            textBoxText.Enabled = b2;
+            radioButtonInput.Enabled = (isEditable && isWizard);
+            radioButtonText.Enabled = isEditable;
+            radioButtonBinary.Enabled = isEditable;
+            textBoxText.Enabled = isTextEditable;
             radioButtonInput.Checked = (joinType == DalleTro.Files.JoinTypes.Input);
             radioButtonText.Checked = (joinType == DalleTro.Files.JoinTypes.Text);
             radioButtonBinary.Checked = (joinType == DalleTro.Files.JoinTypes.BinaryData);
@@ -906,15 +897,14 @@ namespace DalleTro.Elements
             switch (joinType)
             {
             case DalleTro.Files.JoinTypes.BinaryData:
-                var a2 = new System.Text.StringBuilder();
+                var hexText = new System.Text.StringBuilder();
                 // BinaryData is shown in the same uppercase two-digit hex form that
                 // textBoxText_Validating compares against.
-                foreach (byte c in mData.BinaryData)
+                foreach (byte dataByte in mData.BinaryData)
                 {
-                    string d = c.ToString("X2", CultureInfo.InvariantCulture);  // 16進数
-                    a2.Append(d);
+                    hexText.Append(dataByte.ToString("X2", CultureInfo.InvariantCulture));  // 16進数
                 }
-                textBoxText.Text = a2.ToString();
+                textBoxText.Text = hexText.ToString();
                 break;
             default:
                 textBoxText.Text = mData.Text;
@@ -927,21 +917,21 @@ namespace DalleTro.Elements
         /// </summary>
         private void LoadExChar()
         {
-            bool a, b;
+            bool isExCharAvailable, isExChar;
             if (mData.Enabled && mData.JoinType != DalleTro.Files.JoinTypes.PriceCheckDigit)
             {
                 // The ExChar radio button appears only when the item supports that data type,
                 // while its combo box follows the selected join type.
-                a = mInstance.IsEnabledDataTypeExChar;
-                b = mData.JoinType == DalleTro.Files.JoinTypes.ExChar;
+                isExCharAvailable = mInstance.IsEnabledDataTypeExChar;
+                isExChar = mData.JoinType == DalleTro.Files.JoinTypes.ExChar;
             }
             else
             {
-                a = false;
-                b = false;
+                isExCharAvailable = false;
+                isExChar = false;
             }
-            radioButtonExChar.Enabled = a;
-            comboBoxExChar.Enabled = b;
+            radioButtonExChar.Enabled = isExCharAvailable;
+            comboBoxExChar.Enabled = isExChar;
             radioButtonExChar.Checked = (mData.JoinType == DalleTro.Files.JoinTypes.ExChar);
             ProjectItemFinder projectItemFinder = mInstance.ProjectFinder;
             // A number with no project entry resolves to null, which clears the selection.
@@ -956,34 +946,34 @@ namespace DalleTro.Elements
         {
             SetupUpDownMaximum(mIndex);  // 設計画面は都度の計算が必要。開始と長さの系列に数値が変化した実績がある。
 
-            string a = LayoutItemField.ConvertReferenceFieldNameFromFileToDisplay(mData.FieldName, mInstance.LayoutFinder);
+            string fieldName = LayoutItemField.ConvertReferenceFieldNameFromFileToDisplay(mData.FieldName, mInstance.LayoutFinder);
             if (mData.Enabled && mData.JoinType != DalleTro.Files.JoinTypes.PriceCheckDigit)
             {
-                bool b = true;
+                bool isCopyEnabled = true;
                 // The field combo box is only active for plain FieldCopy. FieldCopyUserDefinition
                 // still lets start, length and filling be edited when the field resolves.
-                bool c = mData.JoinType == DalleTro.Files.JoinTypes.FieldCopy;
-                LayoutItem d = mInstance.LayoutFinder?.GetLayoutItem(a);
-                bool c1, c2, c3;
+                bool isFieldCopy = mData.JoinType == DalleTro.Files.JoinTypes.FieldCopy;
+                LayoutItem item = mInstance.LayoutFinder?.GetLayoutItem(fieldName);
+                bool isStartEnabled, isLengthEnabled, isFillingEnabled;
                 // Start, length and filling stay disabled until the named field exists as a
                 // LayoutItemField.
-                if ((mData.JoinType == DalleTro.Files.JoinTypes.FieldCopy || mData.JoinType == DalleTro.Files.JoinTypes.FieldCopyUserDefinition) && d is LayoutItemField e)
+                if ((mData.JoinType == DalleTro.Files.JoinTypes.FieldCopy || mData.JoinType == DalleTro.Files.JoinTypes.FieldCopyUserDefinition) && item is LayoutItemField field)
                 {
-                    c1 = LayoutItemField.IsEnabledJoinFieldCopyStart(e, mData.FieldCopyStart);
-                    c2 = LayoutItemField.IsEnabledJoinFieldCopyLength(e, mData.FieldCopyLength);
-                    c3 = mInstance.IsEnabledJoinFilling(e, mData.Filling, mData.FieldCopyEditType);
+                    isStartEnabled = LayoutItemField.IsEnabledJoinFieldCopyStart(field, mData.FieldCopyStart);
+                    isLengthEnabled = LayoutItemField.IsEnabledJoinFieldCopyLength(field, mData.FieldCopyLength);
+                    isFillingEnabled = mInstance.IsEnabledJoinFilling(field, mData.Filling, mData.FieldCopyEditType);
                 }
                 else
                 {
-                    c1 = false;
-                    c2 = false;
-                    c3 = false;
+                    isStartEnabled = false;
+                    isLengthEnabled = false;
+                    isFillingEnabled = false;
                 }
-                radioButtonCopy.Enabled = b;
-                comboBoxFieldName.Enabled = c;
-                numericUpDownStart.Enabled = c1;
-                numericUpDownLength.Enabled = c2;
-                comboBoxFilling.Enabled = c3;
+                radioButtonCopy.Enabled = isCopyEnabled;
+                comboBoxFieldName.Enabled = isFieldCopy;
+                numericUpDownStart.Enabled = isStartEnabled;
+                numericUpDownLength.Enabled = isLengthEnabled;
+                comboBoxFilling.Enabled = isFillingEnabled;
             }
             else
             {
@@ -995,7 +985,7 @@ namespace DalleTro.Elements
             }
             radioButtonCopy.Checked = mData.JoinType == DalleTro.Files.JoinTypes.FieldCopy;
 
-            comboBoxFieldName.SelectedItem = a;
+            comboBoxFieldName.SelectedItem = fieldName;
             // These assignments rely on SetupUpDownMaximum above having widened each range to
             // include the stored values, since otherwise they would throw.
             numericUpDownStart.Value = mData.FieldCopyStart;
@@ -1008,47 +998,47 @@ namespace DalleTro.Elements
         /// </summary>
         private void SetupUpDownMaximum(int index)
         {
-            LayoutItemField a;
-            int a1;
+            LayoutItemField field;
+            int startMax;
 
             // 項目の桁数
-            int a2 = 1;
+            int startMin = 1;
             LayoutItemFinder layoutFinder = mInstance.LayoutFinder;
             if (layoutFinder != null)
             {
                 // The stored name is in file form and is converted before the lookup, which
                 // expects the display form.
-                string b = LayoutItemField.ConvertReferenceFieldNameFromFileToDisplay(mData.FieldName, mInstance.LayoutFinder);
-                a = layoutFinder.GetLayoutItem(b) as LayoutItemField;
+                string fieldName = LayoutItemField.ConvertReferenceFieldNameFromFileToDisplay(mData.FieldName, mInstance.LayoutFinder);
+                field = layoutFinder.GetLayoutItem(fieldName) as LayoutItemField;
             }
-            else a = null;
-            if (a != null)
+            else field = null;
+            if (field != null)
             {
                 // The start spans 1 to the field's length, with a minimum upper bound of 1. An
                 // unresolved field allows only position 1.
-                a1 = Math.Max(a.Length, a2);
+                startMax = Math.Max(field.Length, startMin);
             }
             else
             {
-                a1 = Math.Max(1, a2);
+                startMax = Math.Max(1, startMin);
             }
 
-            int a3 = mInstance.GetJoinFieldCopyLengthMin(index, mData);
+            int lengthMin = mInstance.GetJoinFieldCopyLengthMin(index, mData);
             // The length maximum is never below the minimum, so the spinner range is never
             // inverted.
-            int a4 = Math.Max(mInstance.GetJoinFieldCopyLengthMax(index, mData), a3);
+            int lengthMax = Math.Max(mInstance.GetJoinFieldCopyLengthMax(index, mData), lengthMin);
             // Each range is widened to include the stored start and length, because assigning an
             // out-of-range Value throws. For example, a 5-digit field with a stored start of 7
             // gets a maximum of 7, and ValidateCopyStart reports it on OK.
-            a2 = Math.Min(a2, mData.FieldCopyStart);
-            a1 = Math.Max(a1, mData.FieldCopyStart);
-            a3 = Math.Min(a3, mData.FieldCopyLength);
-            a4 = Math.Max(a4, mData.FieldCopyLength);
+            startMin = Math.Min(startMin, mData.FieldCopyStart);
+            startMax = Math.Max(startMax, mData.FieldCopyStart);
+            lengthMin = Math.Min(lengthMin, mData.FieldCopyLength);
+            lengthMax = Math.Max(lengthMax, mData.FieldCopyLength);
 
-            numericUpDownStart.Minimum = a2;
-            numericUpDownStart.Maximum = a1;
-            numericUpDownLength.Minimum = a3;
-            numericUpDownLength.Maximum = a4;
+            numericUpDownStart.Minimum = startMin;
+            numericUpDownStart.Maximum = startMax;
+            numericUpDownLength.Minimum = lengthMin;
+            numericUpDownLength.Maximum = lengthMax;
         }
 
         /// <summary>
@@ -1056,15 +1046,15 @@ namespace DalleTro.Elements
         /// </summary>
         private bool ValidateEnabled()
         {
-            bool a;
+            bool isValid;
             try
             {
-                string b = LayoutItemField.GetJoinPropertyName(mIndex) + "Enabled";
-                PropertyDescriptor c = TypeDescriptorUtility.GetProperty(mInstance, b, false);
+                string propertyName = LayoutItemField.GetJoinPropertyName(mIndex) + "Enabled";
+                PropertyDescriptor property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
                 // The check reports failure by throwing, and the exception message becomes the
                 // warning text.
-                PropertyInputCheck.CheckInputJoinEnabled(mIndex, checkBoxEnabled.Checked, mInstance, c);
-                a = true;
+                PropertyInputCheck.CheckInputJoinEnabled(mIndex, checkBoxEnabled.Checked, mInstance, property);
+                isValid = true;
             }
             catch (Exception ex)
             {
@@ -1073,9 +1063,9 @@ namespace DalleTro.Elements
                   LibraryConfiguration.Default.ApplicationTitle,
                   MessageBoxButtons.OK,
                   MessageBoxIcon.Warning);
-                a = false;
+                isValid = false;
             }
-            return a;
+            return isValid;
         }
 
         /// <summary>
@@ -1083,12 +1073,12 @@ namespace DalleTro.Elements
         /// </summary>
         private bool ValidateName()
         {
-            bool a = true;
+            bool isValid = true;
             try
             {
-                string b = LayoutItemField.GetJoinPropertyName(mIndex) + "Name";
-                PropertyDescriptor c = TypeDescriptorUtility.GetProperty(mInstance, b, false);
-                PropertyInputCheck.CheckInputJoinName(mIndex, textBoxName.Text, mInstance, c);
+                string propertyName = LayoutItemField.GetJoinPropertyName(mIndex) + "Name";
+                PropertyDescriptor property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
+                PropertyInputCheck.CheckInputJoinName(mIndex, textBoxName.Text, mInstance, property);
             }
             catch (Exception ex)
             {
@@ -1097,9 +1087,9 @@ namespace DalleTro.Elements
                   LibraryConfiguration.Default.ApplicationTitle,
                   MessageBoxButtons.OK,
                   MessageBoxIcon.Warning);
-                a = false;
+                isValid = false;
             }
-            return a;
+            return isValid;
         }
 
         /// <summary>
@@ -1107,37 +1097,37 @@ namespace DalleTro.Elements
         /// </summary>
         private bool ValidateJoinType()
         {
-            bool a = true;
+            bool isValid = true;
             // PriceCheckDigit segments pass unchecked, because their type cannot be chosen here.
             if (mData.JoinType != DalleTro.Files.JoinTypes.PriceCheckDigit)
             {
-                string b = LayoutItemField.GetJoinPropertyName(mIndex) + "JoinType";
-                PropertyDescriptor c = TypeDescriptorUtility.GetProperty(mInstance, b, false);
-                DalleTro.Files.JoinTypes d;
-                if (radioButtonInput.Checked) d = DalleTro.Files.JoinTypes.Input;
-                else if (radioButtonText.Checked) d = DalleTro.Files.JoinTypes.Text;
-                else if (radioButtonBinary.Checked) d = DalleTro.Files.JoinTypes.BinaryData;
-                else if (radioButtonExChar.Checked) d = DalleTro.Files.JoinTypes.ExChar;
-                else if (radioButtonCopy.Checked) d = DalleTro.Files.JoinTypes.FieldCopy;
+                string propertyName = LayoutItemField.GetJoinPropertyName(mIndex) + "JoinType";
+                PropertyDescriptor property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
+                DalleTro.Files.JoinTypes joinType;
+                if (radioButtonInput.Checked) joinType = DalleTro.Files.JoinTypes.Input;
+                else if (radioButtonText.Checked) joinType = DalleTro.Files.JoinTypes.Text;
+                else if (radioButtonBinary.Checked) joinType = DalleTro.Files.JoinTypes.BinaryData;
+                else if (radioButtonExChar.Checked) joinType = DalleTro.Files.JoinTypes.ExChar;
+                else if (radioButtonCopy.Checked) joinType = DalleTro.Files.JoinTypes.FieldCopy;
                 else
                 {
-                    string e = PropertyInputCheck.GetParameterName(c);
-                    string f = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.NotSelectedError, e);
+                    string parameterName = PropertyInputCheck.GetParameterName(property);
+                    string message = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.NotSelectedError, parameterName);
                     MessageBox.Show(
-                      f,
+                      message,
                       LibraryConfiguration.Default.ApplicationTitle,
                       MessageBoxButtons.OK,
                       MessageBoxIcon.Warning);
-                    // This value only satisfies definite assignment. With a set to false it is
+                    // This value only satisfies definite assignment. With isValid set to false it is
                     // never checked.
-                    d = DalleTro.Files.JoinTypes.Text;
-                    a = false;
+                    joinType = DalleTro.Files.JoinTypes.Text;
+                    isValid = false;
                 }
-                if (a)
+                if (isValid)
                 {
                     try
                     {
-                        PropertyInputCheck.CheckInputJoinType(mIndex, d, mInstance, c);
+                        PropertyInputCheck.CheckInputJoinType(mIndex, joinType, mInstance, property);
                     }
                     catch (Exception ex)
                     {
@@ -1146,11 +1136,11 @@ namespace DalleTro.Elements
                           LibraryConfiguration.Default.ApplicationTitle,
                           MessageBoxButtons.OK,
                           MessageBoxIcon.Warning);
-                        a = false;
+                        isValid = false;
                     }
                 }
             }
-            return a;
+            return isValid;
         }
 
         /// <summary>
@@ -1158,50 +1148,50 @@ namespace DalleTro.Elements
         /// </summary>
         private bool ValidateText()
         {
-            bool a;
+            bool isValid;
             try
             {
-                PropertyDescriptor b;
+                PropertyDescriptor property;
                 try
                 {
                     switch (mData.JoinType)
                     {
                     case DalleTro.Files.JoinTypes.BinaryData:
                         {
-                            string b2 = LayoutItemField.GetJoinPropertyName(mIndex) + "BinaryData";
-                            b = TypeDescriptorUtility.GetProperty(mInstance, b2, false);
+                            string propertyName = LayoutItemField.GetJoinPropertyName(mIndex) + "BinaryData";
+                            property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
                             // The hex text is parsed first, and the resulting bytes are then
                             // checked against the item. Either step may throw.
-                            byte[] a1 = PropertyInputCheck.CheckInputBinaryDataString(textBoxText.Text, mInstance, b);
-                            PropertyInputCheck.CheckInputJoinBinaryData(mIndex, a1, mInstance, mData, b);
+                            byte[] binaryData = PropertyInputCheck.CheckInputBinaryDataString(textBoxText.Text, mInstance, property);
+                            PropertyInputCheck.CheckInputJoinBinaryData(mIndex, binaryData, mInstance, mData, property);
                         }
                         break;
                     default:
                         {
-                            string b1 = LayoutItemField.GetJoinPropertyName(mIndex) + "Text";
-                            b = TypeDescriptorUtility.GetProperty(mInstance, b1, false);
-                            PropertyInputCheck.CheckInputJoinText(mIndex, textBoxText.Text, mInstance, mData, b);
+                            string propertyName = LayoutItemField.GetJoinPropertyName(mIndex) + "Text";
+                            property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
+                            PropertyInputCheck.CheckInputJoinText(mIndex, textBoxText.Text, mInstance, mData, property);
                         }
                         break;
                     }
-                    a = true;
+                    isValid = true;
                 }
                 catch (CharNotInRangePrinterFontException ex)
                 {
                     // A character outside the printer font's range is a soft warning. OK accepts
                     // the text anyway, and Cancel keeps the dialog open.
-                    DialogResult c = MessageBox.Show(
+                    DialogResult answer = MessageBox.Show(
                       ex.Message,
                       LibraryConfiguration.Default.ApplicationTitle,
                       MessageBoxButtons.OKCancel,
                       MessageBoxIcon.Warning);
-                    if (c == DialogResult.Cancel) a = false;
-                    else a = true;
-                    b = null;
+                    if (answer == DialogResult.Cancel) isValid = false;
+                    else isValid = true;
+                    property = null;
                 }
                 // Empty text or binary on an enabled segment is also a soft warning that OK can
                 // accept. Empty typed input is not warned about.
-                if (a && mData.Enabled)
+                if (isValid && mData.Enabled)
                 {
                     switch (mData.JoinType)
                     {
@@ -1209,14 +1199,14 @@ namespace DalleTro.Elements
                     case DalleTro.Files.JoinTypes.BinaryData:
                         if (string.IsNullOrEmpty(textBoxText.Text))
                         {
-                            string c = PropertyInputCheck.GetParameterName(b);
-                            string d = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.InputDataEmptyError, c);
-                            DialogResult e = MessageBox.Show(
-                              d,
+                            string parameterName = PropertyInputCheck.GetParameterName(property);
+                            string message = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.InputDataEmptyError, parameterName);
+                            DialogResult answer = MessageBox.Show(
+                              message,
                               LibraryConfiguration.Default.ApplicationTitle,
                               MessageBoxButtons.OKCancel,
                               MessageBoxIcon.Warning);
-                            if (e == DialogResult.Cancel) a = false;
+                            if (answer == DialogResult.Cancel) isValid = false;
                         }
                         break;
                     }
@@ -1229,9 +1219,9 @@ namespace DalleTro.Elements
                   LibraryConfiguration.Default.ApplicationTitle,
                   MessageBoxButtons.OK,
                   MessageBoxIcon.Warning);
-                a = false;
+                isValid = false;
             }
-            return a;
+            return isValid;
         }
 
         /// <summary>
@@ -1239,25 +1229,25 @@ namespace DalleTro.Elements
         /// </summary>
         private bool ValidateExChar()
         {
-            bool a;
+            bool isValid;
             if (comboBoxExChar.SelectedItem == null)
             {
-                string b = LayoutItemField.GetJoinPropertyName(mIndex) + "ExCharNo";
-                PropertyDescriptor c = TypeDescriptorUtility.GetProperty(mInstance, b, false);
-                string d = PropertyInputCheck.GetParameterName(c);
-                string e = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.NotSelectedError, d);
+                string propertyName = LayoutItemField.GetJoinPropertyName(mIndex) + "ExCharNo";
+                PropertyDescriptor property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
+                string parameterName = PropertyInputCheck.GetParameterName(property);
+                string message = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.NotSelectedError, parameterName);
                 MessageBox.Show(
-                  e,
+                  message,
                   LibraryConfiguration.Default.ApplicationTitle,
                   MessageBoxButtons.OK,
                   MessageBoxIcon.Warning);
-                a = false;
+                isValid = false;
             }
             else
             {
-                a = true;
+                isValid = true;
             }
-            return a;
+            return isValid;
         }
 
         /// <summary>
@@ -1265,25 +1255,25 @@ namespace DalleTro.Elements
         /// </summary>
         private bool ValidateFieldName()
         {
-            bool a;
+            bool isValid;
             if (comboBoxFieldName.SelectedItem == null)
             {
-                string b = LayoutItemField.GetJoinPropertyName(mIndex) + "FieldName";
-                PropertyDescriptor c = TypeDescriptorUtility.GetProperty(mInstance, b, false);
-                string d = PropertyInputCheck.GetParameterName(c);
-                string e = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.NotSelectedError, d);
+                string propertyName = LayoutItemField.GetJoinPropertyName(mIndex) + "FieldName";
+                PropertyDescriptor property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
+                string parameterName = PropertyInputCheck.GetParameterName(property);
+                string message = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.NotSelectedError, parameterName);
                 MessageBox.Show(
-                  e,
+                  message,
                   LibraryConfiguration.Default.ApplicationTitle,
                   MessageBoxButtons.OK,
                   MessageBoxIcon.Warning);
-                a = false;
+                isValid = false;
             }
             else
             {
-                a = true;
+                isValid = true;
             }
-            return a;
+            return isValid;
         }
 
         /// <summary>
@@ -1291,53 +1281,53 @@ namespace DalleTro.Elements
         /// </summary>
         private bool ValidateCopyStart()
         {
-            bool a;
+            bool isValid;
             try
             {
-                int a1 = (int)numericUpDownStart.Value;
-                LayoutItem b;
+                int start = (int)numericUpDownStart.Value;
+                LayoutItem item;
                 // The spinner range normally keeps the start within this window. The recheck still
                 // guards against a stored start that the range was widened to include.
-                int b3;  // 開始位置入力UIをデータ項目の設定桁数をもとに制限しているため、到達できないコードだが。
-                int b4;
+                int startMin;  // 開始位置入力UIをデータ項目の設定桁数をもとに制限しているため、到達できないコードだが。
+                int startMax;
                 LayoutItemFinder layoutFinder = mInstance.LayoutFinder;
                 if (layoutFinder != null)
                 {
-                    string b1 = LayoutItemField.ConvertReferenceFieldNameFromFileToDisplay(mData.FieldName, layoutFinder);
-                    b = layoutFinder.GetLayoutItem(b1);
+                    string fieldName = LayoutItemField.ConvertReferenceFieldNameFromFileToDisplay(mData.FieldName, layoutFinder);
+                    item = layoutFinder.GetLayoutItem(fieldName);
                 }
-                else b = null;
-                if (b is LayoutItemField b2)
+                else item = null;
+                if (item is LayoutItemField field)
                 {
-                    b3 = 1;
+                    startMin = 1;
                     // The valid start runs from 1 to the field's length, with an upper bound of at
                     // least 1. For example, a 6-digit field accepts 1 to 6.
-                    b4 = Math.Max(b2.Length, b3);
+                    startMax = Math.Max(field.Length, startMin);
                 }
                 else
                 {
-                    b3 = 1;
-                    b4 = 1;
+                    startMin = 1;
+                    startMax = 1;
                 }
-                if (a1 < b3 || b4 < a1)
+                if (start < startMin || startMax < start)
                 {
-                    string d;
-                    string c1 = LayoutItemField.GetJoinPropertyName(mIndex) + "FieldCopyStart";
-                    PropertyDescriptor c2 = TypeDescriptorUtility.GetProperty(mInstance, c1, false);
-                    string c = PropertyInputCheck.GetParameterName(c2);
+                    string message;
+                    string propertyName = LayoutItemField.GetJoinPropertyName(mIndex) + "FieldCopyStart";
+                    PropertyDescriptor property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
+                    string parameterName = PropertyInputCheck.GetParameterName(property);
                     // When the range holds one value, the message names that single value instead
                     // of a range, for example "1" rather than "1 to 1".
-                    if (b3 == b4)
+                    if (startMin == startMax)
                     {
-                        d = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.InputOtherThanSpecifiedValueError, c, b3);
+                        message = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.InputOtherThanSpecifiedValueError, parameterName, startMin);
                     }
                     else
                     {
-                        d = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.InputRangeError, c, b3, b4);
+                        message = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.InputRangeError, parameterName, startMin, startMax);
                     }
-                    throw new ArgumentException(d);
+                    throw new ArgumentException(message);
                 }
-                a = true;
+                isValid = true;
             }
             catch (Exception ex)
             {
@@ -1346,9 +1336,9 @@ namespace DalleTro.Elements
                   LibraryConfiguration.Default.ApplicationTitle,
                   MessageBoxButtons.OK,
                   MessageBoxIcon.Warning);
-                a = false;
+                isValid = false;
             }
-            return a;
+            return isValid;
         }
 
         /// <summary>
@@ -1356,16 +1346,16 @@ namespace DalleTro.Elements
         /// </summary>
         private bool ValidateCopyLength()
         {
-            bool a;
+            bool isValid;
             try
             {
-                int a1 = (int)numericUpDownLength.Value;
-                string b = LayoutItemField.GetJoinPropertyName(mIndex) + "FieldCopyLength";
-                PropertyDescriptor c = TypeDescriptorUtility.GetProperty(mInstance, b, false);
+                int length = (int)numericUpDownLength.Value;
+                string propertyName = LayoutItemField.GetJoinPropertyName(mIndex) + "FieldCopyLength";
+                PropertyDescriptor property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
                 // The length limits depend on the index and the current mData, so the check is
                 // delegated instead of reusing the spinner's range.
-                PropertyInputCheck.CheckInputJoinFieldCopyLength(mIndex, a1, mInstance, mData, c);
-                a = true;
+                PropertyInputCheck.CheckInputJoinFieldCopyLength(mIndex, length, mInstance, mData, property);
+                isValid = true;
             }
             catch (Exception ex)
             {
@@ -1374,9 +1364,9 @@ namespace DalleTro.Elements
                   LibraryConfiguration.Default.ApplicationTitle,
                   MessageBoxButtons.OK,
                   MessageBoxIcon.Warning);
-                a = false;
+                isValid = false;
             }
-            return a;
+            return isValid;
         }
 
         /// <summary>
@@ -1384,27 +1374,27 @@ namespace DalleTro.Elements
         /// </summary>
         private bool ValidateFilling()
         {
-            bool a;
+            bool isValid;
             // DropDownList style makes null the only invalid state. That happens when the current
             // filling is not in the rebuilt list.
             if (comboBoxFilling.SelectedItem == null)
             {
-                string b = LayoutItemField.GetJoinPropertyName(mIndex) + "Filling";
-                PropertyDescriptor c = TypeDescriptorUtility.GetProperty(mInstance, b, false);
-                string d = PropertyInputCheck.GetParameterName(c);
-                string e = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.NotSelectedError, d);
+                string propertyName = LayoutItemField.GetJoinPropertyName(mIndex) + "Filling";
+                PropertyDescriptor property = TypeDescriptorUtility.GetProperty(mInstance, propertyName, false);
+                string parameterName = PropertyInputCheck.GetParameterName(property);
+                string message = string.Format(CultureInfo.InvariantCulture, DalleTro.Language.ErrorMessage.NotSelectedError, parameterName);
                 MessageBox.Show(
-                  e,
+                  message,
                   LibraryConfiguration.Default.ApplicationTitle,
                   MessageBoxButtons.OK,
                   MessageBoxIcon.Warning);
-                a = false;
+                isValid = false;
             }
             else
             {
-                a = true;
+                isValid = true;
             }
-            return a;
+            return isValid;
         }
 
         /// <summary>
