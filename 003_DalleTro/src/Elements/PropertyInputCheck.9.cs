@@ -57,8 +57,8 @@ namespace DalleTro.Elements
             if (barcode.BarcodeType != BarcodeTypes.UPCAddOn && barcode.VariableLength && inputLength <= 0)
             {
                 string name = parameterName.TrimStart(' ');
-                string message5 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputUnderDigit, name, 1);
-                throw new ArgumentException(message5);
+                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputUnderDigit, name, 1);
+                throw new ArgumentException(message);
             }
 
             switch (barcode.BarcodeType)
@@ -90,9 +90,9 @@ namespace DalleTro.Elements
                     {
                         if (inputLength != barcode.Length)
                         {
-                            string name2 = parameterName.TrimStart(' ');
-                            string message6 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthError, name2, barcode.Length);
-                            throw new ArgumentException(message6);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthError, name, barcode.Length);
+                            throw new ArgumentException(message);
                         }
 
                         break;
@@ -109,27 +109,27 @@ namespace DalleTro.Elements
                         {
                             if (inputLength + checkDigitAdd < 11 || inputLength + checkDigitAdd > 13)
                             {
-                                string name3 = parameterName.TrimStart(' ');
-                                string message7 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError, name3,
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError, name,
                                                                 11 - checkDigitAdd, 13 - checkDigitAdd);
-                                throw new ArgumentException(message7);
+                                throw new ArgumentException(message);
                             }
                         }
                         else if (barcode.Length == 11)
                         {
                             if (inputLength != barcode.Length)
                             {
-                                string name4 = parameterName.TrimStart(' ');
-                                string message8 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthError, name4, barcode.Length);
-                                throw new ArgumentException(message8);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthError, name, barcode.Length);
+                                throw new ArgumentException(message);
                             }
                         }
                         else if (inputLength + checkDigitAdd < 11 || inputLength > barcode.Length)
                         {
-                            string name5 = parameterName.TrimStart(' ');
-                            string message9 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError, name5,
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError, name,
                                                             11 - checkDigitAdd, barcode.Length);
-                            throw new ArgumentException(message9);
+                            throw new ArgumentException(message);
                         }
 
                         break;
@@ -141,10 +141,10 @@ namespace DalleTro.Elements
                     {
                         if (inputLength + checkDigitAdd < 1 || inputLength + checkDigitAdd > 99)
                         {
-                            string name6 = parameterName.TrimStart(' ');
-                            string message10 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError, name6,
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError, name,
                                                              1 - checkDigitAdd, 99 - checkDigitAdd);
-                            throw new ArgumentException(message10);
+                            throw new ArgumentException(message);
                         }
 
                         break;
@@ -162,16 +162,16 @@ namespace DalleTro.Elements
                         {
                             if (inputLength < minLength)
                             {
-                                string name7 = parameterName.TrimStart(' ');
-                                string message11 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputUnderDigit, name7, minLength);
-                                throw new ArgumentException(message11);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputUnderDigit, name, minLength);
+                                throw new ArgumentException(message);
                             }
                         }
                         else if (inputLength < minLength || inputLength > barcode.Length)
                         {
-                            string name8 = parameterName.TrimStart(' ');
-                            string message12 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError, name8, minLength, barcode.Length);
-                            throw new ArgumentException(message12);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError, name, minLength, barcode.Length);
+                            throw new ArgumentException(message);
                         }
 
                         break;
@@ -187,21 +187,21 @@ namespace DalleTro.Elements
                     {
                         if ((inputLength + checkDigitAdd) % 2 != 0)
                         {
-                            string name9 = parameterName.TrimStart(' ');
-                            string message13;
+                            string name = parameterName.TrimStart(' ');
+                            string message;
                             if (barcode.CheckDigitBehavior == CheckDigitBehaviorTypes.Generation)
                             {
-                                message13 = string.Format(CultureInfo.InvariantCulture,
+                                message = string.Format(CultureInfo.InvariantCulture,
                                                           ErrorMessage.InputBinaryDataLengthIncludingCheckDigitError,
-                                                          name9);
+                                                          name);
                             }
                             else
                             {
-                                message13 = string.Format(CultureInfo.InvariantCulture,
+                                message = string.Format(CultureInfo.InvariantCulture,
                                                           ErrorMessage.InputBinaryDataLengthError,
-                                                          name9);
+                                                          name);
                             }
-                            throw new ArgumentException(message13);
+                            throw new ArgumentException(message);
                         }
 
                         break;
@@ -214,9 +214,9 @@ namespace DalleTro.Elements
                     {
                         if (inputLength + checkDigitAdd != 2 && inputLength + checkDigitAdd != 5)
                         {
-                            string name10 = parameterName.TrimStart(' ');
-                            string message14 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthOrError, name10, 2 - checkDigitAdd, 5 - checkDigitAdd);
-                            throw new ArgumentException(message14);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthOrError, name, 2 - checkDigitAdd, 5 - checkDigitAdd);
+                            throw new ArgumentException(message);
                         }
                         break;
                     }
@@ -227,12 +227,12 @@ namespace DalleTro.Elements
                 // applies only when VariableLength is false.
                 case BarcodeTypes.RSS_UPCA:
                     {
-                        int num6 = 11;
-                        if (preByteArray.Length != num6)
+                        int preLength = 11;
+                        if (preByteArray.Length != preLength)
                         {
-                            string name11 = parameterName.TrimStart(' ');
-                            string message15 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthErrorBeforePipe, name11, num6);
-                            throw new ArgumentException(message15);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthErrorBeforePipe, name, preLength);
+                            throw new ArgumentException(message);
                         }
 
                         if (!barcode.VariableLength)
@@ -240,9 +240,9 @@ namespace DalleTro.Elements
                             maxLength = barcode.Length;
                             if (inputLength > maxLength)
                             {
-                                string name12 = parameterName.TrimStart(' ');
-                                string message16 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputValueExceedMaximumDigitsError, name12, maxLength);
-                                throw new ArgumentException(message16);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputValueExceedMaximumDigitsError, name, maxLength);
+                                throw new ArgumentException(message);
                             }
                         }
 
@@ -251,9 +251,9 @@ namespace DalleTro.Elements
                         maxLength = 2681;
                         if (postByteArray.Length > maxLength)
                         {
-                            string name13 = parameterName.TrimStart(' ');
-                            string message17 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputOverDigitErrorAfterPipe, name13, maxLength);
-                            throw new ArgumentException(message17);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputOverDigitErrorAfterPipe, name, maxLength);
+                            throw new ArgumentException(message);
                         }
                         break;
                     }
@@ -261,12 +261,12 @@ namespace DalleTro.Elements
                 case BarcodeTypes.RSS_UPCE:
                     {
                         // The part before the separator must be exactly 10 bytes for RSS_UPCE.
-                        int num8 = 10;
-                        if (preByteArray.Length != num8)
+                        int preLength = 10;
+                        if (preByteArray.Length != preLength)
                         {
-                            string name14 = parameterName.TrimStart(' ');
-                            string message18 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthErrorBeforePipe, name14, num8);
-                            throw new ArgumentException(message18);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthErrorBeforePipe, name, preLength);
+                            throw new ArgumentException(message);
                         }
 
                         // Bytes at index 2 through 6 of the part before the separator must each be
@@ -274,9 +274,9 @@ namespace DalleTro.Elements
                         // This runs only after the length check above, so indexes 2 to 6 are
                         // always in range.
                         byte zero = (byte)Encoding.ASCII.GetBytes("0").GetValue(0);
-                        for (int num9 = 2; num9 < 7; num9++)
+                        for (int index = 2; index < 7; index++)
                         {
-                            if (preByteArray[num9] != zero)
+                            if (preByteArray[index] != zero)
                             {
                                 throw new ArgumentException(ErrorMessage.InvalidDataError);
                             }
@@ -287,18 +287,18 @@ namespace DalleTro.Elements
                             maxLength = barcode.Length;
                             if (inputLength > maxLength)
                             {
-                                string name15 = parameterName.TrimStart(' ');
-                                string message19 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputValueExceedMaximumDigitsError, name15, maxLength);
-                                throw new ArgumentException(message19);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputValueExceedMaximumDigitsError, name, maxLength);
+                                throw new ArgumentException(message);
                             }
                         }
 
                         maxLength = 2681;
                         if (postByteArray.Length > maxLength)
                         {
-                            string name16 = parameterName.TrimStart(' ');
-                            string message20 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputOverDigitErrorAfterPipe, name16, maxLength);
-                            throw new ArgumentException(message20);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputOverDigitErrorAfterPipe, name, maxLength);
+                            throw new ArgumentException(message);
                         }
                         break;
                     }
@@ -306,12 +306,12 @@ namespace DalleTro.Elements
                 case BarcodeTypes.RSS_EAN13:
                     {
                         // The part before the separator must be exactly 12 bytes for RSS_EAN13.
-                        int num7 = 12;
-                        if (preByteArray.Length != num7)
+                        int preLength = 12;
+                        if (preByteArray.Length != preLength)
                         {
-                            string name17 = parameterName.TrimStart(' ');
-                            string message21 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthErrorBeforePipe, name17, num7);
-                            throw new ArgumentException(message21);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthErrorBeforePipe, name, preLength);
+                            throw new ArgumentException(message);
                         }
 
                         if (!barcode.VariableLength)
@@ -319,18 +319,18 @@ namespace DalleTro.Elements
                             maxLength = barcode.Length;
                             if (inputLength > maxLength)
                             {
-                                string name18 = parameterName.TrimStart(' ');
-                                string message22 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputValueExceedMaximumDigitsError, name18, maxLength);
-                                throw new ArgumentException(message22);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputValueExceedMaximumDigitsError, name, maxLength);
+                                throw new ArgumentException(message);
                             }
                         }
 
                         maxLength = 2681;
                         if (postByteArray.Length > maxLength)
                         {
-                            string name19 = parameterName.TrimStart(' ');
-                            string message23 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputOverDigitErrorAfterPipe, name19, maxLength);
-                            throw new ArgumentException(message23);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputOverDigitErrorAfterPipe, name, maxLength);
+                            throw new ArgumentException(message);
                         }
                         break;
                     }
@@ -338,12 +338,12 @@ namespace DalleTro.Elements
                 case BarcodeTypes.RSS_EAN8:
                     {
                         // The part before the separator must be exactly 7 bytes for RSS_EAN8.
-                        int num2 = 7;
-                        if (preByteArray.Length != num2)
+                        int preLength = 7;
+                        if (preByteArray.Length != preLength)
                         {
                             string name = parameterName.TrimStart(' ');
-                            string message2 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthErrorBeforePipe, name, num2);
-                            throw new ArgumentException(message2);
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthErrorBeforePipe, name, preLength);
+                            throw new ArgumentException(message);
                         }
 
                         if (!barcode.VariableLength)
@@ -351,18 +351,18 @@ namespace DalleTro.Elements
                             maxLength = barcode.Length;
                             if (inputLength > maxLength)
                             {
-                                string name25 = parameterName.TrimStart(' ');
-                                string message26 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputValueExceedMaximumDigitsError, name25, maxLength);
-                                throw new ArgumentException(message26);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputValueExceedMaximumDigitsError, name, maxLength);
+                                throw new ArgumentException(message);
                             }
                         }
 
                         maxLength = 2681;
                         if (postByteArray.Length > maxLength)
                         {
-                            string name26 = parameterName.TrimStart(' ');
-                            string message27 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputOverDigitErrorAfterPipe, name26, maxLength);
-                            throw new ArgumentException(message27);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputOverDigitErrorAfterPipe, name, maxLength);
+                            throw new ArgumentException(message);
                         }
                         break;
                     }
@@ -377,10 +377,10 @@ namespace DalleTro.Elements
                         maxLength = 48;
                         if (preByteArray.Length < minLength || preByteArray.Length > maxLength)
                         {
-                            string name32 = parameterName.TrimStart(' ');
-                            string message32 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeErrorBeforePipe,
-                                                             name32, minLength, maxLength);
-                            throw new ArgumentException(message32);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeErrorBeforePipe,
+                                                             name, minLength, maxLength);
+                            throw new ArgumentException(message);
                         }
 
                         if (!barcode.VariableLength)
@@ -388,18 +388,18 @@ namespace DalleTro.Elements
                             maxLength = barcode.Length;
                             if (inputLength > maxLength)
                             {
-                                string name33 = parameterName.TrimStart(' ');
-                                string message33 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputValueExceedMaximumDigitsError, name33, maxLength);
-                                throw new ArgumentException(message33);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputValueExceedMaximumDigitsError, name, maxLength);
+                                throw new ArgumentException(message);
                             }
                         }
 
                         maxLength = 2681;
                         if (postByteArray.Length > maxLength)
                         {
-                            string name34 = parameterName.TrimStart(' ');
-                            string message34 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputOverDigitErrorAfterPipe, name34, maxLength);
-                            throw new ArgumentException(message34);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputOverDigitErrorAfterPipe, name, maxLength);
+                            throw new ArgumentException(message);
                         }
                         break;
                     }
@@ -423,10 +423,10 @@ namespace DalleTro.Elements
 
                         if (inputLength < minLength || inputLength + checkDigitAdd > maxLength)
                         {
-                            string name35 = parameterName.TrimStart(' ');
-                            string message35 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
-                                                             name35, minLength, maxLength - checkDigitAdd);
-                            throw new ArgumentException(message35);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
+                                                             name, minLength, maxLength - checkDigitAdd);
+                            throw new ArgumentException(message);
                         }
                         break;
                     }
@@ -447,13 +447,13 @@ namespace DalleTro.Elements
 
                         if (inputLength < minLength || inputLength + checkDigitAdd > maxLength)
                         {
-                            string name36 = parameterName.TrimStart(' ');
+                            string name = parameterName.TrimStart(' ');
                             // This message shows 1 - checkDigitAdd as the lower bound rather than
                             // minLength, so with checkDigitAdd of 2 or more it can show a negative
                             // minimum even though minLength is floored at 0.
-                            string message36 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
-                                                             name36, 1 - checkDigitAdd, maxLength - checkDigitAdd);
-                            throw new ArgumentException(message36);
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
+                                                             name, 1 - checkDigitAdd, maxLength - checkDigitAdd);
+                            throw new ArgumentException(message);
                         }
                         break;
                     }
@@ -477,10 +477,10 @@ namespace DalleTro.Elements
 
                             if (inputLength < minLength || inputLength + checkDigitAdd > maxLength)
                             {
-                                string name37 = parameterName.TrimStart(' ');
-                                string message37 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
-                                                                 name37, minLength, maxLength - checkDigitAdd);
-                                throw new ArgumentException(message37);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
+                                                                 name, minLength, maxLength - checkDigitAdd);
+                                throw new ArgumentException(message);
                             }
                         }
                         else
@@ -498,10 +498,10 @@ namespace DalleTro.Elements
 
                             if (inputLength < minLength || inputLength + checkDigitAdd > maxLength)
                             {
-                                string name38 = parameterName.TrimStart(' ');
-                                string message38 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
-                                                                 name38, minLength, maxLength - checkDigitAdd);
-                                throw new ArgumentException(message38);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
+                                                                 name, minLength, maxLength - checkDigitAdd);
+                                throw new ArgumentException(message);
                             }
                         }
                         break;
@@ -526,10 +526,10 @@ namespace DalleTro.Elements
 
                             if (inputLength < minLength || inputLength + checkDigitAdd > maxLength)
                             {
-                                string name40 = parameterName.TrimStart(' ');
-                                string message40 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
-                                                                 name40, minLength, maxLength - checkDigitAdd);
-                                throw new ArgumentException(message40);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
+                                                                 name, minLength, maxLength - checkDigitAdd);
+                                throw new ArgumentException(message);
                             }
                         }
                         else
@@ -547,10 +547,10 @@ namespace DalleTro.Elements
 
                             if (inputLength < minLength || inputLength + checkDigitAdd > maxLength)
                             {
-                                string name43 = parameterName.TrimStart(' ');
-                                string message43 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
-                                                                 name43, minLength, maxLength - checkDigitAdd);
-                                throw new ArgumentException(message43);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
+                                                                 name, minLength, maxLength - checkDigitAdd);
+                                throw new ArgumentException(message);
                             }
                         }
                         break;
@@ -575,10 +575,10 @@ namespace DalleTro.Elements
 
                             if (inputLength < minLength || inputLength + checkDigitAdd > maxLength)
                             {
-                                string name46 = parameterName.TrimStart(' ');
-                                string message46 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
-                                                                 name46, minLength, maxLength - checkDigitAdd);
-                                throw new ArgumentException(message46);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
+                                                                 name, minLength, maxLength - checkDigitAdd);
+                                throw new ArgumentException(message);
                             }
                         }
                         else
@@ -596,10 +596,10 @@ namespace DalleTro.Elements
 
                             if (inputLength < minLength || inputLength + checkDigitAdd > maxLength)
                             {
-                                string name49 = parameterName.TrimStart(' ');
-                                string message49 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
-                                                                 name49, minLength, maxLength - checkDigitAdd);
-                                throw new ArgumentException(message49);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
+                                                                 name, minLength, maxLength - checkDigitAdd);
+                                throw new ArgumentException(message);
                             }
                         }
                         break;
@@ -627,10 +627,10 @@ namespace DalleTro.Elements
 
                                     if (inputLength < minLength || inputLength + checkDigitAdd > maxLength)
                                     {
-                                        string name50 = parameterName.TrimStart(' ');
-                                        string message50 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
-                                                                         name50, minLength, maxLength - checkDigitAdd);
-                                        throw new ArgumentException(message50);
+                                        string name = parameterName.TrimStart(' ');
+                                        string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
+                                                                         name, minLength, maxLength - checkDigitAdd);
+                                        throw new ArgumentException(message);
                                     }
                                     break;
                                 }
@@ -651,10 +651,10 @@ namespace DalleTro.Elements
 
                                     if (inputLength < minLength || inputLength + checkDigitAdd > maxLength)
                                     {
-                                        string name51 = parameterName.TrimStart(' ');
-                                        string message51 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
-                                                                         name51, minLength, maxLength - checkDigitAdd);
-                                        throw new ArgumentException(message51);
+                                        string name = parameterName.TrimStart(' ');
+                                        string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
+                                                                         name, minLength, maxLength - checkDigitAdd);
+                                        throw new ArgumentException(message);
                                     }
                                     break;
                                 }
@@ -680,17 +680,17 @@ namespace DalleTro.Elements
                         {
                             if (inputLength < minLength)
                             {
-                                string name52 = parameterName.TrimStart(' ');
-                                string message52 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputUnderDigit, name52, minLength);
-                                throw new ArgumentException(message52);
+                                string name = parameterName.TrimStart(' ');
+                                string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputUnderDigit, name, minLength);
+                                throw new ArgumentException(message);
                             }
                         }
                         else if (inputLength < minLength || inputLength > barcode.Length)
                         {
-                            string name53 = parameterName.TrimStart(' ');
-                            string message55 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
-                                                             name53, minLength, barcode.Length);
-                            throw new ArgumentException(message55);
+                            string name = parameterName.TrimStart(' ');
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputLengthScopeError,
+                                                             name, minLength, barcode.Length);
+                            throw new ArgumentException(message);
                         }
                         break;
                     }
