@@ -50,20 +50,20 @@ namespace DalleTro.Elements
 
                 if (drawType == BarcodeDrawType.Draw)
                 {
-                    using (DCText text2 = new DCText(g))
+                    using (DCText dcText = new DCText(g))
                     {
-                        bool flag2 = this.FontType == FontTypes.PrinterFont;
-                        text2.Font = this.GetLogFont();
-                        text2.TextCharacterExtra = this.CharPitchDotPrinterFontExpansion;
-                        text2.UseLogicalHeight = flag2;
-                        text2.UseNormalWidth = flag2;
-                        text2.BkColor = backColor;
-                        text2.TextColor = foreColor;
+                        bool isPrinterFont = this.FontType == FontTypes.PrinterFont;
+                        dcText.Font = this.GetLogFont();
+                        dcText.TextCharacterExtra = this.CharPitchDotPrinterFontExpansion;
+                        dcText.UseLogicalHeight = isPrinterFont;
+                        dcText.UseNormalWidth = isPrinterFont;
+                        dcText.BkColor = backColor;
+                        dcText.TextColor = foreColor;
                         XFORM xform = new XFORM();
                         // Only the x axis is stretched; eM22 of 1 keeps the height unchanged.
                         xform.eM11 = widthMagnification;
                         xform.eM22 = 1f;
-                        text2.Xform = xform;
+                        dcText.Xform = xform;
 
                         // The text only pushes the barcode when it is wider. For example, text of
                         // 120 and a barcode of 100 under Center alignment gives an offset of 10;
@@ -93,7 +93,7 @@ namespace DalleTro.Elements
                         displayArea.Height = textExtent.Height;
                         TextFormat textFormat = LayoutItemField.GetTextFormat(this.HorizontalAlignment, this.VerticalAlignment);
                         System.Drawing.Point point = this.GetPrinterFontDisplacement();
-                        text2.DrawText(text, displayArea, textFormat, point, null, false);
+                        dcText.DrawText(text, displayArea, textFormat, point, null, false);
                     }
                 }
                 // Measure-only pass: the stored item size is grown to fit barcode and text.
@@ -106,8 +106,7 @@ namespace DalleTro.Elements
                     }
                     if (heightAdjust)
                     {
-                        int num3 = barcodeSize.Height + textExtent.Height + lineFeedPitchDot;
-                        this.mLayoutFileItem.Height = num3;
+                        this.mLayoutFileItem.Height = barcodeSize.Height + textExtent.Height + lineFeedPitchDot;
                     }
                 }
             }

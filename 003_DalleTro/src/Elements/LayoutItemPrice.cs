@@ -334,9 +334,9 @@ namespace DalleTro.Elements
                 }
                 else
                 {
-                    string str1 = minValue.ToString(CultureInfo.InvariantCulture);
-                    string str2 = maxValue.ToString(CultureInfo.InvariantCulture);
-                    lengthMinForMove = Math.Min(str1.Length, str2.Length);
+                    string minText = minValue.ToString(CultureInfo.InvariantCulture);
+                    string maxText = maxValue.ToString(CultureInfo.InvariantCulture);
+                    lengthMinForMove = Math.Min(minText.Length, maxText.Length);
                 }
 
                 // Never below the base class minimum.

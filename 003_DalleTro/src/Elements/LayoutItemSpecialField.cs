@@ -312,13 +312,13 @@ namespace DalleTro.Elements
             {
                 // The display text comes from projectLayout, unlike the fixed display names used
                 // by most other branches.
-                string name2 = LayoutItemLayoutNo.GetDefaultName(projectLayout);
-                return name.Replace(LayoutItemLayoutNo.NameLayoutNo, name2);
+                string defaultName = LayoutItemLayoutNo.GetDefaultName(projectLayout);
+                return name.Replace(LayoutItemLayoutNo.NameLayoutNo, defaultName);
             }
             else if (name.Contains(LayoutItemLayoutName.NameLayoutName))
             {
-                string name2 = LayoutItemLayoutName.GetDefaultName(projectLayout);
-                return name.Replace(LayoutItemLayoutName.NameLayoutName, name2);
+                string defaultName = LayoutItemLayoutName.GetDefaultName(projectLayout);
+                return name.Replace(LayoutItemLayoutName.NameLayoutName, defaultName);
             }
             else if (name.Contains(LayoutItemPresetNo.NameGuid))
             {

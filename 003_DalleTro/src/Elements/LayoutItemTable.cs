@@ -1467,13 +1467,13 @@ namespace DalleTro.Elements
                     }
                     val += srcArrayX[i];
                 }
-                int num1 = srcArrayX.Length;
+                int lastColumn = srcArrayX.Length;
                 for (int j = 0; j <= srcArrayY.Length; j++)
                 {
-                    retval[j, num1].X = val + XDot;
+                    retval[j, lastColumn].X = val + XDot;
                     // The last column has no stored width. It gets whatever remains of the item
                     // width after the stored columns and half the frame on the right.
-                    retval[j, num1].Width = mLayoutFileItem.Width - val - ((LayoutFileItemTable)mLayoutFileItem).FrameLineWidth / 2;
+                    retval[j, lastColumn].Width = mLayoutFileItem.Width - val - ((LayoutFileItemTable)mLayoutFileItem).FrameLineWidth / 2;
                 }
 
                 val = ((LayoutFileItemTable)mLayoutFileItem).FrameLineWidth / 2;
@@ -1486,13 +1486,13 @@ namespace DalleTro.Elements
                     }
                     val += srcArrayY[i];
                 }
-                int num2 = srcArrayY.Length;
+                int lastRow = srcArrayY.Length;
                 for (int j = 0; j <= srcArrayX.Length; j++)
                 {
-                    retval[num2, j].Y = val + YDot;
+                    retval[lastRow, j].Y = val + YDot;
                     // The last row has no stored height. It gets whatever remains of the item
                     // height after the stored rows and half the frame at the bottom.
-                    retval[num2, j].Height = mLayoutFileItem.Height - val - ((LayoutFileItemTable)mLayoutFileItem).FrameLineWidth / 2;
+                    retval[lastRow, j].Height = mLayoutFileItem.Height - val - ((LayoutFileItemTable)mLayoutFileItem).FrameLineWidth / 2;
                 }
 
                 for (int i = 0; i <= srcArrayY.Length; i++)

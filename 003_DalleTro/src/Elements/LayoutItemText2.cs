@@ -1744,17 +1744,17 @@ namespace DalleTro.Elements
 				// 本文
 				if (!string.IsNullOrEmpty(text))
 				{
-					using (DCText text2 = new DCText(g))
+					using (DCText dcText = new DCText(g))
 					{
 						bool proportional = this.FontType == FontTypes.PrinterFont;
-						text2.Font = this.GetLogFont();
-						text2.TextCharacterExtra = this.CharPitchDotPrinterFontExpansion;
-						text2.LineFeedPitch = this.LineFeedPitchDot;
-						text2.AdditionalLineFeedPitch = this.AdditionalLineFeedPitchDot;
-						text2.UseLogicalHeight = proportional;
-						text2.UseNormalWidth = proportional;
-						text2.BkColor = backColor;
-						text2.TextColor = textColor;
+						dcText.Font = this.GetLogFont();
+						dcText.TextCharacterExtra = this.CharPitchDotPrinterFontExpansion;
+						dcText.LineFeedPitch = this.LineFeedPitchDot;
+						dcText.AdditionalLineFeedPitch = this.AdditionalLineFeedPitchDot;
+						dcText.UseLogicalHeight = proportional;
+						dcText.UseNormalWidth = proportional;
+						dcText.BkColor = backColor;
+						dcText.TextColor = textColor;
 
 						Rectangle lrectangle;
 						if (this.FontVertical)
@@ -1770,7 +1770,7 @@ namespace DalleTro.Elements
 							xform.eM22 = (float)Math.Cos(angle);
 							xform.eDx = baseRectangle.Width;
 							xform.eDy = 0;
-							text2.Xform = xform;
+							dcText.Xform = xform;
 
 							// 領域変更
 							lrectangle = new Rectangle(baseRectangle.X, baseRectangle.Y, baseRectangle.Height, baseRectangle.Width);
@@ -1795,7 +1795,7 @@ namespace DalleTro.Elements
 
 						Point printerFontDisplacement = this.GetPrinterFontDisplacement();
 						bool boldReducedReversed = this.IsScalableFont && this.IsEnabledRectangleAdjust && this.RectangleAdjust < 0;
-						text2.DrawText(text, lrectangle, format, printerFontDisplacement, editText.ExCharInfos, boldReducedReversed);
+						dcText.DrawText(text, lrectangle, format, printerFontDisplacement, editText.ExCharInfos, boldReducedReversed);
 					}
 				}
 
@@ -1903,12 +1903,12 @@ namespace DalleTro.Elements
 
 			string text = edit.Text;
 
-			using (DCText logFont = new DCText(g))
+			using (DCText dcText = new DCText(g))
 			{
-				logFont.Font = this.GetLogFont();
-				logFont.TextCharacterExtra = this.CharPitchDotPrinterFontExpansion;
-				logFont.LineFeedPitch = this.LineFeedPitchDot;
-				logFont.Xform = xform;
+				dcText.Font = this.GetLogFont();
+				dcText.TextCharacterExtra = this.CharPitchDotPrinterFontExpansion;
+				dcText.LineFeedPitch = this.LineFeedPitchDot;
+				dcText.Xform = xform;
 
 				TextFormat format = LayoutItemField.GetTextFormat(this.HorizontalAlignment, this.VerticalAlignment);
 				if (this.AutoLineFeed)
@@ -1924,7 +1924,7 @@ namespace DalleTro.Elements
 
 				Point displacement = new Point();
 				bool boldReducedReversed = this.IsScalableFont && this.IsEnabledRectangleAdjust && this.RectangleAdjust < 0;
-				extent = logFont.DrawText(text, extent, format, displacement, ((EditText)edit).ExCharInfos, boldReducedReversed);
+				extent = dcText.DrawText(text, extent, format, displacement, ((EditText)edit).ExCharInfos, boldReducedReversed);
 			}
 
 			return extent;

@@ -1442,24 +1442,24 @@ namespace DalleTro.Elements
                         {
                             // 大分類が空白であることは許可しない。
                             string caption = dataRow.Table.Columns[TAG_CategoryLargeGuid].Caption;
-                            string text2 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputDataEmptyError, new string[] { caption });
-                            throw new InvalidOperationException(text2);
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputDataEmptyError, new string[] { caption });
+                            throw new InvalidOperationException(message);
                         }
 
                         if ((category2 != null) && (category2.Length == 0))
                         {
                             // 中分類が空白であることは許可しない。
                             string caption = dataRow.Table.Columns[TAG_CategoryMiddleGuid].Caption;
-                            string text2 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputDataEmptyError, new string[] { caption });
-                            throw new InvalidOperationException(text2);
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputDataEmptyError, new string[] { caption });
+                            throw new InvalidOperationException(message);
                         }
 
                         if ((category3 != null) && (category3.Length == 0))
                         {
                             // 小分類が空白であることは許可しない。
                             string caption = dataRow.Table.Columns[TAG_CategorySmallGuid].Caption;
-                            string text2 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputDataEmptyError, new string[] { caption });
-                            throw new InvalidOperationException(text2);
+                            string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputDataEmptyError, new string[] { caption });
+                            throw new InvalidOperationException(message);
                         }
                         // Numbering and naming come before the categories, so every error raised
                         // above leaves newLayout unchanged.
@@ -1693,10 +1693,10 @@ namespace DalleTro.Elements
                     }
                     catch (OverflowException ex)
                     {
-                        string message4 = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputNumberOverflowError, new string[] { column.Caption });
+                        string message = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputNumberOverflowError, new string[] { column.Caption });
                         // Too large and not numeric are reported as different errors, each
                         // including the column caption.
-                        throw new OverflowException(message4, ex);
+                        throw new OverflowException(message, ex);
                     }
                     catch (Exception ex)
                     {

@@ -836,10 +836,10 @@ namespace DalleTro.Elements
 		public static void CheckInputBinaryDataBarcode(byte[] inputValue, LayoutItemBarcode barcode, string parameterName, bool preview)
 		{
 			System.Text.Encoding enc = barcode.Encoding;
-			byte[] str = inputValue;
-			// str2 starts empty and is passed to the length check, which fills the second part
+			byte[] preByteArray = inputValue;
+			// postByteArray starts empty and is passed to the length check, which fills the second part
 			// used by the second range check.
-			byte[] str2 = new byte[0];
+			byte[] postByteArray = new byte[0];
 
 			// データ構造がテキストとバイナリの時にはデートの長さチェック及びバーコードチェック文字の入力チェックを行う
 			switch (barcode.DataType)
@@ -847,7 +847,7 @@ namespace DalleTro.Elements
 				case DataTypes.Text:
 				case DataTypes.BinaryData:
 					// バーコードのデータ長のチェック
-					CheckInputBarcodeLength(inputValue, str, str2, barcode, parameterName, preview);
+					CheckInputBarcodeLength(inputValue, preByteArray, postByteArray, barcode, parameterName, preview);
 					break;
 			}
 
@@ -855,9 +855,9 @@ namespace DalleTro.Elements
 			PrinterBarcodeInfo barcodeInfo = barcode.BarcodeInfo;
 			if (barcodeInfo != null)
 			{
-				if (str != null)
+				if (preByteArray != null)
 				{
-					bool flag_ok = barcodeInfo.IsInCharRange(str, enc);
+					bool flag_ok = barcodeInfo.IsInCharRange(preByteArray, enc);
 					if (!flag_ok)
 					{
 						string paramName = parameterName.TrimStart(' ');
@@ -867,9 +867,9 @@ namespace DalleTro.Elements
 						throw new ArgumentException(message);
 					}
 				}
-				if (str2 != null)
+				if (postByteArray != null)
 				{
-					bool flag_ok = barcodeInfo.IsInCharRange2(str2, enc);
+					bool flag_ok = barcodeInfo.IsInCharRange2(postByteArray, enc);
 					if (!flag_ok)
 					{
 						string paramName = parameterName.TrimStart(' ');

@@ -1311,38 +1311,38 @@ namespace DalleTro.Projects
             {
                 // Checks stop at the first change found; the order only affects how much work is
                 // done, not the result.
-                bool flag1 = this.mIsChanged;
-                if (!flag1 && ((this.mSettings != null) && this.mSettings.IsChanged))
+                bool isChanged = this.mIsChanged;
+                if (!isChanged && ((this.mSettings != null) && this.mSettings.IsChanged))
                 {
-                    flag1 = true;
+                    isChanged = true;
                 }
-                if (!flag1 && ((this.mPresetTable != null) && this.mPresetTable.IsChanged))
+                if (!isChanged && ((this.mPresetTable != null) && this.mPresetTable.IsChanged))
                 {
-                    flag1 = true;
+                    isChanged = true;
                 }
-                if (!flag1)
+                if (!isChanged)
                 {
                     foreach (ProjectPresetLayout layout in this.mPresetLayouts)
                     {
                         if ((layout != null) && layout.IsChanged)
                         {
-                            flag1 = true;
+                            isChanged = true;
                             break;
                         }
                     }
                 }
-                if (!flag1)
+                if (!isChanged)
                 {
                     foreach (ProjectCategory category in this.mCategories)
                     {
                         if ((category != null) && category.IsChanged)
                         {
-                            flag1 = true;
+                            isChanged = true;
                             break;
                         }
                     }
                 }
-                if (!flag1)
+                if (!isChanged)
                 {
                     foreach (ProjectGroup group in this.mGroups)
                     {
@@ -1352,20 +1352,20 @@ namespace DalleTro.Projects
                             // stop, so all groups are still visited after a change is found.
                             if (group.IsChanged)
                             {
-                                flag1 = true;
+                                isChanged = true;
                             }
                             ProjectTemplate template = group.Template;
                             if (template != null)
                             {
                                 if (template.IsChanged)
                                 {
-                                    flag1 = true;
+                                    isChanged = true;
                                 }
                                 foreach (ProjectPreset preset in template.Presets)
                                 {
                                     if ((preset != null) && preset.IsChanged)
                                     {
-                                        flag1 = true;
+                                        isChanged = true;
                                         break;
                                     }
                                 }
@@ -1374,68 +1374,68 @@ namespace DalleTro.Projects
                             {
                                 if ((layout3 != null) && layout3.IsChanged)
                                 {
-                                    flag1 = true;
+                                    isChanged = true;
                                     break;
                                 }
                             }
                         }
                     }
                 }
-                if (!flag1)
+                if (!isChanged)
                 {
                     foreach (ProjectTable table in this.mTables)
                     {
                         if ((table != null) && table.IsChanged)
                         {
-                            flag1 = true;
+                            isChanged = true;
                             break;
                         }
                     }
                 }
-                if (!flag1)
+                if (!isChanged)
                 {
                     foreach (ProjectGraphic graphic in this.mGraphics)
                     {
                         if ((graphic != null) && graphic.IsChanged)
                         {
-                            flag1 = true;
+                            isChanged = true;
                             break;
                         }
                     }
                 }
-                if (!flag1)
+                if (!isChanged)
                 {
                     foreach (ProjectExChar exch in this.mExChars)
                     {
                         if ((exch != null) && exch.IsChanged)
                         {
-                            flag1 = true;
+                            isChanged = true;
                             break;
                         }
                     }
                 }
-                if (!flag1 && (this.mInternals != null))
+                if (!isChanged && (this.mInternals != null))
                 {
                     foreach (ProjectInternal internal1 in this.mInternals)
                     {
                         if ((internal1 != null) && internal1.IsChanged)
                         {
-                            flag1 = true;
+                            isChanged = true;
                             break;
                         }
                     }
                 }
-                if (!flag1 && ((this.mFirmware != null) && this.mFirmware.IsChanged))
+                if (!isChanged && ((this.mFirmware != null) && this.mFirmware.IsChanged))
                 {
-                    flag1 = true;
+                    isChanged = true;
                 }
                 // This reads TemporaryExpandedParameterFile twice, building two new objects and
                 // repeating its file lookups, and may throw the IO errors listed there.
-                if (!flag1 && ((this.TemporaryExpandedParameterFile != null) && this.TemporaryExpandedParameterFile.IsChanged))
+                if (!isChanged && ((this.TemporaryExpandedParameterFile != null) && this.TemporaryExpandedParameterFile.IsChanged))
                 {
-                    flag1 = true;
+                    isChanged = true;
                 }
-                return flag1;
+                return isChanged;
             }
             set
             {

@@ -1004,10 +1004,10 @@ namespace DalleTro.Projects {
 				if (searchBarcode == null) {
 					str = text.ToString();
 				} else {
-					var text2 = text;
-					if (text2.ByteCount > 0) {
+					var barcodeText = text;
+					if (barcodeText.ByteCount > 0) {
 						// 検索時の OCRフォントバーコード除去処理
-						text2 = EditBarcodeOcr.PostEditBarcodeField(text2, searchBarcode, false);
+						barcodeText = EditBarcodeOcr.PostEditBarcodeField(barcodeText, searchBarcode, false);
 					}
 
 					// The start and stop characters are removed by byte count in the field's
@@ -1017,17 +1017,17 @@ namespace DalleTro.Projects {
 						if (searchBarcode.StartStopChar) {
 							if (!String.IsNullOrEmpty(searchBarcode.StartChar)) {
 								int byteCount = encoding.GetByteCount(searchBarcode.StartChar);
-								int length = Math.Max(text2.ByteCount - byteCount, 0);
-								text2 = text2.Substring(byteCount, length);
+								int length = Math.Max(barcodeText.ByteCount - byteCount, 0);
+								barcodeText = barcodeText.Substring(byteCount, length);
 							}
 							if (!String.IsNullOrEmpty(searchBarcode.StopChar)) {
 								int byteCount = encoding.GetByteCount(searchBarcode.StopChar);
-								int length = Math.Max(text2.ByteCount - byteCount, 0);
-								text2 = text2.Substring(0, length);
+								int length = Math.Max(barcodeText.ByteCount - byteCount, 0);
+								barcodeText = barcodeText.Substring(0, length);
 							}
 						}
 					}
-					str = text2.ToString();
+					str = barcodeText.ToString();
 				}
 			}
 			return str;
