@@ -1492,15 +1492,15 @@ namespace DalleTro.Edit
 						// Composite patterns are the linear part, a '|' separator, and the
 						// composite part, with at least one '0' after the separator and 120
 						// characters at most. Example: length 13 gives 11 zeros, '|', one zero.
-						int length1 = 11;
-						if (length < length1 + 2) {
-							length = length1 + 2;
+						int linearLength = 11;
+						if (length < linearLength + 2) {
+							length = linearLength + 2;
 						} else if (length > 120) {
 							length = 120;
 						}
-						defaultValue = new string('0', length1);
+						defaultValue = new string('0', linearLength);
 						defaultValue += "|";
-						defaultValue += new string('0', length - length1 - 1);
+						defaultValue += new string('0', length - linearLength - 1);
 					}
 					break;
 
@@ -1512,15 +1512,15 @@ namespace DalleTro.Edit
 						} else {
 							length = barcode.Length;
 						}
-						int length1 = 10;
-						if (length < length1 + 2) {
-							length = length1 + 2;
+						int linearLength = 10;
+						if (length < linearLength + 2) {
+							length = linearLength + 2;
 						} else if (length > 120) {
 							length = 120;
 						}
-						defaultValue = new string('0', length1);
+						defaultValue = new string('0', linearLength);
 						defaultValue += "|";
-						defaultValue += new string('0', length - length1 - 1);
+						defaultValue += new string('0', length - linearLength - 1);
 					}
 					break;
 				case BarcodeTypes.RSS_EAN13:
@@ -1531,15 +1531,15 @@ namespace DalleTro.Edit
 						} else {
 							length = barcode.Length;
 						}
-						int length1 = 12;
-						if (length < length1 + 2) {
-							length = length1 + 2;
+						int linearLength = 12;
+						if (length < linearLength + 2) {
+							length = linearLength + 2;
 						} else if (length > 120) {
 							length = 120;
 						}
-						defaultValue = new string('0', length1);
+						defaultValue = new string('0', linearLength);
 						defaultValue += "|";
-						defaultValue += new string('0', length - length1 - 1);
+						defaultValue += new string('0', length - linearLength - 1);
 					}
 					break;
 				case BarcodeTypes.RSS_EAN8:
@@ -1550,78 +1550,78 @@ namespace DalleTro.Edit
 						} else {
 							length = barcode.Length;
 						}
-						int length1 = 7;
-						if (length < length1 + 2) {
-							length = length1 + 2;
+						int linearLength = 7;
+						if (length < linearLength + 2) {
+							length = linearLength + 2;
 						} else if (length > 120) {
 							length = 120;
 						}
-						defaultValue = new string('0', length1);
+						defaultValue = new string('0', linearLength);
 						defaultValue += "|";
-						defaultValue += new string('0', length - length1 - 1);
+						defaultValue += new string('0', length - linearLength - 1);
 					}
 					break;
 				case BarcodeTypes.RSS_128_CCAB:
 					{
 						int length;
-						int length1;
+						int linearLength;
 						if (barcode.DataType == DataTypes.Text && barcode.VariableLength) {
 							length = barcode.Text.Length;
-							length1 = barcode.Text.IndexOf('|');
+							linearLength = barcode.Text.IndexOf('|');
 							// Variable-length text without '|' uses its whole length as the linear
 							// part; the bounds below then apply.
-							if (length1 <= 0) {
-								length1 = length;
+							if (linearLength <= 0) {
+								linearLength = length;
 							}
 						} else {
 							length = barcode.Length;
 							// For fixed length, half of the field length is used as the linear
 							// part. Example: 20 gives 10 zeros, '|', 9 zeros.
-							length1 = length / 2;
+							linearLength = length / 2;
 						}
-						if (length1 < 5) {
-							length1 = 5;
-						} else if (length1 > 48) {
-							length1 = 48;
+						if (linearLength < 5) {
+							linearLength = 5;
+						} else if (linearLength > 48) {
+							linearLength = 48;
 						}
-						if (length < length1 + 2) {
-							length = length1 + 2;
+						if (length < linearLength + 2) {
+							length = linearLength + 2;
 						} else if (length > 120) {
 							length = 120;
 						}
-						defaultValue = new string('0', length1);
+						defaultValue = new string('0', linearLength);
 						defaultValue += "|";
-						defaultValue += new string('0', length - length1 - 1);
+						defaultValue += new string('0', length - linearLength - 1);
 					}
 					break;
 
 				case BarcodeTypes.RSS_128_CCC:
 					{
 						int length;
-						int length1;
+						int linearLength;
 						if (barcode.DataType == DataTypes.Text && barcode.VariableLength) {
 							length = barcode.Text.Length;
-							length1 = barcode.Text.IndexOf('|');
-							if (length1 <= 0) {
-								length1 = length;
+							linearLength = barcode.Text.IndexOf('|');
+							if (linearLength <= 0) {
+								linearLength = length;
 							}
 						} else {
 							length = barcode.Length;
-							length1 = length / 2;
+							linearLength = length / 2;
 						}
-						if (length1 < 3) {
-							length1 = 3;
-						} else if (length1 > 48) {
-							length1 = 48;
+						if (linearLength < 3) {
+							linearLength = 3;
+						} else if (linearLength > 48) {
+							linearLength = 48;
 						}
-						if (length < length1 + 2) {
-							length = length1 + 2;
+						if (length < linearLength + 2) {
+							length = linearLength + 2;
 						} else if (length > 120) {
 							length = 120;
 						}
-						defaultValue = new string('0', length1);
+						defaultValue = new string('0', linearLength);
 						defaultValue += "|";
-						defaultValue += new string('0', length - length1 - 1);
+						defaultValue += new string('0', length - linearLength - 1);
 					}
 					break;
 				case BarcodeTypes.PDF417:
@@ -2034,12 +2034,12 @@ namespace DalleTro.Edit
 									if (data.Length < 3) {
 										throw new InvalidOperationException(DalleTro.Language.ErrorMessage.EditBarcodeNW7LengthError);
 									}
-									byte[] temp2 = new byte[data.Length - 2];
-									Array.Copy(data, 1, temp2, 0, data.Length - 2);
+									byte[] innerData = new byte[data.Length - 2];
+									Array.Copy(data, 1, innerData, 0, data.Length - 2);
 									if (dummy) {
 										result = System.Text.Encoding.ASCII.GetBytes("C");
 									} else {
-										result = GetCD_Modulus10_3(temp2);
+										result = GetCD_Modulus10_3(innerData);
 									}
 									// Result is one byte longer than data: everything but the last
 									// byte, then the digit, then the original last byte.
@@ -2086,12 +2086,12 @@ namespace DalleTro.Edit
 						if (data.Length < 3) {
 							throw new InvalidOperationException(DalleTro.Language.ErrorMessage.EditBarcodeCODE39LengthError);
 						}
-						byte[] temp2 = new byte[data.Length - 2];
-						Array.Copy(data, 1, temp2, 0, data.Length - 2);
+						byte[] innerData = new byte[data.Length - 2];
+						Array.Copy(data, 1, innerData, 0, data.Length - 2);
 						if (dummy) {
 							result = System.Text.Encoding.ASCII.GetBytes("C");
 						} else {
-							result = GetCD_Modulus43(temp2);
+							result = GetCD_Modulus43(innerData);
 						}
 						temp = new byte[data.Length + result.Length];
 						Array.Copy(data, 0, temp, 0, data.Length - 1);
@@ -2126,12 +2126,12 @@ namespace DalleTro.Edit
 							if (data.Length < 3) {
 								throw new InvalidOperationException(DalleTro.Language.ErrorMessage.EditBarcodeNW7LengthError);
 							}
-							byte[] temp2 = new byte[data.Length - 2];
-							Array.Copy(data, 1, temp2, 0, data.Length - 2);
+							byte[] innerData = new byte[data.Length - 2];
+							Array.Copy(data, 1, innerData, 0, data.Length - 2);
 							if (dummy) {
 								result = System.Text.Encoding.ASCII.GetBytes("C");
 							} else {
-								result = GetCD_Check7_DR(temp2);
+								result = GetCD_Check7_DR(innerData);
 							}
 							temp = new byte[data.Length + result.Length];
 							Array.Copy(data, 0, temp, 0, data.Length - 1);
@@ -2164,13 +2164,13 @@ namespace DalleTro.Edit
 			int sum = 0;
 			int i;
 			string tempNum;
-			int temp2;
+			int digit;
 			for (i = 0; i < temp.Length; i++) {
 				try {
 					tempNum = temp[i].ToString(CultureInfo.InvariantCulture);
 					// Any non-digit byte fails parsing and is reported as a check-digit character
 					// range error, which callers map to their own message.
-					temp2 = Int32.Parse(tempNum, CultureInfo.InvariantCulture);
+					digit = Int32.Parse(tempNum, CultureInfo.InvariantCulture);
 				} catch (Exception e) {
 					throw new CheckDigitCharOutOfRangeException(DalleTro.Language.ErrorMessage.EditBarcodeCheckDigitCalcError, e);
 				}
@@ -2179,9 +2179,9 @@ namespace DalleTro.Edit
 				// "4912345" gives 5*3+4+3*3+2+1*3+9+4*3 = 54, so 54 % 10 = 4 and the digit is 10-4
 				// = 6.
 				if ((temp.Length - i) % 2 == 0) {
-					sum += temp2;
+					sum += digit;
 				} else {
-					sum += temp2 * 3;
+					sum += digit * 3;
 				}
 			}
 

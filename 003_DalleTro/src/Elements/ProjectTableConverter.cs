@@ -44,13 +44,13 @@ namespace DalleTro.Elements
                     {
                         // Master edit needs both the general and the printing-terminal master edit
                         // flags, and also a preset table project.
-                        bool boo1 = ((inputDeviceInfo != null && objProjectTable.InputDeviceInfo.FormatInfo.EnableMasterEdit && 
+                        bool isMasterEditAvailable = ((inputDeviceInfo != null && objProjectTable.InputDeviceInfo.FormatInfo.EnableMasterEdit && 
                             objProjectTable.InputDeviceInfo.FormatInfo.EnableMasterEditOnthePrintingTerminal)
                             ? objProjectTable.ProjectFinder.IsPresetTableProject : false);
                         // Only tables numbered up to 10, exactly 90, or 101 and above may show
                         // master edit; for example 11 through 89 and 91 through 100 never do.
                         return ((objProjectTable.No <= 10 || objProjectTable.No == 90 || 
-                            (objProjectTable.No >= 101)) ? boo1 : false);
+                            (objProjectTable.No >= 101)) ? isMasterEditAvailable : false);
                     }
                 default:
                     {
@@ -91,13 +91,13 @@ namespace DalleTro.Elements
                     {
                         // Uses the same rule as IsBrowsableProperty; the two must stay in step or
                         // a field could be shown while it is locked, or the reverse.
-                        bool boo1 = ((inputDeviceInfo != null && objProjectTable.InputDeviceInfo.FormatInfo.EnableMasterEdit && 
+                        bool isMasterEditAvailable = ((inputDeviceInfo != null && objProjectTable.InputDeviceInfo.FormatInfo.EnableMasterEdit && 
                             objProjectTable.InputDeviceInfo.FormatInfo.EnableMasterEditOnthePrintingTerminal)
                             ? objProjectTable.ProjectFinder.IsPresetTableProject : false);
                         // Tables outside the allowed number ranges, for example table 50, get
                         // master edit locked.
                         propertyDescriptor.SetReadOnly(!((objProjectTable.No <= 10 || objProjectTable.No == 90 || (objProjectTable.No >= 101))
-                            ? boo1 : false));
+                            ? isMasterEditAvailable : false));
                     } break;
                 default:
                     {

@@ -1151,10 +1151,10 @@ namespace DalleTro.Elements {
       }
       // The format is rendered once with the current time, so the font check sees real characters.
       // Characters that appear only for other dates or times are not exercised by this sample.
-      string foo = Edit.EditDateTime.EditDateTimeText(DateTime.Now, inputValue, availableDayOfWeek, dateTime.EraAdditionalValue,
+      string sampleText = Edit.EditDateTime.EditDateTimeText(DateTime.Now, inputValue, availableDayOfWeek, dateTime.EraAdditionalValue,
         dateTime.Filling, dateTime.HourFilling, dateTime.MinuteFilling, dateTime.Encoding);
       //日時アイテムを作成して編集してフォントのレンジチェックをしてもらう
-      CheckPrinterFontCharRange(foo, dateTime, parameterName);
+      CheckPrinterFontCharRange(sampleText, dateTime, parameterName);
     }
 
     /// <summary>

@@ -1416,9 +1416,9 @@ namespace DalleTro.Projects
                 }
                 if (!isChanged && (this.mInternals != null))
                 {
-                    foreach (ProjectInternal internal1 in this.mInternals)
+                    foreach (ProjectInternal projectInternal in this.mInternals)
                     {
-                        if ((internal1 != null) && internal1.IsChanged)
+                        if ((projectInternal != null) && projectInternal.IsChanged)
                         {
                             isChanged = true;
                             break;
@@ -1522,11 +1522,11 @@ namespace DalleTro.Projects
                     }
                     if (this.mInternals != null)
                     {
-                        foreach (ProjectInternal internal1 in this.mInternals)
+                        foreach (ProjectInternal projectInternal in this.mInternals)
                         {
-                            if (internal1 != null)
+                            if (projectInternal != null)
                             {
-                                internal1.IsChanged = false;
+                                projectInternal.IsChanged = false;
                             }
                         }
                     }
