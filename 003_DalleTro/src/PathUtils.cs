@@ -1071,17 +1071,17 @@ namespace DalleTro
                     // Every numbered type uses the same prefix shape: "#" plus four digits plus
                     // "_", which gives "#0000_" (6 characters). Any digit in the file name matches
                     // a digit here, so "#0042_abc" becomes "abc".
-                    format = string.Format(CultureInfo.InvariantCulture, "#{0:D4}_{1}", (int)0, string.Empty);
+                    format = string.Format(CultureInfo.InvariantCulture, "#{0:D4}_{1}", 0, string.Empty);
                     break;
                 case FileTypes.Template:
-                    format = string.Format(CultureInfo.InvariantCulture, "#{0:D4}_{1}", (int)0, string.Empty);
+                    format = string.Format(CultureInfo.InvariantCulture, "#{0:D4}_{1}", 0, string.Empty);
                     break;
                 case FileTypes.StringTable:
                 case FileTypes.GraphicTable:
-                    format = string.Format(CultureInfo.InvariantCulture, "#{0:D4}_{1}", (int)0, string.Empty);
+                    format = string.Format(CultureInfo.InvariantCulture, "#{0:D4}_{1}", 0, string.Empty);
                     break;
                 case FileTypes.Graphic:
-                    format = string.Format(CultureInfo.InvariantCulture, "#{0:D4}_{1}", (int)0, string.Empty);
+                    format = string.Format(CultureInfo.InvariantCulture, "#{0:D4}_{1}", 0, string.Empty);
                     break;
                 default:
                     format = string.Empty;

@@ -6516,8 +6516,8 @@ namespace DalleTro.Elements
 				// bottom edge among printable items on the selected sheet. The result is converted
 				// back to mm and clamped between that minimum and the printer's maximum sheet
 				// height.
-				decimal tmpSheetHeightValue = (decimal)settings.GetSheetVariableHeightMin(settings.PrinterInfo);
-				int tmpSheetHeightValueDot = settings.ConvertMeasureTypeToDot((decimal)tmpSheetHeightValue, MeasureTypes.Mm);
+				decimal tmpSheetHeightValue = settings.GetSheetVariableHeightMin(settings.PrinterInfo);
+				int tmpSheetHeightValueDot = settings.ConvertMeasureTypeToDot(tmpSheetHeightValue, MeasureTypes.Mm);
 				foreach (LayoutItem item in this.UserItems)
 				{
 					if (isHeadLabel)
@@ -6584,8 +6584,8 @@ namespace DalleTro.Elements
 				}
 
 				tmpSheetHeightValue = settings.ConvertMeasureTypeFromDot(tmpSheetHeightValueDot, MeasureTypes.Mm);
-				tmpSheetHeightValue = Math.Min(tmpSheetHeightValue, (decimal)settings.GetSheetHeightMax(settings.PrinterInfo));
-				tmpSheetHeightValue = Math.Max(tmpSheetHeightValue, (decimal)settings.GetSheetVariableHeightMin(settings.PrinterInfo));
+				tmpSheetHeightValue = Math.Min(tmpSheetHeightValue, settings.GetSheetHeightMax(settings.PrinterInfo));
+				tmpSheetHeightValue = Math.Max(tmpSheetHeightValue, settings.GetSheetVariableHeightMin(settings.PrinterInfo));
 				if (isHeadLabel)
 				{
 					this.Settings.HeadLabelHeight = tmpSheetHeightValue;

@@ -832,7 +832,7 @@ namespace DalleTro.Elements
 					}
 					// The field points at the other barcode's OCR field, so its AI-prefixed text
 					// is reused instead of rebuilt here.
-					field.ReferenceFieldName = ((LayoutItemBarcode)refbarcode).SubItemBarcodeOcr.Name;
+					field.ReferenceFieldName = refbarcode.SubItemBarcodeOcr.Name;
 				}
 				#endregion
 			}

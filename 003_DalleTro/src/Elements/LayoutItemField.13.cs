@@ -525,7 +525,7 @@ namespace DalleTro.Elements
             switch (oOperator.Token.ToLower(System.Globalization.CultureInfo.InvariantCulture))
             {
                 case "+":
-                    switch ((DalleTro.Files.PrecedenceLevels)oOperator.PrecedenceLevel)
+                    switch (oOperator.PrecedenceLevel)
                     {
                         case DalleTro.Files.PrecedenceLevels.LEVEL3:
                             // Binary operators pop right then left because operands were pushed in
@@ -624,7 +624,7 @@ namespace DalleTro.Elements
                     }
                     break;
                 case "-":
-                    switch ((DalleTro.Files.PrecedenceLevels)oOperator.PrecedenceLevel)
+                    switch (oOperator.PrecedenceLevel)
                     {
                         case DalleTro.Files.PrecedenceLevels.LEVEL3:
                             opR = mOrderStack[mReferencedSectionNo].Pop();

@@ -1242,7 +1242,7 @@ namespace DalleTro.Elements
 				{
 					// With no editable alignment, a referenced field's GUI alignment is used;
 					// otherwise the alignment is inferred from the filling type.
-					LayoutItemField reference = this.ReferenceField as LayoutItemField;
+					LayoutItemField reference = this.ReferenceField;
 					if (reference == null)
 					{
 						switch (this.Filling)

@@ -311,7 +311,7 @@ namespace DalleTro.Elements
                     try
                     {
                         MeasureTypes type = LibraryConfiguration.Default.UnitOfLength;
-                        int valDot = (int)ConvertMeasureTypeToDot(value, type);
+                        int valDot = ConvertMeasureTypeToDot(value, type);
                         System.ComponentModel.PropertyDescriptor prop =
                             TypeDescriptorUtility.GetProperty(this, "CornerRadius", false);
                         PropertyInputCheck.CheckInputTableCornerRadius(valDot, this, type, prop);
@@ -633,7 +633,7 @@ namespace DalleTro.Elements
             set
             {
                 LayoutFileItemTable fileItem = (LayoutFileItemTable)mLayoutFileItem;
-                int val = (int)fileItem.RowCount;
+                int val = fileItem.RowCount;
                 if (val != value)
                 {
                     LayoutUndoTransaction tr = StartTransaction();
@@ -733,7 +733,7 @@ namespace DalleTro.Elements
             set
             {
                 LayoutFileItemTable fileItem = (LayoutFileItemTable)mLayoutFileItem;
-                int val = (int)fileItem.ColCount;
+                int val = fileItem.ColCount;
                 if (val != value)
                 {
                     LayoutUndoTransaction tr = StartTransaction();

@@ -1031,7 +1031,7 @@ namespace DalleTro.Elements
 							throw new System.InvalidOperationException(ErrorMessage.PrinterInfoDoesntExist);
 						}
 
-						int newValue = printerInfo.BasicInfo.PtToDot((float)(decimal)value);
+						int newValue = printerInfo.BasicInfo.PtToDot((float)value);
 						System.ComponentModel.PropertyDescriptor propertyDescriptor =
 							TypeDescriptorUtility.GetProperty(this, "LineFeedPitchPt", false);
 						PropertyInputCheck.CheckInputLineFeedPitchPt(newValue, this, propertyDescriptor);

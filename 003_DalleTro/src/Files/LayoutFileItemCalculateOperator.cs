@@ -143,17 +143,14 @@ namespace DalleTro.Files
         /// </returns>
         public int Compare(LayoutFileItemCalculateOperator x, LayoutFileItemCalculateOperator y)
         {
-            // These casts do nothing, since the parameters already have this type. A null argument
-            // or a null Token throws NullReferenceException.
-            var x1 = (LayoutFileItemCalculateOperator)x;
-            var x2 = (LayoutFileItemCalculateOperator)y;
+            // A null argument or a null Token throws NullReferenceException.
             // The order is by Token first, using culture-sensitive string comparison, then by
             // PrecedenceLevel. Other fields are ignored, so operators that differ only in other
             // fields compare as equal.
-            if (x1.Token.CompareTo(x2.Token) > 0) { return 1; }
-            else if (x1.Token.CompareTo(x2.Token) < 0) { return -1; }
-            if (x1.PrecedenceLevel > x2.PrecedenceLevel) { return 1; }
-            else if (x1.PrecedenceLevel < x2.PrecedenceLevel) { return -1; }
+            if (x.Token.CompareTo(y.Token) > 0) { return 1; }
+            else if (x.Token.CompareTo(y.Token) < 0) { return -1; }
+            if (x.PrecedenceLevel > y.PrecedenceLevel) { return 1; }
+            else if (x.PrecedenceLevel < y.PrecedenceLevel) { return -1; }
             return 0;
         }
     }

@@ -44,7 +44,7 @@ namespace DalleTro.PrinterCommands {
 				switch (param.Name) {
 					case COMMAND:
 						PrinterCommandDepth dCommand;
-						dCommand = printerInfo.CommandDepth as PrinterCommandDepth;
+						dCommand = printerInfo.CommandDepth;
 						string depthCommand;
 						depthCommand = dCommand.FormatSubstitutionCommand(substitutionString);
 						// An empty depth command means the printer cannot set depth, so the build
@@ -77,7 +77,7 @@ namespace DalleTro.PrinterCommands {
 						break;
 					case DEPTH_LIST:
 						InputDeviceCommandDepth iddCommand;
-						iddCommand = inputDeviceInfo.CommandDepth as InputDeviceCommandDepth;
+						iddCommand = inputDeviceInfo.CommandDepth;
 						IList<string> depthCommands;
 						depthCommands = iddCommand.FormatCommand(layout, binaryCommandTable);
 						StringBuilder buf;

@@ -816,7 +816,7 @@ namespace DalleTro.PrinterCommands
 									printer.BasicInfo.MmToDot((float)printer.AreaInfo.InvalidHeight), 0);
 							}
 
-							parameter.Value = (int)invalidHeight;
+							parameter.Value = invalidHeight;
 							break;
 						default:
 							int errCd = 50098;

@@ -170,11 +170,11 @@ namespace DalleTro.PrinterCommands
                         //数量の印刷前の入力をする　Yes（フィールド属性：0）、No（フィールド属性：1）
                         if (printQuantity.InputPrintQuantity == true)
                         {
-                            param.Value = (int)0;
+                            param.Value = 0;
                         }
                         else
                         {
-                            param.Value = (int)1;
+                            param.Value = 1;
                         }
                         break;
                         #endregion
@@ -191,12 +191,12 @@ namespace DalleTro.PrinterCommands
                         if (printQuantity.PrintMode == PrintModes.Combination)
                         {
                             //有効の場合
-                            param.Value = (int)1;
+                            param.Value = 1;
                         }
                         else
                         {
                             //無効の場合
-                            param.Value = (int)0;
+                            param.Value = 0;
                         }
                         break;
                         #endregion
@@ -264,7 +264,7 @@ namespace DalleTro.PrinterCommands
                         }
                         else
                         {
-                            param.Value = (int)0;
+                            param.Value = 0;
                         }
                         break;
                         #endregion

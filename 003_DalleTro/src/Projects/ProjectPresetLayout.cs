@@ -323,7 +323,7 @@ namespace DalleTro.Projects
             }
             if (newFileName != null)
             {
-                (this.FileLayout as ProjectFileLayout).Name = newFileName;
+                this.FileLayout.Name = newFileName;
                 IsChanged = true;
             }
         }
