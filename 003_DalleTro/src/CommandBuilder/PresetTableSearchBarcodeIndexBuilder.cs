@@ -206,7 +206,7 @@ namespace DalleTro.CommandBuilder
 				// each data row is 2 + 26 + 4 = 32 characters, assuming the preset number has at
 				// most 4 digits.
 				searchBarcodeValue = PrinterInfo.TrimByte(searchBarcodeValue, BarcodeLength, true);
-				searchBarcodeValue = PrinterInfo.PadRightByte(searchBarcodeValue, 26, '0');
+				searchBarcodeValue = PrinterInfo.PadRightByte(searchBarcodeValue, BarcodeLength, '0');
 				record[1] = searchBarcodeValue;
 
 				Elements.PresetTableDefinition presetTableDefinition = mPresetTable.GetDefinition(Elements.PresetTableDefinitionTypes.PresetNo);

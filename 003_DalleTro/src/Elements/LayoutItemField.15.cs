@@ -440,7 +440,7 @@ namespace DalleTro.Elements
                 }
                 else
                 {
-                    logFont.lfWeight = 400;
+                    logFont.lfWeight = NativeConstants.FW_NORMAL;
                 }
                 if ((font.Style & FontStyle.Italic) == FontStyle.Italic)
                 {

@@ -902,11 +902,11 @@ namespace DalleTro.Files
                     LayoutFileItemField fieldItem = (LayoutFileItemField)o;
                     // Every field item except sequences is padded or cut to exactly 30 join
                     // entries; existing entries keep their index and new slots get default joins.
-                    if (fieldItem.Join.Length != 30)
+                    if (fieldItem.Join.Length != LayoutFileItemField.JoinCount)
                     {
                         LayoutFileItemJoin[] existingValues = fieldItem.Join;
-                        fieldItem.Join = new LayoutFileItemJoin[30];
-                        for (int i = 0; i < 30; i++)
+                        fieldItem.Join = new LayoutFileItemJoin[LayoutFileItemField.JoinCount];
+                        for (int i = 0; i < LayoutFileItemField.JoinCount; i++)
                         {
                             if (i < existingValues.Length)
                             {

@@ -85,8 +85,7 @@ namespace DalleTro.PrinterInfos
 			this.mBoldZoomMax = 1;
 			this.mSmoothingZoomMin = 1;
 			this.mSmoothingZoomMax = 1;
-			// FW_NORMAL
-			this.mLogFontWeight = 400;
+			this.mLogFontWeight = DalleTro.Elements.NativeConstants.FW_NORMAL;
 			this.mLogFontFaceName = string.Empty;
 			this.mLogFontFaceNameP = string.Empty;
 		}
