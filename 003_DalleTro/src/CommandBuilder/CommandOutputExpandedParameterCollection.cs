@@ -75,9 +75,7 @@ namespace DalleTro.CommandBuilder
         /// </summary>
         private static CommandOutputExpandedParameter CreateCommandOutputExpandedParameterCollection(string outputDirectory, ProjectExpandedParameter projectExpandedParameter, DeviceInfo deviceInfo)
         {
-            CommandOutputExpandedParameter outputExpandedParameter = null;
-
-            return outputExpandedParameter;
+            return null;
         }
 
         #endregion

@@ -3464,8 +3464,7 @@ namespace DalleTro.Elements
     {
       get
       {
-        int fieldLengthMin = 1;
-        return fieldLengthMin;
+        return 1;
       }
     }
 

@@ -350,8 +350,7 @@ namespace DalleTro.Elements
 			{
 				// Automatic fitting is never available at this level, so AutoAdjust always reads
 				// false unless a derived class overrides this.
-				bool ret = false;
-				return ret;
+				return false;
 			}
 		}
 		#endregion
@@ -1177,8 +1176,7 @@ namespace DalleTro.Elements
 			get
 			{
 				// Every filling type is allowed here; derived classes may restrict this.
-				bool tmp = true;
-				return tmp;
+				return true;
 			}
 		}
 		#endregion
@@ -1191,8 +1189,7 @@ namespace DalleTro.Elements
 		{
 			get
 			{
-				bool tmp = true;
-				return tmp;
+				return true;
 			}
 		}
 		#endregion
@@ -1205,8 +1202,7 @@ namespace DalleTro.Elements
 		{
 			get
 			{
-				bool tmp = true;
-				return tmp;
+				return true;
 			}
 		}
 		#endregion
@@ -1219,8 +1215,7 @@ namespace DalleTro.Elements
 		{
 			get
 			{
-				bool tmp = true;
-				return tmp;
+				return true;
 			}
 		}
 		#endregion

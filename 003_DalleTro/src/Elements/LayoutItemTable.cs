@@ -837,8 +837,7 @@ namespace DalleTro.Elements
         {
             get
             {
-                bool value = true;
-                return value;
+                return true;
             }
         }
         /// <summary>
@@ -907,8 +906,7 @@ namespace DalleTro.Elements
         {
             get
             {
-                bool value = true;
-                return value;
+                return true;
             }
         }
         /// <summary>
@@ -1718,8 +1716,7 @@ namespace DalleTro.Elements
         {
             get
             {
-                bool value = true;
-                return value;
+                return true;
             }
         }
         /// <summary>
@@ -1991,8 +1988,7 @@ namespace DalleTro.Elements
         {
             get
             {
-                bool value = true;
-                return value;
+                return true;
             }
         }
         /// <summary>
@@ -2095,8 +2091,7 @@ namespace DalleTro.Elements
         {
             get
             {
-                bool value = true;
-                return value;
+                return true;
             }
         }
         /// <summary>
