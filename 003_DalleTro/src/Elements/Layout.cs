@@ -4095,10 +4095,10 @@ namespace DalleTro.Elements
 				// overlapping objects. If only the selection is hit, it is returned.
 				for (int i = itemsInGroup.Count - 1; i >= 0; i--)
 				{
-					ILayoutLocatedItem i1 = itemsInGroup[i];
-					if (i1.HitTest(point, setPrintCount, isHeadLabel, isTailLabel))
+					ILayoutLocatedItem locatedItem = itemsInGroup[i];
+					if (locatedItem.HitTest(point, setPrintCount, isHeadLabel, isTailLabel))
 					{
-						item = i1;
+						item = locatedItem;
 
 						if (selectedItem != item)
 						{

@@ -1683,13 +1683,13 @@ namespace DalleTro.Elements
                     // グラフィックフィールドとして扱う。
                     LayoutItemGraphic layoutItemGraphic = (LayoutItemGraphic)pLayoutItem;
                     // グラフィック番号は入力値(CSV入力等)を整数で扱う。
-                    int barcodeNo;
+                    int graphicNo;
                     try
                     {
                         if (string.IsNullOrEmpty(data) == true)
-                        { barcodeNo = 0; }
+                        { graphicNo = 0; }
                         else
-                        { barcodeNo = int.Parse(data, CultureInfo.InvariantCulture); }
+                        { graphicNo = int.Parse(data, CultureInfo.InvariantCulture); }
                     }
                     catch (OverflowException ex)
                     {
@@ -1703,11 +1703,11 @@ namespace DalleTro.Elements
                         string text = string.Format(CultureInfo.InvariantCulture, ErrorMessage.InputNotNumericError, new string[] { column.Caption });
                         throw new FormatException(text, ex);
                     }
-                    PropertyInputCheck.CheckInputItemGraphicNo(barcodeNo, layoutItemGraphic, column.Caption);
+                    PropertyInputCheck.CheckInputItemGraphicNo(graphicNo, layoutItemGraphic, column.Caption);
                     // The number is stored before 0 is rejected, so the item is already cleared
                     // when the no-data error is raised.
-                    layoutItemGraphic.GraphicNo = barcodeNo;
-                    if (barcodeNo == 0)
+                    layoutItemGraphic.GraphicNo = graphicNo;
+                    if (graphicNo == 0)
                     { throw new NoDataException(ErrorMessage.NoPrintData); }
                 }
                 else
@@ -1715,15 +1715,15 @@ namespace DalleTro.Elements
                     throw new Exception(ErrorMessage.InvalidLayoutItemType);
                 }
             }
-            catch (WarningException arg4)
+            catch (WarningException ex)
             {
                 // Warnings and errors are wrapped in different exception types. The caller relies
                 // on this: warnings are logged and the row continues, while errors stop the row.
-                throw new DataSetWarningException(column.Caption, arg4.Message, arg4);
+                throw new DataSetWarningException(column.Caption, ex.Message, ex);
             }
-            catch (Exception arg5)
+            catch (Exception ex)
             {
-                throw new DataSetException(column.Caption, arg5.Message, arg5);
+                throw new DataSetException(column.Caption, ex.Message, ex);
             }
         }
 
