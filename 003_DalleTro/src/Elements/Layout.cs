@@ -4095,10 +4095,10 @@ namespace DalleTro.Elements
 				// overlapping objects. If only the selection is hit, it is returned.
 				for (int i = itemsInGroup.Count - 1; i >= 0; i--)
 				{
-					ILayoutLocatedItem i1 = itemsInGroup[i];
-					if (i1.HitTest(point, setPrintCount, isHeadLabel, isTailLabel))
+					ILayoutLocatedItem locatedItem = itemsInGroup[i];
+					if (locatedItem.HitTest(point, setPrintCount, isHeadLabel, isTailLabel))
 					{
-						item = i1;
+						item = locatedItem;
 
 						if (selectedItem != item)
 						{
@@ -6516,8 +6516,8 @@ namespace DalleTro.Elements
 				// bottom edge among printable items on the selected sheet. The result is converted
 				// back to mm and clamped between that minimum and the printer's maximum sheet
 				// height.
-				decimal tmpSheetHeightValue = (decimal)settings.GetSheetVariableHeightMin(settings.PrinterInfo);
-				int tmpSheetHeightValueDot = settings.ConvertMeasureTypeToDot((decimal)tmpSheetHeightValue, MeasureTypes.Mm);
+				decimal tmpSheetHeightValue = settings.GetSheetVariableHeightMin(settings.PrinterInfo);
+				int tmpSheetHeightValueDot = settings.ConvertMeasureTypeToDot(tmpSheetHeightValue, MeasureTypes.Mm);
 				foreach (LayoutItem item in this.UserItems)
 				{
 					if (isHeadLabel)
@@ -6584,8 +6584,8 @@ namespace DalleTro.Elements
 				}
 
 				tmpSheetHeightValue = settings.ConvertMeasureTypeFromDot(tmpSheetHeightValueDot, MeasureTypes.Mm);
-				tmpSheetHeightValue = Math.Min(tmpSheetHeightValue, (decimal)settings.GetSheetHeightMax(settings.PrinterInfo));
-				tmpSheetHeightValue = Math.Max(tmpSheetHeightValue, (decimal)settings.GetSheetVariableHeightMin(settings.PrinterInfo));
+				tmpSheetHeightValue = Math.Min(tmpSheetHeightValue, settings.GetSheetHeightMax(settings.PrinterInfo));
+				tmpSheetHeightValue = Math.Max(tmpSheetHeightValue, settings.GetSheetVariableHeightMin(settings.PrinterInfo));
 				if (isHeadLabel)
 				{
 					this.Settings.HeadLabelHeight = tmpSheetHeightValue;
