@@ -956,9 +956,9 @@ namespace DalleTro.Elements
                 
                 LayoutItemFinder finder = this.LayoutFinder;
 
-                // Despite its name, this list keeps the referrers that count. Text items printable
-                // only when dumping are skipped and do not make the field referred to.
-                List<LayoutItemField> removes = new List<LayoutItemField>();
+                // This list keeps the referrers that count. Text items printable only when dumping
+                // are skipped and do not make the field referred to.
+                List<LayoutItemField> countedReferrers = new List<LayoutItemField>();
                 foreach (LayoutItemField field in fields)
                 {
                     LayoutItemText text = field as LayoutItemText;
@@ -966,7 +966,7 @@ namespace DalleTro.Elements
                     {
                         continue;
                     }
-                    removes.Add(field);
+                    countedReferrers.Add(field);
                 }
                 
                 IList<LayoutInputDisplay> inputDisplays;
@@ -1074,7 +1074,7 @@ namespace DalleTro.Elements
                 // Every category is gathered before the result is combined, and
                 // IsReferencedToCalculateFunction walks all fields again. Each read therefore
                 // costs several passes over the layout.
-                return removes.Count > 0 
+                return countedReferrers.Count > 0 
                     || inputDisplays.Count > 0 
                     || inputSmartDisplays.Count > 0 
                     || printHistoryItems.Count > 0
