@@ -168,9 +168,9 @@ namespace DalleTro.FontInfo
                 {
                     string ext = Path.GetExtension(path);
                     // The extension test ignores case, so ".TTF" and ".ttc" both match.
-                    bool flag = 0 == string.Compare(ext, ".ttf", true);
-                    bool flag2 = 0 == string.Compare(ext, ".ttc", true);
-                    if (flag || flag2)
+                    bool isTtf = 0 == string.Compare(ext, ".ttf", true);
+                    bool isTtc = 0 == string.Compare(ext, ".ttc", true);
+                    if (isTtf || isTtc)
                     {
                         // A .ttc collection gives one entry per face, so each file path maps to an
                         // array.
