@@ -551,8 +551,8 @@ namespace SylaRio
             this.groupBoxIntermediateImark.Visible = isEnabledIntermediateImark;
 
             /* 中間印の有効無効で用紙の高さの操作の有効無効を切り替える */
-            this.numericUpDownHeight.Enabled = !isEnabledIntermediateImark;
             var isHeightCycled = this.numericUpDownHeight.Enabled == isEnabledIntermediateImark;
+            this.numericUpDownHeight.Enabled = !isEnabledIntermediateImark;
 
             /* ジャーナル紙および区切りなしラベルの場合は用紙の高さを操作できないようにする */
             var isHeightAutoSizingType =
