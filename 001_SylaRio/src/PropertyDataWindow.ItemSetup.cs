@@ -239,9 +239,7 @@ namespace SylaRio
             else if (selectedObject is ProjectTable)
             {
                 ProjectTable pj = selectedObject as ProjectTable;
-                // The format flags are read before InputDeviceInfo is tested for null below. A
-                // null InputDeviceInfo throws here, and this method has no catch of its own.
-                bool isMasterEditFormatOK = pj.InputDeviceInfo.FormatInfo.EnableMasterEdit &&
+                bool isMasterEditFormatOK = pj.InputDeviceInfo != null && pj.InputDeviceInfo.FormatInfo.EnableMasterEdit &&
                                             pj.InputDeviceInfo.FormatInfo.EnableMasterEditOnthePrintingTerminal &&
                                             pj.ProjectFinder.IsPresetTableProject;
                 if (pj.InputDeviceInfo != null)
