@@ -587,6 +587,32 @@ namespace Tests
 		}
 
 		[Fact]
+		public void PresetDataCutInTheListIsOnTheClipboard()
+		{
+			Project project = TestProjects.NewProject();
+			ProjectTemplate template = project.CreateTemplate();
+			template.GetLayout().CreateText(new Rectangle(0, 0, 100, 40), RotationTypes.Rotation0, false, false, 1).DataSet = true;
+			using (ModalAnswer answer = new ModalAnswer())
+			using (PresetDataEntryDialog dialog = new PresetDataEntryDialog(project, template, null))
+			{
+				dialog.InputMode = PresetInputModes.List;
+				dialog.Show();
+				Application.DoEvents();
+				// Two records pasted, the first one selected and cut with Edit > Cut.
+				Clipboard.SetText("1\tApple\tA1\r\n2\tPear\tP2\r\n");
+				Call(dialog, "toolStripMenuItemPaste_Click", dialog, EventArgs.Empty);
+				DataGridViewPreset grid = Field<DataGridViewPreset>(dialog, "dataGridViewPresetData");
+				grid.ClearSelection();
+				grid.Rows[0].Selected = true;
+				Clipboard.Clear();
+				Call(dialog, "toolStripMenuItemCut_Click", dialog, EventArgs.Empty);
+				answer.AssertNone();
+				Assert.Contains("Apple", Clipboard.GetText());
+				dialog.Hide();
+			}
+		}
+
+		[Fact]
 		public void SasUploadWithTheReceiveDateTurnedOffKeepsNoDate()
 		{
 			// The stored settings of an earlier upload: notifications on, with a receive date.
