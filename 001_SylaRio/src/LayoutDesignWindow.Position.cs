@@ -890,7 +890,7 @@ namespace SylaRio
                         if (!slctLayoutItemList.Contains(contractionRule))
                         {
                             containerItem.RelativeValue =
-                                containerItem.ConvertMeasureTypeFromDot((containerItem.YDot - contractionRule.YDot - contractionRule.HeightDot), MeasureTypes.Dot);
+                                containerItem.ConvertMeasureTypeFromDot((containerItem.YDot - contractionRule.YDot - contractionRule.HeightDot), MeasureTypes.Mm);
                         }
                         else
                         {
