@@ -289,7 +289,7 @@ namespace SylaRio.CustomComponent
                     {
                         existingItem = null;
                     }
-                    existingItem = FindCreateItemByKey(existingItem, itemIndex, existingItem != null ? existingItem.Name : string.Empty, 0);
+                    existingItem = FindCreateItemByKey(existingItem, itemIndex, proFileTemp.ProFileName, 0);
                     existingItem.Tag = proFileTemp;
                     existingItem.Selected = (proFileTemp == selectedProFile);
                     // After the loop, itemIndex is the count of placed items. Everything from
