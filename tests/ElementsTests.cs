@@ -471,6 +471,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void InputScreensAreRemovedAndMovedWithoutAnUndoManager()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				LayoutInput input = projectLayout.GetLayout().GetInput();
+				input.AddLayoutItemDisplay();
+				input.AddLayoutItemDisplay();
+				// A copy of the input, as a layout clone makes it, has no finder and so no undo manager.
+				LayoutInput copy = (LayoutInput)input.Clone();
+				object first = copy.Items[copy.Items.Count - 2];
+				object second = copy.Items[copy.Items.Count - 1];
+				copy.UpInputItem(second);
+				Assert.Same(second, copy.Items[copy.Items.Count - 2]);
+				copy.RemoveLayoutItemDisplay((LayoutInputDisplay)first);
+				Assert.DoesNotContain(first, copy.Items);
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
+		[Fact]
 		public void FrameIsDrawnWithinItsItem()
 		{
 			ProjectLayout projectLayout;

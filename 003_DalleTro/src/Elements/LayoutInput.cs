@@ -686,7 +686,7 @@ namespace DalleTro.Elements
                 LayoutInputAddDisplayCommand cmd = new LayoutInputAddDisplayCommand(mItems, inputDisplay);
 
                 // 入力編集オブジェクト追加コマンドを実行
-                bool isCommandExecuted = undoTransaction.ExecuteCommand(cmd);
+                bool isCommandExecuted = undoTransaction == null ? cmd.Execute() : undoTransaction.ExecuteCommand(cmd);
 
                 // 変更フラグを"変更有"にする
                 if (isCommandExecuted)
@@ -720,7 +720,7 @@ namespace DalleTro.Elements
                     = new LayoutInputRemoveDisplayCommand(mItems, inputDisplay);
 
                 // 入力編集オブジェクト削除コマンドを実行
-                bool isCommandExecuted = undoTransaction.ExecuteCommand(cmd);
+                bool isCommandExecuted = undoTransaction == null ? cmd.Execute() : undoTransaction.ExecuteCommand(cmd);
 
                 // 変更フラグを"変更有"にする
                 if (isCommandExecuted)
@@ -756,7 +756,7 @@ namespace DalleTro.Elements
                 LayoutInputAddDisplayCommand cmd = new LayoutInputAddDisplayCommand(mItems, inputSmartDisplay);
 
                 // 入力編集オブジェクト追加コマンドを実行
-                bool isCommandExecuted = undoTransaction.ExecuteCommand(cmd);
+                bool isCommandExecuted = undoTransaction == null ? cmd.Execute() : undoTransaction.ExecuteCommand(cmd);
 
                 // 変更フラグを"変更有"にする
                 if (isCommandExecuted)
@@ -788,7 +788,7 @@ namespace DalleTro.Elements
                     = new LayoutInputRemoveDisplayCommand(mItems, inputSmartDisplay);
 
                 // 入力編集オブジェクト削除コマンドを実行
-                bool isCommandExecuted = undoTransaction.ExecuteCommand(cmd);
+                bool isCommandExecuted = undoTransaction == null ? cmd.Execute() : undoTransaction.ExecuteCommand(cmd);
 
                 // 変更フラグを"変更有"にする
                 if (isCommandExecuted)
@@ -818,7 +818,7 @@ namespace DalleTro.Elements
                     = new LayoutInputMoveUpItemCommand(mItems, inputItem);
 
                 // 入力編集オブジェクトのリストで入力項目を１つ上へ移動コマンドを実行
-                bool isCommandExecuted = undoTransaction.ExecuteCommand(cmd);
+                bool isCommandExecuted = undoTransaction == null ? cmd.Execute() : undoTransaction.ExecuteCommand(cmd);
 
                 // 変更フラグを"変更有"にする
                 if (isCommandExecuted)
@@ -848,7 +848,7 @@ namespace DalleTro.Elements
                     = new LayoutInputMoveDownItemCommand(mItems, inputItem);
 
                 // 入力編集オブジェクトのリストで入力項目を１つ下へ移動コマンドを実行
-                bool isCommandExecuted = undoTransaction.ExecuteCommand(cmd);
+                bool isCommandExecuted = undoTransaction == null ? cmd.Execute() : undoTransaction.ExecuteCommand(cmd);
 
                 // 変更フラグを"変更有"にする
                 if (isCommandExecuted)
@@ -868,7 +868,7 @@ namespace DalleTro.Elements
         /// </summary>
         protected LayoutInputUndoTransaction StartTransaction()
         {
-            // With no finder or undo manager, this returns null; commands then run on a null
+            // With no finder or undo manager, this returns null; commands then run without a
             // transaction, and CommitTransaction ignores it.
             return this.LayoutFinder?.UndoManager?.StartInputTransaction();
         }
