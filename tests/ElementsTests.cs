@@ -202,6 +202,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void PrinterFontBoldSetUnchangedLeavesNoBoldChangePending()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				LayoutItemText text = projectLayout.GetLayout().CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 0);
+				text.PrinterFontBold = text.PrinterFontBold;
+				Assert.False(text.IsChangedDetailDialogBold);
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
+		[Fact]
 		public void ExCharJoinedIntoATextIsDrawnInItsCellOnTheShippedPrinter()
 		{
 			ProjectLayout projectLayout;

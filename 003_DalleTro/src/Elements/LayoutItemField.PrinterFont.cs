@@ -500,18 +500,17 @@ namespace DalleTro.Elements
                 return ((LayoutFileItemField)this.mLayoutFileItem).PrinterFontBold;
             }
             // The old value is taken from the gated getter, so when bold is disabled it compares
-            // against false, not against the stored value. IsChangedDetailDialogBold is set before
-            // the comparison, and it is cleared only inside the finally block, so when the value
-            // is unchanged the flag stays true.
+            // against false, not against the stored value. IsChangedDetailDialogBold is raised only
+            // while the value is written and the size recalculated; the finally block clears it.
             set
             {
                 bool flag = PrinterFontBold;
-                IsChangedDetailDialogBold = true;
                 if (flag != value)
                 {
                     LayoutUndoTransaction hTransaction = StartTransaction();
                     try
                     {
+                        IsChangedDetailDialogBold = true;
                         SetFieldValue(hTransaction, mLayoutFileItem, "PrinterFontBold", value);
                         SetSize();
                     }
