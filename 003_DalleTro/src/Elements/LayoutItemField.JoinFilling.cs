@@ -452,6 +452,7 @@ namespace DalleTro.Elements
 
                     if (oOperators != null)
                     {
+                        mEditValue = new Dictionary<string, string>();
                         foreach (LayoutFileItemCalculateOperator oOperator in oOperators)
                         {
                             // Every field the expression names is checked before anything is
@@ -498,9 +499,6 @@ namespace DalleTro.Elements
                                         sError = string.Format(CultureInfo.InvariantCulture, ErrorMessage.EditReferenceDisableCalculateFieldError, targetName);
                                         return false;
                                     }
-                                    // mEditValue is created again for every field referenced, so
-                                    // afterwards it holds only the last field's value.
-                                    mEditValue = new Dictionary<string, string>();
                                     if (mode == EditMode.TestPrint)
                                     {
                                         EditField fEdit = field.GetEditField(mode);
