@@ -837,8 +837,9 @@ namespace DalleTro.Elements
 		{
 			System.Text.Encoding enc = barcode.Encoding;
 			byte[] preByteArray = inputValue;
-			// postByteArray starts empty and is passed to the length check, which fills the second part
-			// used by the second range check.
+			// postByteArray starts empty; for text or binary data of an RSS composite type the
+			// input is split at its '|' into the part before and the part after, which the length
+			// check and the second range check read.
 			byte[] postByteArray = new byte[0];
 
 			// データ構造がテキストとバイナリの時にはデートの長さチェック及びバーコードチェック文字の入力チェックを行う
@@ -846,6 +847,14 @@ namespace DalleTro.Elements
 			{
 				case DataTypes.Text:
 				case DataTypes.BinaryData:
+					int separator = barcode.BarcodeType >= BarcodeTypes.RSS_UPCA && barcode.BarcodeType <= BarcodeTypes.RSS_128_CCC ? Array.IndexOf(inputValue, (byte)'|') : -1;
+					if (separator >= 0)
+					{
+						preByteArray = new byte[separator];
+						Array.Copy(inputValue, preByteArray, separator);
+						postByteArray = new byte[inputValue.Length - separator - 1];
+						Array.Copy(inputValue, separator + 1, postByteArray, 0, postByteArray.Length);
+					}
 					// バーコードのデータ長のチェック
 					CheckInputBarcodeLength(inputValue, preByteArray, postByteArray, barcode, parameterName, preview);
 					break;
