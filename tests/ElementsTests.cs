@@ -202,6 +202,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void PrinterFontBoldSetUnchangedLeavesNoBoldChangePending()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				LayoutItemText text = projectLayout.GetLayout().CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 0);
+				text.PrinterFontBold = text.PrinterFontBold;
+				Assert.False(text.IsChangedDetailDialogBold);
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
+		[Fact]
 		public void ExCharJoinedIntoATextIsDrawnInItsCellOnTheShippedPrinter()
 		{
 			ProjectLayout projectLayout;
@@ -463,6 +480,31 @@ namespace Tests
 				Assert.Same(layout.ItemPrintQuantity, quantity.Item);
 				Assert.Equal(DisplayModeTypes.NumberInput, quantity.DisplayMode);
 				Assert.False(input.IsChanged);
+			}
+			finally
+			{
+				project.Close();
+			}
+		}
+
+		[Fact]
+		public void InputScreensAreRemovedAndMovedWithoutAnUndoManager()
+		{
+			ProjectLayout projectLayout;
+			Project project = NewProject(out projectLayout);
+			try
+			{
+				LayoutInput input = projectLayout.GetLayout().GetInput();
+				input.AddLayoutItemDisplay();
+				input.AddLayoutItemDisplay();
+				// A copy of the input, as a layout clone makes it, has no finder and so no undo manager.
+				LayoutInput copy = (LayoutInput)input.Clone();
+				object first = copy.Items[copy.Items.Count - 2];
+				object second = copy.Items[copy.Items.Count - 1];
+				copy.UpInputItem(second);
+				Assert.Same(second, copy.Items[copy.Items.Count - 2]);
+				copy.RemoveLayoutItemDisplay((LayoutInputDisplay)first);
+				Assert.DoesNotContain(first, copy.Items);
 			}
 			finally
 			{
