@@ -219,21 +219,20 @@ namespace DalleTro.Transfer
         /// <param name="sourceStream">転送するファイルのストリーム</param>
         protected override void PutFile(string addDirectory, string fileName, Stream sourceStream)
         {
-            // This permanently changes the destination field. Every later call on this instance
-            // writes under the combined path, and a second call with the same addDirectory nests
-            // it again, for example out\sub then out\sub\sub.
+            // The subfolder applies to this file only; the destination root stays as it is.
+            string directoryPath = mDestinationDirectoryPath;
             if (!string.IsNullOrEmpty(addDirectory))
             {
-                mDestinationDirectoryPath = Path.Combine(mDestinationDirectoryPath, addDirectory);
+                directoryPath = Path.Combine(mDestinationDirectoryPath, addDirectory);
             }
 
-            string path = Path.Combine(mDestinationDirectoryPath, fileName);
+            string path = Path.Combine(directoryPath, fileName);
 
             // The folder is created here as well, because the combined subfolder may not exist
             // even after Prepare created the root.
-            if (!Directory.Exists(mDestinationDirectoryPath))
+            if (!Directory.Exists(directoryPath))
             {
-                Directory.CreateDirectory(mDestinationDirectoryPath);
+                Directory.CreateDirectory(directoryPath);
             }
 
             // 上書きコピー場合はReadOnlyのチェックを外す
