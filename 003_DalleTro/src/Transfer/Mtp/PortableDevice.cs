@@ -519,7 +519,8 @@ namespace DalleTro.Transfer.Mtp
             catch (Exception e)
             {
                 // The exception message goes into [1], where a file ID is otherwise expected. [0]
-                // keeps whatever was found before the failure.
+                // is cleared so that the caller reports the failure instead of uploading.
+                folderIds[0] = null;
                 folderIds[1] = e.Message;
             }
 
