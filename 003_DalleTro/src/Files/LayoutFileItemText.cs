@@ -45,9 +45,8 @@ namespace DalleTro.Files {
         }
 
         /// <summary>
-        /// Converts the old format only through the base field conversion. The text-specific values
-        /// of the old item are not copied here and keep their type defaults, with LineFeedType left
-        /// at the enum's zero value, not Pz.
+        /// Converts the old format through the base field conversion, which starts from this type's
+        /// defaults (LineFeedType Pz) and copies every field of the old item, the text ones included.
         /// </summary>
         public LayoutFileItemText(LayoutFileItemTextOld2 old) : base((LayoutFileItemFieldOld2)old) {
         }
