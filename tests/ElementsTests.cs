@@ -202,7 +202,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void PrinterFontBoldSetUnchangedLeavesNoBoldChangePending()
+		public void DetailDialogFlagsSetUnchangedLeaveNoChangePending()
 		{
 			ProjectLayout projectLayout;
 			Project project = NewProject(out projectLayout);
@@ -211,6 +211,8 @@ namespace Tests
 				LayoutItemText text = projectLayout.GetLayout().CreateText(new Rectangle(10, 10, 200, 40), RotationTypes.Rotation0, false, false, 0);
 				text.PrinterFontBold = text.PrinterFontBold;
 				Assert.False(text.IsChangedDetailDialogBold);
+				text.UseRectangleAdjust = text.UseRectangleAdjust;
+				Assert.False(text.IsChangedDetailDialogUseRectangleAdjust);
 			}
 			finally
 			{

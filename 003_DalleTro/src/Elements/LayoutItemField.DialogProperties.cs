@@ -1069,15 +1069,12 @@ namespace DalleTro.Elements
             {
                 var fileItem = (LayoutFileItemField)base.mLayoutFileItem;
                 var old = fileItem.UseRectangleAdjust;
-                // This flag is set before the change check and cleared only inside the transaction
-                // path. If nothing changes, or the option is disabled, it stays true after the
-                // setter returns.
-                IsChangedDetailDialogUseRectangleAdjust = true;
                 if (old != value && this.IsEnabledUseRectangleAdjust)
                 {
                     var oUndoTransaction = StartTransaction();
                     try
                     {
+                        IsChangedDetailDialogUseRectangleAdjust = true;
                         SetFieldValue(oUndoTransaction, base.mLayoutFileItem, "UseRectangleAdjust", value);
                         // SetSize reads the detail-dialog flag while it is set, so the flag must
                         // be cleared only after the size is worked out again, in finally.
