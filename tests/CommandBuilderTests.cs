@@ -199,5 +199,32 @@ namespace Tests
 			Assert.False(outputLayout.IsOutputFileCreated);
 			Assert.Throws<FileNotFoundException>(() => project.ProjectArchive.GetFileInfo(outputLayout.OutputFile));
 		}
+
+		/// <summary>A layout with a search barcode, which the shipped device has no setting for.</summary>
+		private class SearchBarcodeLayout : ProjectLayout
+		{
+			public SearchBarcodeLayout(ProjectLayout copySource) : base(copySource)
+			{
+			}
+
+			public override string SearchBarcode
+			{
+				get { return "123"; }
+				set { }
+			}
+		}
+
+		[Fact]
+		public void SearchBarcodeIndexIsBuiltWithoutDeviceInfo()
+		{
+			ProjectLayout projectLayout = new SearchBarcodeLayout(TestProjects.NewLayout());
+			SearchBarcodeIndexBuilder builder = new SearchBarcodeIndexBuilder(null);
+			builder.AddLayout(projectLayout);
+			builder.Build(OutputFormatTypes.FixedLength, DateTime.Now);
+			MemoryStream stream = new MemoryStream();
+			builder.Save(stream);
+			// The byte count, the barcode filled with '0' to 26 bytes, then the layout No.
+			Assert.Contains("03" + "123".PadRight(26, '0') + projectLayout.No.ToString("D4", CultureInfo.InvariantCulture), Encoding.ASCII.GetString(stream.ToArray()));
+		}
 	}
 }

@@ -343,6 +343,15 @@ namespace Tests
 		}
 
 		[Fact]
+		public void PriceInputIsCheckedWithoutInputDeviceInfo()
+		{
+			// A price that is on no layout has no settings, so no input device info.
+			LayoutItemPrice price = new LayoutItemPrice(new LayoutFileItemPrice { Length = 6, VariableLength = false }, null);
+			PropertyInputCheck.CheckInputEmulator("120", price, "Price", true);
+			Assert.ThrowsAny<ArgumentException>(() => PropertyInputCheck.CheckInputEmulator("-120", price, "Price", true));
+		}
+
+		[Fact]
 		public void MergedCellsStayInTheirRowsWhenAColumnIsAdded()
 		{
 			ProjectLayout projectLayout;

@@ -301,9 +301,9 @@ namespace LorveVelEmu
                     int quantity = int.Parse(layout.ItemPrintQuantity.Text, CultureInfo.InvariantCulture);
                     for (int i = 0; i < quantity && (valid && ! cancel); i++)
                     {
-                        // Each copy builds SetPrintCount sets. For example, quantity 2 and
-                        // SetPrintCount 3 build (1,1) through (2,3), six labels.
-                        for (int j = 1; j <= layout.Settings.SetPrintCount; j++)
+                        // With set print on, each copy builds SetPrintCount sets. For example,
+                        // quantity 2 and SetPrintCount 3 build (1,1) through (2,3), six labels.
+                        for (int j = 1; j <= (layout.Settings.IsSetPrint ? layout.Settings.SetPrintCount : 1); j++)
                         {
                             valid = builder.BuildTestPrintCommandForSetPrint(first, false, false, i + 1, quantity, j);
                             first = false;

@@ -149,16 +149,16 @@ namespace DalleTro.CommandBuilder
                 var data = new string[3];
 
                 // バーコードバイト数。
-                var byteCount = encoding.GetByteCount(this.PrinterInfo.TrimByte(barcode, BarcodeLength, true));
+                var byteCount = encoding.GetByteCount(this.PrinterInfo == null ? ProjectCategory.TrimByteCount(barcode, BarcodeLength, encoding) : this.PrinterInfo.TrimByte(barcode, BarcodeLength, true));
                 var byteCountString = byteCount.ToString("D" + ByteCountLength, CultureInfo.InvariantCulture);
                 data[0] = byteCountString;
 
                 // バーコード。
                 var bc = barcode;
-                bc = this.PrinterInfo.TrimByte(bc, BarcodeLength, true);
+                bc = this.PrinterInfo == null ? ProjectCategory.TrimByteCount(bc, BarcodeLength, encoding) : this.PrinterInfo.TrimByte(bc, BarcodeLength, true);
                 // Padding uses the character '0', not NUL, so the byte count in the first field is
                 // the only way to separate real digits from padding.
-                bc = this.PrinterInfo.PadRightByte(bc, BarcodeLength, '0');
+                bc = this.PrinterInfo == null ? bc.PadRight(bc.Length + BarcodeLength - encoding.GetByteCount(bc), '0') : this.PrinterInfo.PadRightByte(bc, BarcodeLength, '0');
                 data[1] = bc;
 
                 // レイアウトNo。
@@ -193,7 +193,7 @@ namespace DalleTro.CommandBuilder
 
                 // バーコード。
                 var bc = barcode;
-                bc = this.PrinterInfo.TrimByte(bc, BarcodeLength, true);
+                bc = this.PrinterInfo == null ? ProjectCategory.TrimByteCount(bc, BarcodeLength, encoding) : this.PrinterInfo.TrimByte(bc, BarcodeLength, true);
                 data[0] = bc;
 
                 // レイアウトNo。

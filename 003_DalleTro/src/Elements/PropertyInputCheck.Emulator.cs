@@ -226,7 +226,7 @@ namespace DalleTro.Elements
 					{
 						priceCheckedChars = new List<char>();
 						priceCheckedChars.Add('.');
-						if(item.InputDeviceInfo.DeviceType == DalleTro.PrinterInfos.InputDeviceInfo.InputDeviceTypes.SmaPri)
+						if(item.InputDeviceInfo != null && item.InputDeviceInfo.DeviceType == DalleTro.PrinterInfos.InputDeviceInfo.InputDeviceTypes.SmaPri)
 						{
 							//SMAPRIの場合
 							priceCheckedChars.Add(',');
